@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ChangeableProperty
+{
+    public string PropertyName;
+    public PropertyType PropertyType;
+}

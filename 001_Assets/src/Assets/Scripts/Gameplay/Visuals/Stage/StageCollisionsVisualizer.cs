@@ -1,0 +1,8 @@
+using Quantum;
+using UnityEngine;
+
+
+public class StageCollisionsVisualizer : MonoBehaviour
+{
+
+}

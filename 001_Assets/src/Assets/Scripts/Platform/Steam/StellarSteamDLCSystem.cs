@@ -1,0 +1,7 @@
+using Steamworks;
+using UnityEngine;
+
+public class StellarSteamDLCSystem : StellarPlatformDLCSystem
+{
+    
+}

@@ -1,0 +1,9 @@
+using Shapes;
+using Quantum;
+using UnityEngine;
+using Physics = UnityEngine.Physics;
+
+public class ShapesDebugger : MonoBehaviour
+{
+
+}

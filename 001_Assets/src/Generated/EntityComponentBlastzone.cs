@@ -1,0 +1,7 @@
+using Photon.Deterministic;
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentBlastzone : EntityComponentBase<Quantum.Prototypes.Blastzone_Prototype> {
+}

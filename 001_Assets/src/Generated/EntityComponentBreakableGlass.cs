@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentBreakableGlass : EntityComponentBase<Quantum.Prototypes.BreakableGlass_Prototype> {
+}

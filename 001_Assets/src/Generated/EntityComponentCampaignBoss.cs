@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentCampaignBoss : EntityComponentBase<Quantum.Prototypes.CampaignBoss_Prototype> {
+}

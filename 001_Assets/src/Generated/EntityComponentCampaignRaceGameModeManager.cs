@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentCampaignRaceGameModeManager : EntityComponentBase<Quantum.Prototypes.CampaignRaceGameModeManager_Prototype> {
+}

@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentCharacterController3D : EntityComponentBase<Quantum.Prototypes.CharacterController3D_Prototype> {
+}

@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentCollectorsGameModeManager : EntityComponentBase<Quantum.Prototypes.CollectorsGameModeManager_Prototype> {
+}

@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentCollectorsTreasureSpawnArea : EntityComponentBase<Quantum.Prototypes.CollectorsTreasureSpawnArea_Prototype> {
+}

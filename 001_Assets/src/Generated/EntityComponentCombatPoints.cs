@@ -1,0 +1,7 @@
+using Photon.Deterministic;
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentCombatPoints : EntityComponentBase<Quantum.Prototypes.CombatPoints_Prototype> {
+}

@@ -1,0 +1,7 @@
+using Photon.Deterministic;
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentCombatStocks : EntityComponentBase<Quantum.Prototypes.CombatStocks_Prototype> {
+}

@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentEscapeRoomGameModeManager : EntityComponentBase<Quantum.Prototypes.EscapeRoomGameModeManager_Prototype> {
+}

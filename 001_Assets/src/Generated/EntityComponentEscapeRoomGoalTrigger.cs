@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentEscapeRoomGoalTrigger : EntityComponentBase<Quantum.Prototypes.EscapeRoomGoalTrigger_Prototype> {
+}

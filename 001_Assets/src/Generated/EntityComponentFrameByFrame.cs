@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentFrameByFrame : EntityComponentBase<Quantum.Prototypes.FrameByFrame_Prototype> {
+}

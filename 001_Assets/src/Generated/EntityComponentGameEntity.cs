@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentGameEntity : EntityComponentBase<Quantum.Prototypes.GameEntity_Prototype, Quantum.Prototypes.Unity.GameEntity_Prototype> {
+}

@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentHazardsRaceGameModeManager : EntityComponentBase<Quantum.Prototypes.HazardsRaceGameModeManager_Prototype, Quantum.Prototypes.Unity.HazardsRaceGameModeManager_Prototype> {
+}

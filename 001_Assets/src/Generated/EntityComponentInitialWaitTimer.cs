@@ -1,0 +1,7 @@
+using Photon.Deterministic;
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentInitialWaitTimer : EntityComponentBase<Quantum.Prototypes.InitialWaitTimer_Prototype> {
+}

@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentLaser : EntityComponentBase<Quantum.Prototypes.Laser_Prototype> {
+}

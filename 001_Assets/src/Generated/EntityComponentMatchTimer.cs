@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentMatchTimer : EntityComponentBase<Quantum.Prototypes.MatchTimer_Prototype> {
+}

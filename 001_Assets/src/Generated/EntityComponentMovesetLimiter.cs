@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentMovesetLimiter : EntityComponentBase<Quantum.Prototypes.MovesetLimiter_Prototype> {
+}

@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentNavMeshAvoidanceAgent : EntityComponentBase<Quantum.Prototypes.NavMeshAvoidanceAgent_Prototype> {
+}

@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentNavMeshAvoidanceObstacle : EntityComponentBase<Quantum.Prototypes.NavMeshAvoidanceObstacle_Prototype> {
+}

@@ -1,0 +1,6 @@
+using Quantum;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class EntityComponentNavMeshSteeringAgent : EntityComponentBase<Quantum.Prototypes.NavMeshSteeringAgent_Prototype> {
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TournamentMatchResultCharacterFloor : MonoBehaviour
+{
+	public Animator Animator;
+}

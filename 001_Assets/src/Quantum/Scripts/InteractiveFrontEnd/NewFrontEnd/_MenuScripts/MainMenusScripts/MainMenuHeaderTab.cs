@@ -1,0 +1,7 @@
+using TMPro;
+
+public class MainMenuHeaderTab : UINavigationElement
+{
+	public TextMeshProUGUI TabText;
+
+} // class MainMenuHeaderTab

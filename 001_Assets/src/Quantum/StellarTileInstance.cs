@@ -1,0 +1,7 @@
+using Quantum;
+using UnityEngine;
+
+public class StellarTileInstance : MonoBehaviour
+{
+    public HashString ID;
+}

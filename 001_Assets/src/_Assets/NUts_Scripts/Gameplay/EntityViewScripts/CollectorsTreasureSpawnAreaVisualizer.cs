@@ -1,0 +1,6 @@
+using UnityEngine;
+using Quantum;
+
+public class CollectorsTreasureSpawnAreaVisualizer : MonoBehaviour
+{
+}
