@@ -49,6 +49,16 @@ namespace UnityEngine
         /// <summary>Raised after a scene's objects are destroyed.</summary>
         public static event Action<Scene> SceneUnloaded;
 
+        /// <summary>Raised at the start of each frame, after Time advanced (modules update input and pending operations here).
+        /// Module hooks stay across Reset.</summary>
+        public static event Action FrameStarted;
+
+        /// <summary>Raised at the very end of each frame, after destruction.</summary>
+        public static event Action FrameEnded;
+
+        /// <summary>Raised by Reset, for modules to forget their state.</summary>
+        public static event Action Resetting;
+
         /// <summary>Set by Application.Quit; the host stops running frames.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -202,6 +212,7 @@ namespace UnityEngine
             Time.unscaledTime += FrameTime;
             Time.time += Time.deltaTime;
             Time.frameCount++;
+            FrameStarted?.Invoke();
 
             RunStarts();
             foreach (MonoBehaviour mb in UpdatableBehaviours())
@@ -222,6 +233,7 @@ namespace UnityEngine
             RunCoroutines(true);
             inEndOfFrame = false;
             RunDestroyQueue();
+            FrameEnded?.Invoke();
         }
 
         public static void RunFrames(int count)
@@ -288,6 +300,7 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.timeScale = 1f;
             LevelLoadTime = 0f;
+            Resetting?.Invoke();
         }
 
         // ----- object registry -----
