@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using BrainCloud.Common;
 using BrainCloud.JsonFx.Json;
 
 public class BettingManager : SRMonoBehaviour

@@ -5,7 +5,6 @@ using UnityEngine.Localization;
 using UnityEngine.ResourceManagement.AsyncOperations;
 using UnityEngine.UI;
 using TMPro;
-using BrainCloudLitJson;
 using Quantum;
 using System.Collections;
 using System.Collections.Generic;
