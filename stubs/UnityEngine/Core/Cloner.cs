@@ -70,10 +70,14 @@ namespace UnityEngine
             clone.layer = source.layer;
             map[source] = clone;
             Transform st = source.transform;
-            Transform ct = clone.transform;
+            Transform ct = st.GetType() == typeof(Transform) ? clone.transform : clone.ReplaceTransform(st.GetType());
             map[st] = ct;
             CopyFields(st, ct, map, true);
-            ct.localPosition = st.localPosition;
+            if (!(st is RectTransform))
+            {
+                // A RectTransform's position is its copied anchored values; a plain one keeps its local position.
+                ct.localPosition = st.localPosition;
+            }
             ct.localRotation = st.localRotation;
             ct.localScale = st.localScale;
             foreach (Component c in source.components.Skip(1))

@@ -225,6 +225,7 @@ namespace UnityEngine
             }
             RunInvokes();
             RunCoroutines(false);
+            StepAnimation(Time.deltaTime);
             foreach (MonoBehaviour mb in UpdatableBehaviours())
             {
                 CallIfUpdatable(mb, "LateUpdate");
@@ -300,6 +301,10 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.timeScale = 1f;
             LevelLoadTime = 0f;
+            Application.Reset();
+            Screen.Reset();
+            QualitySettings.Reset();
+            Resources.Reset();
             Resetting?.Invoke();
         }
 
@@ -443,6 +448,43 @@ namespace UnityEngine
             started.Remove(c);
         }
 
+        /// <summary>Advances the animators and particle systems of active objects (after Update, before LateUpdate).</summary>
+        private static void StepAnimation(float deltaTime)
+        {
+            foreach (GameObject go in liveObjects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (c is Animator animator)
+                    {
+                        animator.StepFrame(deltaTime);
+                    }
+                    else if (c is ParticleSystem particles)
+                    {
+                        particles.StepFrame(deltaTime);
+                    }
+                }
+            }
+        }
+
+        private static readonly Dictionary<Type, int> executionOrders = new Dictionary<Type, int>();
+
+        /// <summary>A script's place in the loop from [DefaultExecutionOrder]: lower first, 0 by default.</summary>
+        private static int ExecutionOrder(Type type)
+        {
+            if (!executionOrders.TryGetValue(type, out int order))
+            {
+                order = type.GetCustomAttribute<DefaultExecutionOrder>(true)?.order ?? 0;
+                executionOrders[type] = order;
+            }
+            return order;
+        }
+
+        /// <summary>The behaviours of active objects, in execution order, then creation order.</summary>
         private static IEnumerable<MonoBehaviour> UpdatableBehaviours()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
@@ -460,7 +502,7 @@ namespace UnityEngine
                     }
                 }
             }
-            return list;
+            return list.OrderBy(mb => ExecutionOrder(mb.GetType())).ToList();
         }
 
         private static void RunStarts()

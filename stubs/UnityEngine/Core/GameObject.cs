@@ -82,6 +82,20 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                return AddTransform(componentType);
+            }
+            foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                {
+                    if (required != null && !required.IsAbstract && GetComponent(required) == null)
+                    {
+                        AddComponent(required);
+                    }
+                }
+            }
             Component c = AddComponentInternal(componentType);
             if (!isAsset)
             {
@@ -91,6 +105,35 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        /// <summary>A GameObject has one transform: adding a RectTransform replaces the plain Transform (keeping
+        /// parent, children and local values); adding one it already has returns it.</summary>
+        private Component AddTransform(Type transformType)
+        {
+            Transform current = transform;
+            if (transformType.IsInstanceOfType(current))
+            {
+                return current;
+            }
+            if (!current.GetType().IsAssignableFrom(transformType))
+            {
+                Debug.LogError("Can't add component '" + transformType.Name + "' to " + name + " because such a component is already added to the game object!");
+                return null;
+            }
+            return ReplaceTransform(transformType);
+        }
+
+        internal Transform ReplaceTransform(Type transformType)
+        {
+            Transform old = transform;
+            Transform replacement = (Transform)Activator.CreateInstance(transformType, true);
+            replacement.gameObjectValue = this;
+            replacement.name = name;
+            components[0] = replacement;
+            replacement.TakePlaceOf(old);
+            old.destroyed = true;
+            return replacement;
+        }
 
         internal Component AddComponentInternal(Type componentType)
         {

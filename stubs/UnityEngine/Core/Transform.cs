@@ -65,6 +65,29 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Puts this transform in the place of another of the same GameObject (a RectTransform replacing the
+        /// Transform): same parent and sibling index, same children, same local values.</summary>
+        internal void TakePlaceOf(Transform old)
+        {
+            parentValue = old.parentValue;
+            if (parentValue != null)
+            {
+                int index = parentValue.children.IndexOf(old);
+                parentValue.children[index] = this;
+            }
+            foreach (Transform child in old.children)
+            {
+                child.parentValue = this;
+                children.Add(child);
+            }
+            old.children.Clear();
+            old.parentValue = null;
+            localRotationValue = old.localRotationValue;
+            localScaleValue = old.localScaleValue;
+            localPosition = old.localPosition;
+            hasChanged = old.hasChanged;
+        }
+
         internal void DetachFromParent()
         {
             if (parentValue != null)
@@ -118,7 +141,7 @@ namespace UnityEngine
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
-        public Vector3 localPosition
+        public virtual Vector3 localPosition
         {
             get => localPositionValue;
             set
@@ -156,7 +179,7 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parentValue == null ? localPositionValue : parentValue.TransformPoint(localPositionValue);
+            get => parentValue == null ? localPosition : parentValue.TransformPoint(localPosition);
             set => localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value);
         }
 

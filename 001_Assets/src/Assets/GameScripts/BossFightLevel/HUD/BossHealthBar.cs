@@ -2,7 +2,6 @@ using System.Collections;
 using Quantum;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 public class BossHealthBar : SRMonoBehaviour

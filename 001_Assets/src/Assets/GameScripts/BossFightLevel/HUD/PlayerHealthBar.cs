@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Quantum;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 public class PlayerHealthBar : MonoBehaviour
 {

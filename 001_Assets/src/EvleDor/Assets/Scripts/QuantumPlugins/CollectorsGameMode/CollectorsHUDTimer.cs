@@ -1,7 +1,6 @@
 using Quantum;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 public class CollectorsHUDTimer : SRMonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Quantum;
 
 public class StellarCharacterManager : StellarMonoBehaviour

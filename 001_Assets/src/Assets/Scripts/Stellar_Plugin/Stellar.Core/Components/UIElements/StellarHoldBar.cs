@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Bindings;
 using UnityEngine.Events;
 using UnityEngine.Localization;
 using UnityEngine.UI;

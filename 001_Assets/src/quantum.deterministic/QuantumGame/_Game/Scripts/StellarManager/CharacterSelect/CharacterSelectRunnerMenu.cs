@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using FMODUnity;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 using QB = Quantum.ResourceManagerStatic;
 using UnityEngine.Localization;

@@ -1,0 +1,654 @@
+// Stand-in for UnityEngine's rendering objects (textures, sprites, materials, shaders, meshes, renderers, lights):
+// assets and components that keep the values the game sets; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+
+        public virtual int height { get; set; }
+
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+
+        public TextureWrapMode wrapMode { get; set; }
+    }
+
+    public enum FilterMode
+    {
+        Point,
+        Bilinear,
+        Trilinear
+    }
+
+    public enum TextureWrapMode
+    {
+        Repeat,
+        Clamp,
+        Mirror,
+        MirrorOnce
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        private Color[] pixels;
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+            pixels = new Color[width * height];
+        }
+
+        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (x >= 0 && y >= 0 && x < width && y < height)
+            {
+                pixels[y * width + x] = color;
+            }
+        }
+
+        public void Apply()
+        {
+        }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth)
+        {
+            this.width = width;
+            this.height = height;
+            this.depth = depth;
+        }
+
+        /// <summary>The texture that rendering goes to; null for the screen.</summary>
+        public static RenderTexture active { get; set; }
+
+        public int depth { get; set; }
+
+        public bool IsCreated() => created;
+
+        private bool created;
+
+        public bool Create() => created = true;
+
+        public void Release() => created = false;
+    }
+
+    /// <summary>A picture's rectangle in a texture.</summary>
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+
+        public Rect rect { get; private set; }
+
+        /// <summary>The pivot in pixels from the rectangle's lower left corner.</summary>
+        public Vector2 pivot { get; private set; }
+
+        public float pixelsPerUnit { get; private set; } = 100f;
+
+        public Bounds bounds => new Bounds(new Vector3((rect.width / 2f - pivot.x) / pixelsPerUnit, (rect.height / 2f - pivot.y) / pixelsPerUnit, 0f), new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f));
+
+        /// <summary>A sprite over a texture's rectangle; the pivot is given relative to the rectangle (0..1).</summary>
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+        {
+            return new Sprite
+            {
+                texture = texture,
+                rect = rect,
+                pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
+                pixelsPerUnit = pixelsPerUnit,
+                name = texture != null ? texture.name : "",
+            };
+        }
+    }
+
+    public sealed class Shader : Object
+    {
+        private static readonly Dictionary<string, int> propertyIds = new Dictionary<string, int>();
+        private static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+
+        /// <summary>A number for a property name, the same for the same name for the whole run.</summary>
+        public static int PropertyToID(string name)
+        {
+            lock (propertyIds)
+            {
+                if (!propertyIds.TryGetValue(name, out int id))
+                {
+                    id = propertyIds.Count + 1;
+                    propertyIds[name] = id;
+                }
+                return id;
+            }
+        }
+
+        internal static string NameOfID(int id)
+        {
+            lock (propertyIds)
+            {
+                return propertyIds.FirstOrDefault(p => p.Value == id).Key;
+            }
+        }
+
+        /// <summary>The shader of that name (made on first use: every name is a shader here).</summary>
+        public static Shader Find(string name)
+        {
+            if (!shaders.TryGetValue(name, out Shader shader))
+            {
+                shader = new Shader { name = name };
+                shaders[name] = shader;
+            }
+            return shader;
+        }
+    }
+
+    /// <summary>Named shader values (floats, colours, vectors, textures) by property id: what Material and
+    /// MaterialPropertyBlock keep.</summary>
+    [Serializable]
+    internal sealed class ShaderValues
+    {
+        internal readonly Dictionary<int, object> values = new Dictionary<int, object>();
+
+        internal T Get<T>(int id, T fallback) => values.TryGetValue(id, out object v) && v is T t ? t : fallback;
+
+        internal void Set(int id, object value) => values[id] = value;
+
+        internal bool Has(int id) => values.ContainsKey(id);
+
+        internal ShaderValues Copy()
+        {
+            ShaderValues copy = new ShaderValues();
+            foreach (KeyValuePair<int, object> pair in values)
+            {
+                copy.values[pair.Key] = pair.Value;
+            }
+            return copy;
+        }
+    }
+
+    public class Material : Object
+    {
+        private static readonly int ColorId = Shader.PropertyToID("_Color");
+        private static readonly int MainTexId = Shader.PropertyToID("_MainTex");
+
+        private ShaderValues values = new ShaderValues();
+        private readonly HashSet<string> keywords = new HashSet<string>();
+
+        public Material(Shader shader)
+        {
+            this.shader = shader;
+            name = shader != null ? shader.name : "";
+        }
+
+        /// <summary>A copy of another material: shader, values and keywords.</summary>
+        public Material(Material source)
+        {
+            shader = source.shader;
+            name = source.name;
+            values = source.values.Copy();
+            keywords.UnionWith(source.keywords);
+            renderQueue = source.renderQueue;
+        }
+
+        public Shader shader { get; set; }
+
+        public int renderQueue { get; set; } = -1;
+
+        public Color color
+        {
+            get => GetColor(ColorId);
+            set => SetColor(ColorId, value);
+        }
+
+        public Texture mainTexture
+        {
+            get => GetTexture(MainTexId);
+            set => SetTexture(MainTexId, value);
+        }
+
+        public string[] shaderKeywords
+        {
+            get => keywords.ToArray();
+            set
+            {
+                keywords.Clear();
+                keywords.UnionWith(value ?? new string[0]);
+            }
+        }
+
+        public bool HasProperty(string name) => values.Has(Shader.PropertyToID(name));
+        public bool HasProperty(int nameID) => values.Has(nameID);
+
+        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
+        public void SetFloat(int nameID, float value) => values.Set(nameID, value);
+        public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
+        public float GetFloat(int nameID) => values.Get(nameID, 0f);
+
+        public void SetInt(string name, int value) => SetFloat(name, value);
+        public void SetInt(int nameID, int value) => SetFloat(nameID, value);
+        public int GetInt(string name) => (int)GetFloat(name);
+        public int GetInt(int nameID) => (int)GetFloat(nameID);
+
+        public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
+        public void SetColor(int nameID, Color value) => values.Set(nameID, value);
+        public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
+        public Color GetColor(int nameID) => values.Get(nameID, Color.clear);
+
+        public void SetVector(string name, Vector4 value) => SetVector(Shader.PropertyToID(name), value);
+        public void SetVector(int nameID, Vector4 value) => values.Set(nameID, value);
+        public Vector4 GetVector(string name) => GetVector(Shader.PropertyToID(name));
+        public Vector4 GetVector(int nameID) => values.Get(nameID, Vector4.zero);
+
+        public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
+        public void SetTexture(int nameID, Texture value) => values.Set(nameID, value);
+        public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
+        public Texture GetTexture(int nameID) => values.Get<Texture>(nameID, null);
+
+        public void EnableKeyword(string keyword) => keywords.Add(keyword);
+        public void DisableKeyword(string keyword) => keywords.Remove(keyword);
+        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
+    }
+
+    /// <summary>Per-renderer overrides of material values.</summary>
+    public sealed class MaterialPropertyBlock
+    {
+        private ShaderValues values = new ShaderValues();
+
+        public bool isEmpty => values.values.Count == 0;
+
+        public void Clear() => values.values.Clear();
+
+        internal MaterialPropertyBlock CopyTo(MaterialPropertyBlock target)
+        {
+            target.values = values.Copy();
+            return target;
+        }
+
+        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
+        public void SetFloat(int nameID, float value) => values.Set(nameID, value);
+        public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
+        public float GetFloat(int nameID) => values.Get(nameID, 0f);
+
+        public void SetInt(string name, int value) => SetFloat(name, value);
+        public void SetInt(int nameID, int value) => SetFloat(nameID, value);
+
+        public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
+        public void SetColor(int nameID, Color value) => values.Set(nameID, value);
+        public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
+        public Color GetColor(int nameID) => values.Get(nameID, Color.clear);
+
+        public void SetVector(string name, Vector4 value) => SetVector(Shader.PropertyToID(name), value);
+        public void SetVector(int nameID, Vector4 value) => values.Set(nameID, value);
+        public Vector4 GetVector(string name) => GetVector(Shader.PropertyToID(name));
+        public Vector4 GetVector(int nameID) => values.Get(nameID, Vector4.zero);
+
+        public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
+        public void SetTexture(int nameID, Texture value) => values.Set(nameID, value);
+    }
+
+    public sealed class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+
+        public int[] triangles { get; set; } = new int[0];
+
+        public Bounds bounds { get; set; }
+
+        public void Clear()
+        {
+            vertices = new Vector3[0];
+            triangles = new int[0];
+        }
+
+        public void RecalculateBounds()
+        {
+            if (vertices.Length == 0)
+            {
+                bounds = default;
+                return;
+            }
+            Vector3 min = vertices.Aggregate(Vector3.Min);
+            Vector3 max = vertices.Aggregate(Vector3.Max);
+            bounds = new Bounds((min + max) / 2f, max - min);
+        }
+    }
+
+    public sealed class MeshFilter : Component
+    {
+        public Mesh sharedMesh { get; set; }
+
+        /// <summary>The filter's own mesh: a copy of the shared one on first use, as in Unity.</summary>
+        public Mesh mesh
+        {
+            get
+            {
+                if (sharedMesh != null && !ownMesh)
+                {
+                    sharedMesh = new Mesh { name = sharedMesh.name + " Instance", vertices = sharedMesh.vertices.ToArray(), triangles = sharedMesh.triangles.ToArray(), bounds = sharedMesh.bounds };
+                    ownMesh = true;
+                }
+                return sharedMesh;
+            }
+            set
+            {
+                sharedMesh = value;
+                ownMesh = true;
+            }
+        }
+
+        private bool ownMesh;
+    }
+
+    /// <summary>An axis-aligned box by centre and size.</summary>
+    [Serializable]
+    public struct Bounds
+    {
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            this.center = center;
+            this.size = size;
+        }
+
+        public Vector3 center { get; set; }
+
+        public Vector3 size { get; set; }
+
+        public Vector3 extents => size / 2f;
+
+        public Vector3 min => center - extents;
+
+        public Vector3 max => center + extents;
+
+        public bool Contains(Vector3 point) => point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y && point.z >= min.z && point.z <= max.z;
+    }
+
+    public class Renderer : Component
+    {
+        private bool enabledValue = true;
+        private Material[] sharedMaterialsValue = new Material[0];
+        private bool ownMaterials;
+        private MaterialPropertyBlock propertyBlock;
+
+        public bool enabled
+        {
+            get => enabledValue;
+            set => enabledValue = value;
+        }
+
+        public bool isVisible => enabledValue && gameObject != null && gameObject.activeInHierarchy;
+
+        public int sortingOrder { get; set; }
+
+        public int sortingLayerID { get; set; }
+
+        public string sortingLayerName { get; set; } = "Default";
+
+        public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
+
+        public bool receiveShadows { get; set; } = true;
+
+        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
+
+        public Material sharedMaterial
+        {
+            get => sharedMaterialsValue.Length > 0 ? sharedMaterialsValue[0] : null;
+            set
+            {
+                if (sharedMaterialsValue.Length == 0)
+                {
+                    sharedMaterialsValue = new Material[1];
+                }
+                sharedMaterialsValue[0] = value;
+            }
+        }
+
+        public Material[] sharedMaterials
+        {
+            get => (Material[])sharedMaterialsValue.Clone();
+            set
+            {
+                sharedMaterialsValue = (Material[])(value ?? new Material[0]).Clone();
+                ownMaterials = false;
+            }
+        }
+
+        /// <summary>The renderer's own materials: copies of the shared ones made on first use, as in Unity.</summary>
+        public Material material
+        {
+            get => materials.FirstOrDefault();
+            set => sharedMaterial = value;
+        }
+
+        public Material[] materials
+        {
+            get
+            {
+                if (!ownMaterials)
+                {
+                    sharedMaterialsValue = sharedMaterialsValue.Select(m => m != null ? new Material(m) { name = m.name + " (Instance)" } : null).ToArray();
+                    ownMaterials = true;
+                }
+                return (Material[])sharedMaterialsValue.Clone();
+            }
+            set
+            {
+                sharedMaterialsValue = (Material[])(value ?? new Material[0]).Clone();
+                ownMaterials = true;
+            }
+        }
+
+        public void GetSharedMaterials(List<Material> m)
+        {
+            m.Clear();
+            m.AddRange(sharedMaterialsValue);
+        }
+
+        public void SetPropertyBlock(MaterialPropertyBlock properties) => propertyBlock = properties == null ? null : properties.CopyTo(new MaterialPropertyBlock());
+
+        public void GetPropertyBlock(MaterialPropertyBlock dest)
+        {
+            if (propertyBlock != null)
+            {
+                propertyBlock.CopyTo(dest);
+            }
+            else
+            {
+                dest.Clear();
+            }
+        }
+
+        public bool HasPropertyBlock() => propertyBlock != null;
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+        public Mesh sharedMesh { get; set; }
+
+        public Transform rootBone { get; set; }
+
+        public Transform[] bones { get; set; } = new Transform[0];
+    }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+
+        public Color color { get; set; } = Color.white;
+
+        public bool flipX { get; set; }
+
+        public bool flipY { get; set; }
+
+        public Vector2 size { get; set; } = Vector2.one;
+    }
+
+    public sealed class LineRenderer : Renderer
+    {
+        private Vector3[] points = new Vector3[0];
+
+        public int positionCount
+        {
+            get => points.Length;
+            set => Array.Resize(ref points, Math.Max(0, value));
+        }
+
+        public bool useWorldSpace { get; set; } = true;
+
+        public float startWidth { get; set; } = 1f;
+
+        public float endWidth { get; set; } = 1f;
+
+        public float widthMultiplier { get; set; } = 1f;
+
+        public Color startColor { get; set; } = Color.white;
+
+        public Color endColor { get; set; } = Color.white;
+
+        public void SetPosition(int index, Vector3 position) => points[index] = position;
+
+        public Vector3 GetPosition(int index) => points[index];
+
+        public void SetPositions(Vector3[] positions)
+        {
+            points = positions.ToArray();
+        }
+
+        public int GetPositions(Vector3[] positions)
+        {
+            int n = Math.Min(positions.Length, points.Length);
+            Array.Copy(points, positions, n);
+            return n;
+        }
+    }
+
+    public sealed class TrailRenderer : Renderer
+    {
+        public float time { get; set; } = 5f;
+
+        public bool emitting { get; set; } = true;
+
+        public float startWidth { get; set; } = 1f;
+
+        public float endWidth { get; set; } = 1f;
+
+        public void Clear()
+        {
+        }
+    }
+
+    public enum LightShadows
+    {
+        None,
+        Hard,
+        Soft
+    }
+
+    public enum LightType
+    {
+        Spot,
+        Directional,
+        Point
+    }
+
+    public sealed class Light : Behaviour
+    {
+        public LightType type { get; set; } = LightType.Point;
+
+        public Color color { get; set; } = Color.white;
+
+        public float intensity { get; set; } = 1f;
+
+        public float range { get; set; } = 10f;
+
+        public float spotAngle { get; set; } = 30f;
+
+        public LightShadows shadows { get; set; } = LightShadows.None;
+
+        public float shadowStrength { get; set; } = 1f;
+    }
+
+    /// <summary>The scene's ambient light and fog.</summary>
+    public static class RenderSettings
+    {
+        public static Color ambientSkyColor { get; set; } = new Color(0.212f, 0.227f, 0.259f);
+
+        public static Color ambientEquatorColor { get; set; } = new Color(0.114f, 0.125f, 0.133f);
+
+        public static Color ambientGroundColor { get; set; } = new Color(0.047f, 0.043f, 0.035f);
+
+        public static bool fog { get; set; }
+
+        public static Color fogColor { get; set; } = Color.gray;
+
+        public static float fogStartDistance { get; set; }
+
+        public static float fogEndDistance { get; set; } = 300f;
+    }
+
+    /// <summary>Immediate drawing: nothing is drawn.</summary>
+    public static class GL
+    {
+        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor)
+        {
+        }
+    }
+
+    /// <summary>Editor drawing: nothing is drawn; the colour is kept.</summary>
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+
+        public static void DrawLine(Vector3 from, Vector3 to)
+        {
+        }
+    }
+
+    public static class ColorUtility
+    {
+        public static string ToHtmlStringRGB(Color color)
+        {
+            Color32 c = color;
+            return c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2");
+        }
+
+        public static string ToHtmlStringRGBA(Color color)
+        {
+            Color32 c = color;
+            return ToHtmlStringRGB(color) + c.a.ToString("X2");
+        }
+
+        public static bool TryParseHtmlString(string htmlString, out Color color)
+        {
+            color = Color.black;
+            if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#')
+            {
+                return false;
+            }
+            string hex = htmlString.Substring(1);
+            if (hex.Length == 3 || hex.Length == 4)
+            {
+                hex = string.Concat(hex.Select(ch => new string(ch, 2)));
+            }
+            if ((hex.Length != 6 && hex.Length != 8) || !uint.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out uint v))
+            {
+                return false;
+            }
+            if (hex.Length == 6)
+            {
+                v = (v << 8) | 0xFF;
+            }
+            color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
+            return true;
+        }
+    }
+}

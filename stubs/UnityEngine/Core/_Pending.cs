@@ -1,0 +1,11 @@
+// Stand-in (pending): a minimal declaration of a name that another helper owns, until a merge brings the real one.
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode
+    {
+        Off,
+        On,
+        TwoSided,
+        ShadowsOnly
+    }
+}
