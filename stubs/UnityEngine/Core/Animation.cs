@@ -187,8 +187,6 @@ namespace UnityEngine
 
         public AnimatorControllerParameter[] parameters => controller != null ? controller.Parameters.ToArray() : new AnimatorControllerParameter[0];
 
-        public int parameterCount => parameters.Length;
-
         /// <summary>Unity's name hash: the CRC-32 of the name.</summary>
         public static int StringToHash(string name)
         {
@@ -234,10 +232,9 @@ namespace UnityEngine
 
         public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) => Play(stateHashName, layer, normalizedTimeOffset);
 
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f)
+        /// <summary>Leaves playback mode (recording is an editor feature): nothing to do here.</summary>
+        public void StopPlayback()
         {
-            GoTo(stateName, StringToHash(stateName), 0f);
-            stateTime = fixedTimeOffset;
         }
 
         /// <summary>Advances the current state by the time (scaled by speed).</summary>
@@ -281,8 +278,6 @@ namespace UnityEngine
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
 
         public bool IsInTransition(int layerIndex) => false;
-
-        public bool HasState(int layerIndex, int stateID) => controller != null && controller.animationClips.Any(c => c != null && StringToHash(c.name) == stateID);
 
         /// <summary>Called by the frame loop once a frame.</summary>
         internal void StepFrame(float deltaTime)
@@ -379,8 +374,6 @@ namespace UnityEngine
 
         public int length => m_Keys.Length;
 
-        public Keyframe this[int index] => m_Keys[index];
-
         public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
 
         public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
@@ -393,18 +386,6 @@ namespace UnityEngine
             }
             float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
-        public int AddKey(Keyframe key)
-        {
-            if (m_Keys.Any(k => k.time == key.time))
-            {
-                return -1;
-            }
-            keys = m_Keys.Append(key).ToArray();
-            return Array.FindIndex(m_Keys, k => k.time == key.time);
         }
 
         public float Evaluate(float time)

@@ -19,8 +19,6 @@ namespace UnityEngine
 
         public static bool isPlaying => true;
 
-        public static bool isFocused => true;
-
         public static bool runInBackground { get; set; } = true;
 
         public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
@@ -30,8 +28,6 @@ namespace UnityEngine
         public static string companyName => "DefaultCompany";
 
         public static string version => "1.0";
-
-        public static string unityVersion => "6000.0.0f1";
 
         public static int targetFrameRate { get; set; } = -1;
 
@@ -61,8 +57,6 @@ namespace UnityEngine
 
         /// <summary>The player's data folder: "product_Data" beside the program.</summary>
         public static string dataPath => Path.Combine(AppContext.BaseDirectory, productName + "_Data");
-
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
 
         /// <summary>The URLs the game asked to open, in order (nothing is opened).</summary>
         public static System.Collections.Generic.List<string> OpenedURLs { get; } = new System.Collections.Generic.List<string>();
@@ -161,8 +155,6 @@ namespace UnityEngine
 
         public static int height { get; private set; } = 1080;
 
-        public static float dpi => 96f;
-
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
 
         public static bool fullScreen
@@ -214,15 +206,9 @@ namespace UnityEngine
     {
         public static Display main { get; } = new Display();
 
-        public static Display[] displays => new[] { main };
-
         public int systemWidth => 1920;
 
         public int systemHeight => 1080;
-
-        public int renderingWidth => Screen.width;
-
-        public int renderingHeight => Screen.height;
     }
 
     public static class Cursor

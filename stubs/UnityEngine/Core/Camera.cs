@@ -30,10 +30,6 @@ namespace UnityEngine
 
         public float fieldOfView { get; set; } = 60f;
 
-        public float nearClipPlane { get; set; } = 0.3f;
-
-        public float farClipPlane { get; set; } = 1000f;
-
         /// <summary>The part of the screen (0..1) that the camera draws to.</summary>
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
@@ -44,8 +40,6 @@ namespace UnityEngine
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-
-        public float depth { get; set; }
 
         public bool allowHDR { get; set; } = true;
 
@@ -64,10 +58,6 @@ namespace UnityEngine
                 return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h);
             }
         }
-
-        public int pixelWidth => (int)pixelRect.width;
-
-        public int pixelHeight => (int)pixelRect.height;
 
         public float aspect => pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f;
 

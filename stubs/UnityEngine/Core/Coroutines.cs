@@ -1,6 +1,7 @@
 // Stand-in for Unity's coroutine handles and yield instructions; the frame loop (EngineHost) resumes them.
 using System;
 using System.Collections;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -143,6 +144,60 @@ namespace UnityEngine
             progress = 1f;
             isDone = true;
             completedHandlers?.Invoke(this);
+        }
+    }
+
+    /// <summary>An await-able wait on the frame loop: the code after the await runs in a later frame, on the loop.</summary>
+    public class Awaitable
+    {
+        internal float resumeTime;
+        internal bool done;
+        private Action continuation;
+
+        /// <summary>Resumes once the game time has advanced by the seconds.</summary>
+        public static Awaitable WaitForSecondsAsync(float seconds)
+        {
+            Awaitable a = new Awaitable { resumeTime = Time.time + seconds };
+            EngineHost.AddAwaitable(a);
+            return a;
+        }
+
+        internal void Finish()
+        {
+            done = true;
+            Action c = continuation;
+            continuation = null;
+            c?.Invoke();
+        }
+
+        public Awaiter GetAwaiter() => new Awaiter(this);
+
+        public readonly struct Awaiter : INotifyCompletion
+        {
+            private readonly Awaitable awaitable;
+
+            internal Awaiter(Awaitable awaitable)
+            {
+                this.awaitable = awaitable;
+            }
+
+            public bool IsCompleted => awaitable.done;
+
+            public void OnCompleted(Action continuation)
+            {
+                if (awaitable.done)
+                {
+                    continuation();
+                }
+                else
+                {
+                    awaitable.continuation += continuation;
+                }
+            }
+
+            public void GetResult()
+            {
+            }
         }
     }
 }

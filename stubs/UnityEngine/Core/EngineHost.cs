@@ -25,6 +25,7 @@ namespace UnityEngine
         private static readonly HashSet<Component> pendingAwakeSet = new HashSet<Component>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
+        private static readonly List<Awaitable> awaitables = new List<Awaitable>();
         private static readonly List<(Object target, float time)> destroyQueue = new List<(Object, float)>();
         private static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         private static readonly List<string> sceneOrder = new List<string>();
@@ -168,6 +169,7 @@ namespace UnityEngine
             }
             Scene previous = SceneForNewObjects;
             SceneForNewObjects = scene;
+            System.Threading.SynchronizationContext previousContext = EngineSynchronizationContext.Instance.Enter();
             BeginLoad();
             try
             {
@@ -177,6 +179,7 @@ namespace UnityEngine
             {
                 SceneForNewObjects = ActiveScene.IsValid() ? ActiveScene : previous;
                 EndLoad();
+                EngineSynchronizationContext.Exit(previousContext);
             }
             SceneLoaded?.Invoke(scene, additive);
             return scene;
@@ -208,6 +211,19 @@ namespace UnityEngine
         /// <summary>Runs one frame: Start, FixedUpdate, Update, invokes, coroutines, LateUpdate, end of frame, destruction.</summary>
         public static void Frame()
         {
+            System.Threading.SynchronizationContext previous = EngineSynchronizationContext.Instance.Enter();
+            try
+            {
+                RunFrame();
+            }
+            finally
+            {
+                EngineSynchronizationContext.Exit(previous);
+            }
+        }
+
+        private static void RunFrame()
+        {
             Time.unscaledDeltaTime = FrameTime;
             Time.unscaledTime += FrameTime;
             Time.time += Time.deltaTime;
@@ -225,6 +241,8 @@ namespace UnityEngine
             }
             RunInvokes();
             RunCoroutines(false);
+            RunAwaitables();
+            EngineSynchronizationContext.Instance.RunPosted();
             StepAnimation(Time.deltaTime);
             foreach (MonoBehaviour mb in UpdatableBehaviours())
             {
@@ -281,6 +299,8 @@ namespace UnityEngine
             pendingAwakeSet.Clear();
             coroutines.Clear();
             invokes.Clear();
+            awaitables.Clear();
+            EngineSynchronizationContext.Instance.Clear();
             destroyQueue.Clear();
             sceneBuilders.Clear();
             sceneOrder.Clear();
@@ -718,6 +738,32 @@ namespace UnityEngine
                     co.waitingOn = child;
                     Step(child);
                     break;
+            }
+        }
+
+        internal static void ReportException(Exception e)
+        {
+            ExceptionCount++;
+            Debug.LogException(e);
+        }
+
+        // ----- awaitables -----
+
+        internal static void AddAwaitable(Awaitable a) => awaitables.Add(a);
+
+        private static void RunAwaitables()
+        {
+            foreach (Awaitable a in awaitables.Where(a => a.resumeTime <= Time.time + 1e-6f).ToArray())
+            {
+                awaitables.Remove(a);
+                try
+                {
+                    a.Finish();
+                }
+                catch (Exception e)
+                {
+                    ReportException(e);
+                }
             }
         }
 

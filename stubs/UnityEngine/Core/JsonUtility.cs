@@ -90,7 +90,7 @@ namespace UnityEngine
 
             private static bool IsSerialized(FieldInfo f)
             {
-                if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized || f.IsLiteral)
+                if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
                 {
                     return false;
                 }
@@ -123,7 +123,7 @@ namespace UnityEngine
                 {
                     return true;
                 }
-                return !type.IsAbstract && !type.IsGenericTypeDefinition && type.IsSerializable;
+                return !type.IsAbstract && !type.IsGenericTypeDefinition && type.IsDefined(typeof(SerializableAttribute), false);
             }
         }
     }

@@ -17,10 +17,6 @@ namespace UnityEngine
 
         public bool isPlaying => emitting;
 
-        public bool isEmitting => emitting;
-
-        public bool isStopped => !emitting && particlesLeft <= 0f;
-
         public MainModule main => new MainModule(this);
 
         public bool IsAlive() => IsAlive(true);

@@ -17,8 +17,6 @@ namespace UnityEngine
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
-
-        public float edgeRadius { get; set; }
     }
 
     public sealed class CircleCollider2D : Collider2D

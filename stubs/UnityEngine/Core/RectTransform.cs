@@ -13,14 +13,6 @@ namespace UnityEngine
             Vertical
         }
 
-        public enum Edge
-        {
-            Left,
-            Right,
-            Top,
-            Bottom
-        }
-
         private Vector2 anchorMinValue = new Vector2(0.5f, 0.5f);
         private Vector2 anchorMaxValue = new Vector2(0.5f, 0.5f);
         private Vector2 pivotValue = new Vector2(0.5f, 0.5f);
@@ -178,30 +170,6 @@ namespace UnityEngine
             Vector2 delta = sizeDeltaValue;
             delta[i] = size - parentSize * (anchorMaxValue[i] - anchorMinValue[i]);
             sizeDeltaValue = delta;
-        }
-
-        /// <summary>Anchors the rectangle to one edge of the parent at an inset, with the given size along that axis.</summary>
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
-            float anchor = end ? 1f : 0f;
-            Vector2 min = anchorMinValue;
-            Vector2 max = anchorMaxValue;
-            min[axis] = anchor;
-            max[axis] = anchor;
-            anchorMinValue = min;
-            anchorMaxValue = max;
-            Vector2 delta = sizeDeltaValue;
-            delta[axis] = size;
-            sizeDeltaValue = delta;
-            Vector2 pos = anchoredPositionValue;
-            pos[axis] = end ? -inset - size * (1f - pivotValue[axis]) : inset + size * pivotValue[axis];
-            anchoredPositionValue = pos;
-        }
-
-        public void ForceUpdateRectTransforms()
-        {
         }
     }
 }

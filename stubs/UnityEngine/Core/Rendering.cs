@@ -11,50 +11,14 @@ namespace UnityEngine
         public virtual int width { get; set; }
 
         public virtual int height { get; set; }
-
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-
-        public TextureWrapMode wrapMode { get; set; }
-    }
-
-    public enum FilterMode
-    {
-        Point,
-        Bilinear,
-        Trilinear
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat,
-        Clamp,
-        Mirror,
-        MirrorOnce
     }
 
     public sealed class Texture2D : Texture
     {
-        private Color[] pixels;
-
         public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
-            pixels = new Color[width * height];
-        }
-
-        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < width && y < height)
-            {
-                pixels[y * width + x] = color;
-            }
-        }
-
-        public void Apply()
-        {
         }
     }
 
@@ -71,14 +35,6 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
 
         public int depth { get; set; }
-
-        public bool IsCreated() => created;
-
-        private bool created;
-
-        public bool Create() => created = true;
-
-        public void Release() => created = false;
     }
 
     /// <summary>A picture's rectangle in a texture.</summary>
@@ -92,8 +48,6 @@ namespace UnityEngine
         public Vector2 pivot { get; private set; }
 
         public float pixelsPerUnit { get; private set; } = 100f;
-
-        public Bounds bounds => new Bounds(new Vector3((rect.width / 2f - pivot.x) / pixelsPerUnit, (rect.height / 2f - pivot.y) / pixelsPerUnit, 0f), new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f));
 
         /// <summary>A sprite over a texture's rectangle; the pivot is given relative to the rectangle (0..1).</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
@@ -175,7 +129,6 @@ namespace UnityEngine
     public class Material : Object
     {
         private static readonly int ColorId = Shader.PropertyToID("_Color");
-        private static readonly int MainTexId = Shader.PropertyToID("_MainTex");
 
         private ShaderValues values = new ShaderValues();
         private readonly HashSet<string> keywords = new HashSet<string>();
@@ -193,33 +146,14 @@ namespace UnityEngine
             name = source.name;
             values = source.values.Copy();
             keywords.UnionWith(source.keywords);
-            renderQueue = source.renderQueue;
         }
 
         public Shader shader { get; set; }
-
-        public int renderQueue { get; set; } = -1;
 
         public Color color
         {
             get => GetColor(ColorId);
             set => SetColor(ColorId, value);
-        }
-
-        public Texture mainTexture
-        {
-            get => GetTexture(MainTexId);
-            set => SetTexture(MainTexId, value);
-        }
-
-        public string[] shaderKeywords
-        {
-            get => keywords.ToArray();
-            set
-            {
-                keywords.Clear();
-                keywords.UnionWith(value ?? new string[0]);
-            }
         }
 
         public bool HasProperty(string name) => values.Has(Shader.PropertyToID(name));
@@ -230,11 +164,6 @@ namespace UnityEngine
         public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
         public float GetFloat(int nameID) => values.Get(nameID, 0f);
 
-        public void SetInt(string name, int value) => SetFloat(name, value);
-        public void SetInt(int nameID, int value) => SetFloat(nameID, value);
-        public int GetInt(string name) => (int)GetFloat(name);
-        public int GetInt(int nameID) => (int)GetFloat(nameID);
-
         public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
         public void SetColor(int nameID, Color value) => values.Set(nameID, value);
         public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
@@ -243,7 +172,7 @@ namespace UnityEngine
         public void SetVector(string name, Vector4 value) => SetVector(Shader.PropertyToID(name), value);
         public void SetVector(int nameID, Vector4 value) => values.Set(nameID, value);
         public Vector4 GetVector(string name) => GetVector(Shader.PropertyToID(name));
-        public Vector4 GetVector(int nameID) => values.Get(nameID, Vector4.zero);
+        public Vector4 GetVector(int nameID) => values.Get(nameID, default(Vector4));
 
         public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
         public void SetTexture(int nameID, Texture value) => values.Set(nameID, value);
@@ -259,8 +188,6 @@ namespace UnityEngine
     public sealed class MaterialPropertyBlock
     {
         private ShaderValues values = new ShaderValues();
-
-        public bool isEmpty => values.values.Count == 0;
 
         public void Clear() => values.values.Clear();
 
@@ -285,8 +212,6 @@ namespace UnityEngine
 
         public void SetVector(string name, Vector4 value) => SetVector(Shader.PropertyToID(name), value);
         public void SetVector(int nameID, Vector4 value) => values.Set(nameID, value);
-        public Vector4 GetVector(string name) => GetVector(Shader.PropertyToID(name));
-        public Vector4 GetVector(int nameID) => values.Get(nameID, Vector4.zero);
 
         public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
         public void SetTexture(int nameID, Texture value) => values.Set(nameID, value);
@@ -298,74 +223,55 @@ namespace UnityEngine
 
         public int[] triangles { get; set; } = new int[0];
 
-        public Bounds bounds { get; set; }
-
         public void Clear()
         {
             vertices = new Vector3[0];
             triangles = new int[0];
         }
 
-        public void RecalculateBounds()
+        /// <summary>Normals and tangents are for drawing, which doesn't happen here.</summary>
+        public void RecalculateNormals()
         {
-            if (vertices.Length == 0)
-            {
-                bounds = default;
-                return;
-            }
-            Vector3 min = vertices.Aggregate(Vector3.Min);
-            Vector3 max = vertices.Aggregate(Vector3.Max);
-            bounds = new Bounds((min + max) / 2f, max - min);
+        }
+
+        public void RecalculateTangents()
+        {
         }
     }
 
     public sealed class MeshFilter : Component
     {
-        public Mesh sharedMesh { get; set; }
+        private Mesh meshValue;
+        private bool ownMesh;
 
-        /// <summary>The filter's own mesh: a copy of the shared one on first use, as in Unity.</summary>
+        public Mesh sharedMesh
+        {
+            get => meshValue;
+            set
+            {
+                meshValue = value;
+                ownMesh = false;
+            }
+        }
+
+        /// <summary>The filter's own mesh: a copy of the shared one (or a new empty one) on first use, as in Unity.</summary>
         public Mesh mesh
         {
             get
             {
-                if (sharedMesh != null && !ownMesh)
+                if (!ownMesh || meshValue == null)
                 {
-                    sharedMesh = new Mesh { name = sharedMesh.name + " Instance", vertices = sharedMesh.vertices.ToArray(), triangles = sharedMesh.triangles.ToArray(), bounds = sharedMesh.bounds };
+                    meshValue = meshValue == null ? new Mesh() : new Mesh { name = meshValue.name + " Instance", vertices = meshValue.vertices.ToArray(), triangles = meshValue.triangles.ToArray() };
                     ownMesh = true;
                 }
-                return sharedMesh;
+                return meshValue;
             }
             set
             {
-                sharedMesh = value;
+                meshValue = value;
                 ownMesh = true;
             }
         }
-
-        private bool ownMesh;
-    }
-
-    /// <summary>An axis-aligned box by centre and size.</summary>
-    [Serializable]
-    public struct Bounds
-    {
-        public Bounds(Vector3 center, Vector3 size)
-        {
-            this.center = center;
-            this.size = size;
-        }
-
-        public Vector3 center { get; set; }
-
-        public Vector3 size { get; set; }
-
-        public Vector3 extents => size / 2f;
-
-        public Vector3 min => center - extents;
-
-        public Vector3 max => center + extents;
-
-        public bool Contains(Vector3 point) => point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y && point.z >= min.z && point.z <= max.z;
     }
 
     public class Renderer : Component
@@ -381,19 +287,7 @@ namespace UnityEngine
             set => enabledValue = value;
         }
 
-        public bool isVisible => enabledValue && gameObject != null && gameObject.activeInHierarchy;
-
-        public int sortingOrder { get; set; }
-
-        public int sortingLayerID { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
-
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
-
-        public bool receiveShadows { get; set; } = true;
-
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
         public Material sharedMaterial
         {
@@ -443,12 +337,6 @@ namespace UnityEngine
             }
         }
 
-        public void GetSharedMaterials(List<Material> m)
-        {
-            m.Clear();
-            m.AddRange(sharedMaterialsValue);
-        }
-
         public void SetPropertyBlock(MaterialPropertyBlock properties) => propertyBlock = properties == null ? null : properties.CopyTo(new MaterialPropertyBlock());
 
         public void GetPropertyBlock(MaterialPropertyBlock dest)
@@ -462,8 +350,6 @@ namespace UnityEngine
                 dest.Clear();
             }
         }
-
-        public bool HasPropertyBlock() => propertyBlock != null;
     }
 
     public class MeshRenderer : Renderer
@@ -474,9 +360,21 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
 
-        public Transform rootBone { get; set; }
+        private readonly Dictionary<int, float> blendShapeWeights = new Dictionary<int, float>();
 
-        public Transform[] bones { get; set; } = new Transform[0];
+        public void SetBlendShapeWeight(int index, float value) => blendShapeWeights[index] = value;
+
+        public float GetBlendShapeWeight(int index) => blendShapeWeights.TryGetValue(index, out float w) ? w : 0f;
+
+        /// <summary>A snapshot of the shared mesh as posed (no skinning here: the rest pose), scaled as the renderer when asked.</summary>
+        public void BakeMesh(Mesh mesh, bool useScale)
+        {
+            Vector3 scale = useScale ? transform.lossyScale : Vector3.one;
+            mesh.vertices = (sharedMesh?.vertices ?? new Vector3[0]).Select(v => Vector3.Scale(v, scale)).ToArray();
+            mesh.triangles = (sharedMesh?.triangles ?? new int[0]).ToArray();
+        }
+
+        public void BakeMesh(Mesh mesh) => BakeMesh(mesh, false);
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -484,12 +382,6 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
 
         public Color color { get; set; } = Color.white;
-
-        public bool flipX { get; set; }
-
-        public bool flipY { get; set; }
-
-        public Vector2 size { get; set; } = Vector2.one;
     }
 
     public sealed class LineRenderer : Renderer
@@ -502,48 +394,14 @@ namespace UnityEngine
             set => Array.Resize(ref points, Math.Max(0, value));
         }
 
-        public bool useWorldSpace { get; set; } = true;
-
-        public float startWidth { get; set; } = 1f;
-
-        public float endWidth { get; set; } = 1f;
-
-        public float widthMultiplier { get; set; } = 1f;
-
-        public Color startColor { get; set; } = Color.white;
-
-        public Color endColor { get; set; } = Color.white;
-
         public void SetPosition(int index, Vector3 position) => points[index] = position;
 
         public Vector3 GetPosition(int index) => points[index];
-
-        public void SetPositions(Vector3[] positions)
-        {
-            points = positions.ToArray();
-        }
-
-        public int GetPositions(Vector3[] positions)
-        {
-            int n = Math.Min(positions.Length, points.Length);
-            Array.Copy(points, positions, n);
-            return n;
-        }
     }
 
     public sealed class TrailRenderer : Renderer
     {
-        public float time { get; set; } = 5f;
-
         public bool emitting { get; set; } = true;
-
-        public float startWidth { get; set; } = 1f;
-
-        public float endWidth { get; set; } = 1f;
-
-        public void Clear()
-        {
-        }
     }
 
     public enum LightShadows
@@ -553,28 +411,13 @@ namespace UnityEngine
         Soft
     }
 
-    public enum LightType
-    {
-        Spot,
-        Directional,
-        Point
-    }
-
     public sealed class Light : Behaviour
     {
-        public LightType type { get; set; } = LightType.Point;
-
         public Color color { get; set; } = Color.white;
 
         public float intensity { get; set; } = 1f;
 
-        public float range { get; set; } = 10f;
-
-        public float spotAngle { get; set; } = 30f;
-
         public LightShadows shadows { get; set; } = LightShadows.None;
-
-        public float shadowStrength { get; set; } = 1f;
     }
 
     /// <summary>The scene's ambient light and fog.</summary>
@@ -593,6 +436,12 @@ namespace UnityEngine
         public static float fogStartDistance { get; set; }
 
         public static float fogEndDistance { get; set; } = 300f;
+    }
+
+    public static class GUIUtility
+    {
+        /// <summary>The clipboard: kept in memory.</summary>
+        public static string systemCopyBuffer { get; set; } = "";
     }
 
     /// <summary>Immediate drawing: nothing is drawn.</summary>
@@ -619,36 +468,6 @@ namespace UnityEngine
         {
             Color32 c = color;
             return c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2");
-        }
-
-        public static string ToHtmlStringRGBA(Color color)
-        {
-            Color32 c = color;
-            return ToHtmlStringRGB(color) + c.a.ToString("X2");
-        }
-
-        public static bool TryParseHtmlString(string htmlString, out Color color)
-        {
-            color = Color.black;
-            if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#')
-            {
-                return false;
-            }
-            string hex = htmlString.Substring(1);
-            if (hex.Length == 3 || hex.Length == 4)
-            {
-                hex = string.Concat(hex.Select(ch => new string(ch, 2)));
-            }
-            if ((hex.Length != 6 && hex.Length != 8) || !uint.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out uint v))
-            {
-                return false;
-            }
-            if (hex.Length == 6)
-            {
-                v = (v << 8) | 0xFF;
-            }
-            color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
-            return true;
         }
     }
 }

@@ -70,10 +70,6 @@ namespace UnityEngine
             return op;
         }
 
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
         /// <summary>A key without extension, with "/" separators, and from the part after the last "Resources/".</summary>
         private static string Normalize(string path)
         {
@@ -191,8 +187,6 @@ namespace UnityEngine
         }
 
         public byte[] bytes => (byte[])data.Clone();
-
-        public long dataSize => data.Length;
 
         public override string ToString() => text;
     }
