@@ -138,7 +138,7 @@ namespace UnityEngine
                 bool engine = IsEngineType(t);
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || !(engine ? !f.IsNotSerialized || f.FieldType.IsValueType : IsSerialized(f)))
+                    if (f.IsInitOnly || f.IsLiteral || !(engine ? !f.IsDefined(typeof(NonSerializedAttribute), false) || f.FieldType.IsValueType : IsSerialized(f)))
                     {
                         continue;
                     }
@@ -153,7 +153,7 @@ namespace UnityEngine
 
         private static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsNotSerialized || f.IsStatic)
+            if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsStatic)
             {
                 return false;
             }
@@ -186,7 +186,7 @@ namespace UnityEngine
             {
                 return true;
             }
-            return type.IsClass && type.IsSerializable && !type.IsAbstract && !typeof(IDictionary).IsAssignableFrom(type);
+            return type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && !typeof(IDictionary).IsAssignableFrom(type);
         }
 
         private static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
@@ -239,7 +239,7 @@ namespace UnityEngine
                 CopyAllFields(value, boxed, map, depth + 1);
                 return boxed;
             }
-            if (!type.IsSerializable)
+            if (!type.IsDefined(typeof(SerializableAttribute), false))
             {
                 return value;
             }
