@@ -341,7 +341,8 @@ namespace UnityEngine
 
         // ----- lifecycle -----
 
-        /// <summary>Defers Awake/OnEnable of the objects created until the matching EndLoad (scene build, Instantiate).</summary>
+        /// <summary>Defers Awake/OnEnable of the objects created until the matching EndLoad (scene build, Instantiate),
+        /// which calls them in execution order, then creation order.</summary>
         internal static void BeginLoad() => loadingDepth++;
 
         internal static void EndLoad()
@@ -359,7 +360,7 @@ namespace UnityEngine
                 {
                     pendingAwakeSet.Remove(c);
                 }
-                foreach (Component c in batch)
+                foreach (Component c in batch.OrderBy(c => ExecutionOrder(c.GetType())))
                 {
                     if (!c.destroyed && c.gameObject.activeInHierarchy)
                     {
