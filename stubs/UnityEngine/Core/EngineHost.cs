@@ -25,6 +25,7 @@ namespace UnityEngine
         private static readonly HashSet<Component> pendingAwakeSet = new HashSet<Component>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
+        private static readonly List<Awaitable> awaitables = new List<Awaitable>();
         private static readonly List<(Object target, float time)> destroyQueue = new List<(Object, float)>();
         private static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         private static readonly List<string> sceneOrder = new List<string>();
@@ -168,6 +169,7 @@ namespace UnityEngine
             }
             Scene previous = SceneForNewObjects;
             SceneForNewObjects = scene;
+            System.Threading.SynchronizationContext previousContext = EngineSynchronizationContext.Instance.Enter();
             BeginLoad();
             try
             {
@@ -177,6 +179,7 @@ namespace UnityEngine
             {
                 SceneForNewObjects = ActiveScene.IsValid() ? ActiveScene : previous;
                 EndLoad();
+                EngineSynchronizationContext.Exit(previousContext);
             }
             SceneLoaded?.Invoke(scene, additive);
             return scene;
@@ -208,6 +211,19 @@ namespace UnityEngine
         /// <summary>Runs one frame: Start, FixedUpdate, Update, invokes, coroutines, LateUpdate, end of frame, destruction.</summary>
         public static void Frame()
         {
+            System.Threading.SynchronizationContext previous = EngineSynchronizationContext.Instance.Enter();
+            try
+            {
+                RunFrame();
+            }
+            finally
+            {
+                EngineSynchronizationContext.Exit(previous);
+            }
+        }
+
+        private static void RunFrame()
+        {
             Time.unscaledDeltaTime = FrameTime;
             Time.unscaledTime += FrameTime;
             Time.time += Time.deltaTime;
@@ -225,6 +241,9 @@ namespace UnityEngine
             }
             RunInvokes();
             RunCoroutines(false);
+            RunAwaitables();
+            EngineSynchronizationContext.Instance.RunPosted();
+            StepAnimation(Time.deltaTime);
             foreach (MonoBehaviour mb in UpdatableBehaviours())
             {
                 CallIfUpdatable(mb, "LateUpdate");
@@ -280,6 +299,8 @@ namespace UnityEngine
             pendingAwakeSet.Clear();
             coroutines.Clear();
             invokes.Clear();
+            awaitables.Clear();
+            EngineSynchronizationContext.Instance.Clear();
             destroyQueue.Clear();
             sceneBuilders.Clear();
             sceneOrder.Clear();
@@ -300,6 +321,10 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.timeScale = 1f;
             LevelLoadTime = 0f;
+            Application.Reset();
+            Screen.Reset();
+            QualitySettings.Reset();
+            Resources.Reset();
             Resetting?.Invoke();
         }
 
@@ -316,7 +341,8 @@ namespace UnityEngine
 
         // ----- lifecycle -----
 
-        /// <summary>Defers Awake/OnEnable of the objects created until the matching EndLoad (scene build, Instantiate).</summary>
+        /// <summary>Defers Awake/OnEnable of the objects created until the matching EndLoad (scene build, Instantiate),
+        /// which calls them in execution order, then creation order.</summary>
         internal static void BeginLoad() => loadingDepth++;
 
         internal static void EndLoad()
@@ -334,7 +360,7 @@ namespace UnityEngine
                 {
                     pendingAwakeSet.Remove(c);
                 }
-                foreach (Component c in batch)
+                foreach (Component c in batch.OrderBy(c => ExecutionOrder(c.GetType())))
                 {
                     if (!c.destroyed && c.gameObject.activeInHierarchy)
                     {
@@ -443,6 +469,43 @@ namespace UnityEngine
             started.Remove(c);
         }
 
+        /// <summary>Advances the animators and particle systems of active objects (after Update, before LateUpdate).</summary>
+        private static void StepAnimation(float deltaTime)
+        {
+            foreach (GameObject go in liveObjects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (c is Animator animator)
+                    {
+                        animator.StepFrame(deltaTime);
+                    }
+                    else if (c is ParticleSystem particles)
+                    {
+                        particles.StepFrame(deltaTime);
+                    }
+                }
+            }
+        }
+
+        private static readonly Dictionary<Type, int> executionOrders = new Dictionary<Type, int>();
+
+        /// <summary>A script's place in the loop from [DefaultExecutionOrder]: lower first, 0 by default.</summary>
+        private static int ExecutionOrder(Type type)
+        {
+            if (!executionOrders.TryGetValue(type, out int order))
+            {
+                order = type.GetCustomAttribute<DefaultExecutionOrder>(true)?.order ?? 0;
+                executionOrders[type] = order;
+            }
+            return order;
+        }
+
+        /// <summary>The behaviours of active objects, in execution order, then creation order.</summary>
         private static IEnumerable<MonoBehaviour> UpdatableBehaviours()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
@@ -460,7 +523,7 @@ namespace UnityEngine
                     }
                 }
             }
-            return list;
+            return list.OrderBy(mb => ExecutionOrder(mb.GetType())).ToList();
         }
 
         private static void RunStarts()
@@ -676,6 +739,32 @@ namespace UnityEngine
                     co.waitingOn = child;
                     Step(child);
                     break;
+            }
+        }
+
+        internal static void ReportException(Exception e)
+        {
+            ExceptionCount++;
+            Debug.LogException(e);
+        }
+
+        // ----- awaitables -----
+
+        internal static void AddAwaitable(Awaitable a) => awaitables.Add(a);
+
+        private static void RunAwaitables()
+        {
+            foreach (Awaitable a in awaitables.Where(a => a.resumeTime <= Time.time + 1e-6f).ToArray())
+            {
+                awaitables.Remove(a);
+                try
+                {
+                    a.Finish();
+                }
+                catch (Exception e)
+                {
+                    ReportException(e);
+                }
             }
         }
 
