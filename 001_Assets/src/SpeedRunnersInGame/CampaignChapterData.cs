@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using I2.Loc;
 using RalreVel.Projects;
 using RalreVel.TimeSystem;
-using Sirenix.OdinInspector;
 using Stellar.Campaigns;
 using UnityEngine;
 using UnityEngine.AddressableAssets;

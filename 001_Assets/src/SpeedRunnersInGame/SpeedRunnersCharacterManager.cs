@@ -1,5 +1,4 @@
 using System;
-using FMODUnity;
 using Photon.Realtime;
 using Quantum;
 using UnityEngine;

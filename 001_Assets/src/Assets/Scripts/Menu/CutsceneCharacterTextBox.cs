@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using FMODUnity;
 using Quantum;
 using UnityEngine;
 using UnityEngine.AddressableAssets;

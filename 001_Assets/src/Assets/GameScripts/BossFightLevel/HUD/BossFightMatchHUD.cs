@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FMODUnity;
 using Quantum;
 using UnityEngine;
 using UnityEngine.UI;

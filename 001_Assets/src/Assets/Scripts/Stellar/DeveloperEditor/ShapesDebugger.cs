@@ -1,4 +1,3 @@
-using Shapes;
 using Quantum;
 using UnityEngine;
 using Physics = UnityEngine.Physics;

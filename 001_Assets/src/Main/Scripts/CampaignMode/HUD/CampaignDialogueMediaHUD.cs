@@ -1,5 +1,4 @@
 using System.Collections;
-using FMODUnity;
 using Photon.Deterministic;
 using Quantum;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Hypertonic.GridPlacementSystem.Example;
 using Quantum;
 using System.Collections.Generic;
 using StellarDataSystem;
