@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FMODUnity;
 using UnityEngine;
 using UnityEngine.UI;
 using QB = Quantum.ResourceManagerStatic;
