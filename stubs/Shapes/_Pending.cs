@@ -1,11 +1,4 @@
-// Stand-ins borrowed until the unity-core (Camera) and unity-modules (Rendering) branches bring the real ones.
-namespace UnityEngine
-{
-    public class Camera : Behaviour
-    {
-    }
-}
-
+// Stand-ins borrowed until the unity-modules (Rendering) branch brings the real ones.
 namespace UnityEngine.Rendering
 {
     public enum CompareFunction
