@@ -1,5 +1,4 @@
 using BrainCloud;
-using Photon.Client;
 using Photon.Deterministic;
 using Photon.Realtime;
 using Quantum;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ExitGames.Client.Photon.StructWrapping;
 using Photon.Realtime;
 using UnityEngine;
 using UnityEngine.Localization;
