@@ -93,6 +93,7 @@ namespace Photon.Realtime
         private static readonly Dictionary<LoadBalancingClient, Peer> peers = new Dictionary<LoadBalancingClient, Peer>();
         private static readonly List<ServerRoom> rooms = new List<ServerRoom>();
         private static readonly System.Random random = new System.Random();
+        private static readonly object[] ListedKeys = { GamePropertyKey.MaxPlayers, GamePropertyKey.IsOpen, GamePropertyKey.IsVisible, GamePropertyKey.PropsListedInLobby };
 
         /// <summary>The regions that the name server offers; the first is the best when the client has no stored favourite.
         /// A client may connect to any region code: each region has rooms of its own.</summary>
@@ -585,7 +586,7 @@ namespace Photon.Realtime
                 PhotonValues.MergeStringKeys(target.Properties, properties);
             }
             BroadcastProperties(room, actorNr, properties, peer.Actor.Number);
-            if (target == null && properties.Keys.Any(k => k is byte || (k is string s && room.PropsForLobby.Contains(s))))
+            if (target == null && properties.Keys.Any(k => ListedKeys.Contains(k) || (k is string s && room.PropsForLobby.Contains(s))))
             {
                 RoomListChanged(room);
             }

@@ -27,8 +27,6 @@ namespace Photon.Realtime
 
         public Hashtable CustomProperties { get; set; } = new Hashtable();
 
-        public object TagObject;
-
         public bool IsMasterClient => RoomReference != null && ActorNumber == RoomReference.MasterClientId;
 
         /// <summary>Setting the local player's name sends it to the room; another player's name changes only here.</summary>
@@ -49,8 +47,6 @@ namespace Photon.Realtime
                 }
             }
         }
-
-        public Player Get(int id) => RoomReference?.GetPlayer(id);
 
         /// <summary>Sends the properties to the room (they are cached when the server's change event arrives);
         /// outside a room the local player keeps them at once and takes them into the next room.</summary>

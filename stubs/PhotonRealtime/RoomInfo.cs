@@ -104,20 +104,6 @@ namespace Photon.Realtime
 
     public class Room : RoomInfo
     {
-        public Room(string roomName, RoomOptions options) : base(roomName, null)
-        {
-            if (options != null)
-            {
-                isOpen = options.IsOpen;
-                isVisible = options.IsVisible;
-                maxPlayers = options.MaxPlayers;
-                playerTtl = options.PlayerTtl;
-                emptyRoomTtl = options.EmptyRoomTtl;
-                propertiesListedInLobby = options.CustomRoomPropertiesForLobby;
-                InternalCacheProperties(options.CustomRoomProperties);
-            }
-        }
-
         internal Room(string roomName, Hashtable properties, LoadBalancingClient client) : base(roomName, properties)
         {
             LoadBalancingClient = client;
@@ -224,16 +210,6 @@ namespace Photon.Realtime
             int actorNumber = findMaster && id == 0 ? masterClientId : id;
             Players.TryGetValue(actorNumber, out Player player);
             return player;
-        }
-
-        public virtual bool AddPlayer(Player player)
-        {
-            if (Players.ContainsKey(player.ActorNumber))
-            {
-                return false;
-            }
-            StorePlayer(player);
-            return true;
         }
 
         public virtual Player StorePlayer(Player player)
