@@ -1,0 +1,210 @@
+// Stand-in for TMPro.TMP_Dropdown: a list of options with the chosen index (kept within the options), shown in the
+// caption; onValueChanged when the value changes. The list itself is not shown.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public class TMP_Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    {
+        [Serializable]
+        public class OptionData
+        {
+            [SerializeField]
+            private string m_Text;
+
+            [SerializeField]
+            private Sprite m_Image;
+
+            public OptionData()
+            {
+            }
+
+            public OptionData(string text)
+            {
+                m_Text = text;
+            }
+
+            public OptionData(Sprite image)
+            {
+                m_Image = image;
+            }
+
+            public OptionData(string text, Sprite image)
+            {
+                m_Text = text;
+                m_Image = image;
+            }
+
+            public string text
+            {
+                get => m_Text;
+                set => m_Text = value;
+            }
+
+            public Sprite image
+            {
+                get => m_Image;
+                set => m_Image = value;
+            }
+        }
+
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        [SerializeField]
+        private TMP_Text m_CaptionText;
+
+        [SerializeField]
+        private Image m_CaptionImage;
+
+        [SerializeField]
+        private RectTransform m_Template;
+
+        [SerializeField]
+        private int m_Value;
+
+        [SerializeField]
+        private List<OptionData> m_Options = new List<OptionData>();
+
+        [SerializeField]
+        private DropdownEvent m_OnValueChanged = new DropdownEvent();
+
+        private bool expanded;
+
+        public TMP_Text captionText
+        {
+            get => m_CaptionText;
+            set
+            {
+                m_CaptionText = value;
+                RefreshShownValue();
+            }
+        }
+
+        public Image captionImage
+        {
+            get => m_CaptionImage;
+            set
+            {
+                m_CaptionImage = value;
+                RefreshShownValue();
+            }
+        }
+
+        public RectTransform template
+        {
+            get => m_Template;
+            set => m_Template = value;
+        }
+
+        public List<OptionData> options
+        {
+            get => m_Options;
+            set
+            {
+                m_Options = value ?? new List<OptionData>();
+                RefreshShownValue();
+            }
+        }
+
+        public DropdownEvent onValueChanged
+        {
+            get => m_OnValueChanged;
+            set => m_OnValueChanged = value;
+        }
+
+        public int value
+        {
+            get => m_Value;
+            set => SetValue(value, true);
+        }
+
+        public bool IsExpanded => expanded;
+
+        public void SetValueWithoutNotify(int input) => SetValue(input, false);
+
+        private void SetValue(int input, bool sendCallback)
+        {
+            int newValue = Mathf.Clamp(input, 0, Math.Max(0, m_Options.Count - 1));
+            if (m_Value == newValue)
+            {
+                return;
+            }
+            m_Value = newValue;
+            RefreshShownValue();
+            if (sendCallback)
+            {
+                m_OnValueChanged.Invoke(m_Value);
+            }
+        }
+
+        public void RefreshShownValue()
+        {
+            OptionData data = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value] : null;
+            if (m_CaptionText != null)
+            {
+                m_CaptionText.text = data?.text ?? "";
+            }
+            if (m_CaptionImage != null)
+            {
+                m_CaptionImage.sprite = data?.image;
+                m_CaptionImage.enabled = m_CaptionImage.sprite != null;
+            }
+        }
+
+        public void AddOptions(List<OptionData> newOptions)
+        {
+            m_Options.AddRange(newOptions);
+            RefreshShownValue();
+        }
+
+        public void AddOptions(List<string> newOptions)
+        {
+            foreach (string option in newOptions)
+            {
+                m_Options.Add(new OptionData(option));
+            }
+            RefreshShownValue();
+        }
+
+        public void AddOptions(List<Sprite> newOptions)
+        {
+            foreach (Sprite option in newOptions)
+            {
+                m_Options.Add(new OptionData(option));
+            }
+            RefreshShownValue();
+        }
+
+        /// <summary>Empties the list; the value goes back to 0 without an event, as in TMP.</summary>
+        public void ClearOptions()
+        {
+            m_Options.Clear();
+            m_Value = 0;
+            RefreshShownValue();
+        }
+
+        public void Show()
+        {
+            if (IsActive() && IsInteractable())
+            {
+                expanded = true;
+            }
+        }
+
+        public void Hide() => expanded = false;
+
+        public virtual void OnPointerClick(PointerEventData eventData) => Show();
+
+        public virtual void OnSubmit(BaseEventData eventData) => Show();
+
+        public virtual void OnCancel(BaseEventData eventData) => Hide();
+    }
+}
