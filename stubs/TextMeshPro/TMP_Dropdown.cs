@@ -9,6 +9,7 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
+    [RequireComponent(typeof(RectTransform))]
     public class TMP_Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
     {
         [Serializable]

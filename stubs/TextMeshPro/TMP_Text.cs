@@ -212,20 +212,16 @@ namespace TMPro
                     sb.Append(format[i]);
                     continue;
                 }
-                double arg = args[index];
+                // As decimal, a float keeps the digits it shows (6.345f rounds to 6.35 as in TMP).
+                float f = args[index];
+                object arg = Math.Abs(f) < 1e15f ? (decimal)f : (object)f;
                 string pattern = colon < 0 ? null : spec.Substring(colon + 1);
-                if (pattern == null)
+                if (int.TryParse(pattern, NumberStyles.None, CultureInfo.InvariantCulture, out int decimals))
                 {
-                    sb.Append(arg.ToString("0.#####", CultureInfo.InvariantCulture));
+                    arg = arg is decimal d ? Math.Round(d, decimals, MidpointRounding.AwayFromZero) : arg;
+                    pattern = "F" + decimals;
                 }
-                else if (int.TryParse(pattern, NumberStyles.None, CultureInfo.InvariantCulture, out int decimals))
-                {
-                    sb.Append(arg.ToString("F" + decimals, CultureInfo.InvariantCulture));
-                }
-                else
-                {
-                    sb.Append(arg.ToString(pattern, CultureInfo.InvariantCulture));
-                }
+                sb.Append(((IFormattable)arg).ToString(pattern ?? "0.#####", CultureInfo.InvariantCulture));
                 i = close;
             }
             return sb.ToString();

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Canvas, CanvasGroup, CanvasRenderer and RectTransformUtility: value holders (nothing is drawn);
-// screen points map to a canvas's rectangles as in a screen-space overlay canvas (screen = world coordinates).
+// screen points map to rectangles through the camera given (none: a screen-space overlay canvas, screen = world).
 using System;
 
 namespace UnityEngine
@@ -11,6 +11,7 @@ namespace UnityEngine
         WorldSpace = 2
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
         public static event Action willRenderCanvases;
@@ -136,7 +137,18 @@ namespace UnityEngine
             {
                 return false;
             }
-            Vector3 local = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z));
+            Vector3 world = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
+            if (cam != null)
+            {
+                Transform view = cam.transform;
+                float depth = Vector3.Dot(rect.position - view.position, view.forward);
+                if (depth <= 0f)
+                {
+                    return false;
+                }
+                world = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, depth));
+            }
+            Vector3 local = rect.InverseTransformPoint(world);
             localPoint = new Vector2(local.x, local.y);
             return true;
         }

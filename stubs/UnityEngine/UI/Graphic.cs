@@ -7,6 +7,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform), typeof(CanvasRenderer))]
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField]
@@ -83,10 +84,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void SetLayoutDirty()
-        {
-        }
-
-        public virtual void SetNativeSize()
         {
         }
 
@@ -275,6 +272,8 @@ namespace UnityEngine.UI
         public float alphaHitTestMinimumThreshold { get; set; }
 
         public bool useSpriteMesh { get; set; }
+
+        public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : null;
     }
 
     public class RawImage : MaskableGraphic
