@@ -1,6 +1,5 @@
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Quantum;
 
 public class CharacterViewerCPUActionElement: MonoBehaviour

@@ -1,7 +1,6 @@
 using Quantum;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// class for the match countdown timer hud

@@ -8,7 +8,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.ResourceManagement.AsyncOperations;
 using TMPro;
 using UnityEngine.Localization;
-using UnityEngine.UI;
 
 public class CutsceneCharacterTextBox : SRMonoBehaviour
 {

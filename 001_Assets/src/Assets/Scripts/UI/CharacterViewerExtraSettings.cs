@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Quantum;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Localization;
-using UnityEngine.UI;
 using TMPro;
 
 public class ScreenFooter : MonoBehaviour

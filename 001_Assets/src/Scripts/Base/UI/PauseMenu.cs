@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cinemachine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.EventSystems;
 using Quantum;
 using UnityEngine.Rendering;
 

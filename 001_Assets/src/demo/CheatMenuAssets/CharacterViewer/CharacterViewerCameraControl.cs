@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Quantum;
 
 public class CharacterViewerCameraControl: StellarMonoBehaviour

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using FMODUnity;
 using Quantum;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class BossFightMatchHUD : SpeedRunnersMatchHUD
 {

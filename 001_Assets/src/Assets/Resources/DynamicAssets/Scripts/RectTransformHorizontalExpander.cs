@@ -1,7 +1,6 @@
 using Quantum;
 using UnityEngine;
 using UnityEngine.UI;
-using TMPro;
 using System.Collections.Generic;
 
 public class RectTransformHorizontalExpander : MonoBehaviour

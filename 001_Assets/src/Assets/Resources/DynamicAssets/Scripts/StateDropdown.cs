@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
-using TMPro;
 using Quantum;
 
 public class StateDropdown : MonoBehaviour

@@ -1,7 +1,6 @@
 using Quantum;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class StateSearchBar : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Wireframe;
 using TMPro;
 using Quantum;

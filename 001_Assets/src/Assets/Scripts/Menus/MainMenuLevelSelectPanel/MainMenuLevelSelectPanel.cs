@@ -1,7 +1,5 @@
 using Quantum;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 public class MainMenuLevelSelectPanel : MainMenuSubPanel
 {

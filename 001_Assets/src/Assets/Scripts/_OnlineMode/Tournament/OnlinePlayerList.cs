@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Photon.Realtime;
 using UnityEngine;
-using UnityEngine.Events;
 
 public class OnlinePlayerList : SRMonoBehaviour
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Localization.Settings;
 using UnityEngine.Localization.Tables;
 using UnityEngine.Localization;
-using UnityEngine.UI;
 
 public class LevelSelectBase : MainMenuScreen
 {

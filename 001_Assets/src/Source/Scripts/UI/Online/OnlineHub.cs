@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.Timeline;
 using UnityEngine.Localization;
-using TMPro;
 using Photon.Realtime;
 
 public class OnlineHub : MainMenuScreen

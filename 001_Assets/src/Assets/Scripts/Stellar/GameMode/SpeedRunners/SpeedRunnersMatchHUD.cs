@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using Quantum;
-using TMPro;
 using Cinemachine;
 
 public class SpeedRunnersMatchHUD : StellarGameModeHUD

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using Quantum;
 using UnityEngine;
-using UnityEngine.UI;
 using TMPro;
 
 public class CharacterNameIndicator : SRMonoBehaviour

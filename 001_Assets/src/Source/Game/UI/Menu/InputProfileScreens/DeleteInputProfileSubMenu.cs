@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Localization;
-using TMPro;
 
 public class DeleteInputProfileSubMenu : InputProfileSubMenu {
     public List<InputProfileOption> InputDeleteProfileOptions;

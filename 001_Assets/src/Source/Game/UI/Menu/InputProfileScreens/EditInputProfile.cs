@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.Localization;
-using TMPro;
 
 
 public class EditInputProfile : InputProfileSubMenu {

@@ -3,7 +3,6 @@ using Photon.Realtime;
 using Quantum;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public class RunnerPanel : MainMenuSubPanel

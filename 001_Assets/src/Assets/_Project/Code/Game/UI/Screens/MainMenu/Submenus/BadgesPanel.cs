@@ -2,7 +2,6 @@ using Photon.Realtime;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class BadgesPanel : MainMenuSubPanel
 {
