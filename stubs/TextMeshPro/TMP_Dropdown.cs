@@ -18,9 +18,6 @@ namespace TMPro
             [SerializeField]
             private string m_Text;
 
-            [SerializeField]
-            private Sprite m_Image;
-
             public OptionData()
             {
             }
@@ -30,27 +27,10 @@ namespace TMPro
                 m_Text = text;
             }
 
-            public OptionData(Sprite image)
-            {
-                m_Image = image;
-            }
-
-            public OptionData(string text, Sprite image)
-            {
-                m_Text = text;
-                m_Image = image;
-            }
-
             public string text
             {
                 get => m_Text;
                 set => m_Text = value;
-            }
-
-            public Sprite image
-            {
-                get => m_Image;
-                set => m_Image = value;
             }
         }
 
@@ -61,12 +41,6 @@ namespace TMPro
 
         [SerializeField]
         private TMP_Text m_CaptionText;
-
-        [SerializeField]
-        private Image m_CaptionImage;
-
-        [SerializeField]
-        private RectTransform m_Template;
 
         [SerializeField]
         private int m_Value;
@@ -87,22 +61,6 @@ namespace TMPro
                 m_CaptionText = value;
                 RefreshShownValue();
             }
-        }
-
-        public Image captionImage
-        {
-            get => m_CaptionImage;
-            set
-            {
-                m_CaptionImage = value;
-                RefreshShownValue();
-            }
-        }
-
-        public RectTransform template
-        {
-            get => m_Template;
-            set => m_Template = value;
         }
 
         public List<OptionData> options
@@ -148,15 +106,9 @@ namespace TMPro
 
         public void RefreshShownValue()
         {
-            OptionData data = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value] : null;
             if (m_CaptionText != null)
             {
-                m_CaptionText.text = data?.text ?? "";
-            }
-            if (m_CaptionImage != null)
-            {
-                m_CaptionImage.sprite = data?.image;
-                m_CaptionImage.enabled = m_CaptionImage.sprite != null;
+                m_CaptionText.text = m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "";
             }
         }
 
@@ -169,15 +121,6 @@ namespace TMPro
         public void AddOptions(List<string> newOptions)
         {
             foreach (string option in newOptions)
-            {
-                m_Options.Add(new OptionData(option));
-            }
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<Sprite> newOptions)
-        {
-            foreach (Sprite option in newOptions)
             {
                 m_Options.Add(new OptionData(option));
             }

@@ -24,13 +24,6 @@ namespace TMPro
             Custom
         }
 
-        public enum LineType
-        {
-            SingleLine,
-            MultiLineSubmit,
-            MultiLineNewline
-        }
-
         [Serializable]
         public class SubmitEvent : UnityEvent<string>
         {
@@ -46,28 +39,14 @@ namespace TMPro
         {
         }
 
-        [Serializable]
-        public class TextSelectionEvent : UnityEvent<string, int, int>
-        {
-        }
-
         [SerializeField]
         protected TMP_Text m_TextComponent;
-
-        [SerializeField]
-        protected Graphic m_Placeholder;
 
         [SerializeField]
         private ContentType m_ContentType;
 
         [SerializeField]
-        private LineType m_LineType;
-
-        [SerializeField]
         private int m_CharacterLimit;
-
-        [SerializeField]
-        private bool m_ReadOnly;
 
         [SerializeField]
         protected string m_Text = "";
@@ -82,9 +61,6 @@ namespace TMPro
         private SelectionEvent m_OnSelect = new SelectionEvent();
 
         [SerializeField]
-        private SelectionEvent m_OnDeselect = new SelectionEvent();
-
-        [SerializeField]
         private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
         private bool focused;
@@ -95,25 +71,11 @@ namespace TMPro
             set => m_TextComponent = value;
         }
 
-        public Graphic placeholder
-        {
-            get => m_Placeholder;
-            set => m_Placeholder = value;
-        }
-
         public ContentType contentType
         {
             get => m_ContentType;
             set => m_ContentType = value;
         }
-
-        public LineType lineType
-        {
-            get => m_LineType;
-            set => m_LineType = value;
-        }
-
-        public bool multiLine => m_LineType != LineType.SingleLine;
 
         public int characterLimit
         {
@@ -125,12 +87,6 @@ namespace TMPro
             }
         }
 
-        public bool readOnly
-        {
-            get => m_ReadOnly;
-            set => m_ReadOnly = value;
-        }
-
         public string text
         {
             get => m_Text;
@@ -140,8 +96,6 @@ namespace TMPro
         public bool isFocused => focused;
 
         public int caretPosition { get; set; }
-
-        public int stringPosition { get; set; }
 
         public SubmitEvent onEndEdit
         {
@@ -161,12 +115,6 @@ namespace TMPro
             set => m_OnSelect = value;
         }
 
-        public SelectionEvent onDeselect
-        {
-            get => m_OnDeselect;
-            set => m_OnDeselect = value;
-        }
-
         public OnChangeEvent onValueChanged
         {
             get => m_OnValueChanged;
@@ -175,15 +123,11 @@ namespace TMPro
 
         public void SetTextWithoutNotify(string input) => SetText(input, false);
 
-        /// <summary>Keeps the text (cut to the character limit, line breaks dropped on a single line), shows it on the text
-        /// component (the placeholder only while empty) and raises onValueChanged when it changed.</summary>
+        /// <summary>Keeps the text (cut to the character limit), shows it on the text component (masked for passwords) and
+        /// raises onValueChanged when it changed.</summary>
         protected virtual void SetText(string value, bool sendCallback)
         {
             value ??= "";
-            if (m_LineType == LineType.SingleLine)
-            {
-                value = value.Replace("\n", "").Replace("\r", "");
-            }
             if (m_CharacterLimit > 0 && value.Length > m_CharacterLimit)
             {
                 value = value.Substring(0, m_CharacterLimit);
@@ -192,16 +136,12 @@ namespace TMPro
             {
                 m_TextComponent.text = m_ContentType == ContentType.Password || m_ContentType == ContentType.Pin ? new string('*', value.Length) : value;
             }
-            if (m_Placeholder != null)
-            {
-                m_Placeholder.enabled = value.Length == 0;
-            }
             if (m_Text == value)
             {
                 return;
             }
             m_Text = value;
-            caretPosition = stringPosition = Math.Min(caretPosition, value.Length);
+            caretPosition = Math.Min(caretPosition, value.Length);
             if (sendCallback)
             {
                 m_OnValueChanged.Invoke(value);
@@ -215,7 +155,7 @@ namespace TMPro
                 return;
             }
             focused = true;
-            caretPosition = stringPosition = m_Text.Length;
+            caretPosition = m_Text.Length;
         }
 
         public void DeactivateInputField(bool clearSelection = false)
@@ -242,7 +182,6 @@ namespace TMPro
         {
             DeactivateInputField();
             base.OnDeselect(eventData);
-            m_OnDeselect.Invoke(m_Text);
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -265,10 +204,7 @@ namespace TMPro
                 ActivateInputField();
                 return;
             }
-            if (!m_ReadOnly)
-            {
-                m_OnSubmit.Invoke(m_Text);
-            }
+            m_OnSubmit.Invoke(m_Text);
             DeactivateInputField();
         }
 

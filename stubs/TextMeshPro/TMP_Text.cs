@@ -35,15 +35,8 @@ namespace TMPro
             get => m_text;
             set
             {
-                value ??= "";
-                if (m_text == value)
-                {
-                    return;
-                }
-                m_text = value;
-                havePropertiesChanged = true;
+                m_text = value ?? "";
                 parsedInfo = null;
-                SetVerticesDirty();
             }
         }
 
@@ -57,12 +50,6 @@ namespace TMPro
         {
             get => m_sharedMaterial != null ? m_sharedMaterial : m_fontAsset != null ? m_fontAsset.material : null;
             set => m_sharedMaterial = value;
-        }
-
-        public virtual Material fontMaterial
-        {
-            get => fontSharedMaterial;
-            set => fontSharedMaterial = value;
         }
 
         public float alpha
@@ -81,10 +68,6 @@ namespace TMPro
             get => m_fontSize;
             set => m_fontSize = value;
         }
-
-        public float fontSizeMin { get; set; } = 18f;
-
-        public float fontSizeMax { get; set; } = 72f;
 
         public bool enableAutoSizing { get; set; }
 
@@ -110,55 +93,19 @@ namespace TMPro
 
         public int maxVisibleCharacters { get; set; } = 99999;
 
-        public int maxVisibleWords { get; set; } = 99999;
-
-        public int maxVisibleLines { get; set; } = 99999;
-
-        public int firstVisibleCharacter { get; set; }
-
-        public float characterSpacing { get; set; }
-
-        public float wordSpacing { get; set; }
-
-        public float lineSpacing { get; set; }
-
-        public Vector4 margin { get; set; }
-
-        public bool havePropertiesChanged { get; set; }
-
-        public Color faceColor { get; set; } = Color.white;
-
-        public Color outlineColor { get; set; } = Color.black;
-
-        public float outlineWidth { get; set; }
-
         /// <summary>The text as parsed: characters counted without rich-text tags (a sprite tag counts as one).</summary>
         public TMP_TextInfo textInfo => parsedInfo ??= new TMP_TextInfo(this, GetParsedText());
-
-        public int characterCount => textInfo.characterCount;
-
-        public bool isTextOverflowing => false;
 
         public float preferredWidth => GetPreferredValues().x;
 
         public float preferredHeight => GetPreferredValues().y;
 
-        public float renderedWidth => preferredWidth;
-
-        public float renderedHeight => preferredHeight;
-
-        public void ForceMeshUpdate(bool ignoreActiveState = false, bool forceTextReparsing = false)
-        {
-            parsedInfo = null;
-            havePropertiesChanged = false;
-        }
+        public void ForceMeshUpdate(bool ignoreActiveState = false, bool forceTextReparsing = false) => parsedInfo = null;
 
         /// <summary>Half an em a character on the longest line; 1.2 em a line.</summary>
-        public Vector2 GetPreferredValues() => GetPreferredValues(GetParsedText());
-
-        public Vector2 GetPreferredValues(string value)
+        public Vector2 GetPreferredValues()
         {
-            string[] lines = (value ?? "").Split('\n');
+            string[] lines = GetParsedText().Split('\n');
             int longest = 0;
             foreach (string line in lines)
             {
@@ -167,17 +114,11 @@ namespace TMPro
             return new Vector2(longest * m_fontSize * 0.5f, lines.Length * m_fontSize * 1.2f);
         }
 
-        public Vector2 GetPreferredValues(float width, float height) => GetPreferredValues();
-
         public string GetParsedText() => m_isRichText ? RichText.Strip(m_text) : m_text;
 
         public void SetText(string sourceText) => text = sourceText;
 
-        public void SetText(string sourceText, bool syncTextInputBox) => text = sourceText;
-
         public void SetText(StringBuilder sourceText) => text = sourceText?.ToString();
-
-        public void SetText(char[] sourceText) => text = sourceText == null ? "" : new string(sourceText);
 
         public void SetText(string sourceText, float arg0) => text = Format(sourceText, arg0);
 
@@ -234,9 +175,6 @@ namespace TMPro
 
     public class TextMeshPro : TMP_Text
     {
-        public int sortingOrder { get; set; }
-
-        public int sortingLayerID { get; set; }
     }
 
     /// <summary>Rich-text tags as TMP parses them: known tags (and "&lt;#rrggbb&gt;" colours) are removed, other angle brackets
@@ -307,17 +245,7 @@ namespace TMPro
         public char character;
         public int index;
         public int lineNumber;
-        public int pageNumber;
         public bool isVisible;
-        public float pointSize;
-        public Color32 color;
-    }
-
-    public struct TMP_LineInfo
-    {
-        public int characterCount;
-        public int firstCharacterIndex;
-        public int lastCharacterIndex;
     }
 
     public class TMP_TextInfo
@@ -328,52 +256,32 @@ namespace TMPro
 
         public int spriteCount;
 
-        public int spaceCount;
-
         public int wordCount;
 
         public int lineCount;
 
-        public int pageCount = 1;
-
         public TMP_CharacterInfo[] characterInfo;
 
-        public TMP_LineInfo[] lineInfo;
-
-        public TMP_TextInfo()
-        {
-            characterInfo = new TMP_CharacterInfo[8];
-            lineInfo = new TMP_LineInfo[2];
-        }
-
-        public TMP_TextInfo(TMP_Text textComponent, string parsed) : this()
+        public TMP_TextInfo(TMP_Text textComponent, string parsed)
         {
             this.textComponent = textComponent;
             characterCount = parsed.Length;
             characterInfo = new TMP_CharacterInfo[Math.Max(8, parsed.Length)];
-            List<TMP_LineInfo> lines = new List<TMP_LineInfo>();
-            int lineStart = 0;
+            lineCount = parsed.Length > 0 ? 1 : 0;
             bool inWord = false;
             for (int i = 0; i < parsed.Length; i++)
             {
                 char c = parsed[i];
-                bool visible = !char.IsWhiteSpace(c) && !char.IsControl(c);
                 characterInfo[i] = new TMP_CharacterInfo
                 {
                     character = c,
                     index = i,
-                    lineNumber = lines.Count,
-                    isVisible = visible,
-                    pointSize = textComponent.fontSize,
-                    color = textComponent.color
+                    lineNumber = lineCount - 1,
+                    isVisible = !char.IsWhiteSpace(c) && !char.IsControl(c)
                 };
                 if (c == RichText.SpriteChar)
                 {
                     spriteCount++;
-                }
-                if (c == ' ')
-                {
-                    spaceCount++;
                 }
                 bool letter = char.IsLetterOrDigit(c);
                 if (letter && !inWord)
@@ -381,14 +289,11 @@ namespace TMPro
                     wordCount++;
                 }
                 inWord = letter;
-                if (c == '\n' || i == parsed.Length - 1)
+                if (c == '\n' && i < parsed.Length - 1)
                 {
-                    lines.Add(new TMP_LineInfo { firstCharacterIndex = lineStart, lastCharacterIndex = i, characterCount = i - lineStart + 1 });
-                    lineStart = i + 1;
+                    lineCount++;
                 }
             }
-            lineCount = lines.Count;
-            lineInfo = lines.Count > 0 ? lines.ToArray() : lineInfo;
         }
     }
 

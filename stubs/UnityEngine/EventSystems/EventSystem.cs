@@ -22,12 +22,6 @@ namespace UnityEngine.EventSystems
         [SerializeField]
         private GameObject m_FirstSelected;
 
-        [SerializeField]
-        private bool m_sendNavigationEvents = true;
-
-        [SerializeField]
-        private int m_DragThreshold = 10;
-
         private GameObject currentSelected;
 
         private bool selecting;
@@ -47,18 +41,6 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public bool sendNavigationEvents
-        {
-            get => m_sendNavigationEvents;
-            set => m_sendNavigationEvents = value;
-        }
-
-        public int pixelDragThreshold
-        {
-            get => m_DragThreshold;
-            set => m_DragThreshold = value;
-        }
-
         public GameObject firstSelectedGameObject
         {
             get => m_FirstSelected;
@@ -68,8 +50,6 @@ namespace UnityEngine.EventSystems
         public GameObject currentSelectedGameObject => currentSelected;
 
         public bool alreadySelecting => selecting;
-
-        public bool isFocused => true;
 
         public void SetSelectedGameObject(GameObject selected) => SetSelectedGameObject(selected, new BaseEventData(this));
 
@@ -152,7 +132,5 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(currentSelected, new BaseEventData(this), ExecuteEvents.updateSelectedHandler);
             }
         }
-
-        public override string ToString() => "<b>Selected:</b>" + currentSelected;
     }
 }

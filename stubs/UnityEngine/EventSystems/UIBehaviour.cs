@@ -23,24 +23,6 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        protected virtual void OnValidate()
-        {
-        }
-
-        protected virtual void OnRectTransformDimensionsChange()
-        {
-        }
-
-        protected virtual void OnTransformParentChanged()
-        {
-        }
-
-        protected virtual void OnCanvasGroupChanged()
-        {
-        }
-
         public virtual bool IsActive() => isActiveAndEnabled;
-
-        public bool IsDestroyed() => this == null;
     }
 }

@@ -37,10 +37,6 @@ namespace UnityEngine.Events
         protected Delegate[] PrepareInvoke() => Calls.ToArray();
 
         public void RemoveAllListeners() => Calls.Clear();
-
-        public int GetPersistentEventCount() => 0;
-
-        public override string ToString() => base.ToString() + " " + GetType().FullName;
     }
 
     [Serializable]

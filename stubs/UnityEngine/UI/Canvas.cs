@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.Canvas, CanvasGroup, CanvasRenderer and RectTransformUtility: value holders (nothing is drawn);
 // screen points map to rectangles through the camera given (none: a screen-space overlay canvas, screen = world).
-using System;
-
 namespace UnityEngine
 {
     public enum RenderMode
@@ -14,49 +12,15 @@ namespace UnityEngine
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
-        public static event Action willRenderCanvases;
-
         public RenderMode renderMode { get; set; }
 
         public Camera worldCamera { get; set; }
 
         public float scaleFactor { get; set; } = 1f;
 
-        public float referencePixelsPerUnit { get; set; } = 100f;
-
-        public float planeDistance { get; set; } = 100f;
-
         public bool overrideSorting { get; set; }
 
         public int sortingOrder { get; set; }
-
-        public int sortingLayerID { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
-
-        public bool pixelPerfect { get; set; }
-
-        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
-
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (Transform t = transform.parent; t != null; t = t.parent)
-                {
-                    Canvas c = t.GetComponent<Canvas>();
-                    if (c != null)
-                    {
-                        root = c;
-                    }
-                }
-                return root;
-            }
-        }
-
-        /// <summary>Layouts are not computed; the event still goes to its listeners.</summary>
-        public static void ForceUpdateCanvases() => willRenderCanvases?.Invoke();
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -104,10 +68,6 @@ namespace UnityEngine
     {
         private Color color = Color.white;
 
-        public bool cull { get; set; }
-
-        public bool cullTransparentMesh { get; set; }
-
         public Color GetColor() => color;
 
         public void SetColor(Color value) => color = value;
@@ -115,10 +75,6 @@ namespace UnityEngine
         public float GetAlpha() => color.a;
 
         public void SetAlpha(float alpha) => color.a = alpha;
-
-        public void Clear()
-        {
-        }
     }
 
     public static class RectTransformUtility

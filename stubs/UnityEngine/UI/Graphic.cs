@@ -2,7 +2,6 @@
 // cross-fades run on the CanvasRenderer in the frame loop; nothing is drawn.
 using System;
 using System.Collections;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -29,11 +28,7 @@ namespace UnityEngine.UI
             get => m_Color;
             set
             {
-                if (m_Color != value)
-                {
-                    m_Color = value;
-                    SetVerticesDirty();
-                }
+                m_Color = value;
             }
         }
 
@@ -49,13 +44,7 @@ namespace UnityEngine.UI
             set => m_Material = value;
         }
 
-        public virtual Material materialForRendering => material;
-
-        public virtual Texture mainTexture => null;
-
         public RectTransform rectTransform => transform as RectTransform;
-
-        public Canvas canvas => GetComponentInParent<Canvas>();
 
         public CanvasRenderer canvasRenderer
         {
@@ -67,24 +56,6 @@ namespace UnityEngine.UI
                 }
                 return canvasRendererValue;
             }
-        }
-
-        public int depth => -1;
-
-        public virtual void SetAllDirty()
-        {
-        }
-
-        public virtual void SetVerticesDirty()
-        {
-        }
-
-        public virtual void SetMaterialDirty()
-        {
-        }
-
-        public virtual void SetLayoutDirty()
-        {
         }
 
         public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) => CrossFadeColor(targetColor, duration, ignoreTimeScale, useAlpha, true);
@@ -133,37 +104,13 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        [Serializable]
-        public class CullStateChangedEvent : UnityEvent<bool>
-        {
-        }
-
         [SerializeField]
         private bool m_Maskable = true;
-
-        [SerializeField]
-        private CullStateChangedEvent m_OnCullStateChanged = new CullStateChangedEvent();
 
         public bool maskable
         {
             get => m_Maskable;
             set => m_Maskable = value;
-        }
-
-        public CullStateChangedEvent onCullStateChanged
-        {
-            get => m_OnCullStateChanged;
-            set => m_OnCullStateChanged = value;
-        }
-
-        public bool isMaskingGraphic { get; set; }
-
-        public virtual void RecalculateMasking()
-        {
-        }
-
-        public virtual void RecalculateClipping()
-        {
         }
     }
 
@@ -198,19 +145,10 @@ namespace UnityEngine.UI
         private bool m_PreserveAspect;
 
         [SerializeField]
-        private bool m_FillCenter = true;
-
-        [SerializeField]
         private FillMethod m_FillMethod = FillMethod.Radial360;
 
         [SerializeField]
         private float m_FillAmount = 1f;
-
-        [SerializeField]
-        private bool m_FillClockwise = true;
-
-        [SerializeField]
-        private int m_FillOrigin;
 
         public Sprite sprite
         {
@@ -237,12 +175,6 @@ namespace UnityEngine.UI
             set => m_PreserveAspect = value;
         }
 
-        public bool fillCenter
-        {
-            get => m_FillCenter;
-            set => m_FillCenter = value;
-        }
-
         public FillMethod fillMethod
         {
             get => m_FillMethod;
@@ -254,26 +186,6 @@ namespace UnityEngine.UI
             get => m_FillAmount;
             set => m_FillAmount = Mathf.Clamp01(value);
         }
-
-        public bool fillClockwise
-        {
-            get => m_FillClockwise;
-            set => m_FillClockwise = value;
-        }
-
-        public int fillOrigin
-        {
-            get => m_FillOrigin;
-            set => m_FillOrigin = value;
-        }
-
-        public float pixelsPerUnitMultiplier { get; set; } = 1f;
-
-        public float alphaHitTestMinimumThreshold { get; set; }
-
-        public bool useSpriteMesh { get; set; }
-
-        public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : null;
     }
 
     public class RawImage : MaskableGraphic
@@ -295,7 +207,5 @@ namespace UnityEngine.UI
             get => m_UVRect;
             set => m_UVRect = value;
         }
-
-        public override Texture mainTexture => m_Texture;
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class LayoutElement : UIBehaviour
     {
-        public virtual bool ignoreLayout { get; set; }
-
         public virtual float minWidth { get; set; } = -1f;
 
         public virtual float minHeight { get; set; } = -1f;
@@ -20,8 +18,6 @@ namespace UnityEngine.UI
         public virtual float flexibleWidth { get; set; } = -1f;
 
         public virtual float flexibleHeight { get; set; } = -1f;
-
-        public virtual int layoutPriority { get; set; } = 1;
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -35,26 +31,10 @@ namespace UnityEngine.UI
             get => m_Padding;
             set => m_Padding = value;
         }
-
-        public TextAnchor childAlignment { get; set; }
     }
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner
-        {
-            UpperLeft,
-            UpperRight,
-            LowerLeft,
-            LowerRight
-        }
-
-        public enum Axis
-        {
-            Horizontal,
-            Vertical
-        }
-
         public enum Constraint
         {
             Flexible,
@@ -64,10 +44,6 @@ namespace UnityEngine.UI
 
         [SerializeField]
         private int m_ConstraintCount = 2;
-
-        public Corner startCorner { get; set; }
-
-        public Axis startAxis { get; set; }
 
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
 
@@ -92,22 +68,9 @@ namespace UnityEngine.UI
             ConstantPhysicalSize
         }
 
-        public enum ScreenMatchMode
-        {
-            MatchWidthOrHeight,
-            Expand,
-            Shrink
-        }
-
         public ScaleMode uiScaleMode { get; set; }
 
-        public float scaleFactor { get; set; } = 1f;
-
-        public float referencePixelsPerUnit { get; set; } = 100f;
-
         public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
-
-        public ScreenMatchMode screenMatchMode { get; set; }
 
         public float matchWidthOrHeight { get; set; }
     }

@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.UI.Selectable, Navigation, ColorBlock and SpriteState: interactable state (with parent
-// CanvasGroups), selection through the EventSystem, the selection state computed from pointer and selection, its colour
-// tint or sprite swap on the target graphic, and navigation to the nearest selectable in a direction.
+// Stand-in for UnityEngine.UI.Selectable, Navigation and ColorBlock: interactable state (with parent CanvasGroups),
+// selection through the EventSystem, the selection state computed from pointer and selection, its colour tint on the
+// target graphic, and navigation to the nearest selectable in a direction.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -82,18 +82,6 @@ namespace UnityEngine.UI
         public bool Equals(ColorBlock other) => normalColor == other.normalColor && highlightedColor == other.highlightedColor && pressedColor == other.pressedColor && selectedColor == other.selectedColor && disabledColor == other.disabledColor && colorMultiplier == other.colorMultiplier && fadeDuration == other.fadeDuration;
     }
 
-    [Serializable]
-    public struct SpriteState
-    {
-        public Sprite highlightedSprite { get; set; }
-
-        public Sprite pressedSprite { get; set; }
-
-        public Sprite selectedSprite { get; set; }
-
-        public Sprite disabledSprite { get; set; }
-    }
-
     public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
         public enum Transition
@@ -130,9 +118,6 @@ namespace UnityEngine.UI
         private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
 
         [SerializeField]
-        private SpriteState m_SpriteState;
-
-        [SerializeField]
         private bool m_Interactable = true;
 
         [SerializeField]
@@ -143,10 +128,6 @@ namespace UnityEngine.UI
         private bool isPointerDown;
 
         private bool hasSelection;
-
-        public static Selectable[] allSelectablesArray => selectables.ToArray();
-
-        public static int allSelectableCount => selectables.Count;
 
         public Navigation navigation
         {
@@ -166,21 +147,9 @@ namespace UnityEngine.UI
             set => m_Colors = value;
         }
 
-        public SpriteState spriteState
-        {
-            get => m_SpriteState;
-            set => m_SpriteState = value;
-        }
-
         public Graphic targetGraphic
         {
             get => m_TargetGraphic;
-            set => m_TargetGraphic = value;
-        }
-
-        public Image image
-        {
-            get => m_TargetGraphic as Image;
             set => m_TargetGraphic = value;
         }
 
@@ -225,10 +194,6 @@ namespace UnityEngine.UI
             }
         }
 
-        protected bool IsHighlighted() => IsActive() && IsInteractable() && isPointerInside && !isPointerDown && !hasSelection;
-
-        protected bool IsPressed() => IsActive() && IsInteractable() && isPointerDown;
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -272,35 +237,17 @@ namespace UnityEngine.UI
             {
                 return;
             }
-            switch (m_Transition)
+            if (m_Transition == Transition.ColorTint && m_TargetGraphic != null)
             {
-                case Transition.ColorTint:
-                    if (m_TargetGraphic != null)
-                    {
-                        Color tint = state switch
-                        {
-                            SelectionState.Highlighted => m_Colors.highlightedColor,
-                            SelectionState.Pressed => m_Colors.pressedColor,
-                            SelectionState.Selected => m_Colors.selectedColor,
-                            SelectionState.Disabled => m_Colors.disabledColor,
-                            _ => m_Colors.normalColor
-                        };
-                        m_TargetGraphic.CrossFadeColor(tint * m_Colors.colorMultiplier, instant ? 0f : m_Colors.fadeDuration, true, true);
-                    }
-                    break;
-                case Transition.SpriteSwap:
-                    if (image != null)
-                    {
-                        image.overrideSprite = state switch
-                        {
-                            SelectionState.Highlighted => m_SpriteState.highlightedSprite,
-                            SelectionState.Pressed => m_SpriteState.pressedSprite,
-                            SelectionState.Selected => m_SpriteState.selectedSprite,
-                            SelectionState.Disabled => m_SpriteState.disabledSprite,
-                            _ => null
-                        };
-                    }
-                    break;
+                Color tint = state switch
+                {
+                    SelectionState.Highlighted => m_Colors.highlightedColor,
+                    SelectionState.Pressed => m_Colors.pressedColor,
+                    SelectionState.Selected => m_Colors.selectedColor,
+                    SelectionState.Disabled => m_Colors.disabledColor,
+                    _ => m_Colors.normalColor
+                };
+                m_TargetGraphic.CrossFadeColor(tint * m_Colors.colorMultiplier, instant ? 0f : m_Colors.fadeDuration, true, true);
             }
         }
 

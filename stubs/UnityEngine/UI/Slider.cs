@@ -229,8 +229,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private ScrollEvent m_OnValueChanged = new ScrollEvent();
 
-        public RectTransform handleRect { get; set; }
-
         public Direction direction
         {
             get => m_Direction;

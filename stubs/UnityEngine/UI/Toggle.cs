@@ -182,24 +182,6 @@ namespace UnityEngine.UI
 
         public Toggle GetFirstActiveToggle() => ActiveToggles().FirstOrDefault();
 
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool oldAllowSwitchOff = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle toggle in toggles.ToArray())
-            {
-                if (sendCallback)
-                {
-                    toggle.isOn = false;
-                }
-                else
-                {
-                    toggle.SetIsOnWithoutNotify(false);
-                }
-            }
-            m_AllowSwitchOff = oldAllowSwitchOff;
-        }
-
         /// <summary>Keeps one toggle on when switching off is not allowed, and no more than one.</summary>
         public void EnsureValidState()
         {
