@@ -99,7 +99,7 @@ public class WinnerScreen : SRMonoBehaviour
             {
                 var character = playerData.Characters[0];
                 ((SpeedRunnersCharacterManager)character.StellarCharacterManager).VOData.StartGameplayEvent(
-                    character.EntityRef, GameplayCharacterVOEvent.Victory);
+                    character.EntityRef, GameplayCharacterVOEvent.MATCH_VICTORY);
                 var customization = gameStateManager.PlayerRaceResults[0].PlayerCustomization;
                 if (customization.IconID != null)
                 {
@@ -147,7 +147,7 @@ public class WinnerScreen : SRMonoBehaviour
             {
                 var character = playerData.Characters[0];
                 ((SpeedRunnersCharacterManager)character.StellarCharacterManager).VOData.StartGameplayEvent(
-                    character.EntityRef, GameplayCharacterVOEvent.Victory);
+                    character.EntityRef, GameplayCharacterVOEvent.MATCH_VICTORY);
                 var customization = saveManager.Data.PlayerCustomization;
                 if (customization.IconID != null)
                 {
