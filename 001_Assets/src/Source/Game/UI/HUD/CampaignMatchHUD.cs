@@ -1,6 +1,5 @@
 using System;
 using Quantum;
-using Quantum.StellarCore;
 using UnityEngine;
 
 public class CampaignMatchHUD : RaceMatchHUD
