@@ -1,0 +1,6 @@
+public enum PropertyType
+{
+    Color,
+    Float,
+    Vector
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class SpriteTintCategory
+{
+    public string ID;
+}

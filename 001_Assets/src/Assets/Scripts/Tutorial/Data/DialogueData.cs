@@ -1,0 +1,7 @@
+using UnityEngine.Localization;
+
+[System.Serializable]
+public class DialogueData
+{
+    public LocalizedString LocalizedID;
+}

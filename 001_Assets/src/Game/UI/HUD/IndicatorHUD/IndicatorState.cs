@@ -1,0 +1,8 @@
+public enum IndicatorState
+{
+    Hide,
+    Indicator,
+    Death,
+    WrongDirection,
+    TemporaryHide
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+    public enum GameplayAnnouncerVOEvent
+    {
+        GenericMidMatchComment
+    }
+}

@@ -1,0 +1,12 @@
+namespace Quantum
+{
+    public enum TargetSlot
+    {
+        None,
+        LeftHand,
+        RightHand,
+        ExtraHands,
+        ItemSlot,
+        SyncBone
+    }
+}

@@ -1,0 +1,6 @@
+public struct ActiveTint
+{
+    public Tint CurrentTint;
+    public bool Tinting;
+    public float TintCounter;
+}

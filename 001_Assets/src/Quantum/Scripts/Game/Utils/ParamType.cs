@@ -1,0 +1,6 @@
+public enum ParamType
+{
+    Color,
+    Active,
+    DarkColor
+}

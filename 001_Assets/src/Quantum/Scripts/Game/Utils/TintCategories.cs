@@ -1,0 +1,7 @@
+public enum TintCategories
+{
+    Entity,
+    Status,
+    Gameplay,
+    Overall
+}

@@ -1,0 +1,6 @@
+public enum OnlineCondition
+{
+    BothOnlineAndOffline,
+    OnlineOnly,
+    OfflineOnly
+}

@@ -1,0 +1,9 @@
+public enum PauseSubMenuID
+{
+    None,
+    Settings,
+    GameAdjustments,
+    PlayerList,
+    RestartRaceWarning,
+    LeaveRaceWarning
+}

@@ -1,0 +1,6 @@
+public enum CameraFOVSetting
+{
+    Low,
+    Medium,
+    High
+}

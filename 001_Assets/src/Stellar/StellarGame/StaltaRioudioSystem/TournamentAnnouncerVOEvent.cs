@@ -1,0 +1,8 @@
+public enum TournamentAnnouncerVOEvent
+{
+    TournamentStart,
+    TournamentRound,
+    TournamentFinal,
+    TournamentWinner,
+    TournamentNameEvent
+}

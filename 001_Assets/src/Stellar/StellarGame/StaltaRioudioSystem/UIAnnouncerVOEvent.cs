@@ -1,0 +1,6 @@
+public enum UIAnnouncerVOEvent
+{
+    EnterCharacterSelectScreen,
+    EnterLevelSelectScreen,
+    LevelSelected
+}
