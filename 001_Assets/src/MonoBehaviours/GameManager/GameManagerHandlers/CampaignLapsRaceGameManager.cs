@@ -2,7 +2,6 @@ using Quantum;
 using System;
 using System.Collections.Generic;
 using StellarStages;
-using Unity.VisualScripting;
 using UnityEngine;
 using UnityEngine.Playables;
 
