@@ -70,10 +70,14 @@ namespace UnityEngine
             clone.layer = source.layer;
             map[source] = clone;
             Transform st = source.transform;
-            Transform ct = clone.transform;
+            Transform ct = st.GetType() == typeof(Transform) ? clone.transform : clone.ReplaceTransform(st.GetType());
             map[st] = ct;
             CopyFields(st, ct, map, true);
-            ct.localPosition = st.localPosition;
+            if (!(st is RectTransform))
+            {
+                // A RectTransform's position is its copied anchored values; a plain one keeps its local position.
+                ct.localPosition = st.localPosition;
+            }
             ct.localRotation = st.localRotation;
             ct.localScale = st.localScale;
             foreach (Component c in source.components.Skip(1))
@@ -134,7 +138,7 @@ namespace UnityEngine
                 bool engine = IsEngineType(t);
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || !(engine ? !f.IsNotSerialized || f.FieldType.IsValueType : IsSerialized(f)))
+                    if (f.IsInitOnly || f.IsLiteral || !(engine ? !f.IsDefined(typeof(NonSerializedAttribute), false) || f.FieldType.IsValueType : IsSerialized(f)))
                     {
                         continue;
                     }
@@ -149,7 +153,7 @@ namespace UnityEngine
 
         private static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsNotSerialized || f.IsStatic)
+            if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsStatic)
             {
                 return false;
             }
@@ -182,7 +186,7 @@ namespace UnityEngine
             {
                 return true;
             }
-            return type.IsClass && type.IsSerializable && !type.IsAbstract && !typeof(IDictionary).IsAssignableFrom(type);
+            return type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && !typeof(IDictionary).IsAssignableFrom(type);
         }
 
         private static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
@@ -235,7 +239,7 @@ namespace UnityEngine
                 CopyAllFields(value, boxed, map, depth + 1);
                 return boxed;
             }
-            if (!type.IsSerializable)
+            if (!type.IsDefined(typeof(SerializableAttribute), false))
             {
                 return value;
             }
