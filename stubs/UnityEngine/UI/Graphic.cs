@@ -26,10 +26,7 @@ namespace UnityEngine.UI
         public virtual Color color
         {
             get => m_Color;
-            set
-            {
-                m_Color = value;
-            }
+            set => m_Color = value;
         }
 
         public virtual bool raycastTarget
@@ -97,7 +94,11 @@ namespace UnityEngine.UI
 
         protected override void OnDisable()
         {
-            fade = null;
+            if (fade != null)
+            {
+                StopCoroutine(fade);
+                fade = null;
+            }
             base.OnDisable();
         }
     }

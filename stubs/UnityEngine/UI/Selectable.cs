@@ -198,10 +198,7 @@ namespace UnityEngine.UI
         {
             base.OnEnable();
             selectables.Add(this);
-            if (EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
-            {
-                hasSelection = true;
-            }
+            hasSelection = EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject;
             isPointerDown = false;
             DoStateTransition(currentSelectionState, true);
         }
