@@ -1,6 +1,6 @@
 // Stand-in for Cinemachine 2: virtual cameras with priority, follow/look-at targets, lens and body components; the
-// brain makes the highest-priority enabled virtual camera live and moves its own transform there (blending over
-// m_DefaultBlend's time); impulse sources record the impulses they generate.
+// brain makes the highest-priority enabled virtual camera live, moves its own transform there (blending over
+// m_DefaultBlend's time) and gives its camera the lens; impulse sources record the impulses they generate.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -302,6 +302,12 @@ namespace Cinemachine
             else
             {
                 blendElapsed += m_IgnoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+            }
+            Camera output = OutputCamera;
+            if (output != null && active is CinemachineVirtualCamera vcam)
+            {
+                output.fieldOfView = vcam.m_Lens.FieldOfView;
+                output.orthographicSize = vcam.m_Lens.OrthographicSize;
             }
             if (IsBlending)
             {

@@ -7,14 +7,6 @@ using System.Linq;
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode
-    {
-        Off,
-        On,
-        TwoSided,
-        ShadowsOnly,
-    }
-
     public enum CompareFunction
     {
         Disabled,
@@ -57,8 +49,12 @@ namespace UnityEngine.Rendering
         /// <summary>Render requests of any kind are accepted (and draw nothing).</summary>
         public static bool SupportsRenderRequest<RequestData>(Camera camera, RequestData data) => camera != null && data != null;
 
-        /// <summary>Renders the camera once: RenderPipelineManager's begin/end camera events are raised for it.</summary>
-        public static void SubmitRenderRequest<RequestData>(Camera camera, RequestData data) => RenderPipelineManager.RenderCamera(camera);
+        /// <summary>Renders the camera once: it counts a render, and RenderPipelineManager's begin/end camera events are raised for it.</summary>
+        public static void SubmitRenderRequest<RequestData>(Camera camera, RequestData data)
+        {
+            camera.Render();
+            RenderPipelineManager.RenderCamera(camera);
+        }
     }
 
     public static class GraphicsSettings

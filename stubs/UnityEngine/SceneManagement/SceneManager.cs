@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -65,11 +66,11 @@ namespace UnityEngine.SceneManagement
             Hook();
         }
 
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        public static event Action<Scene> sceneUnloaded;
+        public static event UnityAction<Scene> sceneUnloaded;
 
-        public static event Action<Scene, Scene> activeSceneChanged;
+        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         public static int sceneCount => EngineHost.LoadedScenes.Count;
 
