@@ -16,8 +16,15 @@ namespace UnityEngine.AddressableAssets
         [SerializeField]
         private string m_SubObjectName;
 
+        // A class reference, so that Instantiate does not copy the runtime handle (structs are always copied).
         [NonSerialized]
-        private AsyncOperationHandle m_Operation;
+        private ResourceOperation operation;
+
+        private AsyncOperationHandle m_Operation
+        {
+            get => new AsyncOperationHandle(operation);
+            set => operation = value.op;
+        }
 
         public AssetReference()
         {

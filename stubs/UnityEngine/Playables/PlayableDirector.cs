@@ -32,11 +32,9 @@ namespace UnityEngine.Playables
         [SerializeField]
         private List<Object> m_ExposedValues = new List<Object>();
 
+        // Runtime state lives in a class so that Instantiate does not copy it (structs are always copied).
         [NonSerialized]
-        private PlayableGraph graph;
-
-        [NonSerialized]
-        private Playable root;
+        private Runtime runtime;
 
         [NonSerialized]
         private bool awake;
@@ -81,6 +79,18 @@ namespace UnityEngine.Playables
         public bool playOnAwake { get; set; } = true;
 
         public PlayableGraph playableGraph => graph;
+
+        private PlayableGraph graph
+        {
+            get => runtime?.graph ?? default;
+            set => (runtime ??= new Runtime()).graph = value;
+        }
+
+        private Playable root
+        {
+            get => runtime?.root ?? default;
+            set => (runtime ??= new Runtime()).root = value;
+        }
 
         public event Action<PlayableDirector> played;
 
@@ -246,6 +256,7 @@ namespace UnityEngine.Playables
         private void Awake()
         {
             awake = true;
+            state = PlayState.Paused;
         }
 
         private void OnEnable()
@@ -320,6 +331,12 @@ namespace UnityEngine.Playables
             {
                 graph.Evaluate(delta);
             }
+        }
+
+        private sealed class Runtime
+        {
+            internal PlayableGraph graph;
+            internal Playable root;
         }
     }
 }
