@@ -7,7 +7,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.ResourceManagement.AsyncOperations;
 using TMPro;
 using UnityEngine.Localization;
-using UnityEngine.UI;
 
 public class CutsceneCharacterTextBox : SRMonoBehaviour
 {
