@@ -4,18 +4,12 @@ using System;
 using Photon.Deterministic;
 using Quantum.Collections;
 using Quantum.Inspector;
+using Quantum.Physics2D;
+using Quantum.Physics3D;
 
-namespace Quantum
+namespace Quantum.Physics2D
 {
     public enum JointType
-    {
-        None,
-        DistanceJoint,
-        SpringJoint,
-        HingeJoint
-    }
-
-    public enum JointType3D
     {
         None,
         DistanceJoint,
@@ -37,6 +31,17 @@ namespace Quantum
         public FP Frequency;
         public FP DampingRatio;
     }
+}
+
+namespace Quantum.Physics3D
+{
+    public enum JointType3D
+    {
+        None,
+        DistanceJoint,
+        SpringJoint,
+        HingeJoint
+    }
 
     [Serializable]
     public struct Joint3D
@@ -52,7 +57,10 @@ namespace Quantum
         public FP Frequency;
         public FP DampingRatio;
     }
+}
 
+namespace Quantum
+{
     [Serializable]
     public struct PhysicsJoints2D : IComponent
     {
