@@ -1,0 +1,10 @@
+using Quantum;
+using UnityEngine;
+
+[System.Serializable]
+public struct BadgeBackgroundData
+{
+    public HashString ID;
+    public Sprite Image;
+    public Sprite MiniaturePreview;
+}

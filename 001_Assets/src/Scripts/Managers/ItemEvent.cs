@@ -1,0 +1,11 @@
+public enum ItemEvent
+{
+    RocketsHit,
+    BombsHit,
+    FreezeRaysHit,
+    CratesHit,
+    InvinciDrillsHit,
+    FireBallsHit,
+    ShockWavesHit,
+    GoldenHooksHit
+}

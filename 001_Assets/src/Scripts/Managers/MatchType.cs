@@ -1,0 +1,6 @@
+public enum MatchType
+{
+    Online,
+    Offline,
+    Both
+}

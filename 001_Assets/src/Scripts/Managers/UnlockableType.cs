@@ -1,0 +1,9 @@
+public enum UnlockableType
+{
+    Skins,
+    Background,
+    Icon,
+    Title,
+    Trail,
+    CatchPhrase
+}
