@@ -1,6 +1,5 @@
 using Photon.Deterministic;
 using Quantum;
-using Quantum.Game;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AddressableAssets;

@@ -1,7 +1,6 @@
 using Cinemachine;
 using Photon.Deterministic;
 using Quantum;
-using Quantum.Game;
 
 public class SpeedRunnersSingleTargetCamera : SpeedRunnersCamera
 {

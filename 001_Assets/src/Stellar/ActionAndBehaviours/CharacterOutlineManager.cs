@@ -1,5 +1,4 @@
 using Quantum;
-using Quantum.Game;
 using UnityEngine;
 
 public class CharacterOutlineManager : SRMonoBehaviour

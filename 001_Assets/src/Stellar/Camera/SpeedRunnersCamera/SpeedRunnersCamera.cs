@@ -1,7 +1,6 @@
 using Cinemachine;
 using Photon.Deterministic;
 using Quantum;
-using Quantum.Game;
 using System;
 using UnityEngine;
 

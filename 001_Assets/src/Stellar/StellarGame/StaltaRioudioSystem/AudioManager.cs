@@ -1,6 +1,5 @@
 using Photon.Deterministic;
 using Quantum;
-using Quantum.Game;
 using UnityEngine;
 
 public class AudioManager : SRMonoBehaviour
