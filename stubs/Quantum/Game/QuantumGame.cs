@@ -117,8 +117,11 @@ namespace Quantum
         /// <summary>Calls Quantum.SystemSetup.CreateSystems of the project if it has one.</summary>
         private static IEnumerable<SystemBase> CreateSystems(RuntimeConfig runtimeConfig, SimulationConfig simulationConfig)
         {
-            Type setup = typeof(QuantumGame).Assembly.GetType("Quantum.SystemSetup");
-            MethodInfo create = setup?.GetMethod("CreateSystems", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+            MethodInfo create = null;
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                create ??= assembly.GetType("Quantum.SystemSetup")?.GetMethod("CreateSystems", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+            }
             if (create == null)
             {
                 return Array.Empty<SystemBase>();

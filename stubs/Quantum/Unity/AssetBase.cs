@@ -65,11 +65,6 @@ namespace Quantum
         private static readonly List<AssetBase> wrappers = new List<AssetBase>();
         private static ResourceManagerStatic resourceManager;
 
-        static UnityDB()
-        {
-            EngineHost.Resetting += Clear;
-        }
-
         public static ResourceManagerStatic DefaultResourceManager
         {
             get

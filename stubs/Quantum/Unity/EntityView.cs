@@ -97,6 +97,8 @@ namespace Quantum
 
         internal static void Register(EntityView view) => views[view.EntityRef] = view;
 
+        internal static void ClearViews() => views.Clear();
+
         internal static void Unregister(EntityView view)
         {
             if (views.TryGetValue(view.EntityRef, out EntityView current) && ReferenceEquals(current, view))
