@@ -7,6 +7,14 @@ using System.Linq;
 
 namespace UnityEngine.Rendering
 {
+    public enum ShadowCastingMode
+    {
+        Off,
+        On,
+        TwoSided,
+        ShadowsOnly
+    }
+
     public enum CompareFunction
     {
         Disabled,
