@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using FMODUnity;
 using Quantum;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
@@ -8,7 +7,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.ResourceManagement.AsyncOperations;
 using TMPro;
 using UnityEngine.Localization;
-using UnityEngine.UI;
 
 public class CutsceneCharacterTextBox : SRMonoBehaviour
 {
