@@ -1,5 +1,14 @@
 // Stand-in for the SDK's part of Quantum.Frame, FrameEvents, EventBase and the partial configuration classes
 // (RuntimeConfig, RuntimePlayer, SimulationConfig) that the project's generated code completes.
+// How the project's generated code plugs in:
+//   components  unsafe partial struct X : IComponent (unmanaged fields: FP, FPVector2, EntityRef, QBoolean, QString64, QListPtr<T>…)
+//   prototypes  class X_Prototype : ComponentPrototype<X>, overriding Materialize(FrameBase, ref X, in PrototypeMaterializationContext);
+//               MapEntityId fields resolve with PrototypeValidator.FindMapEntity; Unity adapters derive from PrototypeAdapter<X_Prototype>
+//   events      class EventX : EventBase, and partial class FrameEvents { public EventX X(…) => Raise(new EventX { … }); }
+//   assets      partial class XData : AssetObject; struct AssetRefXData : IAssetRef<XData> { public AssetGuid Id; AssetGuid IAssetRef<XData>.Id => Id; }
+//   input       public Input* GetPlayerInput(PlayerRef player) => (Input*)GetPlayerInputBlock(player, sizeof(Input));
+//   globals     allocated in partial void AllocGen() with AllocateBlock; set up in InitGen/InitUser
+//   systems     static Quantum.SystemSetup.CreateSystems(RuntimeConfig, SimulationConfig) returning the SystemBase list
 using System;
 using System.Collections.Generic;
 using Photon.Deterministic;

@@ -235,8 +235,16 @@ namespace Quantum
             Session.FrameVerified = Session.FramePredicted = frame.Number;
             foreach (EventBase ev in frame.Events.TakeRaised())
             {
+                if (IsDestroyed)
+                {
+                    return;
+                }
                 ev.Game = this;
                 QuantumEvent.Dispatcher.Dispatch(ev, this);
+            }
+            if (IsDestroyed)
+            {
+                return;
             }
             DispatchCallback(new CallbackSimulateFinished { Frame = frame });
             QuantumCallbacks.Call(c => c.OnSimulateFinished(this, frame));
