@@ -386,11 +386,6 @@ namespace Quantum
                 }
                 return;
             }
-            if (inputBlocks.TryGetValue(player, out IntPtr old) && inputSizes[player] < input.Length)
-            {
-                Marshal.FreeHGlobal(old);
-                inputBlocks.Remove(player);
-            }
             void* block = GetPlayerInputBlock(player, input.Length);
             input.CopyTo(new Span<byte>(block, input.Length));
         }
