@@ -117,8 +117,11 @@ namespace Quantum
         /// <summary>Calls Quantum.SystemSetup.CreateSystems of the project if it has one.</summary>
         private static IEnumerable<SystemBase> CreateSystems(RuntimeConfig runtimeConfig, SimulationConfig simulationConfig)
         {
-            Type setup = typeof(QuantumGame).Assembly.GetType("Quantum.SystemSetup");
-            MethodInfo create = setup?.GetMethod("CreateSystems", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+            MethodInfo create = null;
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                create ??= assembly.GetType("Quantum.SystemSetup")?.GetMethod("CreateSystems", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+            }
             if (create == null)
             {
                 return Array.Empty<SystemBase>();
@@ -232,8 +235,16 @@ namespace Quantum
             Session.FrameVerified = Session.FramePredicted = frame.Number;
             foreach (EventBase ev in frame.Events.TakeRaised())
             {
+                if (IsDestroyed)
+                {
+                    return;
+                }
                 ev.Game = this;
                 QuantumEvent.Dispatcher.Dispatch(ev, this);
+            }
+            if (IsDestroyed)
+            {
+                return;
             }
             DispatchCallback(new CallbackSimulateFinished { Frame = frame });
             QuantumCallbacks.Call(c => c.OnSimulateFinished(this, frame));
