@@ -4,9 +4,6 @@ using UnityEngine;
 
 using Quantum;
 
-using ZenleLin.AchievementsNAS;
-using ZenleLin.GameManagerNAS;
-using ZenleLin.StageSystemNAS;
 
 /// <summary>Contains all achievements logic needed for unlocking</summary>
 public class AchievementsManager : SRMonoBehaviour

@@ -1,5 +1,3 @@
-using ZenleLin.StellarControllerNAS;
-
 /// <summary>Stores references to all game cameras and sets them up.</summary>
 public class CameraManager : SRMonoBehaviour
 {

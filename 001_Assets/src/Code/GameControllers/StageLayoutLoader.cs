@@ -1,11 +1,7 @@
 using UnityEngine;
 
 using Quantum;
-using Quantum.ZenleLin.Dashing;
 
-using ZenleLin.GameManagerNAS;
-using ZenleLin.LocalizationSystemNAS;
-using ZenleLin.StageSystemNAS;
 
 /// <summary>This Mono's purpose is to handle the loading of the proper layout for a stage.</summary>
 public class StageLayoutLoader : StellarStageLayoutLoader

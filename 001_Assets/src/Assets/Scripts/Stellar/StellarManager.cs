@@ -1,4 +1,3 @@
-using HitboxEditor;
 using System;
 using UnityEngine;
 

@@ -1,10 +1,5 @@
 using Quantum;
-using ZenleLin.Campaign;
-using ZenleLin.CharacterSystemNAS;
 using System.Collections.Generic;
-using ZenleLin.GameManagerNAS;
-using ZenleLin.StageSystemNAS;
-using ZenleLin.TutorialNAS;
 
 /// <summary>This class manage all the boss battle settings.</summary>
 public partial class BossFightManager : SpeedRunnersGameModeManager

@@ -2,10 +2,6 @@
 
 using System.Collections.Generic;
 using Quantum;
-using ZenleLin.Campaign;
-using ZenleLin.GameEventsNAS;
-using ZenleLin.GameManagerNAS;
-using ZenleLin.StageSystemNAS;
 
 #endregion
 

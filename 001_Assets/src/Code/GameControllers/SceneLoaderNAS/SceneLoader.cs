@@ -6,15 +6,6 @@ using UnityEngine.SceneManagement;
 
 using Quantum;
 
-using ZenleLin;
-using ZenleLin.GameEventsNAS;
-using ZenleLin.GameManagerNAS;
-using ZenleLin.LocalizationSystemNAS;
-using ZenleLin.MatchResourcesNAS;
-using ZenleLin.NetworkNAS;
-using ZenleLin.SaveSystemNAS;
-using ZenleLin.StageSystemNAS;
-using ZenleLin.StellarControllerNAS;
 
 
 /// <summary>The Stellar version of the SceneLoader that connects with the StellarManager for handling scene loading processes.</summary>

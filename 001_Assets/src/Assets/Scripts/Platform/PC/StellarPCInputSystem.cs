@@ -134,21 +134,21 @@ public class StellarPCInputSystem : StellarMonoBehaviour
         }
         stellarPCGamePad.DeviceIndex = targetIndex;
 
-        inputSystem.AddInputDevice(stellarPCGamePad, activeState: startActive);
+        inputSystem.AddInputDevice(stellarPCGamePad, activate: startActive);
     }
 
     public void CreateKeyboard(bool startActive)
     {
         StellarPCKeyboard stellarPCKeyboard = new StellarPCKeyboard();
         stellarPCKeyboard.CurrentInputMapping = stellarData.KeyboardMappingFile.Mapping;
-        inputSystem.AddInputDevice(stellarPCKeyboard, activeState: startActive);
+        inputSystem.AddInputDevice(stellarPCKeyboard, activate: startActive);
     }
 
     public void CreateDebugKeyboard(bool startActive, int keyboardSet)
     {
         StellarPCKeyboard stellarPCKeyboard = new StellarPCKeyboard();
         stellarPCKeyboard.CurrentInputMapping = stellarData.DebugKeyboardMappingFiles[keyboardSet].Mapping;
-        inputSystem.AddInputDevice(stellarPCKeyboard, activeState: startActive);
+        inputSystem.AddInputDevice(stellarPCKeyboard, activate: startActive);
     }
 
     public void CreateGamecubeControllers()

@@ -107,7 +107,7 @@ public class StellarPCKeyboard : StellarInputDevice
         return false;
     }
 
-    public override void PollGameplayInputs(ref Input input)
+    public override void PollGameplayInputs(ref Quantum.Input input)
     {
         input.LeftStickX = GetAnalogInput(CurrentInputsState.DigitalLeftStick.x);
         input.LeftStickY = GetAnalogInput(CurrentInputsState.DigitalLeftStick.y);

@@ -1,5 +1,3 @@
-using Steamworks;
-using UnityEngine;
 
 public class StellarSteamDLCSystem : StellarPlatformDLCSystem
 {

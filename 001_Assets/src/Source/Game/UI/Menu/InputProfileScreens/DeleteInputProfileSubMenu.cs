@@ -31,7 +31,7 @@ public class DeleteInputProfileSubMenu : InputProfileSubMenu {
             }
         }
         DeleteProfileNavigator.SetCurrentIndex(0, -1, false);
-        DeleteProfileNavigator.HighlightCurrentElement(refreshScrollPosition: false);
+        DeleteProfileNavigator.HighlightCurrentElement();
         DeleteProfileNavigator.ResetScrollPosition();
         DeleteProfileNavigator.EnableNavigation();
     }

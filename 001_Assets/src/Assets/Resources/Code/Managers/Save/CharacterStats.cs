@@ -1,0 +1,10 @@
+using Quantum;
+using System;
+
+[Serializable]
+public struct CharacterStats
+{
+    public HashString Character;
+    public int Experience;
+    public int TimesUsed;
+}

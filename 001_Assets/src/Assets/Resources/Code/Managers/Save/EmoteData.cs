@@ -1,0 +1,8 @@
+using Quantum;
+using System;
+
+[Serializable]
+public struct EmoteData
+{
+    public HashString ID;
+}

@@ -1,0 +1,9 @@
+using Quantum;
+using System;
+
+[Serializable]
+public struct LastSelectedCharacterCostume
+{
+    public HashString CharacterID;
+    public int CostumeID;
+}

@@ -1,0 +1,5 @@
+public enum OutlineColor
+{
+    FromPlayerOrder,
+    OriginalColor
+}

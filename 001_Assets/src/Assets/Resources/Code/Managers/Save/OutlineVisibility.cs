@@ -1,0 +1,5 @@
+public enum OutlineVisibility
+{
+    EnhanceMyVisibility,
+    OnlyMe
+}

@@ -1,0 +1,7 @@
+public enum GamePlatformFamily
+{
+    PC,
+    Xbox,
+    PlayStation,
+    Nintendo
+}

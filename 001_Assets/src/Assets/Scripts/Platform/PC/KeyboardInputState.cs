@@ -1,0 +1,9 @@
+using UnityEngine.InputSystem;
+
+public struct KeyboardInputState
+{
+    public Key Key;
+    public bool IsDown;
+    public bool IsUp;
+    public bool IsHold;
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine.InputSystem;
+
+[Serializable]
+public struct MovementKeyboardMapping
+{
+    public InputDirection Direction;
+    public Key Key;
+}

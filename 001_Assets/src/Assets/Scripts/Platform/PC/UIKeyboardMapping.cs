@@ -1,0 +1,9 @@
+using System;
+using UnityEngine.InputSystem;
+
+[Serializable]
+public struct UIKeyboardMapping
+{
+    public UIKey UIKey;
+    public Key Key;
+}

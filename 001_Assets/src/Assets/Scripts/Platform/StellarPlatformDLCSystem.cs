@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the platforms' DLC systems.
+/// </summary>
+public class StellarPlatformDLCSystem : StellarMonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+public enum VirtualKeyboardMode
+{
+    Disabled,
+    Enabled,
+    EnabledWithActivation
+}

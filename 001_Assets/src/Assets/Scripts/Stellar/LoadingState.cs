@@ -1,0 +1,9 @@
+public enum LoadingState
+{
+    None,
+    LoadingMainMenu,
+    LoadingScreenScene,
+    LoadingMatch,
+    Connecting,
+    Disconnection
+}

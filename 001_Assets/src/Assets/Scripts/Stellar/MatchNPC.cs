@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The CPU characters of the match.
+/// </summary>
+[Serializable]
+public class MatchNPC
+{
+    public List<CharacterSpawnData> StartNPC = new List<CharacterSpawnData>();
+}

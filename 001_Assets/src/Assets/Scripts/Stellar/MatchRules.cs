@@ -1,0 +1,11 @@
+using System;
+
+namespace Quantum
+{
+    [Serializable]
+    public struct MatchRules
+    {
+        public HashString GameMode;
+        public int RoundsAmount;
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine.Localization;
+
+[Serializable]
+public class LanguageData
+{
+    public LocalizedString LanguageName;
+    public string LanguageCode;
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine.Localization;
+
+[Serializable]
+public class OutlineOnlineOptionData
+{
+    public LocalizedString OptionName;
+    public OutlineVisibility OptionNum;
+}

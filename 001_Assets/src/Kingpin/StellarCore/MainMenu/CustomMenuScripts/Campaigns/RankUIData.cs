@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public struct RankUIData
+{
+    public ChapterScoreRank Rank;
+    public Sprite RankSprite;
+}

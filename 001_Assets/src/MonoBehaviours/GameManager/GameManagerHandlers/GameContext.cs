@@ -1,0 +1,10 @@
+public enum GameContext
+{
+    None,
+    MainMenu,
+    Loading,
+    LocalRace,
+    OnlineRace,
+    WinnerScreen,
+    LevelUpScreen
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ControllerMappingData
+{
+    public InputDeviceType ControllerType;
+    public ControllerMapping File;
+}

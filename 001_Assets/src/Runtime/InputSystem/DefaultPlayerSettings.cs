@@ -1,0 +1,7 @@
+using Quantum;
+using UnityEngine;
+
+public class DefaultPlayerSettings : ScriptableObject
+{
+    public PlayerSettings PlayerSettings;
+}

@@ -1,0 +1,6 @@
+public enum InputContext
+{
+    Gameplay,
+    UI,
+    UIAndGameplay
+}

@@ -1,0 +1,11 @@
+public enum InputDeviceType
+{
+    Undefined,
+    Keyboard,
+    XboxController,
+    PS5Controller,
+    SwitchController,
+    SwitchJoyLeft,
+    SwitchJoyRight,
+    Simulated
+}

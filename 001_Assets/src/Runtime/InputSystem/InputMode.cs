@@ -1,0 +1,6 @@
+public struct InputMode
+{
+    public string inputModeID;
+    public InputContext Context;
+    public string Layer;
+}

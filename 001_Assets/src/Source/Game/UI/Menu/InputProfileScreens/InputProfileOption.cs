@@ -1,0 +1,10 @@
+using Quantum;
+using TMPro;
+
+public class InputProfileOption : UINavigationElement {
+    public TMP_Text ProfileName;
+
+    public void Initialize(string profileName) {
+        ProfileName.text = profileName;
+    }
+}

@@ -1,0 +1,28 @@
+public enum ControllerKey
+{
+    None,
+    FaceBottom,
+    FaceRight,
+    FaceLeft,
+    FaceTop,
+    BumperL,
+    BumperR,
+    TriggerL,
+    TriggerR,
+    Select,
+    Start,
+    LeftStickPress,
+    RightStickPress,
+    DPadUp,
+    DPadDown,
+    DPadLeft,
+    DPadRight,
+    LeftStickUp,
+    LeftStickDown,
+    LeftStickLeft,
+    LeftStickRight,
+    RightStickUp,
+    RightStickDown,
+    RightStickLeft,
+    RightStickRight
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct MovementControllerMapping
+{
+    public InputDirection Direction;
+    public ControllerKey ControllerKey;
+}

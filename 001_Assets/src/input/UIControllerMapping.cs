@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct UIControllerMapping
+{
+    public UIKey UIKey;
+    public ControllerKey ControllerKey;
+}

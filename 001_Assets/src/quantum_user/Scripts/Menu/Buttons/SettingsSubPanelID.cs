@@ -1,0 +1,8 @@
+public enum SettingsSubPanelID
+{
+    Hub,
+    Audio,
+    Graphics,
+    Game,
+    Online
+}
