@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using Quantum.Settings.Enums;
 
 public class CharacterViewerAnimationEditor : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Quantum.Settings.Enums;
 
 public class CharacterViewerAnimationList : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System;
 using TMPro;
 using UnityEngine;
-using Quantum.Settings.Enums;
 
 public abstract class CharacterViewerAnimationListElement : MonoBehaviour
 {

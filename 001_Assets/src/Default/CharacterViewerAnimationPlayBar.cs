@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Quantum.Settings.Enums;
 
 public class CharacterViewerAnimationPlayBar : MonoBehaviour
 {

@@ -873,7 +873,7 @@ public class CharacterViewer : StellarTestRunner
                 }
                 else
                 {
-                    SimulatedDevice1.SimulatedInput.SetButton(GetInputKey(input.Input), true);
+                    SimulatedDevice1.SimulatedInput.SetButton(GetInputKey(input.Input), true, false, false);
                     SimulatedDevice1.change = true;
                 }
             }
@@ -883,7 +883,7 @@ public class CharacterViewer : StellarTestRunner
                 if (!currentInputs1.Exists(x => x.Input == input.Input))
                 {
                     currentInputs1.Add(input);
-                    SimulatedDevice1.SimulatedInput.SetButton(GetInputKey(input.Input), true, false);
+                    SimulatedDevice1.SimulatedInput.SetButton(GetInputKey(input.Input), false, true, true);
                     SimulatedDevice1.change = true;
                 }
 
@@ -914,7 +914,7 @@ public class CharacterViewer : StellarTestRunner
                 }
                 else
                 {
-                    SimulatedDevice2.SimulatedInput.SetButton(GetInputKey(input.Input), true);
+                    SimulatedDevice2.SimulatedInput.SetButton(GetInputKey(input.Input), true, false, false);
                     SimulatedDevice2.change = true;
                 }
             }
@@ -924,7 +924,7 @@ public class CharacterViewer : StellarTestRunner
                 if (!currentInputs2.Exists(x => x.Input == input.Input))
                 {
                     currentInputs2.Add(input);
-                    SimulatedDevice2.SimulatedInput.SetButton(GetInputKey(input.Input), true, false);
+                    SimulatedDevice2.SimulatedInput.SetButton(GetInputKey(input.Input), false, true, true);
                     SimulatedDevice2.change = true;
                 }
 

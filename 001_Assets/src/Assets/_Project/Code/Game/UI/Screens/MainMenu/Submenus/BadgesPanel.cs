@@ -32,7 +32,7 @@ public class BadgesPanel : MainMenuSubPanel
             if (matchmakingMode == MatchmakingMode.Ranked || matchmakingMode == MatchmakingMode.Ranked1v1)
             {
                 int rating = onlineManager.Properties.GetPlayerRating(player);
-                RankedData rankedData = onlineManager.OnlineRatingManager.GetRankedDataFromIndex(onlineManager.OnlineRatingManager.RankedLeagueIndex);
+                RankData rankedData = onlineManager.OnlineRatingManager.GetRankedDataFromIndex(onlineManager.OnlineRatingManager.RankedLeagueIndex);
                 ratingImage = rankedData.Image;
             }
 

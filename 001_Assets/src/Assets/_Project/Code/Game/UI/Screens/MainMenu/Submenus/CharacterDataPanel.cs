@@ -2,7 +2,6 @@ using Quantum;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Localization;
-using UnityEngine.Playables;
 using UnityEngine.UI;
 
 public class CharacterDataPanel : MainMenuSubPanel

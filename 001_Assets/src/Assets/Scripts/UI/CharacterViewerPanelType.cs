@@ -1,0 +1,5 @@
+public enum CharacterViewerPanelType
+{
+    GeneralSettings,
+    CPUSettings
+}

@@ -1,0 +1,6 @@
+public struct SimulatedButton
+{
+    public bool IsDown;
+    public bool IsUp;
+    public bool IsHold;
+}
