@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using RalreVel.Projects;
-using RalreVel.TimeSystem;
 using Stellar.Campaigns;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.Localization;
-using RalreVel.Utils.StellarSettingsSystems;
 using Quantum;
 using Stellar;
 using UnityEngine.Localization.Tables;

@@ -80,7 +80,7 @@ public class CreditsScreen : MainMenuScreen
 #if !DB_DISABLED
 				StellarEvents.PhotomRoomInfoUpdate -= PhotomRoomInfoUpdate;
 #endif
-				MainMenu.ChangeScreen(nameof(ExtrasMenu));
+				MainMenu.ChangeScreen("ExtrasMenu");
 			}
 		}
 

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class CreditsSectionData
+{
+    public string SectionName;
+    public List<CreditsRoleData> Roles;
+}

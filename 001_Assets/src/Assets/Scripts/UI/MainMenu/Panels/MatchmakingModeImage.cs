@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class MatchmakingModeImage
+{
+    public MatchmakingMode MatchmakingMode;
+    public Sprite Sprite;
+}

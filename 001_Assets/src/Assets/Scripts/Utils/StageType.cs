@@ -1,0 +1,5 @@
+// Kind of gameplay a stage is built for.
+public enum StageType
+{
+    Regular
+}

@@ -1,0 +1,5 @@
+public struct ChapterStatus
+{
+    public bool Locked;
+    public bool Completed;
+}

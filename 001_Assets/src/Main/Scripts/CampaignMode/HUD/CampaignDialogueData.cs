@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CampaignDialogueData : ScriptableObject
+{
+    public List<CampaignDialogue> Dialogues;
+}

@@ -1,0 +1,8 @@
+// How a cutscene panel gives way to the next one.
+public enum Transition
+{
+    FadeInto,
+    FadeBlack,
+    FadeBlackInto,
+    SwipeLeft
+}
