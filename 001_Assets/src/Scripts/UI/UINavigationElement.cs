@@ -5,7 +5,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using System;
 using Quantum;
-using SoundSystem;
 
 public class UINavigationElement : StellarMonoBehaviour
 {

@@ -85,7 +85,7 @@ public class MainMenuCostumeFooter : SRMonoBehaviour
 		for (int i = 0; i < characterUnlockedCostumes.Count; i++)
 		{
 			characterUnlockedCostumes[i].CostumeName.GetLocalizedString();
-			GetCostumeTab(i).ToggleElement(isOn: true);
+			GetCostumeTab(i).ToggleElement(true);
 			if (num != i)
 			{
 				GetCostumeTab(i).Animator.ResetTrigger("Selected");
@@ -96,7 +96,7 @@ public class MainMenuCostumeFooter : SRMonoBehaviour
 		maxCostumes = characterUnlockedCostumes.Count;
 		for (int j = characterUnlockedCostumes.Count; j < Tabs.transform.childCount; j++)
 		{
-			GetCostumeTab(j).ToggleElement(isOn: false);
+			GetCostumeTab(j).ToggleElement(false);
 		}
 		RectTransformAutoRebuild.Rebuild();
 	}

@@ -5,7 +5,7 @@ public class MainMenuFeedbackPanel : MainMenuSubPanel
 	public override void Initialize(MainMenuHub newMainMenu)
 	{
 		base.Initialize(newMainMenu);
-		UINavigator.DisableNavigation(includeInvisible: true);
+		UINavigator.DisableNavigation(true);
 	}
 
 	public override void Show()
@@ -13,7 +13,7 @@ public class MainMenuFeedbackPanel : MainMenuSubPanel
 		base.Show();
 		base.gameObject.SetActive(value: true);
 		mainMenu.Header.ToggleTabsInput(true, true);
-		UINavigator.DisableNavigation(includeInvisible: true);
+		UINavigator.DisableNavigation(true);
 	}
 
 	public void SelectGiveFeedbackOption()

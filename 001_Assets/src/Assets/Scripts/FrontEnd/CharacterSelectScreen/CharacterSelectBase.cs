@@ -33,14 +33,14 @@ public class CharacterSelectBase : MainMenuScreen
         uiManager.MainMenu.CurrentCharacterSelect = this;
         base.Load();
         MainMenu.Header.Hide();
-        MainMenu.Footer.SetState(ScreenFooterState.None, animate: false);
+        MainMenu.Footer.SetState(ScreenFooterState.None, false);
     }
 
     public override void Show()
     {
         base.Show();
         MainMenu.Header.Hide();
-        MainMenu.Footer.SetState(ScreenFooterState.None, animate: false);
+        MainMenu.Footer.SetState(ScreenFooterState.None, false);
         CancelHoldBar.ResetBar();
         GenerateSelectors();
         audioManager.PlayAnnouncerUIVOEvent( UIAnnouncerVOEvent.EnterCharacterSelectScreen );

@@ -1,3 +1,4 @@
+using NaughtyAttributes;
 using UnityEngine;
 
 //Add new useful utils here when you wish.

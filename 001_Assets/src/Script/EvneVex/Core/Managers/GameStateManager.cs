@@ -314,7 +314,7 @@ public class GameStateManager : SRMonoBehaviour
 
 	public Photon.Realtime.Player GetPlayerFromNickname(string nickname)
 	{
-		List<Photon.Realtime.Player> playersList = onlineManager.GetPlayersList(fromRoom: false);
+		List<Photon.Realtime.Player> playersList = onlineManager.GetPlayersList(false);
 		foreach (Photon.Realtime.Player item in playersList)
 		{
 			if (nickname == item.NickName)

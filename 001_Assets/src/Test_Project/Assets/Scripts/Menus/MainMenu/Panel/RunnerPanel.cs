@@ -35,8 +35,8 @@ public class RunnerPanel : MainMenuSubPanel
 		{
 			SetSlotsData();
 			newMainMenu.PlayerHighlights.gameObject.SetActive(value: true);
-			newMainMenu.PlayerHighlights.ToggleAllUsedHighlights(state: true);
-			mainMenu.Footer.SetBackAction(value: true);
+			newMainMenu.PlayerHighlights.ToggleAllUsedHighlights(true);
+			mainMenu.Footer.SetBackAction(true);
 			UINavigator.HighlightCurrentElement();
 			Costume = newMainMenu.MainMenuLobbyManager.CharacterCostume;
 			base.Show();
@@ -61,7 +61,7 @@ public class RunnerPanel : MainMenuSubPanel
 			CharacterDetails characterDetails = stellarData.CharactersDetails.GetCharacterDetails(hash);
 			MainMenuPanelRunnerSlot runnerSlot = GetRunnerSlot(i);
 			runnerSlot.SetData(characterDetails, newMainMenu);
-			runnerSlot.ToggleElement(state: true);
+			runnerSlot.ToggleElement(true);
 			runnerSlot.Enabled = !characterDetails.Locked;
 			if (hash == newMainMenu.MainMenuLobbyManager.CharacterID.Hash)
 			{
@@ -71,10 +71,10 @@ public class RunnerPanel : MainMenuSubPanel
 		}
 		MainMenuPanelRunnerSlot runnerSlot2 = GetRunnerSlot(activeCharacters.Count);
 		runnerSlot2.SetData(null, newMainMenu, random: true);
-		runnerSlot2.ToggleElement(state: true);
+		runnerSlot2.ToggleElement(true);
 		for (int j = activeCharacters.Count + 1; j < RunnersSlots.childCount; j++)
 		{
-			GetRunnerSlot(j).ToggleElement(state: false);
+			GetRunnerSlot(j).ToggleElement(false);
 		}
 	}
 
@@ -103,11 +103,11 @@ public class RunnerPanel : MainMenuSubPanel
 	public override void Hide()
 	{
 		base.Hide();
-		newMainMenu.PlayerHighlights.ToggleAllUsedHighlights(state: false);
+		newMainMenu.PlayerHighlights.ToggleAllUsedHighlights(false);
 		newMainMenu.CharacterDataPanel.Hide();
 		base.gameObject.SetActive(value: false);
 		newMainMenu.UpdateCharacter();
-		mainMenu.Footer.SetState(ScreenFooterState.None, mouseState: false);
+		mainMenu.Footer.SetState(ScreenFooterState.None, false);
 		newMainMenu.MainMenuCostumeFooter.LoadCostumes();
 		onlineManager.MatchmakingManager.GetMatchmakingMode();
 	}

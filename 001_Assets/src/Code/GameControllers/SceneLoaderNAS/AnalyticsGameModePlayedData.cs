@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class AnalyticsGameModePlayedData
+{
+    public string Gamemode;
+}

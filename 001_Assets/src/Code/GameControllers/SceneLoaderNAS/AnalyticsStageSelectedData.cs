@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class AnalyticsStageSelectedData
+{
+    public string StageID;
+    public string Layout;
+}
