@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Localization;
+using Quantum;
 
 public class GameSettingsPanel : SettingsSubPanel
 {
