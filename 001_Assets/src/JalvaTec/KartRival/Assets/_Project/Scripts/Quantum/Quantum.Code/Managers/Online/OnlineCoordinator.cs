@@ -328,7 +328,7 @@ public class OnlineCoordinator : SRMonoBehaviour
 	public void UpdatePlayersData()
 	{
 		List<GamePlatform> list = new List<GamePlatform>();
-		foreach (Photon.Realtime.Player player in onlineManager.GetPlayersList(includeSelf: false))
+		foreach (Photon.Realtime.Player player in onlineManager.GetPlayersList())
 		{
 			GamePlatform playerPlatform = onlineManager.Properties.GetPlayerPlatform(player);
 			list.Add(playerPlatform);

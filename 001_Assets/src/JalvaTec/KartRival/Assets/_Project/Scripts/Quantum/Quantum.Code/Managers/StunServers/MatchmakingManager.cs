@@ -284,12 +284,12 @@ public class MatchmakingManager : SRMonoBehaviour
 			RegionData regionData = onlineManager.StellarSystem.GetRegionData(saveManager.Data.OnlineRegion);
 			if (currentRegionIndex >= regionData.RegionsSortByProximity.Count)
 			{
-				dataManager.CurrentOnlineRegion = saveManager.Data.OnlineRegion;
+				onlineManager.StellarSystem.CurrentOnlineRegion = saveManager.Data.OnlineRegion;
 				currentRegionIndex = 0;
 			}
 			else
 			{
-				dataManager.CurrentOnlineRegion = regionData.RegionsSortByProximity[currentRegionIndex];
+				onlineManager.StellarSystem.CurrentOnlineRegion = regionData.RegionsSortByProximity[currentRegionIndex];
 				currentRegionIndex++;
 				ratingSearchIndex--;
 			}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct PlayerEmoteMessage
+{
+    public string PlayerNickname;
+    public string EmoteID;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct PlayerChatMessage
+{
+    public string PlayerNickname;
+    public string Message;
+}

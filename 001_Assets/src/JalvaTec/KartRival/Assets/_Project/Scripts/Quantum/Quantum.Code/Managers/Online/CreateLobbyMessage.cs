@@ -1,0 +1,5 @@
+public enum CreateLobbyMessage
+{
+	None,
+	CreatingLobbyMessage
+}

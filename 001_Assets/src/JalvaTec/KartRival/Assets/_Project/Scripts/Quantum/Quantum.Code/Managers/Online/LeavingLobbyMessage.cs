@@ -1,0 +1,5 @@
+public enum LeavingLobbyMessage
+{
+	None,
+	LeavingLobbyMessage
+}

@@ -1,0 +1,8 @@
+using Quantum;
+
+public struct Ruleset
+{
+	public string RulesetName;
+
+	public MatchRules MatchRules;
+}

@@ -1,0 +1,8 @@
+public enum LobbyCPUDifficulty
+{
+	Easy,
+	Medium,
+	Hard,
+	Unfair,
+	Random
+}

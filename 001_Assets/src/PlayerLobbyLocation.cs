@@ -1,0 +1,8 @@
+public enum PlayerLobbyLocation
+{
+    Undefined,
+    CharacterSelect,
+    LevelSelect,
+    OnMatch,
+    OnResults
+}
