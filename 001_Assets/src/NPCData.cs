@@ -1,5 +1,3 @@
-using StellarSystem;
-using StellarSystem.Rules;
 using UnityEngine;
 
 

@@ -1,6 +1,5 @@
 using Photon.Realtime;
 using Quantum;
-using StellarSystem;
 using UnityEngine;
 
 public class OnlineProperties : StellarOnlineProperties

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using StellarSystem;
 using UnityEngine;
 using Quantum;
 using Photon.Realtime;
-using BrainCloud;
 
 public class OnlineRatingManager : SRMonoBehaviour
 {

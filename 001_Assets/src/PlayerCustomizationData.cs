@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Quantum;
-using StellarSystem;
 using UnityEngine;
 
 public class PlayerCustomizationData : ScriptableObject

@@ -1,10 +1,6 @@
-using BrainCloud;
-using Photon.Deterministic;
 using Photon.Realtime;
 using Quantum;
-using StellarSystem;
 using UnityEngine;
-using static StellarSystem.RoutedEvents;
 
 public class RoomMigrator : MonoBehaviour
 {

@@ -315,7 +315,7 @@ public class BrainCloudManager : SRMonoBehaviour
                         Dictionary<string, object> responseData = (Dictionary<string, object>)scriptResponseData["response"];
                         if (responseData.ContainsKey("amountAwarded"))
                         {
-                            Convert.ToInt32(responseData["amountAwarded"]);
+                            placeMatchBetResult?.Invoke(true, Convert.ToInt32(responseData["amountAwarded"]));
                         }
                     }
                 }

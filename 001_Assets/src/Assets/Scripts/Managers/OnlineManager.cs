@@ -4,7 +4,6 @@ using Photon.Realtime;
 using UnityEngine;
 using UnityEngine.Localization;
 using Quantum;
-using Quantum.StellarOnline;
 
 
 public class OnlineManager : SRMonoBehaviour
@@ -149,7 +148,7 @@ public class OnlineManager : SRMonoBehaviour
             case (byte)PhotonEventCode.StopTimer:
                 {
                     CustomLog.Print("Received Custom Event: StopTimer ", "online");
-                    StellarSystem.StellarOnlineTimer.StopTimer(keepTimer: true);
+                    StellarSystem.StellarOnlineTimer.StopTimer(true);
                     break;
                 }
             case (byte)PhotonEventCode.ChatMessage:

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Wireframe;
 using TMPro;
 using Quantum;
 using Photon.Realtime;

@@ -8,9 +8,6 @@ using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.UI;
 using System.Linq;
-using BrainCloud;
-using StellarDataSystem;
-using SystemQueue;
 
 public class ChatBoxManager : SRMonoBehaviour
 {

@@ -172,7 +172,7 @@ public class CharacterSelectOnline : CharacterSelectBase
         }
 
         Timer.SetActive(false);
-        StellarPlayer currentPlayer = onlineManager.StellarSystem.CurrentPlayer;
+        Player currentPlayer = onlineManager.StellarSystem.CurrentPlayer;
         StellarEvents.PhotomRoomInfoUpdate += PhotomRoomInfoUpdate;
         StellarEvents.OtherPlayerJoinPhotonRoom += OnOtherPlayerJoined;
         StellarEvents.OtherPlayerLeavePhotonRoom += OtherPlayerLeavePhotonRoom;

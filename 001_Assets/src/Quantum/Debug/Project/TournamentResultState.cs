@@ -1,0 +1,9 @@
+public enum TournamentResultState
+{
+	ThrowingBombs,
+	ShowingStats,
+	WaitingForWinnersToExit,
+	Qualified,
+	Eliminated,
+	WonTournament
+}
