@@ -104,7 +104,7 @@ public class BettingHUD : SRMonoBehaviour
         int i = 0;
         foreach (Photon.Realtime.Player player in playersList)
         {
-            string nickName = onlineManager.Properties.GetPlayerCharacter(player);
+            string nickName = player.NickName;
 
             BettingContainers[i].SetData();
             i++;
