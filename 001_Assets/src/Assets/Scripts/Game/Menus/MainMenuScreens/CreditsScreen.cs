@@ -1,4 +1,5 @@
 using System.Collections;
+using NaughtyAttributes;
 using UnityEngine;
 using UnityEngine.Localization;
 
@@ -80,7 +81,7 @@ public class CreditsScreen : MainMenuScreen
 #if !DB_DISABLED
 				StellarEvents.PhotomRoomInfoUpdate -= PhotomRoomInfoUpdate;
 #endif
-				MainMenu.ChangeScreen(nameof(ExtrasMenu));
+				MainMenu.ChangeScreen("ExtrasMenu");
 			}
 		}
 
