@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Stellar.Campaigns;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.Localization;
 using Quantum;
-using Stellar;
 using UnityEngine.Localization.Tables;
 
 [Serializable]
