@@ -1,6 +1,5 @@
 using Quantum;
 using System.Collections.Generic;
-using StellarDataSystem;
 using UnityEngine;
 
 public class CollectorsMatchHUD : SpeedRunnersMatchHUD
