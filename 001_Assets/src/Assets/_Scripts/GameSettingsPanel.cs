@@ -325,7 +325,7 @@ public class GameSettingsPanel : SettingsSubPanel
         if (uiManager.MainMenu.Header != null)
         {
             uiManager.MainMenu.Header.ApplyDefaultTabsTexts();
-            uiManager.MainMenu.Header.TabsUINavigator.SetCurrentIndex(4, -1, animatorTrigger: true);
+            uiManager.MainMenu.Header.TabsUINavigator.SetCurrentIndex(4, -1, true);
         }
 
         SetLanguageOptions();

@@ -9,6 +9,6 @@ public class MatchData
 {
     public HashString StageID;
     public string StageLayout;
-    public MatchRules MatchRules;
+    public MatchRules MatchRules = new MatchRules();
     public MatchNPC MatchNPC = new MatchNPC();
 }

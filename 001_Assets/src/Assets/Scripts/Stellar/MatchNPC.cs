@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Quantum;
 
 /// <summary>
 /// The CPU characters of the match.

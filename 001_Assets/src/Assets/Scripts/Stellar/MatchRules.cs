@@ -3,7 +3,7 @@ using System;
 namespace Quantum
 {
     [Serializable]
-    public struct MatchRules
+    public class MatchRules
     {
         public HashString GameMode;
         public int RoundsAmount;
