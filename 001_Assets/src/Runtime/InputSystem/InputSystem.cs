@@ -81,7 +81,7 @@ public class StellarInputSystem : StellarMonoBehaviour
     }
 
     // Players
-    public void AddPlayerInputData(int playerIndex, int inputDeviceIndex, int profileIndex)
+    public void AddPlayerInputData(int playerIndex, int inputDeviceIndex, int profileIndex = -1)
     {
         PlayerInputData newPlayerInputData;
 

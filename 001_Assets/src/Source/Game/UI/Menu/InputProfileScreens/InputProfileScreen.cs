@@ -24,6 +24,8 @@ public class InputProfileScreen : MainMenuScreen {
 
     private InputProfileSubMenu[] subMenus;
 
+    private SaveManager saveManager => GameManager.Instance.SaveManager;
+
     public override void Initialize() {
         base.Initialize();
         subMenus = new InputProfileSubMenu[] { InputProfileSelectSubMenu, EditInputProfileMenu, EditInputMenu, DeleteInputProfileMenu, ConfirmMenu };
@@ -50,7 +52,7 @@ public class InputProfileScreen : MainMenuScreen {
             return;
         }
 
-        if (!stellarInputSystem.GetUIInputDown(UIKey.Cancel)) {
+        if (!inputSystem.GetUIInputDown(UIKey.Cancel)) {
             return;
         }
 
