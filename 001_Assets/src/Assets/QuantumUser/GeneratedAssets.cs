@@ -482,7 +482,7 @@ namespace Quantum {
   }
 
   [UnityEngine.CreateAssetMenuAttribute(menuName = "Quantum/BaseGameMode/TestingGameMode", order = EditorDefines.AssetMenuPriorityStart - 423)]
-  public partial class TestingGameModeAsset : Quantum.BaseGameModeAsset {
+  public partial class TestingGameModeAsset : BaseGameModeAsset {
     public Quantum.TestingGameMode Settings;
     public override Quantum.AssetObject AssetObject => Settings;
     
@@ -528,7 +528,7 @@ namespace Quantum {
   }
 
   [UnityEngine.CreateAssetMenuAttribute(menuName = "Quantum/BaseGameMode/SpeedRunnersBaseGameMode/RaceGameMode/TimedRaceGameMode", order = EditorDefines.AssetMenuPriorityStart - 423)]
-  public partial class TimedRaceGameModeAsset : Quantum.RaceGameModeAsset {
+  public partial class TimedRaceGameModeAsset : RaceGameModeAsset {
     public Quantum.TimedRaceGameMode Settings_TimedRaceGameMode;
     public override string AssetObjectPropertyPath => "Settings_TimedRaceGameMode";
     public override Quantum.AssetObject AssetObject => Settings_TimedRaceGameMode;
@@ -552,7 +552,7 @@ namespace Quantum {
   }
 
   [UnityEngine.CreateAssetMenuAttribute(menuName = "Quantum/BaseGameMode/SpeedRunnersBaseGameMode/RaceGameMode/TournamentGameMode", order = EditorDefines.AssetMenuPriorityStart - 423)]
-  public partial class TournamentGameModeAsset : Quantum.RaceGameModeAsset {
+  public partial class TournamentGameModeAsset : RaceGameModeAsset {
     public Quantum.TournamentGameMode Settings_TournamentGameMode;
     public override string AssetObjectPropertyPath => "Settings_TournamentGameMode";
     public override Quantum.AssetObject AssetObject => Settings_TournamentGameMode;
@@ -576,7 +576,7 @@ namespace Quantum {
   }
 
   [UnityEngine.CreateAssetMenuAttribute(menuName = "Quantum/BaseGameMode/SpeedRunnersBaseGameMode/RaceGameMode/TrainingGameMode", order = EditorDefines.AssetMenuPriorityStart - 423)]
-  public partial class TrainingGameModeAsset : Quantum.RaceGameModeAsset {
+  public partial class TrainingGameModeAsset : RaceGameModeAsset {
     public Quantum.TrainingGameMode Settings_TrainingGameMode;
     public override string AssetObjectPropertyPath => "Settings_TrainingGameMode";
     public override Quantum.AssetObject AssetObject => Settings_TrainingGameMode;

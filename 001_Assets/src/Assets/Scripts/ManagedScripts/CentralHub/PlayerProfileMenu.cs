@@ -1,5 +1,4 @@
 using Quantum;
-using QuantumUser;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Localization;

@@ -1,0 +1,9 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial class SpawnEntity_Behaviour : StateBehaviour
+  {
+  }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public abstract unsafe partial class StateBehaviour : AssetObject
+  {
+  }
+}

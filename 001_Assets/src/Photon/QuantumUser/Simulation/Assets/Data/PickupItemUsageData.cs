@@ -1,0 +1,10 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial class PickupItemUsageData : AssetObject
+  {
+    public HashString ID;
+  }
+}

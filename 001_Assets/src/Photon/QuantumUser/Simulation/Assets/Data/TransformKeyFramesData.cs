@@ -1,0 +1,10 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial class TransformKeyFramesData : AssetObject
+  {
+    public TransformKeyFrame[] TransformKeyFrames;
+  }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public struct BakedObjectVisibility
+  {
+    public int MeshHash;
+    public bool Value;
+  }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public class PlayAnimationInfo
+  {
+    public HashString Animation;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandAddGameSpeedModifier : DispatchableCommand
+  {
+    public GameSpeedModifier GameSpeedModifier;
+  }
+}

@@ -1,0 +1,10 @@
+using Photon.Deterministic;
+
+namespace Quantum
+{
+  public class CommandAddSpeedBoost : DispatchableCommand
+  {
+    public EntityRef EntityRef;
+    public FP Amount;
+  }
+}

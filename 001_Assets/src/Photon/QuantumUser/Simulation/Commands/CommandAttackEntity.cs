@@ -1,0 +1,9 @@
+namespace Quantum
+{
+  public class CommandAttackEntity : DispatchableCommand
+  {
+    public int AttackHash;
+    public EntityRef TargetRef;
+    public EntityRef InstigatorRef;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandClearSpeedBoost : DispatchableCommand
+  {
+    public EntityRef EntityRef;
+  }
+}

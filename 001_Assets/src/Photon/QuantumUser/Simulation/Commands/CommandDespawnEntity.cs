@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandDespawnEntity : DispatchableCommand
+  {
+    public EntityRef EntityRef;
+  }
+}

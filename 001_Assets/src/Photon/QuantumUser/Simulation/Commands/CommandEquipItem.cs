@@ -1,0 +1,8 @@
+namespace Quantum
+{
+  public class CommandEquipItem : DispatchableCommand
+  {
+    public EntityRef EntityRef;
+    public int ItemHash;
+  }
+}

@@ -1,0 +1,8 @@
+namespace Quantum
+{
+  public class CommandNotifyCharacterLoaded : DispatchableCommand
+  {
+    public EntityRef CharacterEntity;
+    public int CharacterID;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandRemoveGameSpeedModifier : DispatchableCommand
+  {
+    public int ModifierID;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandResetEntityStatus : DispatchableCommand
+  {
+    public EntityRef EntityRef;
+  }
+}

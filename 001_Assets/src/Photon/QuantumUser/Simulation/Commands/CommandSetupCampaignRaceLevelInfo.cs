@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandSetupCampaignRaceLevelInfo : DispatchableCommand
+  {
+    public bool HasDialogue;
+  }
+}

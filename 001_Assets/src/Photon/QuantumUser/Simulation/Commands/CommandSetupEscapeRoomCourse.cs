@@ -1,0 +1,9 @@
+namespace Quantum
+{
+  public class CommandSetupEscapeRoomCourse : DispatchableCommand
+  {
+    public string SectionID;
+    public bool HasDialogue;
+    public int Difficulty;
+  }
+}

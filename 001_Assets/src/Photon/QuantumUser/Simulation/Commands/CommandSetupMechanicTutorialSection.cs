@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandSetupMechanicTutorialSection : DispatchableCommand
+  {
+    public int SectionIndex;
+  }
+}

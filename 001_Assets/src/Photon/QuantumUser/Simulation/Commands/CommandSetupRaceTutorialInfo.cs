@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandSetupRaceTutorialInfo : DispatchableCommand
+  {
+    public bool IsInitialSection;
+  }
+}

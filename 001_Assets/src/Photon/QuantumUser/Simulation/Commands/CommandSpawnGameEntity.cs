@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandSpawnGameEntity : DispatchableCommand
+  {
+    public AssetRefGameEntityData GameEntityDataRef;
+  }
+}

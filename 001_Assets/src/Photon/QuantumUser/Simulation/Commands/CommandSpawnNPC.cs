@@ -1,0 +1,9 @@
+namespace Quantum
+{
+  public class CommandSpawnNPC : DispatchableCommand
+  {
+    public CharacterSpawnData CharacterSpawnData;
+    public bool StartDisabled;
+    public int NPCID;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandToggleBlastzone : DispatchableCommand
+  {
+    public bool BlastzoneActive;
+  }
+}

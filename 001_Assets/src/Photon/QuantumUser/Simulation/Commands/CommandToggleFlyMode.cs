@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandToggleFlyMode : DispatchableCommand
+  {
+    public bool Active;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandTogglePause : DispatchableCommand
+  {
+    public bool PauseActive;
+  }
+}

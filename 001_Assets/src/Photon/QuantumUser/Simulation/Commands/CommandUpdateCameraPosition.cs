@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public class CommandUpdateCameraPosition : DispatchableCommand
+  {
+    public EntityRef EntityRef;
+  }
+}

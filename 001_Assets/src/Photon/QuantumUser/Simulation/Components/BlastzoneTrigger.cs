@@ -1,0 +1,10 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial struct BlastzoneTrigger : IComponent
+  {
+    public EntityRef Entity;
+  }
+}

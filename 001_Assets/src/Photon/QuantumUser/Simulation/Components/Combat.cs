@@ -1,0 +1,26 @@
+using System;
+using Photon.Deterministic;
+using Quantum.Collections;
+using Quantum.Inspector;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial struct Combat : IComponent
+  {
+    public EntityRef Entity;
+    public QBoolean Active;
+    [AllocateOnComponentAdded]
+    [FreeOnComponentRemoved]
+    public QListPtr<HurtBox> HurtBoxes;
+    [AllocateOnComponentAdded]
+    [FreeOnComponentRemoved]
+    public QListPtr<HitBox> HitBoxes;
+    public FP IntangibilityFrames;
+    public FP InvincibilityFrames;
+
+    public bool HasIntangibility() => IntangibilityFrames > 0;
+
+    public bool HasInvincibility() => InvincibilityFrames > 0;
+  }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial struct EntityModifier : IComponent
+  {
+    public EntityRef Entity;
+    public EntityModifierInfo ModifierInfo;
+  }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial struct PhysicsModifier : IComponent
+  {
+    public EntityRef Entity;
+    public PhysicsModifierInfo ModifierInfo;
+  }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial struct PlatformFightGameModeManager : IComponent
+  {
+  }
+}

@@ -1,0 +1,39 @@
+using System;
+using Photon.Deterministic;
+using Quantum.Collections;
+using Quantum.Inspector;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial struct PlayerStats : IComponent
+  {
+    public EntityRef Entity;
+    public QBoolean IsNPC;
+    [AllocateOnComponentAdded]
+    [FreeOnComponentRemoved]
+    public QListPtr<HitEvent> HitHistory;
+    public int RocketsHit;
+    public int BombsHit;
+    public int FreezeRaysHit;
+    public int CratesHit;
+    public int InvinciDrillsHit;
+    public int FireBallsHit;
+    public int ShockWavesHit;
+    public int GoldenHooksHit;
+    public int RoundsWon;
+    public QBoolean TriggeredBigAir;
+    public QBoolean TriggeredFloorIsLava;
+    public FP BigAirFrames;
+    public int RegisteredGrappleSwingsInAir;
+    public FP StillAliveTimer;
+    public FP StillAliveMargin;
+    public FP StillAliveCurrentTimer;
+    public FP AliveTimer;
+    public FP SuperSpeedCooldownFrames;
+    public FP BigAirCooldownFrames;
+    [AllocateOnComponentAdded]
+    [FreeOnComponentRemoved]
+    public QListPtr<ExperienceEventData> ExperienceEventDataList;
+  }
+}

@@ -1,0 +1,26 @@
+using System;
+using Photon.Deterministic;
+using Quantum.Collections;
+using Quantum.Inspector;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial struct VelocityModifier : IComponent
+  {
+    public EntityRef Entity;
+    public QBoolean Active;
+    public VelocityType Type;
+    public VelocityOperation OperationType;
+    public FP XVelocityModifier;
+    public FP YVelocityModifier;
+    public FP MaxYClamp;
+    public VelocityModifierCondition ApplyXVelocityCondition;
+    public VelocityModifierCondition ApplyYVelocityCondition;
+    public QBoolean ResetMovesetLimiter;
+    public QBoolean ChangeState;
+    [AllocateOnComponentAdded]
+    [FreeOnComponentRemoved]
+    public QListPtr<TargetStatePerEntity> TargetStatePerEntity;
+  }
+}

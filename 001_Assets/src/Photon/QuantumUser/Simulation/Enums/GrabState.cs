@@ -1,0 +1,8 @@
+namespace Quantum
+{
+  public enum GrabState
+  {
+    None,
+    Held,
+  }
+}

@@ -1,0 +1,9 @@
+namespace Quantum
+{
+  public enum HazardSpawnDirection
+  {
+    Left,
+    Up,
+    Right,
+  }
+}

@@ -1,0 +1,9 @@
+namespace Quantum
+{
+  public enum HitBoxPriority
+  {
+    WEAK,
+    MEDIUM,
+    STRONG,
+  }
+}

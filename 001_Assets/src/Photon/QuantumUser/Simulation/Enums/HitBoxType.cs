@@ -1,0 +1,11 @@
+namespace Quantum
+{
+  public enum HitBoxType
+  {
+    ATTACK,
+    GRAB,
+    GRAB_HIT,
+    REDIRECT,
+    REFLECT,
+  }
+}

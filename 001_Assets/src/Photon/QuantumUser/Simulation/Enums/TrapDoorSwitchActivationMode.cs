@@ -1,0 +1,6 @@
+namespace Quantum
+{
+  public enum TrapDoorSwitchActivationMode
+  {
+  }
+}

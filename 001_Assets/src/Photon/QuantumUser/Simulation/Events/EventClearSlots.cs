@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventClearSlots : EventBase
+  {
+    public int EntityIndex;
+  }
+}

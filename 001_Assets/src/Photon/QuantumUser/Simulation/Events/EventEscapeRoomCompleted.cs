@@ -1,0 +1,6 @@
+namespace Quantum
+{
+  public unsafe partial class EventEscapeRoomCompleted : EventBase
+  {
+  }
+}

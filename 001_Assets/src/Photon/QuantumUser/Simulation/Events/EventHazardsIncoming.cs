@@ -1,0 +1,8 @@
+namespace Quantum
+{
+  public unsafe partial class EventHazardsIncoming : EventBase
+  {
+    public HazardSpawnDirection Direction;
+    public HashString HazardType;
+  }
+}

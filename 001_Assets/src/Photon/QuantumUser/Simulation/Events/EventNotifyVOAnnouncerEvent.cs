@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventNotifyVOAnnouncerEvent : EventBase
+  {
+    public GameplayAnnouncerVOEvent VOEvent;
+  }
+}

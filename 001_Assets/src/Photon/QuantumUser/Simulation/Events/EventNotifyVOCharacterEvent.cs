@@ -1,0 +1,8 @@
+namespace Quantum
+{
+  public unsafe partial class EventNotifyVOCharacterEvent : EventBase
+  {
+    public EntityRef Entity;
+    public GameplayCharacterVOEvent VOEvent;
+  }
+}

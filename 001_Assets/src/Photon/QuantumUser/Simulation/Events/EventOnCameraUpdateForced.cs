@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventOnCameraUpdateForced : EventBase
+  {
+    public SimpleAABB CameraRect;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventOnCharacterActivation : EventBase
+  {
+    public EntityRef Entity;
+  }
+}

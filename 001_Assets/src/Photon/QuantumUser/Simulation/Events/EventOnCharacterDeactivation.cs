@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventOnCharacterDeactivation : EventBase
+  {
+    public EntityRef Entity;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventOnCharacterKnockOut : EventBase
+  {
+    public EntityRef Entity;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventOnCharacterLoaded : EventBase
+  {
+    public EntityRef Entity;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventOnDropItem : EventBase
+  {
+    public EntityRef Entity;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventOnSecretRoomDiscovered : EventBase
+  {
+    public EntityRef TriggerEntity;
+  }
+}

@@ -1,0 +1,8 @@
+namespace Quantum
+{
+  public unsafe partial class EventPlayCharacterFootstepSFX : EventBase
+  {
+    public EntityRef Entity;
+    public int EventID;
+  }
+}

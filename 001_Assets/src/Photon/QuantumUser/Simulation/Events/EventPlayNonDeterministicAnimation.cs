@@ -1,0 +1,8 @@
+namespace Quantum
+{
+  public unsafe partial class EventPlayNonDeterministicAnimation : EventBase
+  {
+    public EntityRef EntityRef;
+    public QString64 TriggerID;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventPlayerNearDeath : EventBase
+  {
+    public EntityRef CharacterEntity;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventPlayerWrongDirection : EventBase
+  {
+    public EntityRef CharacterEntity;
+  }
+}

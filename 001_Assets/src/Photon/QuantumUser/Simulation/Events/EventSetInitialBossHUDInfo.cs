@@ -1,0 +1,8 @@
+namespace Quantum
+{
+  public unsafe partial class EventSetInitialBossHUDInfo : EventBase
+  {
+    public HashString BossID;
+    public int InitialHealthPoints;
+  }
+}

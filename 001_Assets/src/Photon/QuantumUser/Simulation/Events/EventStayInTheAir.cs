@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventStayInTheAir : EventBase
+  {
+    public PlayerRef PlayerRef;
+  }
+}

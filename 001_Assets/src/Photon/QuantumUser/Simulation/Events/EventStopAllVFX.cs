@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventStopAllVFX : EventBase
+  {
+    public int EntityIndex;
+  }
+}

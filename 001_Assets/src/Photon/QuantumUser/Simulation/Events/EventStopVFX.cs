@@ -1,0 +1,9 @@
+namespace Quantum
+{
+  public unsafe partial class EventStopVFX : EventBase
+  {
+    public int EntityIndex;
+    public int VFXID;
+    public VFXStopAttributes StopAttributes;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventTreasurePickedUp : EventBase
+  {
+    public PlayerRef PlayerRef;
+  }
+}

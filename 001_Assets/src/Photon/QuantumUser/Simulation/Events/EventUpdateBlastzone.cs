@@ -1,0 +1,7 @@
+namespace Quantum
+{
+  public unsafe partial class EventUpdateBlastzone : EventBase
+  {
+    public SimpleAABB BlastzoneRect;
+  }
+}

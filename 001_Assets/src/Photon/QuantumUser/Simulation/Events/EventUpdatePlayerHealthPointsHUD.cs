@@ -1,0 +1,9 @@
+namespace Quantum
+{
+  public unsafe partial class EventUpdatePlayerHealthPointsHUD : EventBase
+  {
+    public EntityRef Entity;
+    public int NewStamina;
+    public QBoolean ReduceHealth;
+  }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(ActionData))]
+  public unsafe class ActionData_Prototype
+  {
+
+    public void Materialize(FrameBase frame, ref ActionData result, in PrototypeMaterializationContext context)
+    {
+    }
+  }
+}

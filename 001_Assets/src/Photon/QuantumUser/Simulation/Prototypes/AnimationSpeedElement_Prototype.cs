@@ -1,0 +1,14 @@
+using System;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(AnimationSpeedElement))]
+  public unsafe class AnimationSpeedElement_Prototype
+  {
+
+    public void Materialize(FrameBase frame, ref AnimationSpeedElement result, in PrototypeMaterializationContext context)
+    {
+    }
+  }
+}

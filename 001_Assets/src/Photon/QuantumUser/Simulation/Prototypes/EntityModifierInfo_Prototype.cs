@@ -1,0 +1,14 @@
+using System;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(EntityModifierInfo))]
+  public unsafe class EntityModifierInfo_Prototype
+  {
+
+    public void Materialize(FrameBase frame, ref EntityModifierInfo result, in PrototypeMaterializationContext context)
+    {
+    }
+  }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(InputValue))]
+  public unsafe class InputValue_Prototype
+  {
+
+    public void Materialize(FrameBase frame, ref InputValue result, in PrototypeMaterializationContext context)
+    {
+    }
+  }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(ScheduledBehaviour))]
+  public unsafe class ScheduledBehaviour_Prototype
+  {
+
+    public void Materialize(FrameBase frame, ref ScheduledBehaviour result, in PrototypeMaterializationContext context)
+    {
+    }
+  }
+}

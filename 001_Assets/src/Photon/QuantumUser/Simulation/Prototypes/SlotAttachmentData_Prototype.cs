@@ -1,0 +1,20 @@
+using System;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(SlotAttachmentData))]
+  public unsafe class SlotAttachmentData_Prototype
+  {
+    public int RigIDHash;
+    public int PropIDHash;
+    public TargetSlot Slot;
+
+    public void Materialize(FrameBase frame, ref SlotAttachmentData result, in PrototypeMaterializationContext context)
+    {
+      result.RigIDHash = RigIDHash;
+      result.PropIDHash = PropIDHash;
+      result.Slot = Slot;
+    }
+  }
+}

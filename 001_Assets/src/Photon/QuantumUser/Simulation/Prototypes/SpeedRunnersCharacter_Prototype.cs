@@ -1,0 +1,147 @@
+using System;
+using Photon.Deterministic;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(SpeedRunnersCharacter))]
+  public unsafe class SpeedRunnersCharacter_Prototype : ComponentPrototype<SpeedRunnersCharacter>
+  {
+    public MapEntityId Entity;
+    public QBoolean Alive;
+    public QBoolean IsBoostAlwaysActive;
+    public QBoolean HasInfiniteBoost;
+    public QBoolean FlyModeEnabled;
+    public QBoolean UsingSR1Physics;
+    public QBoolean HasSuperSpeed;
+    public QBoolean IsSliding;
+    public QBoolean IsInWallSlide;
+    public int Rank;
+    public FP TimeSinceDeath;
+    public FP DistanceTraveled;
+    public FPVector2 HookHitPoint;
+    public FPVector2 LastHookPosition;
+    public FP HookHitDistance;
+    public FP CaterpillarWindowFrames;
+    public int EquipedItemID;
+    public int ItemUses;
+    public ItemButtonUseMode_Prototype ItemUseMode;
+    public FP ItemPowerCharged;
+    public FP ItemPowerIncrease;
+    public QBoolean AutoUseItemOnFullCharge;
+    public int LastItemUsed;
+    public FP ItemUseActiveFrames;
+    public int FacingDirectionOnItemUse;
+    public FP InviciDrillFrames;
+    public FP FreezeFrames;
+    public QBoolean PulledByHook;
+    public FP ItemUseCooldownFrames;
+    public FPVector2 LastValidDirectionForItem;
+    public QBoolean IsBoostActive;
+    public FP Boost;
+    public FP BoostCountdownFrames;
+    public FP WallHangCountdownFrames;
+    public FP HookCooldownFrames;
+    public FP SlideCooldownFrames;
+    public FP WallSlideCooldownFrames;
+    public QBoolean ClearAirJump;
+    public QBoolean IsJumping;
+    public FP CurrentJumpFrames;
+    public FP JumpDuration;
+    public FPVector2 JumpDirection;
+    public FPVector2 JumpVelocityBonus;
+    public FPVector2 JumpVelocity;
+    public FP JumpPower;
+    public QBoolean TriggeredInstantJump;
+    public QBoolean SlideLocked;
+    public QBoolean IgnoreSlideMinVelocity;
+    public QBoolean IsSteppingOverLedge;
+    public FP SteppingOverLedgeFrames;
+    public FPVector2 SteppingTargetPosition;
+    public MapEntityId LastSuperBoostEntity;
+    public QBoolean IsInSuperBoost;
+    public SuperBoostDirection_Prototype SuperBoostDirection;
+    public FP SuperBoostCountdownFrames;
+    public FP SlopeSurfNotificationCooldown;
+    public QBoolean IsRunningBackwards;
+    public FP RunningBackwardsTime;
+    public MapEntityId TargetCheckpoint;
+    public QBoolean EnteredCheckpointGoingForward;
+    public QBoolean EnteredCheckpointGoingBackward;
+    public FP DistanceToFinish;
+    public int Laps;
+    public FP FramesInBlastzone;
+    public QBoolean HasPowerfulTackle;
+    public QBoolean LastIntangibility;
+
+    public override void Materialize(FrameBase frame, ref SpeedRunnersCharacter result, in PrototypeMaterializationContext context)
+    {
+      PrototypeValidator.FindMapEntity(Entity, in context, out result.Entity);
+      result.Alive = Alive;
+      result.IsBoostAlwaysActive = IsBoostAlwaysActive;
+      result.HasInfiniteBoost = HasInfiniteBoost;
+      result.FlyModeEnabled = FlyModeEnabled;
+      result.UsingSR1Physics = UsingSR1Physics;
+      result.HasSuperSpeed = HasSuperSpeed;
+      result.IsSliding = IsSliding;
+      result.IsInWallSlide = IsInWallSlide;
+      result.Rank = Rank;
+      result.TimeSinceDeath = TimeSinceDeath;
+      result.DistanceTraveled = DistanceTraveled;
+      result.HookHitPoint = HookHitPoint;
+      result.LastHookPosition = LastHookPosition;
+      result.HookHitDistance = HookHitDistance;
+      result.CaterpillarWindowFrames = CaterpillarWindowFrames;
+      result.EquipedItemID = EquipedItemID;
+      result.ItemUses = ItemUses;
+      result.ItemUseMode = ItemUseMode;
+      result.ItemPowerCharged = ItemPowerCharged;
+      result.ItemPowerIncrease = ItemPowerIncrease;
+      result.AutoUseItemOnFullCharge = AutoUseItemOnFullCharge;
+      result.LastItemUsed = LastItemUsed;
+      result.ItemUseActiveFrames = ItemUseActiveFrames;
+      result.FacingDirectionOnItemUse = FacingDirectionOnItemUse;
+      result.InviciDrillFrames = InviciDrillFrames;
+      result.FreezeFrames = FreezeFrames;
+      result.PulledByHook = PulledByHook;
+      result.ItemUseCooldownFrames = ItemUseCooldownFrames;
+      result.LastValidDirectionForItem = LastValidDirectionForItem;
+      result.IsBoostActive = IsBoostActive;
+      result.Boost = Boost;
+      result.BoostCountdownFrames = BoostCountdownFrames;
+      result.WallHangCountdownFrames = WallHangCountdownFrames;
+      result.HookCooldownFrames = HookCooldownFrames;
+      result.SlideCooldownFrames = SlideCooldownFrames;
+      result.WallSlideCooldownFrames = WallSlideCooldownFrames;
+      result.ClearAirJump = ClearAirJump;
+      result.IsJumping = IsJumping;
+      result.CurrentJumpFrames = CurrentJumpFrames;
+      result.JumpDuration = JumpDuration;
+      result.JumpDirection = JumpDirection;
+      result.JumpVelocityBonus = JumpVelocityBonus;
+      result.JumpVelocity = JumpVelocity;
+      result.JumpPower = JumpPower;
+      result.TriggeredInstantJump = TriggeredInstantJump;
+      result.SlideLocked = SlideLocked;
+      result.IgnoreSlideMinVelocity = IgnoreSlideMinVelocity;
+      result.IsSteppingOverLedge = IsSteppingOverLedge;
+      result.SteppingOverLedgeFrames = SteppingOverLedgeFrames;
+      result.SteppingTargetPosition = SteppingTargetPosition;
+      PrototypeValidator.FindMapEntity(LastSuperBoostEntity, in context, out result.LastSuperBoostEntity);
+      result.IsInSuperBoost = IsInSuperBoost;
+      result.SuperBoostDirection = SuperBoostDirection;
+      result.SuperBoostCountdownFrames = SuperBoostCountdownFrames;
+      result.SlopeSurfNotificationCooldown = SlopeSurfNotificationCooldown;
+      result.IsRunningBackwards = IsRunningBackwards;
+      result.RunningBackwardsTime = RunningBackwardsTime;
+      PrototypeValidator.FindMapEntity(TargetCheckpoint, in context, out result.TargetCheckpoint);
+      result.EnteredCheckpointGoingForward = EnteredCheckpointGoingForward;
+      result.EnteredCheckpointGoingBackward = EnteredCheckpointGoingBackward;
+      result.DistanceToFinish = DistanceToFinish;
+      result.Laps = Laps;
+      result.FramesInBlastzone = FramesInBlastzone;
+      result.HasPowerfulTackle = HasPowerfulTackle;
+      result.LastIntangibility = LastIntangibility;
+    }
+  }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(StatusEffectAttributeModifier))]
+  public unsafe class StatusEffectAttributeModifier_Prototype
+  {
+
+    public void Materialize(FrameBase frame, ref StatusEffectAttributeModifier result, in PrototypeMaterializationContext context)
+    {
+    }
+  }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(TargetStatePerEntity))]
+  public unsafe class TargetStatePerEntity_Prototype
+  {
+
+    public void Materialize(FrameBase frame, ref TargetStatePerEntity result, in PrototypeMaterializationContext context)
+    {
+    }
+  }
+}

@@ -1,0 +1,40 @@
+using System;
+using Quantum.Collections;
+using Quantum.Inspector;
+
+namespace Quantum.Prototypes
+{
+  [Serializable]
+  [Prototype(typeof(Trigger))]
+  public unsafe class Trigger_Prototype : ComponentPrototype<Trigger>
+  {
+    [HideInInspector]
+    public MapEntityId Entity;
+    public QBoolean Active;
+    [DynamicCollection]
+    [HideInInspector]
+    public MapEntityId[] BodiesInTrigger = Array.Empty<MapEntityId>();
+    [HideInInspector]
+    public MapEntityId TriggerEnterEntity;
+    [HideInInspector]
+    public MapEntityId TriggerExitEntity;
+
+    public override void Materialize(FrameBase frame, ref Trigger result, in PrototypeMaterializationContext context)
+    {
+      PrototypeValidator.FindMapEntity(Entity, in context, out result.Entity);
+      result.Active = Active;
+      if (BodiesInTrigger != null && BodiesInTrigger.Length > 0)
+      {
+        QList<EntityRef> list = frame.AllocateList<EntityRef>(BodiesInTrigger.Length);
+        for (int i = 0; i < BodiesInTrigger.Length; i++)
+        {
+          PrototypeValidator.FindMapEntity(BodiesInTrigger[i], in context, out EntityRef item);
+          list.Add(item);
+        }
+        result.BodiesInTrigger = list;
+      }
+      PrototypeValidator.FindMapEntity(TriggerEnterEntity, in context, out result.TriggerEnterEntity);
+      PrototypeValidator.FindMapEntity(TriggerExitEntity, in context, out result.TriggerExitEntity);
+    }
+  }
+}

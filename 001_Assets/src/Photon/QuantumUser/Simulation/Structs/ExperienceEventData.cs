@@ -1,0 +1,11 @@
+using System;
+
+namespace Quantum
+{
+  [Serializable]
+  public unsafe partial struct ExperienceEventData
+  {
+    public QString64 ID;
+    public int Count;
+  }
+}
