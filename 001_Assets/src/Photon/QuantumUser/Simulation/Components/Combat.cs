@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -10,11 +9,7 @@ namespace Quantum
   {
     public EntityRef Entity;
     public QBoolean Active;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<HurtBox> HurtBoxes;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<HitBox> HitBoxes;
     public FP IntangibilityFrames;
     public FP InvincibilityFrames;

@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -42,39 +41,17 @@ namespace Quantum
     public QBoolean Blend2DActive;
     public FP CurrentBlendX;
     public FP CurrentBlendY;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> CurrentSpeedData0;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> CurrentSpeedData1;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> CurrentSpeedData2;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> CurrentSpeedData3;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> CurrentSpeedData4;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> PreviousSpeedData0;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> PreviousSpeedData1;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> PreviousSpeedData2;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> PreviousSpeedData3;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<AnimationSpeedElement> PreviousSpeedData4;
     public FP Speed;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QDictionaryPtr<Int32, CustomSubAnimatorPlayableClipInfo> SubAnimatorClip;
   }
 }

@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -11,8 +10,6 @@ namespace Quantum
     public FP DistanceRunned;
     public FP SpawnedPlataforms;
     public FP RandomPlataformIndex;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<EntityRef> Plataforms;
     public QBoolean HasDialogue;
   }

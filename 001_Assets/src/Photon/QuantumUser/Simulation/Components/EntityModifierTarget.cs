@@ -1,6 +1,5 @@
 using System;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -8,11 +7,7 @@ namespace Quantum
   public unsafe partial struct EntityModifierTarget : IComponent
   {
     public EntityRef Entity;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<EntityRef> EntityModifiers;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<EntityRef> PhysicsModifiers;
     public EntityModifierInfo EntityModifier;
     public PhysicsModifierInfo PhysicsModifier;

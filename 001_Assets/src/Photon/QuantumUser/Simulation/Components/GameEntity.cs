@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -13,8 +12,6 @@ namespace Quantum
     public EntityRef Entity;
     public AssetRefGameEntityData GameEntityData;
     public EntityRef Owner;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<ObjectVisibilityData> ObjectsVisibility;
     public EntityRef OriginalOwner;
     public EntityRef LastSpawned;
@@ -26,8 +23,6 @@ namespace Quantum
     public FP RootRotation;
     public FP Scale;
     public FPVector2 RotationPivot;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<SlotAttachmentData> SlotAttachments;
     public QBoolean UseTransform3D;
     public FPVector3 Position3D;

@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -16,8 +15,6 @@ namespace Quantum
     public QBoolean HazardsWarningActive;
     public QBoolean SpawnDirectionSet;
     public FP RandomHazardIndex;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<EntityRef> HazardSpawnAreaList;
   }
 }

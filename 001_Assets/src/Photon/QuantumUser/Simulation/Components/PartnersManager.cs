@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -11,8 +10,6 @@ namespace Quantum
     public int CurrentCharacterIndex;
     public QBoolean CharacterSwapAllowed;
     public FP CharacterSwapCooldown;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<EntityRef> CharacterEntities;
   }
 }

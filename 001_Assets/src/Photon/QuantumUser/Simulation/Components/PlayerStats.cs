@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -10,8 +9,6 @@ namespace Quantum
   {
     public EntityRef Entity;
     public QBoolean IsNPC;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<HitEvent> HitHistory;
     public int RocketsHit;
     public int BombsHit;
@@ -32,8 +29,6 @@ namespace Quantum
     public FP AliveTimer;
     public FP SuperSpeedCooldownFrames;
     public FP BigAirCooldownFrames;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<ExperienceEventData> ExperienceEventDataList;
   }
 }

@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -10,8 +9,6 @@ namespace Quantum
   {
     public EntityRef Entity;
     public RunningDirection RunningDirection;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<ActionData> ActionData;
     public FP UseCooldown;
     public QBoolean JumpDodge;

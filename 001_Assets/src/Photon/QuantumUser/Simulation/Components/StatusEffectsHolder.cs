@@ -1,6 +1,5 @@
 using System;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -8,8 +7,6 @@ namespace Quantum
   public unsafe partial struct StatusEffectsHolder : IComponent
   {
     public EntityRef Entity;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<RuntimeStatusEffect> ActiveStatusEffects;
   }
 }

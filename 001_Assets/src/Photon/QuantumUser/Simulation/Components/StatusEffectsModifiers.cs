@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -13,14 +12,8 @@ namespace Quantum
     public StatusEffectAttribute KnockbackAttribute;
     public StatusEffectAttribute DamageAttribute;
     public StatusEffectAttribute ScaleAttribute;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<StatusEffectAttributeModifier> KnockbackModifiers;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<StatusEffectAttributeModifier> DamageModifiers;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<StatusEffectAttributeModifier> ScaleModifiers;
   }
 }

@@ -1,6 +1,5 @@
 using System;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -9,8 +8,6 @@ namespace Quantum
   {
     public EntityRef Entity;
     public QBoolean Active;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<EntityRef> BodiesInTrigger;
     public EntityRef TriggerEnterEntity;
     public EntityRef TriggerExitEntity;

@@ -1,7 +1,6 @@
 using System;
 using Photon.Deterministic;
 using Quantum.Collections;
-using Quantum.Inspector;
 
 namespace Quantum
 {
@@ -19,8 +18,6 @@ namespace Quantum
     public VelocityModifierCondition ApplyYVelocityCondition;
     public QBoolean ResetMovesetLimiter;
     public QBoolean ChangeState;
-    [AllocateOnComponentAdded]
-    [FreeOnComponentRemoved]
     public QListPtr<TargetStatePerEntity> TargetStatePerEntity;
   }
 }
