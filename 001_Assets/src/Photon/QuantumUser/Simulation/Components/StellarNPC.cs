@@ -7,6 +7,6 @@ namespace Quantum
   {
     public EntityRef Entity;
     public QBoolean Active;
-    public int Difficulty;
+    public EStellarNPCDifficulty Difficulty;
   }
 }

@@ -14,7 +14,7 @@ namespace Quantum.Prototypes
     {
       PrototypeValidator.FindMapEntity(Entity, in context, out result.Entity);
       result.Active = Active;
-      result.Difficulty = (int)Difficulty;
+      result.Difficulty = Difficulty;
     }
   }
 }
