@@ -173,6 +173,13 @@ namespace Cinemachine
 
         public T GetCinemachineComponent<T>() where T : CinemachineComponentBase => GetComponentInChildren<T>(true);
 
+        /// <summary>Puts the camera at a position and rotation at once, without damping.</summary>
+        public void ForceCameraPosition(Vector3 pos, Quaternion rot)
+        {
+            transform.position = pos;
+            transform.rotation = rot;
+        }
+
         public T AddCinemachineComponent<T>() where T : CinemachineComponentBase
         {
             T existing = GetCinemachineComponent<T>();

@@ -227,6 +227,8 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 
         public AsyncOperationStatus Status => op?.Status ?? AsyncOperationStatus.None;
 
+        public void Release() => AddressableAssets.Addressables.Release(this);
+
         public TObject Result => op?.Result is TObject t ? t : default;
 
         public float PercentComplete => IsDone ? 1f : 0f;

@@ -374,6 +374,8 @@ namespace UnityEngine
 
         public int length => m_Keys.Length;
 
+        public Keyframe this[int index] => m_Keys[index];
+
         public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
 
         public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;

@@ -20,6 +20,8 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
+
+        public bool isReadable { get; set; }
     }
 
     public class RenderTexture : Texture
@@ -35,6 +37,16 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
 
         public int depth { get; set; }
+
+        public bool created { get; private set; }
+
+        public bool Create()
+        {
+            created = true;
+            return true;
+        }
+
+        public bool IsCreated() => created;
     }
 
     /// <summary>A picture's rectangle in a texture.</summary>
@@ -338,6 +350,33 @@ namespace UnityEngine
         }
 
         public void SetPropertyBlock(MaterialPropertyBlock properties) => propertyBlock = properties == null ? null : properties.CopyTo(new MaterialPropertyBlock());
+
+        private readonly System.Collections.Generic.Dictionary<int, MaterialPropertyBlock> materialPropertyBlocks = new System.Collections.Generic.Dictionary<int, MaterialPropertyBlock>();
+
+        /// <summary>The property block of one material of the renderer.</summary>
+        public void SetPropertyBlock(MaterialPropertyBlock properties, int materialIndex)
+        {
+            if (properties == null)
+            {
+                materialPropertyBlocks.Remove(materialIndex);
+            }
+            else
+            {
+                materialPropertyBlocks[materialIndex] = properties.CopyTo(new MaterialPropertyBlock());
+            }
+        }
+
+        public void GetPropertyBlock(MaterialPropertyBlock dest, int materialIndex)
+        {
+            if (materialPropertyBlocks.TryGetValue(materialIndex, out MaterialPropertyBlock block))
+            {
+                block.CopyTo(dest);
+            }
+            else
+            {
+                dest.Clear();
+            }
+        }
 
         public void GetPropertyBlock(MaterialPropertyBlock dest)
         {

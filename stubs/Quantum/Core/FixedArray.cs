@@ -1,4 +1,4 @@
-// Stand-in (pending): a minimal declaration of a name that the Quantum SDK stand-in owns, until a merge brings the real one.
+// Stand-in for Quantum's FixedArray<T>: a fixed-size array inside a component, seen through a pointer.
 namespace Quantum
 {
   /// <summary>A fixed-size array inside a component (a fixed buffer), seen through a pointer.</summary>
