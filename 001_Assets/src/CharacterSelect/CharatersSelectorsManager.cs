@@ -27,7 +27,7 @@ public class CharactersSelectorsManager : SRMonoBehaviour
         CharacterSelector.SelectorReserveCanceled += SelectorReserveCanceled;
     }
 
-    public void CreatePlayerSelector(int playerIndex, int inputDeviceIndex, HashString characterID, int costume, bool randomCharacter, string nickName)
+    public void CreatePlayerSelector(int playerIndex, int inputDeviceIndex, HashString characterID, int costume = 0, bool randomCharacter = false, string nickName = "")
     {
         CharacterSelector selector = GetUnusedSelector();
 

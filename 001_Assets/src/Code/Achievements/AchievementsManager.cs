@@ -4,6 +4,7 @@ using UnityEngine;
 
 using Quantum;
 
+using ZenleLin.AchievementsNAS;
 
 /// <summary>Contains all achievements logic needed for unlocking</summary>
 public class AchievementsManager : SRMonoBehaviour

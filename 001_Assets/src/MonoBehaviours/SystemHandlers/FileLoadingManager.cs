@@ -42,7 +42,7 @@ public class FileLoadingManager : SRMonoBehaviour
         };
     }
 
-    public void LoadCharacterRenderSprite(string operationID, int characterID, int costume)
+    public void LoadCharacterRenderSprite(string operationID, int characterID, int costume = 0)
     {
         CharacterDetails details = stellarData.CharactersDetails.GetCharacterDetails(characterID);
 

@@ -1,7 +1,9 @@
+using Photon.Deterministic;
 using Quantum;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Input = UnityEngine.Input;
 
 public class CheatsManager : MonoBehaviour
 {
