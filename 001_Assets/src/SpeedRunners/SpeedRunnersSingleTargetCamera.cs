@@ -21,7 +21,7 @@ public class SpeedRunnersSingleTargetCamera : SpeedRunnersCamera
 
         Frame frame = simulationSystem.PredictedFrame;
         SpeedRunnersSettingsData stellarData = frame.SimulationConfig.GetSpeedRunnersSettingsData(frame);
-        if (!CameraManager.TryFind(frame, out CameraManager* cameraManager))
+        if (!Quantum.CameraManager.TryFind(frame, out Quantum.CameraManager* cameraManager))
         {
             return;
         }

@@ -165,7 +165,7 @@ public class StellarCameraSystem : MonoBehaviour
 		return Mathf.Abs(activeCamera.transform.position.z - point.z);
 	}
 
-	public unsafe void UpdateCamera(Frame frame, CameraManager* cameraManager)
+	public unsafe void UpdateCamera(Frame frame, Quantum.CameraManager* cameraManager)
 	{
 		if (activeCamera != null)
 		{

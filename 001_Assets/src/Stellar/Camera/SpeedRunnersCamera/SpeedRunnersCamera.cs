@@ -40,8 +40,8 @@ public class SpeedRunnersCamera : StellarCamera
         if (cameraEntityTransform == null)
         {
             Frame frame = simulationSystem.PredictedFrame;
-            var cmFilter = frame.Filter<CameraManager>();
-            if (cmFilter.Next(out EntityRef entity, out CameraManager cameraManager))
+            var cmFilter = frame.Filter<Quantum.CameraManager>();
+            if (cmFilter.Next(out EntityRef entity, out Quantum.CameraManager cameraManager))
             {
                 if (frame.TryFindAsset<AssetRefCameraManagerData, CameraManagerData>
                     (cameraManager.CameraManagerData, out CameraManagerData cameraManagerData))
