@@ -55,7 +55,7 @@ public class SpeedRunnersCharacterTrailManager : SRMonoBehaviour
 
     public void Awake()
     {
-        skinnedMeshRenderers = CharacterManager.CharacterEntity.GameEntityManager.RenderersManager.Objects;
+        skinnedMeshRenderers = CharacterManager.CharacterEntity.GetComponent<GameEntityManager>().RenderersManager.Objects;
     }
 
     private float duplicationRefreshRateCount = 0;
@@ -182,12 +182,12 @@ public class SpeedRunnersCharacterTrailManager : SRMonoBehaviour
             duplicationRefreshRateCount = 0;
             if (skinnedMeshRenderers == null)
             {
-                skinnedMeshRenderers = CharacterManager.CharacterEntity.GameEntityManager.RenderersManager.Objects;
+                skinnedMeshRenderers = CharacterManager.CharacterEntity.GetComponent<GameEntityManager>().RenderersManager.Objects;
             }
 
             Quaternion rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,
-                90 * CharacterManager.CharacterEntity.GameEntityManager.LastFacingDirection, transform.rotation.eulerAngles.z);
-            Vector3 scale = new Vector3(CharacterManager.CharacterEntity.GameEntityManager.LastFacingDirection, 1, 1);
+                90 * CharacterManager.CharacterEntity.GetComponent<GameEntityManager>().LastFacingDirection, transform.rotation.eulerAngles.z);
+            Vector3 scale = new Vector3(CharacterManager.CharacterEntity.GetComponent<GameEntityManager>().LastFacingDirection, 1, 1);
             
             for (int i = 0; i < skinnedMeshRenderers.Length; i++)
             {

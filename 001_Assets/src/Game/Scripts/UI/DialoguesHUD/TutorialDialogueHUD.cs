@@ -42,7 +42,7 @@ public class TutorialDialogueHUD : UIScreen
 				return;
 			}
 
-			if (inputSystem.GetUIInputDown(UIKey.Confirm, isInputRelative: false) || inputSystem.IsMouseLeftClickPressed())
+			if (inputSystem.GetUIInputDown(UIKey.Confirm, ignoreContext: false) || inputSystem.IsMouseLeftClickPressed())
 			{
 				if (dialoguesQueue.Count > 0)
 				{

@@ -110,13 +110,13 @@ public class CampaignHazardsRaceMatchHUD : SpeedRunnersMatchHUD
          
         switch (callback.Direction)
         {
-            case CampaignHazardsDirection.Left :
+            case HazardSpawnDirection.Left :
                 ActivateHazardsIndicator(LeftHazardsIndicators, callback.HazardType);
                 break;
-            case CampaignHazardsDirection.Up :
+            case HazardSpawnDirection.Up :
                 ActivateHazardsIndicator(UpHazardsIndicators, callback.HazardType);
                 break;
-            case CampaignHazardsDirection.Right :
+            case HazardSpawnDirection.Right :
                 ActivateHazardsIndicator(RightHazardsIndicators, callback.HazardType);
                 break;
         }

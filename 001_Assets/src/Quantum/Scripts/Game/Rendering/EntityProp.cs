@@ -44,7 +44,7 @@ public class EntityProp
         }
     }
 
-    public void UpdateVisibility(bool visible, int facingDirection)
+    public void UpdateVisibility(bool visible, int facingDirection = 1)
     {
         if(this.ObjectRef != null)
         {

@@ -5,6 +5,7 @@ using UnityEngine.Rendering.Universal;
 
 using Shapes;
 using Quantum;
+using Quantum.Collections;
 
 public class ShapesCollisionVisualizer : ImmediateModeShapeDrawer, IStellarCollisionsVisualizer
 {
@@ -55,11 +56,11 @@ public class ShapesCollisionVisualizer : ImmediateModeShapeDrawer, IStellarColli
                     var hurtBox = hurtBoxes.GetPointer(h);
                     hurtBoxVisuals.Add(new HurtBoxVisualInstance
                     (
-                        start: FPMathUtils.ToUnityVector3(hurtBox->PointA),
-                        end: FPMathUtils.ToUnityVector3(hurtBox->PointB),
+                        pointA: FPMathUtils.ToUnityVector3(hurtBox->PointA),
+                        pointB: FPMathUtils.ToUnityVector3(hurtBox->PointB),
                         radius: hurtBox->Radius.AsFloat,
-                        intangible: intangible || hurtBox->IsIntangible,
-                        invincible: invincible || hurtBox->IsInvincible
+                        isIntangible: intangible || hurtBox->IsIntangible,
+                        isInvincible: invincible || hurtBox->IsInvincible
                     ));
                 }
             }
@@ -76,9 +77,9 @@ public class ShapesCollisionVisualizer : ImmediateModeShapeDrawer, IStellarColli
                     hitBoxVisuals.Add(new HitBoxVisualInstance
                     (
                         hitBoxType: hitBox->HitBoxType,
-                        priority: hitBox->Priority,
-                        position: FPMathUtils.ToUnityVector3(hitBox->CurrentPosition),
-                        prevPosition: FPMathUtils.ToUnityVector3(hitBox->PreviousPosition),
+                        hitBoxPriority: hitBox->Priority,
+                        currentPosition: FPMathUtils.ToUnityVector3(hitBox->CurrentPosition),
+                        previousPosition: FPMathUtils.ToUnityVector3(hitBox->PreviousPosition),
                         radius: hitBox->Radius.AsFloat
                     ));
                 }

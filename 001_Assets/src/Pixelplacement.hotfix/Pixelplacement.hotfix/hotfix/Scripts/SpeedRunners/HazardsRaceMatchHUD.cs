@@ -127,11 +127,11 @@ public class HazardsRaceMatchHUD : SpeedRunnersMatchHUD
     {
         switch (callback.Direction)
         {
-            case StarHazardDirection.Left:
+            case HazardSpawnDirection.Left:
                 ActivateHazardsIndicator(LeftHazardsIndicators, callback.HazardType); break;
-            case StarHazardDirection.Up:
+            case HazardSpawnDirection.Up:
                 ActivateHazardsIndicator(UpHazardsIndicators, callback.HazardType); break;
-            case StarHazardDirection.Right:
+            case HazardSpawnDirection.Right:
                 ActivateHazardsIndicator(RightHazardsIndicators, callback.HazardType); break;
         }
     }

@@ -58,7 +58,7 @@ public partial class HUDEndAnimation
         return ColorsData[spawnOrder];
     }
 
-    public void ShowRoundFinishedAnimation(StellarCharacterData winnerData, int completedRounds, int totalRounds, bool isRaceFinished)
+    public void ShowRoundFinishedAnimation(StellarCharacterData winnerData, int completedRounds, int totalRounds, bool isRaceFinished = false)
     {
         this.completedRounds = completedRounds;
         this.totalRounds = totalRounds;
