@@ -24,6 +24,15 @@ public partial class BossFightManager : SpeedRunnersGameModeManager
         campaignManager.CheckCampaignAnnouncerMuteState();
     }
 
+    private void OnBossFightStarted(EventBossFightStarted callback)
+    {
+        CommandSetupCampaignRaceLevelInfo cmd = new CommandSetupCampaignRaceLevelInfo
+        {
+            HasDialogue = campaignManager.ActiveChapter.DialogueID.IsEmpty() ? false : true
+        };
+        simulationSystem.SendCommand(cmd);
+    }
+
     private void OnRestartBossFight(EventRestartBossFight callback)
     {
         LoadCurrentSection();
