@@ -18,6 +18,9 @@ public class AudioManager : SRMonoBehaviour
 
     public readonly string CharactersSFXLabel = "CharactersSFX";
 
+    /// <summary>FMOD's master bus is the bus path "bus:/" itself</summary>
+    public const string MasterBus = "";
+
     private bool isAnnouncerMuted = false;
     public bool IsAnnouncerMuted => isAnnouncerMuted;
 
