@@ -18,6 +18,8 @@ public static class FPMathUtils
 
     public static FPVector2 ToFPVector2(this Vector3 v) => new FPVector2(v.x.ToFP(), v.y.ToFP());
 
+    public static FPVector2 ToFPVector2(this FPVector3 v) => new FPVector2(v.X, v.Y);
+
     public static FPVector3 ToFPVector3(this Vector3 v) => new FPVector3(v.x.ToFP(), v.y.ToFP(), v.z.ToFP());
 
     public static FPVector3 ToFPVector3(this Vector2 v) => new FPVector3(v.x.ToFP(), v.y.ToFP(), FP._0);
