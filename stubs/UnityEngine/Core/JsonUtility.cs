@@ -22,6 +22,15 @@ namespace UnityEngine
             NullValueHandling = NullValueHandling.Include,
         };
 
+        /// <summary>The settings of the asset files (AssetFiles): the same fields, and references to other assets too.</summary>
+        internal static readonly JsonSerializerSettings AssetSettings = new JsonSerializerSettings
+        {
+            ContractResolver = new UnityFieldResolver { references = true },
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
+            MissingMemberHandling = MissingMemberHandling.Error,
+            Converters = { new AssetFiles.ReferenceConverter() },
+        };
+
         public static string ToJson(object obj) => ToJson(obj, false);
 
         public static string ToJson(object obj, bool prettyPrint)
@@ -59,6 +68,8 @@ namespace UnityEngine
 
         private sealed class UnityFieldResolver : DefaultContractResolver
         {
+            internal bool references;
+
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
             {
                 List<MemberInfo> members = new List<MemberInfo>();
@@ -88,7 +99,7 @@ namespace UnityEngine
                 return property;
             }
 
-            private static bool IsSerialized(FieldInfo f)
+            private bool IsSerialized(FieldInfo f)
             {
                 if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
                 {
@@ -101,9 +112,9 @@ namespace UnityEngine
                 return IsSerializableType(f.FieldType);
             }
 
-            private static bool IsSerializableType(Type type)
+            private bool IsSerializableType(Type type)
             {
-                if (type.IsPrimitive || type.IsEnum || type == typeof(string))
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || references && typeof(Object).IsAssignableFrom(type))
                 {
                     return true;
                 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly string[] AssetRoots = { "001_Assets/src", "002_Mesh/src" };
+        internal static readonly string[] AssetRoots = { "001_Assets/src", "002_Mesh/src" };
         private static readonly string[] TextExtensions = { ".json", ".txt", ".bytes" };
         private static Dictionary<string, string> files;
         private static readonly Dictionary<string, Object> fileAssets = new Dictionary<string, Object>();
