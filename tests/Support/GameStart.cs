@@ -36,6 +36,24 @@ namespace Tests.Support
             }
         }
 
+        /// <summary>Runs the given action (a save, Application.Quit…) and then frames until the platform's save system
+        /// has written a file (StellarPlatformEvents.SaveDataSaved), even once the game quit; the success it reported.</summary>
+        public static bool Saving(Action act)
+        {
+            bool? result = null;
+            Action<bool> saved = success => result = success;
+            StellarPlatformEvents.SaveDataSaved += saved;
+            act();
+            for (int i = 0; i < 500 && result == null; i++)
+            {
+                UnityEngine.EngineHost.Frame();
+                System.Threading.Thread.Sleep(10);
+            }
+            StellarPlatformEvents.SaveDataSaved -= saved;
+            Assert.True(result.HasValue, "No save was written");
+            return result.Value;
+        }
+
         /// <summary>The main menu's current screen ID, else the active scene's name.</summary>
         public static string Screen => Player.Program.ScreenName();
     }

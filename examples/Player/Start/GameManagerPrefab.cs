@@ -20,6 +20,7 @@ namespace Player.Start
             gameManager.SceneLoader = Player.Build.Add<SceneLoader>("SceneLoader", root);
             gameManager.DataManager = Player.Build.Add<DataManager>("DataManager", root);
             gameManager.DataManager.ProgressionManager = gameManager.DataManager.With<ProgressionManager>();
+            gameManager.DataManager.ProgressionManager.ProgressionData = Scenes.Data<ProgressionData>("ProgressionData");
             gameManager.SettingsManager = Player.Build.Add<SettingsManager>("SettingsManager", root);
             gameManager.SaveManager = Player.Build.Add<SaveManager>("SaveManager", root);
             gameManager.SaveManager.DefaultSaveDataFile = Scenes.Data<DefaultSaveData>("DefaultSaveData");
@@ -87,6 +88,7 @@ namespace Player.Start
             online.OnlineMatchManager = online.With<OnlineMatchManager>();
             online.RoomMigrator = online.With<RoomMigrator>();
             online.OnlineRatingManager = online.With<OnlineRatingManager>();
+            online.OnlineRatingManager.OnlineRankedData = Scenes.Data<OnlineRankedData>("OnlineRankedData");
             online.BraincloudManager = online.With<BrainCloudManager>();
             return online;
         }
@@ -98,9 +100,16 @@ namespace Player.Start
             ui.PopupManager = Player.Build.Add<PopupManager>("PopupManager", root);
             ui.LoadingUIManager = Player.Build.Add<LoadingUIManager>("LoadingUIManager", root);
             ui.LoadingUIManager.SimpleLoadingScreen = Player.Build.Ui<SimpleLoadingScreen>("SimpleLoadingScreen", ui.LoadingUIManager.transform, false);
+            ui.LoadingUIManager.SimpleLoadingScreen.Animator = ui.LoadingUIManager.SimpleLoadingScreen.With<Animator>();
             ui.LoadingUIManager.SimpleLoadingScreen.LoadingText = Player.Build.Text("LoadingText", ui.LoadingUIManager.SimpleLoadingScreen.transform, "Loading").gameObject;
             ui.LoadingUIManager.LoadingProgressBar = Player.Build.Ui<LoadingProgressBar>("LoadingProgressBar", ui.LoadingUIManager.transform);
+            ui.PlayerCustomizationData = Scenes.Data<PlayerCustomizationData>("PlayerCustomizationData");
             ui.FPSDebugger = Player.Build.Ui<FPSDebugger>("FPSDebugger", root);
+            ui.FPSDebugger.FPSCounter = Player.Build.Object("FPSCounter", ui.FPSDebugger.transform, false);
+            ui.FPSDebugger.FPSText = Player.Build.Text("FPSText", ui.FPSDebugger.FPSCounter.transform);
+            ui.FPSDebugger.FPSSummary = Player.Build.Object("FPSSummary", ui.FPSDebugger.transform, false);
+            ui.FPSDebugger.FPSSummaryAverageText = Player.Build.Text("FPSSummaryAverageText", ui.FPSDebugger.FPSSummary.transform);
+            ui.FPSDebugger.FPSSummaryMinMaxText = Player.Build.Text("FPSSummaryMinMaxText", ui.FPSDebugger.FPSSummary.transform);
             ui.ReportWindow = Player.Build.Ui<ReportWindow>("ReportWindow", root);
             ui.OnlineAuthenticate = Player.Build.Ui<OnlineAuthenticate>("OnlineAuthenticate", root);
             return ui;

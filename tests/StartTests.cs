@@ -1,0 +1,38 @@
+using System.IO;
+using Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void LaunchReachesTheTitleScreenWithSaveDataFromAFreshFolder()
+        {
+            string data = GameStart.ToMainMenu();
+
+            Assert.Equal("TitleScreen", GameStart.Screen);
+            Assert.True(GameManager.Instance.Initialized);
+            Assert.True(GameManager.Instance.LaunchAssetsPreloaded);
+            Assert.Equal(StellarManager.Instance.PlatformSystem, StellarManager.Instance.GetComponentInChildren<StellarSteamSystem>());
+            SaveData saved = GameManager.Instance.SaveManager.Data;
+            Assert.False(saved.ClosedCorrectly);
+            Assert.Equal(1f, saved.MusicVolume);
+            Assert.Contains("\"Version\": \"1.0.0 (local)\"", File.ReadAllText(Path.Combine(data, "SaveData")));
+        }
+
+        [Fact]
+        public void ASecondStartReadsTheSaveThatTheFirstWroteOnQuitting()
+        {
+            string data = GameStart.ToMainMenu();
+            GameManager.Instance.SaveManager.Data.MusicVolume = 0.25f;
+            Assert.True(GameStart.Saving(Application.Quit));
+
+            GameStart.ToMainMenu(data);
+
+            Assert.True(GameManager.Instance.SaveManager.Data.ClosedCorrectly);
+            Assert.Equal(0.25f, GameManager.Instance.SaveManager.Data.MusicVolume);
+        }
+    }
+}
