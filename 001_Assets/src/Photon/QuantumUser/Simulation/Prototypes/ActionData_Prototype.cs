@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(ActionData))]
-  public unsafe class ActionData_Prototype
+  public unsafe class ActionData_Prototype : IStructPrototype<ActionData>
   {
 
     public void Materialize(FrameBase frame, ref ActionData result, in PrototypeMaterializationContext context)

@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(AnimationSpeedElement))]
-  public unsafe class AnimationSpeedElement_Prototype
+  public unsafe class AnimationSpeedElement_Prototype : IStructPrototype<AnimationSpeedElement>
   {
 
     public void Materialize(FrameBase frame, ref AnimationSpeedElement result, in PrototypeMaterializationContext context)

@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(ButtonTimersContainer))]
-  public unsafe class ButtonTimersContainer_Prototype
+  public unsafe class ButtonTimersContainer_Prototype : IStructPrototype<ButtonTimersContainer>
   {
 
     public void Materialize(FrameBase frame, ref ButtonTimersContainer result, in PrototypeMaterializationContext context)

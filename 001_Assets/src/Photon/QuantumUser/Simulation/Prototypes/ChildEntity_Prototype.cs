@@ -6,7 +6,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(ChildEntity))]
-  public unsafe class ChildEntity_Prototype
+  public unsafe class ChildEntity_Prototype : IStructPrototype<ChildEntity>
   {
     public MapEntityId Entity;
     [HideInInspector]

@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -22,28 +21,8 @@ namespace Quantum.Prototypes
     {
       PrototypeValidator.FindMapEntity(Entity, in context, out result.Entity);
       result.Active = Active;
-      if (HurtBoxes != null && HurtBoxes.Length > 0)
-      {
-        QList<HurtBox> list = frame.AllocateList<HurtBox>(HurtBoxes.Length);
-        for (int i = 0; i < HurtBoxes.Length; i++)
-        {
-          HurtBox item = default;
-          HurtBoxes[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.HurtBoxes = list;
-      }
-      if (HitBoxes != null && HitBoxes.Length > 0)
-      {
-        QList<HitBox> list = frame.AllocateList<HitBox>(HitBoxes.Length);
-        for (int i = 0; i < HitBoxes.Length; i++)
-        {
-          HitBox item = default;
-          HitBoxes[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.HitBoxes = list;
-      }
+      result.HurtBoxes = PrototypeLists.Materialize(frame, HurtBoxes, in context);
+      result.HitBoxes = PrototypeLists.Materialize(frame, HitBoxes, in context);
       result.IntangibilityFrames = IntangibilityFrames;
       result.InvincibilityFrames = InvincibilityFrames;
     }

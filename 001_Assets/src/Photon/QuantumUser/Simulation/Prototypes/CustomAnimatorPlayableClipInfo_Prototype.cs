@@ -5,7 +5,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(CustomAnimatorPlayableClipInfo))]
-  public unsafe class CustomAnimatorPlayableClipInfo_Prototype
+  public unsafe class CustomAnimatorPlayableClipInfo_Prototype : IStructPrototype<CustomAnimatorPlayableClipInfo>
   {
     public int ClipIndex;
     public FP Time;

@@ -93,116 +93,16 @@ namespace Quantum.Prototypes
       result.Blend2DActive = Blend2DActive;
       result.CurrentBlendX = CurrentBlendX;
       result.CurrentBlendY = CurrentBlendY;
-      if (CurrentSpeedData0 != null && CurrentSpeedData0.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(CurrentSpeedData0.Length);
-        for (int i = 0; i < CurrentSpeedData0.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          CurrentSpeedData0[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.CurrentSpeedData0 = list;
-      }
-      if (CurrentSpeedData1 != null && CurrentSpeedData1.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(CurrentSpeedData1.Length);
-        for (int i = 0; i < CurrentSpeedData1.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          CurrentSpeedData1[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.CurrentSpeedData1 = list;
-      }
-      if (CurrentSpeedData2 != null && CurrentSpeedData2.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(CurrentSpeedData2.Length);
-        for (int i = 0; i < CurrentSpeedData2.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          CurrentSpeedData2[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.CurrentSpeedData2 = list;
-      }
-      if (CurrentSpeedData3 != null && CurrentSpeedData3.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(CurrentSpeedData3.Length);
-        for (int i = 0; i < CurrentSpeedData3.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          CurrentSpeedData3[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.CurrentSpeedData3 = list;
-      }
-      if (CurrentSpeedData4 != null && CurrentSpeedData4.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(CurrentSpeedData4.Length);
-        for (int i = 0; i < CurrentSpeedData4.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          CurrentSpeedData4[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.CurrentSpeedData4 = list;
-      }
-      if (PreviousSpeedData0 != null && PreviousSpeedData0.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(PreviousSpeedData0.Length);
-        for (int i = 0; i < PreviousSpeedData0.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          PreviousSpeedData0[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.PreviousSpeedData0 = list;
-      }
-      if (PreviousSpeedData1 != null && PreviousSpeedData1.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(PreviousSpeedData1.Length);
-        for (int i = 0; i < PreviousSpeedData1.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          PreviousSpeedData1[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.PreviousSpeedData1 = list;
-      }
-      if (PreviousSpeedData2 != null && PreviousSpeedData2.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(PreviousSpeedData2.Length);
-        for (int i = 0; i < PreviousSpeedData2.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          PreviousSpeedData2[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.PreviousSpeedData2 = list;
-      }
-      if (PreviousSpeedData3 != null && PreviousSpeedData3.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(PreviousSpeedData3.Length);
-        for (int i = 0; i < PreviousSpeedData3.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          PreviousSpeedData3[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.PreviousSpeedData3 = list;
-      }
-      if (PreviousSpeedData4 != null && PreviousSpeedData4.Length > 0)
-      {
-        QList<AnimationSpeedElement> list = frame.AllocateList<AnimationSpeedElement>(PreviousSpeedData4.Length);
-        for (int i = 0; i < PreviousSpeedData4.Length; i++)
-        {
-          AnimationSpeedElement item = default;
-          PreviousSpeedData4[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.PreviousSpeedData4 = list;
-      }
+      result.CurrentSpeedData0 = PrototypeLists.Materialize(frame, CurrentSpeedData0, in context);
+      result.CurrentSpeedData1 = PrototypeLists.Materialize(frame, CurrentSpeedData1, in context);
+      result.CurrentSpeedData2 = PrototypeLists.Materialize(frame, CurrentSpeedData2, in context);
+      result.CurrentSpeedData3 = PrototypeLists.Materialize(frame, CurrentSpeedData3, in context);
+      result.CurrentSpeedData4 = PrototypeLists.Materialize(frame, CurrentSpeedData4, in context);
+      result.PreviousSpeedData0 = PrototypeLists.Materialize(frame, PreviousSpeedData0, in context);
+      result.PreviousSpeedData1 = PrototypeLists.Materialize(frame, PreviousSpeedData1, in context);
+      result.PreviousSpeedData2 = PrototypeLists.Materialize(frame, PreviousSpeedData2, in context);
+      result.PreviousSpeedData3 = PrototypeLists.Materialize(frame, PreviousSpeedData3, in context);
+      result.PreviousSpeedData4 = PrototypeLists.Materialize(frame, PreviousSpeedData4, in context);
       result.Speed = Speed;
       if (SubAnimatorClip != null && SubAnimatorClip.Length > 0)
       {

@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(CustomSubAnimatorPlayableClipInfo))]
-  public unsafe class CustomSubAnimatorPlayableClipInfo_Prototype
+  public unsafe class CustomSubAnimatorPlayableClipInfo_Prototype : IStructPrototype<CustomSubAnimatorPlayableClipInfo>
   {
     public CustomAnimatorPlayableClipInfo_Prototype ClipInfo;
 

@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -22,16 +21,7 @@ namespace Quantum.Prototypes
       result.DistanceRunned = DistanceRunned;
       result.SpawnedPlataforms = SpawnedPlataforms;
       result.RandomPlataformIndex = RandomPlataformIndex;
-      if (Plataforms != null && Plataforms.Length > 0)
-      {
-        QList<EntityRef> list = frame.AllocateList<EntityRef>(Plataforms.Length);
-        for (int i = 0; i < Plataforms.Length; i++)
-        {
-          PrototypeValidator.FindMapEntity(Plataforms[i], in context, out EntityRef item);
-          list.Add(item);
-        }
-        result.Plataforms = list;
-      }
+      result.Plataforms = PrototypeLists.Materialize(frame, Plataforms, in context);
       result.HasDialogue = HasDialogue;
     }
   }

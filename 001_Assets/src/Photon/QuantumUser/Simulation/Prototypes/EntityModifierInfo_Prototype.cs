@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(EntityModifierInfo))]
-  public unsafe class EntityModifierInfo_Prototype
+  public unsafe class EntityModifierInfo_Prototype : IStructPrototype<EntityModifierInfo>
   {
 
     public void Materialize(FrameBase frame, ref EntityModifierInfo result, in PrototypeMaterializationContext context)

@@ -1,5 +1,4 @@
 using System;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -13,17 +12,7 @@ namespace Quantum.Prototypes
 
     public override void Materialize(FrameBase frame, ref EntityReferencesHandler result, in PrototypeMaterializationContext context)
     {
-      if (Entities != null && Entities.Length > 0)
-      {
-        QList<GameEntityReference> list = frame.AllocateList<GameEntityReference>(Entities.Length);
-        for (int i = 0; i < Entities.Length; i++)
-        {
-          GameEntityReference item = default;
-          Entities[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.Entities = list;
-      }
+      result.Entities = PrototypeLists.Materialize(frame, Entities, in context);
     }
   }
 }

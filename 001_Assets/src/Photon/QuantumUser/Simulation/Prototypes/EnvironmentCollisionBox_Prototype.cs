@@ -5,7 +5,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(EnvironmentCollisionBox))]
-  public unsafe class EnvironmentCollisionBox_Prototype
+  public unsafe class EnvironmentCollisionBox_Prototype : IStructPrototype<EnvironmentCollisionBox>
   {
     public FPVector2 Top;
     public FPVector2 Bottom;

@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(ExperienceEventData))]
-  public unsafe class ExperienceEventData_Prototype
+  public unsafe class ExperienceEventData_Prototype : IStructPrototype<ExperienceEventData>
   {
     public QString64 ID;
     public int Count;

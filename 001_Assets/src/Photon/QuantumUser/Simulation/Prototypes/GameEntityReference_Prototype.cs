@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(GameEntityReference))]
-  public unsafe class GameEntityReference_Prototype
+  public unsafe class GameEntityReference_Prototype : IStructPrototype<GameEntityReference>
   {
     public MapEntityId Entity;
     public QString64 OutputVariableID;

@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -66,17 +65,7 @@ namespace Quantum.Prototypes
       PrototypeValidator.FindMapEntity(Entity, in context, out result.Entity);
       result.GameEntityData = GameEntityData;
       PrototypeValidator.FindMapEntity(Owner, in context, out result.Owner);
-      if (ObjectsVisibility != null && ObjectsVisibility.Length > 0)
-      {
-        QList<ObjectVisibilityData> list = frame.AllocateList<ObjectVisibilityData>(ObjectsVisibility.Length);
-        for (int i = 0; i < ObjectsVisibility.Length; i++)
-        {
-          ObjectVisibilityData item = default;
-          ObjectsVisibility[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.ObjectsVisibility = list;
-      }
+      result.ObjectsVisibility = PrototypeLists.Materialize(frame, ObjectsVisibility, in context);
       PrototypeValidator.FindMapEntity(OriginalOwner, in context, out result.OriginalOwner);
       PrototypeValidator.FindMapEntity(LastSpawned, in context, out result.LastSpawned);
       result.Visible = Visible;
@@ -87,17 +76,7 @@ namespace Quantum.Prototypes
       result.RootRotation = RootRotation;
       result.Scale = Scale;
       result.RotationPivot = RotationPivot;
-      if (SlotAttachments != null && SlotAttachments.Length > 0)
-      {
-        QList<SlotAttachmentData> list = frame.AllocateList<SlotAttachmentData>(SlotAttachments.Length);
-        for (int i = 0; i < SlotAttachments.Length; i++)
-        {
-          SlotAttachmentData item = default;
-          SlotAttachments[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.SlotAttachments = list;
-      }
+      result.SlotAttachments = PrototypeLists.Materialize(frame, SlotAttachments, in context);
       result.UseTransform3D = UseTransform3D;
       result.Position3D = Position3D;
       result.Rotation3D = Rotation3D;

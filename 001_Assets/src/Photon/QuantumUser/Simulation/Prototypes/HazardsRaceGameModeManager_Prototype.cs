@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -31,16 +30,7 @@ namespace Quantum.Prototypes
       result.HazardsWarningActive = HazardsWarningActive;
       result.SpawnDirectionSet = SpawnDirectionSet;
       result.RandomHazardIndex = RandomHazardIndex;
-      if (HazardSpawnAreaList != null && HazardSpawnAreaList.Length > 0)
-      {
-        QList<EntityRef> list = frame.AllocateList<EntityRef>(HazardSpawnAreaList.Length);
-        for (int i = 0; i < HazardSpawnAreaList.Length; i++)
-        {
-          PrototypeValidator.FindMapEntity(HazardSpawnAreaList[i], in context, out EntityRef item);
-          list.Add(item);
-        }
-        result.HazardSpawnAreaList = list;
-      }
+      result.HazardSpawnAreaList = PrototypeLists.Materialize(frame, HazardSpawnAreaList, in context);
     }
   }
 }

@@ -5,7 +5,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(HitBox))]
-  public unsafe class HitBox_Prototype
+  public unsafe class HitBox_Prototype : IStructPrototype<HitBox>
   {
     public QBoolean Active;
     public HitBoxType HitBoxType;

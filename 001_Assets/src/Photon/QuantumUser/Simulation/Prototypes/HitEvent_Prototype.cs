@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(HitEvent))]
-  public unsafe class HitEvent_Prototype
+  public unsafe class HitEvent_Prototype : IStructPrototype<HitEvent>
   {
     public HitType_Prototype HitType;
     public MapEntityId PlayerOwner;

@@ -5,7 +5,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(HurtBox))]
-  public unsafe class HurtBox_Prototype
+  public unsafe class HurtBox_Prototype : IStructPrototype<HurtBox>
   {
     public FPVector2 PointA;
     public FPVector2 PointB;

@@ -1,5 +1,4 @@
 using System;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -13,17 +12,7 @@ namespace Quantum.Prototypes
 
     public override void Materialize(FrameBase frame, ref LayoutManager result, in PrototypeMaterializationContext context)
     {
-      if (StageEntities != null && StageEntities.Length > 0)
-      {
-        QList<StageEntity> list = frame.AllocateList<StageEntity>(StageEntities.Length);
-        for (int i = 0; i < StageEntities.Length; i++)
-        {
-          StageEntity item = default;
-          StageEntities[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.StageEntities = list;
-      }
+      result.StageEntities = PrototypeLists.Materialize(frame, StageEntities, in context);
     }
   }
 }

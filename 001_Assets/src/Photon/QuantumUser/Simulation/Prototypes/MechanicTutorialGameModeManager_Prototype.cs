@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 
 namespace Quantum.Prototypes
 {
@@ -18,17 +17,7 @@ namespace Quantum.Prototypes
       result.SectionIndex = SectionIndex;
       result.TotalTimerFrames = TotalTimerFrames;
       result.RemainingTimerFrames = RemainingTimerFrames;
-      if (Goals != null && Goals.Length > 0)
-      {
-        QList<RuntimeMechanicTutorialGoal> list = frame.AllocateList<RuntimeMechanicTutorialGoal>(Goals.Length);
-        for (int i = 0; i < Goals.Length; i++)
-        {
-          RuntimeMechanicTutorialGoal item = default;
-          Goals[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.Goals = list;
-      }
+      result.Goals = PrototypeLists.Materialize(frame, Goals, in context);
     }
   }
 }

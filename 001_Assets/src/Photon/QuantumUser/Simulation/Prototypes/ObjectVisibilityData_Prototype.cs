@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(ObjectVisibilityData))]
-  public unsafe class ObjectVisibilityData_Prototype
+  public unsafe class ObjectVisibilityData_Prototype : IStructPrototype<ObjectVisibilityData>
   {
     public int RigIDHash;
     public int ObjectIDHash;

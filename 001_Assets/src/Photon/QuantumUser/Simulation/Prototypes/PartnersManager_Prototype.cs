@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -20,16 +19,7 @@ namespace Quantum.Prototypes
       result.CurrentCharacterIndex = CurrentCharacterIndex;
       result.CharacterSwapAllowed = CharacterSwapAllowed;
       result.CharacterSwapCooldown = CharacterSwapCooldown;
-      if (CharacterEntities != null && CharacterEntities.Length > 0)
-      {
-        QList<EntityRef> list = frame.AllocateList<EntityRef>(CharacterEntities.Length);
-        for (int i = 0; i < CharacterEntities.Length; i++)
-        {
-          PrototypeValidator.FindMapEntity(CharacterEntities[i], in context, out EntityRef item);
-          list.Add(item);
-        }
-        result.CharacterEntities = list;
-      }
+      result.CharacterEntities = PrototypeLists.Materialize(frame, CharacterEntities, in context);
     }
   }
 }

@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(PhysicsModifierInfo))]
-  public unsafe class PhysicsModifierInfo_Prototype
+  public unsafe class PhysicsModifierInfo_Prototype : IStructPrototype<PhysicsModifierInfo>
   {
 
     public void Materialize(FrameBase frame, ref PhysicsModifierInfo result, in PrototypeMaterializationContext context)

@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -58,17 +57,7 @@ namespace Quantum.Prototypes
     {
       PrototypeValidator.FindMapEntity(Entity, in context, out result.Entity);
       result.IsNPC = IsNPC;
-      if (HitHistory != null && HitHistory.Length > 0)
-      {
-        QList<HitEvent> list = frame.AllocateList<HitEvent>(HitHistory.Length);
-        for (int i = 0; i < HitHistory.Length; i++)
-        {
-          HitEvent item = default;
-          HitHistory[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.HitHistory = list;
-      }
+      result.HitHistory = PrototypeLists.Materialize(frame, HitHistory, in context);
       result.RocketsHit = RocketsHit;
       result.BombsHit = BombsHit;
       result.FreezeRaysHit = FreezeRaysHit;
@@ -88,17 +77,7 @@ namespace Quantum.Prototypes
       result.AliveTimer = AliveTimer;
       result.SuperSpeedCooldownFrames = SuperSpeedCooldownFrames;
       result.BigAirCooldownFrames = BigAirCooldownFrames;
-      if (ExperienceEventDataList != null && ExperienceEventDataList.Length > 0)
-      {
-        QList<ExperienceEventData> list = frame.AllocateList<ExperienceEventData>(ExperienceEventDataList.Length);
-        for (int i = 0; i < ExperienceEventDataList.Length; i++)
-        {
-          ExperienceEventData item = default;
-          ExperienceEventDataList[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.ExperienceEventDataList = list;
-      }
+      result.ExperienceEventDataList = PrototypeLists.Materialize(frame, ExperienceEventDataList, in context);
     }
   }
 }

@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(RuntimeMechanicTutorialGoal))]
-  public unsafe class RuntimeMechanicTutorialGoal_Prototype
+  public unsafe class RuntimeMechanicTutorialGoal_Prototype : IStructPrototype<RuntimeMechanicTutorialGoal>
   {
     public int ID;
     public int RequiredNotificationsToComplete;

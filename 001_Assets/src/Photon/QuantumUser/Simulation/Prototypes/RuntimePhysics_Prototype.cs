@@ -5,7 +5,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(RuntimePhysics))]
-  public unsafe class RuntimePhysics_Prototype
+  public unsafe class RuntimePhysics_Prototype : IStructPrototype<RuntimePhysics>
   {
     public FP FallSpeed;
 

@@ -5,7 +5,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(RuntimeStatusEffect))]
-  public unsafe class RuntimeStatusEffect_Prototype
+  public unsafe class RuntimeStatusEffect_Prototype : IStructPrototype<RuntimeStatusEffect>
   {
     public MapEntityId OriginEntity;
     public int NameId;

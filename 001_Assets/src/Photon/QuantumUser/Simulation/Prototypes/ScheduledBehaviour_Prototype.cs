@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(ScheduledBehaviour))]
-  public unsafe class ScheduledBehaviour_Prototype
+  public unsafe class ScheduledBehaviour_Prototype : IStructPrototype<ScheduledBehaviour>
   {
 
     public void Materialize(FrameBase frame, ref ScheduledBehaviour result, in PrototypeMaterializationContext context)

@@ -5,7 +5,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(SimpleAABB))]
-  public unsafe class SimpleAABB_Prototype
+  public unsafe class SimpleAABB_Prototype : IStructPrototype<SimpleAABB>
   {
     public FPVector2 TopLeft;
     public FPVector2 BottomRight;

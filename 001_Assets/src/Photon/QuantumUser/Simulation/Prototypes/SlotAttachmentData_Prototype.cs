@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(SlotAttachmentData))]
-  public unsafe class SlotAttachmentData_Prototype
+  public unsafe class SlotAttachmentData_Prototype : IStructPrototype<SlotAttachmentData>
   {
     public int RigIDHash;
     public int PropIDHash;

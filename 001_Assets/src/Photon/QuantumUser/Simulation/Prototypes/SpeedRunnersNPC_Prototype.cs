@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -57,17 +56,7 @@ namespace Quantum.Prototypes
     {
       PrototypeValidator.FindMapEntity(Entity, in context, out result.Entity);
       result.RunningDirection = RunningDirection;
-      if (ActionData != null && ActionData.Length > 0)
-      {
-        QList<ActionData> list = frame.AllocateList<ActionData>(ActionData.Length);
-        for (int i = 0; i < ActionData.Length; i++)
-        {
-          ActionData item = default;
-          ActionData[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.ActionData = list;
-      }
+      result.ActionData = PrototypeLists.Materialize(frame, ActionData, in context);
       result.UseCooldown = UseCooldown;
       result.JumpDodge = JumpDodge;
       result.SlideDodgeFrames = SlideDodgeFrames;

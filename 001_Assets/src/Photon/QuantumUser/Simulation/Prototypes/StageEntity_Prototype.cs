@@ -5,7 +5,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(StageEntity))]
-  public unsafe class StageEntity_Prototype
+  public unsafe class StageEntity_Prototype : IStructPrototype<StageEntity>
   {
     public MapEntityId Entity;
     [MaxStringByteCount(126, "Unicode")]

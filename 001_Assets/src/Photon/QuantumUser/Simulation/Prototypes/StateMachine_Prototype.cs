@@ -59,48 +59,14 @@ namespace Quantum.Prototypes
       result.CurrentStateHash = CurrentStateHash;
       result.CurrentStateHashOverride = CurrentStateHashOverride;
       result.PreviousStateHash = PreviousStateHash;
-      if (UpdateExtraGroups != null && UpdateExtraGroups.Length > 0)
-      {
-        QList<Int32> list = frame.AllocateList<Int32>(UpdateExtraGroups.Length);
-        for (int i = 0; i < UpdateExtraGroups.Length; i++)
-        {
-          list.Add(UpdateExtraGroups[i]);
-        }
-        result.UpdateExtraGroups = list;
-      }
-      if (ExecutedBehaviours != null && ExecutedBehaviours.Length > 0)
-      {
-        QList<AssetGuid> list = frame.AllocateList<AssetGuid>(ExecutedBehaviours.Length);
-        for (int i = 0; i < ExecutedBehaviours.Length; i++)
-        {
-          list.Add(ExecutedBehaviours[i]);
-        }
-        result.ExecutedBehaviours = list;
-      }
-      if (FinishedBehaviours != null && FinishedBehaviours.Length > 0)
-      {
-        QList<AssetGuid> list = frame.AllocateList<AssetGuid>(FinishedBehaviours.Length);
-        for (int i = 0; i < FinishedBehaviours.Length; i++)
-        {
-          list.Add(FinishedBehaviours[i]);
-        }
-        result.FinishedBehaviours = list;
-      }
+      result.UpdateExtraGroups = PrototypeLists.Materialize(frame, UpdateExtraGroups);
+      result.ExecutedBehaviours = PrototypeLists.Materialize(frame, ExecutedBehaviours);
+      result.FinishedBehaviours = PrototypeLists.Materialize(frame, FinishedBehaviours);
       result.SpeedMultiplier = SpeedMultiplier;
       result.UpdateCooldown = UpdateCooldown;
       result.TimeSinceLastUpdate = TimeSinceLastUpdate;
       result.StateTime = StateTime;
-      if (ScheduledBehaviours != null && ScheduledBehaviours.Length > 0)
-      {
-        QList<ScheduledBehaviour> list = frame.AllocateList<ScheduledBehaviour>(ScheduledBehaviours.Length);
-        for (int i = 0; i < ScheduledBehaviours.Length; i++)
-        {
-          ScheduledBehaviour item = default;
-          ScheduledBehaviours[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.ScheduledBehaviours = list;
-      }
+      result.ScheduledBehaviours = PrototypeLists.Materialize(frame, ScheduledBehaviours, in context);
       if (Values != null && Values.Length > 0)
       {
         QDictionary<QString128, FP> dictionary = frame.AllocateDictionary<QString128, FP>(Values.Length);

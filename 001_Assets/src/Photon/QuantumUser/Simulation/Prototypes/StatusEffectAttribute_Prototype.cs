@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(StatusEffectAttribute))]
-  public unsafe class StatusEffectAttribute_Prototype
+  public unsafe class StatusEffectAttribute_Prototype : IStructPrototype<StatusEffectAttribute>
   {
 
     public void Materialize(FrameBase frame, ref StatusEffectAttribute result, in PrototypeMaterializationContext context)

@@ -1,5 +1,4 @@
 using System;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -16,17 +15,7 @@ namespace Quantum.Prototypes
     public override void Materialize(FrameBase frame, ref StatusEffectsHolder result, in PrototypeMaterializationContext context)
     {
       PrototypeValidator.FindMapEntity(Entity, in context, out result.Entity);
-      if (ActiveStatusEffects != null && ActiveStatusEffects.Length > 0)
-      {
-        QList<RuntimeStatusEffect> list = frame.AllocateList<RuntimeStatusEffect>(ActiveStatusEffects.Length);
-        for (int i = 0; i < ActiveStatusEffects.Length; i++)
-        {
-          RuntimeStatusEffect item = default;
-          ActiveStatusEffects[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.ActiveStatusEffects = list;
-      }
+      result.ActiveStatusEffects = PrototypeLists.Materialize(frame, ActiveStatusEffects, in context);
     }
   }
 }

@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -28,39 +27,9 @@ namespace Quantum.Prototypes
       KnockbackAttribute?.Materialize(frame, ref result.KnockbackAttribute, in context);
       DamageAttribute?.Materialize(frame, ref result.DamageAttribute, in context);
       ScaleAttribute?.Materialize(frame, ref result.ScaleAttribute, in context);
-      if (KnockbackModifiers != null && KnockbackModifiers.Length > 0)
-      {
-        QList<StatusEffectAttributeModifier> list = frame.AllocateList<StatusEffectAttributeModifier>(KnockbackModifiers.Length);
-        for (int i = 0; i < KnockbackModifiers.Length; i++)
-        {
-          StatusEffectAttributeModifier item = default;
-          KnockbackModifiers[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.KnockbackModifiers = list;
-      }
-      if (DamageModifiers != null && DamageModifiers.Length > 0)
-      {
-        QList<StatusEffectAttributeModifier> list = frame.AllocateList<StatusEffectAttributeModifier>(DamageModifiers.Length);
-        for (int i = 0; i < DamageModifiers.Length; i++)
-        {
-          StatusEffectAttributeModifier item = default;
-          DamageModifiers[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.DamageModifiers = list;
-      }
-      if (ScaleModifiers != null && ScaleModifiers.Length > 0)
-      {
-        QList<StatusEffectAttributeModifier> list = frame.AllocateList<StatusEffectAttributeModifier>(ScaleModifiers.Length);
-        for (int i = 0; i < ScaleModifiers.Length; i++)
-        {
-          StatusEffectAttributeModifier item = default;
-          ScaleModifiers[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.ScaleModifiers = list;
-      }
+      result.KnockbackModifiers = PrototypeLists.Materialize(frame, KnockbackModifiers, in context);
+      result.DamageModifiers = PrototypeLists.Materialize(frame, DamageModifiers, in context);
+      result.ScaleModifiers = PrototypeLists.Materialize(frame, ScaleModifiers, in context);
     }
   }
 }

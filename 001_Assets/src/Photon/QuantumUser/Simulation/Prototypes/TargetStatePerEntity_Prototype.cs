@@ -4,7 +4,7 @@ namespace Quantum.Prototypes
 {
   [Serializable]
   [Prototype(typeof(TargetStatePerEntity))]
-  public unsafe class TargetStatePerEntity_Prototype
+  public unsafe class TargetStatePerEntity_Prototype : IStructPrototype<TargetStatePerEntity>
   {
 
     public void Materialize(FrameBase frame, ref TargetStatePerEntity result, in PrototypeMaterializationContext context)

@@ -1,5 +1,4 @@
 using System;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -23,16 +22,7 @@ namespace Quantum.Prototypes
     {
       PrototypeValidator.FindMapEntity(Entity, in context, out result.Entity);
       result.Active = Active;
-      if (BodiesInTrigger != null && BodiesInTrigger.Length > 0)
-      {
-        QList<EntityRef> list = frame.AllocateList<EntityRef>(BodiesInTrigger.Length);
-        for (int i = 0; i < BodiesInTrigger.Length; i++)
-        {
-          PrototypeValidator.FindMapEntity(BodiesInTrigger[i], in context, out EntityRef item);
-          list.Add(item);
-        }
-        result.BodiesInTrigger = list;
-      }
+      result.BodiesInTrigger = PrototypeLists.Materialize(frame, BodiesInTrigger, in context);
       PrototypeValidator.FindMapEntity(TriggerEnterEntity, in context, out result.TriggerEnterEntity);
       PrototypeValidator.FindMapEntity(TriggerExitEntity, in context, out result.TriggerExitEntity);
     }

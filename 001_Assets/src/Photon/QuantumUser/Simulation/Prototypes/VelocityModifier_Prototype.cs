@@ -1,6 +1,5 @@
 using System;
 using Photon.Deterministic;
-using Quantum.Collections;
 using Quantum.Inspector;
 
 namespace Quantum.Prototypes
@@ -36,17 +35,7 @@ namespace Quantum.Prototypes
       result.ApplyYVelocityCondition = ApplyYVelocityCondition;
       result.ResetMovesetLimiter = ResetMovesetLimiter;
       result.ChangeState = ChangeState;
-      if (TargetStatePerEntity != null && TargetStatePerEntity.Length > 0)
-      {
-        QList<TargetStatePerEntity> list = frame.AllocateList<TargetStatePerEntity>(TargetStatePerEntity.Length);
-        for (int i = 0; i < TargetStatePerEntity.Length; i++)
-        {
-          TargetStatePerEntity item = default;
-          TargetStatePerEntity[i].Materialize(frame, ref item, in context);
-          list.Add(item);
-        }
-        result.TargetStatePerEntity = list;
-      }
+      result.TargetStatePerEntity = PrototypeLists.Materialize(frame, TargetStatePerEntity, in context);
     }
   }
 }
