@@ -15,26 +15,23 @@ namespace Quantum
     /// <summary>The last baked frame at or before the animation frame; -1 if there is none.</summary>
     public int GetClosestBakedVisibilityFrame(int animationFrame)
     {
-      int closest = -1;
-      foreach (BakedVisibilityFrame baked in BakedVisibilityData ?? Array.Empty<BakedVisibilityFrame>())
-      {
-        if (baked.Frame <= animationFrame && baked.Frame > closest)
-        {
-          closest = baked.Frame;
-        }
-      }
-      return closest;
+      return GetClosestBakedFrame(animationFrame, Array.ConvertAll(BakedVisibilityData ?? Array.Empty<BakedVisibilityFrame>(), baked => baked.Frame));
     }
 
     /// <summary>The last baked frame at or before the animation frame; -1 if there is none.</summary>
     public int GetClosestBakedBlendShapeFrame(int animationFrame)
     {
+      return GetClosestBakedFrame(animationFrame, Array.ConvertAll(BakedBlendShapeData ?? Array.Empty<BakedBlendShapeFrame>(), baked => baked.Frame));
+    }
+
+    private static int GetClosestBakedFrame(int animationFrame, int[] bakedFrames)
+    {
       int closest = -1;
-      foreach (BakedBlendShapeFrame baked in BakedBlendShapeData ?? Array.Empty<BakedBlendShapeFrame>())
+      foreach (int frame in bakedFrames)
       {
-        if (baked.Frame <= animationFrame && baked.Frame > closest)
+        if (frame <= animationFrame && frame > closest)
         {
-          closest = baked.Frame;
+          closest = frame;
         }
       }
       return closest;
