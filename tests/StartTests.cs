@@ -15,7 +15,7 @@ namespace Tests
             Assert.Equal("TitleScreen", GameStart.Screen);
             Assert.True(GameManager.Instance.Initialized);
             Assert.True(GameManager.Instance.LaunchAssetsPreloaded);
-            Assert.Equal(StellarManager.Instance.PlatformSystem, StellarManager.Instance.GetComponentInChildren<StellarSteamSystem>());
+            Assert.IsType<StellarSteamSystem>(StellarManager.Instance.PlatformSystem);
             SaveData saved = GameManager.Instance.SaveManager.Data;
             Assert.False(saved.ClosedCorrectly);
             Assert.Equal(1f, saved.MusicVolume);

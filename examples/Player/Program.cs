@@ -10,8 +10,8 @@
 //                  (StellarPCSystem.GetPersistentDataPath), so choose a folder without "_".
 //   --keys K1,K2   keys pressed one at a time on the keyboard stand-in (InputHost.Press), once the game is ready (see
 //                  WaitReady), each followed by KeyGapFrames frames. Names of UnityEngine.InputSystem.Key ("Enter",
-//                  "Escape", "Space", "A"…), and Up/Down/Left/Right for the arrows; "Wait" presses nothing and lets
-//                  another KeyGapFrames frames pass.
+//                  "Escape", "Space", "A"…), and Up/Down/Left/Right for the arrows; "Key:N" holds the key N frames
+//                  (a slider moves while its key is held); "Wait" presses nothing and lets KeyGapFrames frames pass.
 //   --frames N     frames run at the end, after the last key (default 120).
 //
 // Tests start the game the same way through Start, WaitReady, Press and ScreenName (see tests/Support/GameStart.cs).
@@ -84,22 +84,35 @@ namespace Player
         }
 
         /// <summary>Runs frames until the game waits for the player: the GameManager initialized, no scene loading, input
-        /// not blocked (a menu screen unblocks it once shown). False when that did not come within the limit.</summary>
+        /// not blocked (a menu screen unblocks it once shown) and, in the main menu, its current screen shown. False when
+        /// that did not come within the limit.</summary>
         public static bool WaitReady(int maxFrames = ReadyFrameLimit) => EngineHost.RunUntil(IsReady, maxFrames);
 
         public static bool IsReady()
         {
             GameManager gameManager = GameManager.Instance;
-            return gameManager != null && gameManager.Initialized && !gameManager.SceneLoader.LoadInProgress
-                && StellarManager.Instance != null && !StellarManager.Instance.IsLoadingActive() && !StellarManager.Instance.InputSystem.InputBlocked;
+            if (gameManager == null || !gameManager.Initialized || gameManager.SceneLoader.LoadInProgress || StellarManager.Instance.IsLoadingActive() || StellarManager.Instance.InputSystem.InputBlocked)
+            {
+                return false;
+            }
+            MainMenu mainMenu = gameManager.UIManager.MainMenu;
+            return mainMenu == null || mainMenu.CurrentScreenID != null && mainMenu.GetMainMenuScreen(mainMenu.CurrentScreenID).ScreenActive;
         }
 
-        /// <summary>Presses one key once the game is ready, then runs KeyGapFrames frames.</summary>
+        /// <summary>Presses one key ("Key:N" holds it N frames) once the game is ready, then runs KeyGapFrames frames.</summary>
         public static void Press(string keyName)
         {
             WaitReady();
             Console.WriteLine("[Player] key " + keyName);
-            if (keyName != "Wait")
+            string[] parts = keyName.Split(':');
+            if (parts.Length == 2)
+            {
+                Key key = ParseKey(parts[0]);
+                InputHost.Hold(key);
+                EngineHost.RunFrames(int.Parse(parts[1]));
+                InputHost.Release(key);
+            }
+            else if (keyName != "Wait")
             {
                 InputHost.Press(ParseKey(keyName));
             }

@@ -11,6 +11,10 @@ namespace Player.Start
         public static void Register()
         {
             RuntimeManager.RegisterEvent("MainMenu", "event:/Music/MainMenuTheme");
+            foreach (string sound in new[] { "Select", "NavigationA", "NavigationB", "Back", "BackHold", "Error", "MenuCam1", "Connecting" })
+            {
+                RuntimeManager.RegisterEvent("Master", "event:/Sound Effects/UI/" + sound);
+            }
         }
     }
 }

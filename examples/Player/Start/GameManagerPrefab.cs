@@ -98,6 +98,11 @@ namespace Player.Start
             UIManager ui = Player.Build.Add<UIManager>("UIManager", parent);
             Transform root = ui.transform;
             ui.PopupManager = Player.Build.Add<PopupManager>("PopupManager", root);
+            ui.PopupManager.Popup = Player.Build.Ui<ConfirmationPopup>("Popup", ui.PopupManager.transform, false);
+            ui.PopupManager.Popup.TitleText = Player.Build.Text("Title", ui.PopupManager.Popup.transform);
+            ui.PopupManager.Popup.MessageText = Player.Build.Text("Message", ui.PopupManager.Popup.transform);
+            ui.PopupManager.Popup.OptionTexts.Add(Player.Build.Text("Option1", ui.PopupManager.Popup.transform));
+            ui.PopupManager.Popup.OptionTexts.Add(Player.Build.Text("Option2", ui.PopupManager.Popup.transform));
             ui.LoadingUIManager = Player.Build.Add<LoadingUIManager>("LoadingUIManager", root);
             ui.LoadingUIManager.SimpleLoadingScreen = Player.Build.Ui<SimpleLoadingScreen>("SimpleLoadingScreen", ui.LoadingUIManager.transform, false);
             ui.LoadingUIManager.SimpleLoadingScreen.Animator = ui.LoadingUIManager.SimpleLoadingScreen.With<Animator>();

@@ -1,7 +1,11 @@
-// The "MainMenu" scene (Scenes.MainMenuScene): MainMenu with its header, footer, online-connect UI and building title,
-// and the screens on the start path (the title screen, MainMenu.BuildStartingScreen). Each screen is an active object
-// whose first child is its panel (UIScreen.GetPanel). Other areas add their screens and the header's and footer's
-// further parts with Scenes.Extend(Scenes.MainMenuScene, root => …): MainMenu finds its screens when it awakes.
+// The "MainMenu" scene (Scenes.MainMenuScene): MainMenu with its header (player data and the five tabs: online hub,
+// local, practice, extras, settings), footer, online-connect UI and building title, and the screens on the start path
+// (the title screen, MainMenu.BuildStartingScreen). Other areas add their screens with
+// Scenes.Extend(Scenes.MainMenuScene, root => MainMenuScene.Screen<T>(id, MainMenuScene.Screens(root), transitions…)):
+// MainMenu finds its screens when it awakes. A screen is an active object whose first child is its panel
+// (UIScreen.GetPanel); it has its own virtual camera, loads (LoadRequired) by blending to it, and has one camera
+// transition for each ID that the code changes to it with.
+using Cinemachine;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 
@@ -30,19 +34,31 @@ namespace Player.Start
             });
         }
 
-        /// <summary>A main-menu screen of type T with its ID and its panel (the first child); the screen.</summary>
-        public static T Screen<T>(string screenID, Transform parent) where T : MainMenuScreen
+        /// <summary>The object that holds the main menu's screens.</summary>
+        public static Transform Screens(GameObject root) => root.transform.Find("Screens");
+
+        /// <summary>A main-menu screen of type T with its ID, its panel (the first child), its camera and a camera
+        /// transition for each ID given; the screen.</summary>
+        public static T Screen<T>(string screenID, Transform parent, params string[] transitions) where T : MainMenuScreen
         {
             T screen = Build.Ui<T>(screenID, parent);
             screen.ScreenID = screenID;
             screen.Animator = screen.With<Animator>();
+            screen.LoadRequired = true;
             Build.Ui<RectTransform>("Panel", screen.transform);
+            screen.DefaultVirtualCamera = Build.Add<CinemachineVirtualCamera>("Camera", screen.transform);
+            screen.Transitions = new MainMenuScreen.MainMenuCameraTransition[transitions.Length];
+            for (int i = 0; i < transitions.Length; i++)
+            {
+                MainMenuScreen.MainMenuScreenCameraData camera = new MainMenuScreen.MainMenuScreenCameraData { VirtualCamera = screen.DefaultVirtualCamera, BlendTime = 0.5f, MovementSFX = "" };
+                screen.Transitions[i] = new MainMenuScreen.MainMenuCameraTransition { ID = transitions[i], Cameras = new[] { camera } };
+            }
             return screen;
         }
 
         private static void BuildTitleScreen(Transform parent)
         {
-            TitleScreen title = Screen<TitleScreen>("TitleScreen", parent);
+            TitleScreen title = Screen<TitleScreen>("TitleScreen", parent, "FromHub");
             Transform panel = title.GetPanel().transform;
             title.MovementLines = Build.Object("MovementLines", parent, false);
             title.PressAnyButtonText = Build.Text("PressAnyButtonText", panel);
@@ -63,6 +79,20 @@ namespace Player.Start
             header.RewardsProfileIndicator = Build.Object("RewardsProfileIndicator", root, false);
             header.RewardsProfileIndicatorText = Build.Text("RewardsProfileIndicatorText", header.RewardsProfileIndicator.transform);
             header.RectAutoRebuild = header.With<RectTransformAutoRebuild>();
+            header.LeftBumperIcon = Build.Object("LeftBumperIcon", root);
+            header.RightBumperIcon = Build.Object("RightBumperIcon", root);
+            header.SectionGroup = Build.Object("SectionGroup", root, false);
+            header.ProfileTexts = Build.Object("ProfileTexts", root, false);
+            header.ProfileTexts.AddComponent<Animator>();
+            header.TabsMenu = Build.Object("TabsMenu", root);
+            header.TabsUINavigator = Build.Navigator("Tabs", header.TabsMenu.transform, UINavigator.NavigationStyles.HorizontalBumpers);
+            string[] tabs = { "Online", "Local", "Practice", "Extras", "Settings" };
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                int index = i;
+                MainMenuHeaderTab tab = Build.Element<MainMenuHeaderTab>(tabs[i], header.TabsUINavigator, () => header.OnTabOptionSelected(index));
+                tab.TabText = Build.Text("Text", tab.transform, tabs[i]);
+            }
             return header;
         }
 
@@ -74,6 +104,14 @@ namespace Player.Start
             footer.BackgroundAnimator = UiAnimator("Background", root);
             footer.CanvasGroup = footer.With<CanvasGroup>();
             footer.ButtonIconsParent = Build.Object("ButtonIcons", root);
+            for (int i = 0; i < 4; i++)
+            {
+                ScreenFooterButton button = Build.Ui<ScreenFooterButton>("Button" + i, footer.ButtonIconsParent.transform);
+                button.ButtonActionAnimator = button.With<Animator>();
+                button.ButtonIcon = Build.Image("Icon", button.transform);
+                button.ButtonText = Build.Text("Text", button.transform);
+                footer.ButtonIcons.Add(button);
+            }
             footer.LoadingLabel = Build.Object("LoadingLabel", root, false);
             Build.Serialized(footer.LoadingLabel.AddComponent<RectTransformAutoRebuild>());
             footer.LoadingLabelText = Build.Text("LoadingLabelText", footer.LoadingLabel.transform);
