@@ -109,6 +109,7 @@ namespace Player.Start
             ui.LoadingUIManager.SimpleLoadingScreen.LoadingText = Player.Build.Text("LoadingText", ui.LoadingUIManager.SimpleLoadingScreen.transform, "Loading").gameObject;
             ui.LoadingUIManager.LoadingProgressBar = Player.Build.Ui<LoadingProgressBar>("LoadingProgressBar", ui.LoadingUIManager.transform);
             ui.PlayerCustomizationData = Scenes.Data<PlayerCustomizationData>("PlayerCustomizationData");
+            ui.InputLocalizationData = Scenes.Data<InputLocalizationData>("InputLocalizationData");
             ui.FPSDebugger = Player.Build.Ui<FPSDebugger>("FPSDebugger", root);
             ui.FPSDebugger.FPSCounter = Player.Build.Object("FPSCounter", ui.FPSDebugger.transform, false);
             ui.FPSDebugger.FPSText = Player.Build.Text("FPSText", ui.FPSDebugger.FPSCounter.transform);
