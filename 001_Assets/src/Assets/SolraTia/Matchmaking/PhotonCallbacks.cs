@@ -128,16 +128,13 @@ public class PhotonCallbacks : IOnEventCallback, IConnectionCallbacks, IInRoomCa
     {
         foreach (RoomInfo room in roomList)
         {
-            if (room.IsVisible && room.IsOpen)
+            if (room.RemovedFromList || !room.IsVisible || !room.IsOpen)
             {
-                if (room.RemovedFromList)
-                {
-                    onlineSystem.CurrentPhotonRooms.Remove(room.Name);
-                }
-                else
-                {
-                    onlineSystem.CurrentPhotonRooms[room.Name] = room;
-                }
+                onlineSystem.CurrentPhotonRooms.Remove(room.Name);
+            }
+            else
+            {
+                onlineSystem.CurrentPhotonRooms[room.Name] = room;
             }
         }
     } 
