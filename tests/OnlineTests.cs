@@ -31,9 +31,50 @@ namespace Tests
             stellar.OnlineSystem.CurrentOnlineRegion = "eu";
             GameObject platform = new GameObject("Platform");
             platform.AddComponent<StellarPCSimpleOnlineSystem>();
+            platform.AddComponent<StellarPlatformSaveSystem>();
             stellar.PlatformSystem = platform.AddComponent<StellarPlatformSystem>();
             stellar.PlatformSystem.InitializePlatform();
             return stellar;
+        }
+
+        /// <summary>The online system with the GameManager's online manager beside it (its match manager, coordinator and matchmaking).</summary>
+        internal static OnlineManager WithOnlineManager()
+        {
+            StellarManager stellar = OnlineSystemOnly();
+            GameObject holder = new GameObject("GameManager");
+            holder.SetActive(false);
+            GameManager.Instance = holder.AddComponent<GameManager>();
+            GameManager.Instance.Stellar = stellar;
+            GameObject managers = new GameObject("Managers");
+            OnlineManager online = GameManager.Instance.OnlineManager = managers.AddComponent<OnlineManager>();
+            online.OnlineMatchManager = managers.AddComponent<OnlineMatchManager>();
+            online.OnlineMatchManager.CPUPrefixString = new UnityEngine.Localization.LocalizedString();
+            stellar.OnlineSystem.Properties = online.Properties;
+            stellar.SaveSystem = stellar.gameObject.AddComponent<StellarSaveSystem>();
+            stellar.SimulationSystem = stellar.gameObject.AddComponent<StellarSimulationSystem>();
+            GameManager.Instance.SaveManager = managers.AddComponent<SaveManager>();
+            GameManager.Instance.SaveManager.Data = new SaveData();
+            GameManager.Instance.AnalyticsManager = managers.AddComponent<AnalyticsManager>();
+            GameManager.Instance.GameStateManager = managers.AddComponent<GameStateManager>();
+            online.OnlineRatingManager = managers.AddComponent<OnlineRatingManager>();
+            stellar.Data.CharactersDetails = ScriptableObject.CreateInstance<CharactersDetails>();
+            stellar.Data.CharactersDetails.Characters = new List<CharacterDetails> { new CharacterDetails { CharacterID = new Quantum.HashString("speedrunner") } };
+            return online;
+        }
+
+        /// <summary>Connects the game's client and puts it in a new lobby of the given type, as its creator.</summary>
+        internal static void CreateLobby(OnlineManager online, string name, OnlineLobbyType type)
+        {
+            StellarOnlineSystem system = online.StellarSystem;
+            Connect(system);
+            system.OnlineActive = true;
+            bool? created = null;
+            System.Action<bool> result = success => created = success;
+            StellarEvents.LobbyCreationResult += result;
+            system.MatchmakingSystem.CreateLobby(name, name, true, 4, new Hashtable { { online.Properties.LobbyTypeID, type } }, new string[0], false);
+            EngineHost.RunUntil(() => created != null, 60);
+            StellarEvents.LobbyCreationResult -= result;
+            Assert.True(created);
         }
 
         internal static void Connect(StellarOnlineSystem online)
@@ -81,6 +122,46 @@ namespace Tests
                 StellarEvents.LobbyJoinResult -= joined;
                 Assert.Equal((false, "ErrorJoiningLobby"), results[1]);
                 Assert.False(online.Client.InRoom);
+            }
+            finally
+            {
+                other.Disconnect();
+            }
+        }
+
+        [Theory]
+        [InlineData(LobbyCPUsNumberSetting.Fill, 2)]
+        [InlineData(LobbyCPUsNumberSetting.One, 1)]
+        [InlineData(LobbyCPUsNumberSetting.None, 0)]
+        public void LobbyCPUSettingFillsTheEmptySlots(LobbyCPUsNumberSetting setting, int cpus)
+        {
+            OnlineManager online = WithOnlineManager();
+            StellarOnlineSystem system = online.StellarSystem;
+            CreateLobby(online, "cpus1", OnlineLobbyType.Default);
+            int character = new Quantum.HashString("speedrunner").Hash;
+            var data = new List<SimpleCPUData>();
+            for (int i = 0; i < 6; i++)
+            {
+                data.Add(new SimpleCPUData { CharacterID = character, Difficulty = 2 });
+            }
+            online.Properties.SetCPUsLobbyInfo(new CPULobbyInfo { CPUNumberSetting = setting, CPUDifficulty = LobbyCPUDifficulty.Hard, CPUsData = data });
+
+            SecondClient other = new SecondClient("Other");
+            try
+            {
+                Assert.True(other.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings, "eu"));
+                Assert.True(other.JoinRoom("cpus1"));
+                EngineHost.RunFrames(2);
+                Assert.Equal(2, system.GetPlayersList().Count);
+
+                online.OnlineMatchManager.SetMatchCPUs();
+                var npcs = StellarManager.Instance.DataSystem.MatchData.MatchNPC.StartNPC;
+                Assert.Equal(cpus, npcs.Count);
+                for (int i = 0; i < npcs.Count; i++)
+                {
+                    Assert.Equal(2 + i, npcs[i].SpawnOrder);
+                    Assert.Equal(2, npcs[i].Difficulty);
+                }
             }
             finally
             {
