@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using BrainCloud.Server;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -5,6 +8,43 @@ namespace Tests
     /// <summary>brainCloud features (issue 13): rating, tournaments and betting through the brainCloud stand-in.</summary>
     public class BrainCloudTests
     {
+        /// <summary>The online manager with its brainCloud and betting managers, signed in as "host" (Steam id) in a room.</summary>
+        internal static OnlineManager SignedInInRoom(string room)
+        {
+            OnlineManager online = OnlineTests.WithOnlineManager();
+            online.BraincloudManager = online.gameObject.AddComponent<BrainCloudManager>();
+            online.BettingManager = online.gameObject.AddComponent<BettingManager>();
+            online.StellarSystem.Initialize();
+            bool signedIn = false;
+            online.StellarSystem.BrainCloudWrapper.AuthenticateSteam("host", "ticket", true, (response, cb) => signedIn = true);
+            Assert.True(EngineHost.RunUntil(() => signedIn, 60));
+            OnlineTests.CreateLobby(online, room, OnlineLobbyType.Tournament);
+            return online;
+        }
+
+        [Fact]
+        public void BetAboveThePlayersChipsIsRefused()
+        {
+            OnlineManager online = SignedInInRoom("race1");
+            Currency chips = BrainCloudServer.SignIn("host").GetCurrency(BettingScripts.Chips);
+            chips.Award(100);
+            BettingManager betting = online.BettingManager;
+            betting.Initialize();
+            Assert.True(EngineHost.RunUntil(() => betting.GetCurrencyAmount() == 100, 60));
+            betting.MatchBettingData.PlayerBetDatas = new List<PlayerBetData> { new PlayerBetData { PlayerId = "Host" }, new PlayerBetData { PlayerId = "Other" } };
+
+            betting.SetMatchBet("Other", 150);
+            betting.PlaceMatchBet();
+            EngineHost.RunFrames(3);
+            Assert.False(betting.MatchBettingData.BetSend);
+            Assert.Equal(100, chips.balance);
+
+            betting.SetMatchBet("Other", 40);
+            betting.PlaceMatchBet();
+            Assert.True(EngineHost.RunUntil(() => betting.MatchBettingData.BetSend, 60));
+            Assert.Equal(60, chips.balance);
+        }
+
         [Theory]
         [InlineData(100, 0, 90)]
         [InlineData(100, 2, 100)]

@@ -133,6 +133,7 @@ public class BettingManager : SRMonoBehaviour
 
     public void PlaceMatchBetResult(bool sucess, string betEntityId)
     {
+        if (!sucess) return;
         MatchBettingData.BetPotEntityId = betEntityId;
         MatchBettingData.BetSend = true;
     }
@@ -144,6 +145,7 @@ public class BettingManager : SRMonoBehaviour
 
     public void PlaceRoundResult(bool sucess, string betEntityId)
     {
+        if (!sucess) return;
         RoundBettingData.BetPotEntityId = betEntityId;
         RoundBettingData.BetSend = true;
     }
