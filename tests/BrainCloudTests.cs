@@ -8,24 +8,29 @@ namespace Tests
     /// <summary>brainCloud features (issue 13): rating, tournaments and betting through the brainCloud stand-in.</summary>
     public class BrainCloudTests
     {
-        /// <summary>The online manager with its brainCloud and betting managers, signed in as "host" (Steam id) in a room.</summary>
-        internal static OnlineManager SignedInInRoom(string room)
+        /// <summary>The online manager with its brainCloud, betting and tournament managers, signed in as "host" (Steam id),
+        /// in a new room when one is named.</summary>
+        internal static OnlineManager SignedIn(string room = null)
         {
             OnlineManager online = OnlineTests.WithOnlineManager();
             online.BraincloudManager = online.gameObject.AddComponent<BrainCloudManager>();
             online.BettingManager = online.gameObject.AddComponent<BettingManager>();
+            online.TournamentManager = online.gameObject.AddComponent<TournamentManager>();
             online.StellarSystem.Initialize();
             bool signedIn = false;
             online.StellarSystem.BrainCloudWrapper.AuthenticateSteam("host", "ticket", true, (response, cb) => signedIn = true);
             Assert.True(EngineHost.RunUntil(() => signedIn, 60));
-            OnlineTests.CreateLobby(online, room, OnlineLobbyType.Tournament);
+            if (room != null)
+            {
+                OnlineTests.CreateLobby(online, room, OnlineLobbyType.Tournament);
+            }
             return online;
         }
 
         [Fact]
         public void BetAboveThePlayersChipsIsRefused()
         {
-            OnlineManager online = SignedInInRoom("race1");
+            OnlineManager online = SignedIn("race1");
             Currency chips = BrainCloudServer.SignIn("host").GetCurrency(BettingScripts.Chips);
             chips.Award(100);
             BettingManager betting = online.BettingManager;
@@ -43,6 +48,26 @@ namespace Tests
             betting.PlaceMatchBet();
             Assert.True(EngineHost.RunUntil(() => betting.MatchBettingData.BetSend, 60));
             Assert.Equal(60, chips.balance);
+        }
+
+        [Fact]
+        public void LeavingATournamentFreesItsSlot()
+        {
+            OnlineManager online = SignedIn();
+            GameManager.Instance.SaveManager.Data.PlayerCustomization = new PlayerCustomization();
+            ServerTournament tournament = TournamentScripts.Create("cup1", "eu", "All");
+            ServerProfile other = BrainCloudServer.SignIn("other", "Other");
+            BrainCloudServer.RunScriptAs(other.Id, "tournament/JoinTournament", "{\"leaderboardId\":\"cup1\",\"Nick\":\"Other\"}");
+            TournamentManager tournaments = online.TournamentManager;
+
+            tournaments.JoinTournament("cup1");
+            Assert.True(EngineHost.RunUntil(() => tournaments.TournamentActive, 60));
+            Assert.Equal(2, tournament.Players.Count);
+
+            tournaments.LeaveTournament();
+            EngineHost.RunFrames(3);
+            Assert.False(tournaments.TournamentActive);
+            Assert.Equal(new[] { "Other" }, tournament.Players.ConvertAll(p => p.Nick));
         }
 
         [Theory]

@@ -48,6 +48,8 @@ namespace Tests
             GameObject managers = new GameObject("Managers");
             OnlineManager online = GameManager.Instance.OnlineManager = managers.AddComponent<OnlineManager>();
             online.OnlineMatchManager = managers.AddComponent<OnlineMatchManager>();
+            online.Coordinator = managers.AddComponent<OnlineCoordinator>();
+            online.MatchmakingManager = managers.AddComponent<MatchmakingManager>();
             online.OnlineMatchManager.CPUPrefixString = new UnityEngine.Localization.LocalizedString();
             stellar.OnlineSystem.Properties = online.Properties;
             stellar.SaveSystem = stellar.gameObject.AddComponent<StellarSaveSystem>();
