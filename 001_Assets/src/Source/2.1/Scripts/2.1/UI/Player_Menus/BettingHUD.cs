@@ -48,7 +48,11 @@ public class BettingHUD : SRMonoBehaviour
 
     public void Initialize()
     {
-        
+        onlineManager.BettingManager.MatchBetResponse += MatchBetResult;
+        onlineManager.BettingManager.RoundBetResponse += RoundBetResult;
+        QuantumEvent.Subscribe<EventShowIntroAnimation>(this, LockRoundBetting);
+        onlineManager.BettingManager.Initialize();
+        onlineManager.BettingManager.SetData();
     }
 
     public void SetColor(StellarCharacterData characterData)
@@ -106,6 +110,7 @@ public class BettingHUD : SRMonoBehaviour
         {
             string nickName = player.NickName;
 
+            BettingContainers[i].Initialize(onlineManager.Properties.GetPlayerCharacter(player), nickName, this);
             BettingContainers[i].SetData();
             i++;
         }
@@ -117,6 +122,7 @@ public class BettingHUD : SRMonoBehaviour
         {
             HashString charID = new HashString(npc.Character);
 
+            BettingContainers[i].Initialize(charID.Hash, npc.Nickname, this);
             BettingContainers[i].SetData();
             i++;
         }
