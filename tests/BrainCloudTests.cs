@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using BrainCloud.Server;
 using UnityEngine;
+using Tests.Support;
 using Xunit;
 
 namespace Tests
@@ -48,6 +49,28 @@ namespace Tests
             betting.PlaceMatchBet();
             Assert.True(EngineHost.RunUntil(() => betting.MatchBettingData.BetSend, 60));
             Assert.Equal(60, chips.balance);
+        }
+
+        [Fact]
+        public void SignInAsksForTheEulaAndOnlyAnAcceptedEulaOpensOnline()
+        {
+            // Refused: the player is signed in to brainCloud but the game goes on offline, and asks again next time.
+            string data = GameStart.ToMainMenu();
+            GameStart.Press("Enter");
+            Assert.True(GameManager.Instance.UIManager.PopupManager.IsPopupActive());
+            GameStart.Press("Right", "Enter");
+            Assert.False(GameManager.Instance.UIManager.PopupManager.IsPopupActive());
+            Assert.False(GameManager.Instance.SaveManager.Data.EulaAccepted);
+            Assert.Equal(0, GameManager.Instance.OnlineManager.OnlineRatingManager.RankedLeagueIndex);
+
+            // Accepted: online opens with the player's ranked standing from the server, and the answer is kept.
+            GameStart.ToMainMenu(data);
+            GameStart.Press("Enter");
+            Assert.True(GameManager.Instance.UIManager.PopupManager.IsPopupActive());
+            GameStart.Press("Enter");
+            Assert.True(GameManager.Instance.SaveManager.Data.EulaAccepted);
+            Assert.Equal(ServerScripts.InitialRating, GameManager.Instance.OnlineManager.OnlineRatingManager.RankedRating);
+            Assert.Equal(1, GameManager.Instance.OnlineManager.OnlineRatingManager.RankedLeagueIndex);
         }
 
         [Fact]
