@@ -11,7 +11,7 @@ namespace Tests
     {
         /// <summary>The online manager with its brainCloud, betting and tournament managers, signed in as "host" (Steam id),
         /// in a new room when one is named.</summary>
-        internal static OnlineManager SignedIn(string room = null)
+        internal static OnlineManager SignedIn(string room = null, OnlineLobbyType type = OnlineLobbyType.Tournament)
         {
             OnlineManager online = OnlineTests.WithOnlineManager();
             online.BraincloudManager = online.gameObject.AddComponent<BrainCloudManager>();
@@ -23,7 +23,7 @@ namespace Tests
             Assert.True(EngineHost.RunUntil(() => signedIn, 60));
             if (room != null)
             {
-                OnlineTests.CreateLobby(online, room, OnlineLobbyType.Tournament);
+                OnlineTests.CreateLobby(online, room, type);
             }
             return online;
         }
@@ -91,6 +91,47 @@ namespace Tests
             EngineHost.RunFrames(3);
             Assert.False(tournaments.TournamentActive);
             Assert.Equal(new[] { "Other" }, tournament.Players.ConvertAll(p => p.Nick));
+        }
+
+        [Fact]
+        public void RankedResultMovesTheRatingAsTheServerComputesAcrossALeagueBoundary()
+        {
+            OnlineManager online = SignedIn("ranked1", OnlineLobbyType.Ranked);
+            ServerScripts.Ratings[BrainCloudServer.SignIn("host").Id] = 990;
+            online.Properties.SetPlayerRating(990);
+            Player.Online.SecondClient other = new Player.Online.SecondClient("Other");
+            try
+            {
+                Assert.True(other.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings, "eu"));
+                Assert.True(other.JoinRoom("ranked1"));
+                other.SetPlayer(new ExitGames.Client.Photon.Hashtable { { online.Properties.PlayerRatingID, 1200 } });
+                EngineHost.RunFrames(3);
+                var simulation = StellarManager.Instance.SimulationSystem;
+                simulation.CurrentPlayers.Add(new PlayerSimulationData { PlayerID = "p0", Nickname = "Host", LocalPlayer = true });
+                simulation.CurrentPlayers.Add(new PlayerSimulationData { PlayerID = "p1", Nickname = "Other" });
+                GameStateManager results = GameManager.Instance.GameStateManager;
+                results.PlayerRaceResults.Add(new PlayerRaceResult { PlayerID = "p0", MatchPlacement = 0 });
+                results.PlayerRaceResults.Add(new PlayerRaceResult { PlayerID = "p1", MatchPlacement = 1 });
+                results.PlayerRaceResultsIndexes["p0"] = 0;
+                OnlineRatingManager rating = online.OnlineRatingManager;
+                rating.OnlineRankedData = ScriptableObject.CreateInstance<OnlineRankedData>();
+                bool posted = false;
+                rating.OnPostRatingCompleted += () => posted = true;
+
+                // Beating a 1200 opponent from 990: 32 × (1 − 1/(1 + 10^(210/400))) = +25, into the second league.
+                rating.CalculateRating();
+                rating.PostRating();
+                Assert.True(EngineHost.RunUntil(() => posted, 60));
+                Assert.Equal(1015, rating.RankedRating);
+                Assert.Equal(1, rating.RankedLeagueIndex);
+                Assert.Equal(990, rating.PreviousRankedRating);
+                Assert.Equal(0, rating.PreviousRankedLeagueIndex);
+                Assert.Equal(1015, GameManager.Instance.SaveManager.Data.LastKnownRankedRating);
+            }
+            finally
+            {
+                other.Disconnect();
+            }
         }
 
         [Theory]
