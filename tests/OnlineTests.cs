@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Photon.Realtime;
 using Player.Online;
+using Tests.Support;
 using UnityEngine;
 using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -124,6 +125,43 @@ namespace Tests
                 StellarEvents.LobbyJoinResult -= joined;
                 Assert.Equal((false, "ErrorJoiningLobby"), results[1]);
                 Assert.False(online.Client.InRoom);
+            }
+            finally
+            {
+                other.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void ChatMessageReachesTheOtherClientWithABannedWordMasked()
+        {
+            GameStart.ToMainMenu();
+            OnlineManager online = GameManager.Instance.OnlineManager;
+            Connect(online.StellarSystem);
+            online.StellarSystem.OnlineActive = true;
+            bool? created = null;
+            online.Coordinator.CreatingLobbyFinish += (success, error) => created = success;
+            online.Coordinator.StartLobbyCreationProcess(OnlineLobbyType.Default, true, false, 4, new Quantum.MatchRules { GameMode = Quantum.GameModeID.Race });
+            Assert.True(EngineHost.RunUntil(() => created != null, 120) && created.Value);
+            SecondClient other = new SecondClient("Other");
+            try
+            {
+                Assert.True(other.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings, online.StellarSystem.CurrentOnlineRegion));
+                Assert.True(other.JoinRoom(online.StellarSystem.GetCurrentRoomID()));
+                ChatBoxManager chat = GameManager.Instance.UIManager.ChatBoxManager;
+                chat.Initialize();
+                chat.EnableChatBox();
+
+                // Typed in the game's chat box: the other client gets it masked.
+                chat.ChatBox.EnableInputField();
+                chat.ChatBox.SubmitInputField("gg noob");
+                Assert.True(EngineHost.RunUntil(() => other.Chat.Count > 0, 60));
+                Assert.Equal("gg ****", other.Chat[0].Message);
+
+                // Sent by the other client unmasked: the game's chat box shows it masked.
+                other.Send(PhotonEventCode.ChatMessage, JsonUtility.ToJson(new PlayerChatMessage { PlayerNickname = "Other", Message = "you LOSER" }));
+                Assert.True(EngineHost.RunUntil(() => chat.ChatBox.Chats.Count >= 2, 60));
+                Assert.Contains(chat.ChatBox.Chats, c => c.Username == "Other" && c.Message == "you *****");
             }
             finally
             {

@@ -1,5 +1,6 @@
 // The online parts of the GameManager prefab: the online system's server operations, matchmaking, room migrator and
-// timer (children of StellarOnlineSystem), and the brainCloud environment the BrainCloudManager signs in to.
+// timer (children of StellarOnlineSystem), the brainCloud environment the BrainCloudManager signs in to, and the UI's
+// chat box (Ultimate Chat Box with the profanity list it masks).
 using UnityEngine;
 
 namespace Player.Online
@@ -10,6 +11,10 @@ namespace Player.Online
         {
             Scenes.Extend(Scenes.GameManagerPrefab, root =>
             {
+                // The Photon app's id: its AppSettings can't come from the data file while the stand-in's class is not
+                // [Serializable] (Photon's is), so it is set on the loaded asset, which StellarData refers to.
+                Scenes.Data<Quantum.PhotonServerSettings>("PhotonServerSettings").AppSettings.AppIdRealtime = "speedrunners";
+
                 StellarOnlineSystem online = root.GetComponentInChildren<StellarOnlineSystem>(true);
                 online.ServerOperations = online.With<StellarServerOperations>();
                 online.MatchmakingSystem = online.With<StellarMatchmakingSystem>();
@@ -18,6 +23,13 @@ namespace Player.Online
 
                 BrainCloudManager brainCloud = root.GetComponentInChildren<BrainCloudManager>(true);
                 brainCloud.EnvironmentDatas.Add(new EnvironmentData { ID = "Dev", DispacherURL = "https://api.braincloudservers.com/dispatcherv2", AppId = "speedrunners", AppSecret = "dev", AppVersion = "1.0" });
+
+                UIManager ui = root.GetComponentInChildren<UIManager>(true);
+                ChatBoxManager chat = ui.ChatBoxManager = Build.Ui<ChatBoxManager>("ChatBoxManager", ui.transform, false);
+                chat.ChatBox = Build.Ui<TankAndHealerStudioAssets.UltimateChatBox>("UltimateChatBox", chat.transform);
+                chat.CanvasGroup = chat.With<CanvasGroup>();
+                chat.ProfanityList = Scenes.Data<ProfanityList>("ProfanityWords");
+                chat.MainMenuConfig = new TankAndHealerStudioAssets.UltimateChatBox.DisplayConfig();
             });
         }
     }
