@@ -1,0 +1,111 @@
+// Parts that the menu screens repeat: a hub sub panel, a set of player highlights, a menu character spawner, and the
+// menu characters' prefabs (one a costume of CharactersDetails: a root whose first child has the Animator that
+// FileLoadingManager.SpawnBasicCharacter drives), and the UI sounds of the menu screens (in the FMOD stand-in's
+// "Master" bank, as the start's AudioBanks registers its own).
+using FMODUnity;
+using UnityEngine;
+
+namespace Player.Menus
+{
+    public static class Parts
+    {
+        private static readonly string[] CharacterPrefabs =
+        {
+            "Characters/SpeedRunner.prefab", "Characters/SpeedRunner_Gold.prefab", "Characters/Unic.prefab",
+            "Characters/Unic_Pink.prefab", "Characters/Hothead.prefab"
+        };
+
+        private static readonly string[] Sounds = { "CharSelectStart", "CostumeChange" };
+
+        public static void Register()
+        {
+            foreach (string sound in Sounds)
+            {
+                RuntimeManager.RegisterEvent("Master", "event:/Sound Effects/UI/" + sound);
+            }
+            foreach (string key in CharacterPrefabs)
+            {
+                Scenes.Prefab(key, () =>
+                {
+                    GameObject character = Build.Object(System.IO.Path.GetFileNameWithoutExtension(key));
+                    Build.Add<Animator>("Model", character.transform);
+                    return character;
+                });
+            }
+        }
+
+        /// <summary>Prints what the player sees change in the main menu (nothing is drawn here): the current screen and
+        /// the texts it watches, as "[menu] screen: ID" and "[menu] name: text".</summary>
+        public class MenuLog : MonoBehaviour
+        {
+            public global::MainMenu MainMenu;
+            public System.Collections.Generic.List<TMPro.TMP_Text> Watched = new System.Collections.Generic.List<TMPro.TMP_Text>();
+            private string screen;
+            private readonly System.Collections.Generic.Dictionary<TMPro.TMP_Text, string> texts = new System.Collections.Generic.Dictionary<TMPro.TMP_Text, string>();
+
+            private void LateUpdate()
+            {
+                if (MainMenu.CurrentScreenID != screen)
+                {
+                    screen = MainMenu.CurrentScreenID;
+                    Debug.Log("[menu] screen: " + screen);
+                }
+                foreach (TMPro.TMP_Text text in Watched)
+                {
+                    if (text.isActiveAndEnabled && (!texts.TryGetValue(text, out string shown) || shown != text.text))
+                    {
+                        texts[text] = text.text;
+                        Debug.Log("[menu] " + text.name + ": " + text.text);
+                    }
+                }
+            }
+        }
+
+        /// <summary>The main menu's MenuLog (made on first use).</summary>
+        public static MenuLog Log(GameObject mainMenuRoot)
+        {
+            MenuLog log = mainMenuRoot.GetComponent<MenuLog>();
+            if (log == null)
+            {
+                log = mainMenuRoot.AddComponent<MenuLog>();
+                log.MainMenu = mainMenuRoot.GetComponent<global::MainMenu>();
+            }
+            return log;
+        }
+
+        /// <summary>A MainMenuSubPanel of type T (inactive until shown) with its StellarUIAnimator, CanvasGroup and navigator.</summary>
+        public static T SubPanel<T>(string name, Transform parent, UINavigator.NavigationStyles style) where T : MainMenuSubPanel
+        {
+            T panel = Build.Ui<T>(name, parent);
+            panel.Animator = Start.MainMenuScene.UiAnimator("Animator", panel.transform);
+            panel.CanvasGroup = panel.With<CanvasGroup>();
+            panel.UINavigator = Build.Navigator("Options", panel.transform, style);
+            return panel;
+        }
+
+        /// <summary>Player highlights: one MenuPlayerHighlight for each player that can use the menu.</summary>
+        public static MenuPlayersHighlight Highlights(string name, Transform parent, int count)
+        {
+            MenuPlayersHighlight highlights = Build.Ui<MenuPlayersHighlight>(name, parent);
+            for (int i = 0; i < count; i++)
+            {
+                MenuPlayerHighlight highlight = Build.Ui<MenuPlayerHighlight>("Highlight" + i, highlights.transform, false);
+                highlight.RectTransform = highlight.GetComponent<RectTransform>();
+                highlight.Animator = highlight.With<Animator>();
+                highlight.Marker = Build.Object("Marker", highlight.transform);
+                highlights.Highlights.Add(highlight);
+            }
+            return highlights;
+        }
+
+        public static MainMenuCharacterSpawner CharacterSpawner(string name, Transform parent)
+        {
+            MainMenuCharacterSpawner spawner = Build.Add<MainMenuCharacterSpawner>(name, parent);
+            spawner.StartingTransform = spawner.transform;
+            spawner.CharacterSpots = Build.Object("CharacterSpots", spawner.transform).transform;
+            spawner.SkinChangeVFX = Build.Object("SkinChangeVFX", spawner.transform, false);
+            spawner.QuestionMarkObject = Build.Add<Animator>("QuestionMark", spawner.transform);
+            return spawner;
+        }
+    }
+}
