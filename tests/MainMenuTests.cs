@@ -1,0 +1,89 @@
+using Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class MainMenuTests
+    {
+        private static MainMenu Menu => GameManager.Instance.UIManager.MainMenu;
+
+        /// <summary>From the title screen (any key, then the EULA's accept) to the online hub.</summary>
+        private static void ToHub()
+        {
+            GameStart.ToMainMenu();
+            GameStart.Press("Enter", "Enter");
+            Assert.Equal("MainMenuHub", GameStart.Screen);
+        }
+
+        private static void AssertScreens(params (string key, string screen)[] steps)
+        {
+            foreach ((string key, string screen) in steps)
+            {
+                GameStart.Press(key);
+                Assert.Equal(screen, GameStart.Screen);
+                Assert.True(Player.Program.WaitReady(), screen + " was not shown");
+            }
+        }
+
+        [Fact]
+        public void TheTitleLeadsToTheHubWhoseTabsGoToEachScreenAndBack()
+        {
+            ToHub();
+            AssertScreens(("E", "LocalHub"), ("E", "PracticeMenu"), ("E", "ExtrasMenu"), ("E", "SettingsMenu"),
+                ("Q", "ExtrasMenu"), ("Escape", "MainMenuHub"), ("Q", "SettingsMenu"), ("E", "MainMenuHub"));
+        }
+
+        [Fact]
+        public void TheCreditsScrollFasterWhileDownIsHeldBackWithUpAndEndOnTheHub()
+        {
+            ToHub();
+            AssertScreens(("Q", "SettingsMenu"), ("Q", "ExtrasMenu"), ("Down", "ExtrasMenu"), ("Enter", "CreditsScreen"));
+            Transform content = ((CreditsScreen)Menu.GetMainMenuScreen("CreditsScreen")).ContentParent;
+            Assert.Equal(5, content.childCount - 2); // two section titles and three role groups between the start and end sections
+
+            float start = content.position.y;
+            GameStart.Press("Wait", "Wait");
+            float slow = content.position.y - start;
+            Assert.True(slow > 0f, "the credits did not start scrolling");
+            float before = content.position.y;
+            GameStart.Press("Down:30");
+            Assert.True(content.position.y - before > 2f * slow, "Down did not speed the credits up");
+            before = content.position.y;
+            GameStart.Press("Up:60");
+            Assert.True(content.position.y < before, "Up did not rewind the credits");
+            GameStart.Press("Down:120");
+            Assert.Equal("MainMenuHub", GameStart.Screen);
+        }
+
+        [Fact]
+        public void TheItemGlossaryShowsEachItemItsOptionsMoveTo()
+        {
+            ToHub();
+            AssertScreens(("Q", "SettingsMenu"), ("Q", "ExtrasMenu"), ("Enter", "ItemGlossaryMenu"));
+            ItemGlossaryMenu glossary = (ItemGlossaryMenu)Menu.GetMainMenuScreen("ItemGlossaryMenu");
+            Assert.Equal("Rocket", glossary.ItemTitle.text);
+            GameStart.Press("Down");
+            Assert.Equal("Crate", glossary.ItemTitle.text);
+            Assert.Equal("Dropped behind you; a runner who hits it is stunned.", glossary.ItemDescription.text);
+            AssertScreens(("Escape", "ExtrasMenu"));
+        }
+
+        [Fact]
+        public void ANavigatorSkipsADisabledElementAndWrapsAroundBothWays()
+        {
+            ToHub();
+            AssertScreens(("Q", "SettingsMenu"), ("Q", "ExtrasMenu"), ("Enter", "ItemGlossaryMenu"));
+            ItemGlossaryMenu glossary = (ItemGlossaryMenu)Menu.GetMainMenuScreen("ItemGlossaryMenu");
+            glossary.Options[1].Enabled = false;
+            GameStart.Press("Down");
+            Assert.Equal("Golden Hook", glossary.ItemTitle.text);
+            GameStart.Press("Down");
+            Assert.Equal("Rocket", glossary.ItemTitle.text);
+            GameStart.Press("Up");
+            Assert.Equal("Golden Hook", glossary.ItemTitle.text);
+            GameStart.Press("Up");
+            Assert.Equal("Rocket", glossary.ItemTitle.text);
+        }
+    }
+}
