@@ -34,5 +34,19 @@ namespace Tests
             Assert.True(GameManager.Instance.SaveManager.Data.ClosedCorrectly);
             Assert.Equal(0.25f, GameManager.Instance.SaveManager.Data.MusicVolume);
         }
+
+        [Fact]
+        public void ADamagedSaveFileIsKeptAsABackupAndTheDefaultDataIsUsedAndApplied()
+        {
+            string data = GameStart.NewDataFolder();
+            File.WriteAllText(Path.Combine(data, "SaveData"), "{ \"MusicVolume\": 0.3, ");
+
+            GameStart.ToMainMenu(data);
+
+            SaveData saved = GameManager.Instance.SaveManager.Data;
+            Assert.Equal(1f, saved.MusicVolume);
+            Assert.Same(saved.Profiles, StellarManager.Instance.InputSystem.Profiles);
+            Assert.Equal("{ \"MusicVolume\": 0.3, ", File.ReadAllText(Path.Combine(data, "SaveData_Backup")));
+        }
     }
 }

@@ -81,6 +81,7 @@ public class SaveManager : SRMonoBehaviour
             stellarSystem.BackupSave(saveFileName);
             Data = DefaultSaveData.SaveData;
             Save();
+            settingsManager.ApplySavedSettings();
         }
 
         SaveDataReady?.Invoke();
