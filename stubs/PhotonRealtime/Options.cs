@@ -121,6 +121,7 @@ namespace Photon.Realtime
         public override string ToString() => "AuthenticationValues = AuthType: " + AuthType + " UserId: " + UserId;
     }
 
+    [Serializable]
     public class AppSettings
     {
         public string AppIdRealtime;
