@@ -15,7 +15,12 @@
 // - The game's data (ScriptableObject instances) is not built here: it ships in the main tree as *.asset.json files,
 //   registered under their keys by AssetFiles.RegisterAll (format in stubs/UnityEngine/Core/AssetFiles.cs). A data
 //   file refers to a prefab registered here by { "guid": "<prefab key>" }, and code here loads data by its key with
-//   Scenes.Data<T>(key).
+//   Scenes.Data<T>(key). A HashString is written as Unity serializes it: { "Value": "Metro", "Hash": <HashString.StringToHash
+//   of the value> }; an enum by its name; a missing Sprite as any key ({ "guid": "IconDefault" }: a blank placeholder).
+// - Components made with Build.Add/With/Ui get their serialized fields as a scene file gives them (Build.Serialized).
+// - The FMOD banks' events that a scene plays are registered in Register() with
+//   FMODUnity.RuntimeManager.RegisterEvent(bank, "event:/…") (see Start/AudioBanks.cs for the shared UI sounds).
+// - The main menu's screens: MainMenuScene.Screen<T>(id, MainMenuScene.Screens(root), transition IDs…) (Start/MainMenuScene.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
