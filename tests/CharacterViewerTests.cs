@@ -1,0 +1,102 @@
+// Issue 16: the character viewer and the debug tools.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quantum;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class CharacterViewerTests : IDisposable
+{
+    public CharacterViewerTests() => EngineHost.Reset();
+
+    public void Dispose() => EngineHost.Reset();
+
+    static CharacterViewerAnimationData Animation(string name) => new CharacterViewerAnimationData { Animation = new HashString(name), State = new HashString(name + "State") };
+
+    static GameObject Child(Transform parent, string name, params Type[] components)
+    {
+        GameObject go = new GameObject(name, components);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    // A playlist editor with its list of slots, as the viewer's playlist panel holds them.
+    static CharacterViewerPlaylistEditor NewPlaylist(int slotCount)
+    {
+        GameObject root = new GameObject("Playlist");
+        CharacterViewerPlaylistEditor editor = root.AddComponent<CharacterViewerPlaylistEditor>();
+        editor.Warning = Child(root.transform, "Warning");
+        editor.PlayList = Child(root.transform, "List").AddComponent<CharacterViewerDragDropList>();
+        editor.PlayList.SlotsContainer = Child(editor.PlayList.transform, "Slots");
+        for (int i = 0; i < slotCount; i++)
+        {
+            CharacterViewerDragDropItemSlot slot = Child(editor.PlayList.SlotsContainer.transform, "Slot" + i, typeof(RectTransform)).AddComponent<CharacterViewerDragDropItemSlot>();
+            slot.ItemContainer = Child(slot.transform, "Item", typeof(RectTransform)).GetComponent<RectTransform>();
+            slot.CanvasGroup = slot.gameObject.AddComponent<CanvasGroup>();
+            slot.TopCover = Child(slot.transform, "TopCover");
+            slot.TopJoint = Child(slot.transform, "TopJoint");
+            slot.BottomCover = Child(slot.transform, "BottomCover");
+            slot.BottomJoint = Child(slot.transform, "BottomJoint");
+            CharacterViewerPlaylistElement element = slot.ItemContainer.gameObject.AddComponent<CharacterViewerPlaylistElement>();
+            element.Animator = element.gameObject.AddComponent<Animator>();
+            element.NameText = Child(element.transform, "Name").AddComponent<TextMeshProUGUI>();
+            element.IndexText = Child(element.transform, "Index").AddComponent<TextMeshProUGUI>();
+            element.LabelInput = Child(element.transform, "Label").AddComponent<TMP_InputField>();
+            slot.Item = element;
+        }
+        EngineHost.Frame();
+        return editor;
+    }
+
+    static void Show(CharacterViewerDragDropList list, params string[] animations)
+    {
+        list.PlaylistElements = animations.Select(Animation).ToList();
+        list.LoadData();
+        list.ShowSlots("");
+    }
+
+    // Drags a slot and drops it on a cover (top or bottom half) of another slot of the list.
+    static void Drag(CharacterViewerDragDropList list, int from, int onto, bool bottom)
+    {
+        CharacterViewerDragDropItemSlot dragged = list.Slots[from];
+        CharacterViewerDragDropItemSlot target = list.Slots[onto];
+        PointerEventData pointer = new PointerEventData(EventSystem.current) { pointerDrag = dragged.gameObject };
+        ExecuteEvents.Execute(dragged.gameObject, pointer, ExecuteEvents.beginDragHandler);
+        pointer.dragging = true;
+        pointer.pointerCurrentRaycast = new RaycastResult { gameObject = bottom ? target.BottomCover : target.TopCover };
+        ExecuteEvents.Execute(target.gameObject, pointer, ExecuteEvents.pointerMoveHandler);
+        ExecuteEvents.Execute(list.gameObject, pointer, ExecuteEvents.dropHandler);
+        ExecuteEvents.Execute(dragged.gameObject, pointer, ExecuteEvents.endDragHandler);
+    }
+
+    static string[] Order(CharacterViewerDragDropList list) => list.PlaylistElements.Select(a => a.AnimationValue).ToArray();
+
+    [Fact]
+    public void DraggingAPlaylistElementMovesItWithoutCopyingIt()
+    {
+        CharacterViewerDragDropList list = NewPlaylist(4).PlayList;
+        Show(list, "Run", "Jump", "Slide");
+
+        Drag(list, 0, 1, bottom: true);
+        Assert.Equal(new[] { "Jump", "Run", "Slide" }, Order(list));
+
+        Drag(list, 2, 0, bottom: false);
+        Assert.Equal(new[] { "Slide", "Jump", "Run" }, Order(list));
+        Assert.Equal(new[] { "Slide", "Jump", "Run" }, list.Slots.Take(3).Select(s => s.Item.NameText.text));
+        Assert.False(list.Slots[3].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheListFilterShowsOnlyTheNamesThatContainIt()
+    {
+        CharacterViewerDragDropList list = NewPlaylist(3).PlayList;
+        Show(list, "RunFast", "Jump", "runSlow");
+
+        list.ShowSlots("RUN");
+
+        Assert.Equal(new[] { true, false, true }, list.Slots.Select(s => s.gameObject.activeSelf));
+    }
+}
