@@ -6,7 +6,7 @@ public class DebugMenu : MonoBehaviour
 
     void Awake()
     {
-#if DEV || SRDEV
+#if !DEV && !SRDEV
         Destroy(gameObject);      
 #endif
     }

@@ -44,8 +44,11 @@ public class CheatsManager : MonoBehaviour
 
     void Awake()
     {
-#if DEV || SRDEV
+#if !DEV && !SRDEV
         Destroy(gameObject);
+#else
+        StellarSimulationSystem.SimulationStarted += SimulationStarted;
+        StellarSimulationSystem.SimulationEnded += SimulationEnded;
 #endif
     }
 
