@@ -13,6 +13,7 @@
 //                  "Escape", "Space", "A"…), and Up/Down/Left/Right for the arrows; "Key:N" holds the key N frames
 //                  (a slider moves while its key is held); "Wait" presses nothing and lets KeyGapFrames frames pass.
 //   --frames N     frames run at the end, after the last key (default 120).
+//   Any other "--name value" goes to the areas: a Player class with `public static bool Option(string, string)` takes it.
 //
 // Tests start the game the same way through Start, WaitReady, Press and ScreenName (see tests/Support/GameStart.cs).
 using System;
@@ -54,8 +55,12 @@ namespace Player
                         frames = int.Parse(args[i + 1]);
                         break;
                     default:
-                        Console.Error.WriteLine("Unknown option " + args[i]);
-                        return 2;
+                        if (!AreaOption(args[i], args[i + 1]))
+                        {
+                            Console.Error.WriteLine("Unknown option " + args[i]);
+                            return 2;
+                        }
+                        break;
                 }
             }
             Start(scene, data);
@@ -68,6 +73,12 @@ namespace Player
             Console.WriteLine("Ended on screen: " + ScreenName());
             return 0;
         }
+
+        /// <summary>An option of an area: a class of the Player with `public static bool Option(string name, string value)`
+        /// that takes it (returns true) keeps it for its Register() or its own start.</summary>
+        private static bool AreaOption(string name, string value) => typeof(Program).Assembly.GetTypes()
+            .Select(t => t.GetMethod("Option", BindingFlags.Public | BindingFlags.Static, new[] { typeof(string), typeof(string) }))
+            .Any(m => m != null && m.ReturnType == typeof(bool) && (bool)m.Invoke(null, new object[] { name, value }));
 
         /// <summary>A new start, as a new process would make it: forgets the engine's objects and the game's static
         /// state, sets the data folder (when given), registers the contents and loads the first scene.</summary>
