@@ -32,7 +32,8 @@ public class StellarServerOperations : StellarMonoBehaviour
         onlineSystem.PhotonCallbacks.Initialization();
 
         AppSettings appSettings = stellarData.PhotonServerSettings.AppSettings.GetCopy();
-        appSettings.FixedRegion = onlineSystem.CurrentOnlineRegion;
+        // "best" (the save's default) asks the name server for the best region, as an empty fixed region does
+        appSettings.FixedRegion = onlineSystem.CurrentOnlineRegion == "best" ? null : onlineSystem.CurrentOnlineRegion;
 
         StellarEvents.ConnectedToPhotonServers -= ConnectedToPhotonServers;
         StellarEvents.ConnectedToPhotonServers += ConnectedToPhotonServers;

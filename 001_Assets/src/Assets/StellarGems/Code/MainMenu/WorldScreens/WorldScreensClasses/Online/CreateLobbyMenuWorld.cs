@@ -296,9 +296,9 @@ public class CreateLobbyMenuWorld : MainMenuWorldScreen
         List<CharacterDetails> selectedCharacters = new List<CharacterDetails>();
         foreach (var chosencharacterId in chosenPlayersCharactersIDs)
         {
-            for (int i = 0; i < chosenPlayersCharactersIDs.Count; i++)
+            for (int i = 0; i < unlockedCharacters.Count; i++)
             {
-                if (chosencharacterId.Hash == chosenPlayersCharactersIDs[i].Hash)
+                if (chosencharacterId.Hash == unlockedCharacters[i].CharacterID.Hash)
                 {
                     selectedCharacters.Add(unlockedCharacters[i]);
                 }

@@ -1,0 +1,177 @@
+// The online screens before a lobby, added to the "MainMenu" scene: the mode select of the hub's mode option
+// ("OnlineModeSelect": quick match, ranked, custom match, tournament), the custom-match menu ("LobbyMenu": the online
+// hub screen, which signs in, connects and makes online active, with its create / public / private options), the lobby
+// creation settings ("CreateLobbyMenu"), the private-lobby code entry ("JoinPrivateLobby") and the public lobby list
+// ("LobbyList"); and the main menu's leaning header, which these screens label. The log prints the section labels and
+// each listed lobby's name and players.
+using Player.Menus;
+using Player.Start;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Localization;
+
+namespace Player.Online
+{
+    public static class LobbyScreens
+    {
+        public const int LobbyListSlots = 4;
+
+        public static void Register()
+        {
+            Scenes.Extend(Scenes.MainMenuScene, root =>
+            {
+                global::MainMenu mainMenu = root.GetComponent<global::MainMenu>();
+                Parts.MenuLog log = Parts.Log(root);
+                LeaningHeader(mainMenu.LeaningHeader, log);
+                Transform screens = MainMenuScene.Screens(root);
+                ModeSelect(screens);
+                LobbyMenu(screens, root.GetComponentInChildren<PracticeMenuWorld>(true));
+                CreateLobbyMenu(screens);
+                JoinPrivateLobby(screens);
+                LobbyList(screens, log);
+            });
+        }
+
+        public static LocalizedString Text(string text) => new LocalizedString("Online", text);
+
+        /// <summary>The header that a screen without the tabs shows with its section's label.</summary>
+        private static void LeaningHeader(MainMenuHeader header, Parts.MenuLog log)
+        {
+            Transform root = header.transform;
+            header.Animator = header.With<Animator>();
+            header.PlayerData = Build.Object("PlayerData", root);
+            header.TabsMenu = Build.Object("TabsMenu", root, false);
+            header.TabsUINavigator = Build.Navigator("Tabs", header.TabsMenu.transform);
+            header.SectionGroup = Build.Object("SectionGroup", root, false);
+            header.SectionLabels.Add(Build.Text("SectionLabel", header.SectionGroup.transform));
+            header.ButtonIcon = Build.Image("ButtonIcon", root);
+            header.RectAutoRebuild = header.With<RectTransformAutoRebuild>();
+            log.Watched.Add(header.SectionLabels[0]);
+        }
+
+        private static void ModeSelect(Transform screens)
+        {
+            OnlineModeSelect screen = MainMenuScene.Screen<OnlineModeSelect>("OnlineModeSelect", screens);
+            Transform panel = screen.GetPanel().transform;
+            screen.PlayerHighlights = Parts.Highlights("PlayerHighlights", panel, 1);
+            screen.UINavigator = Build.Navigator("Modes", panel);
+            screen.UINavigatorNo8PlayerOption = Build.Navigator("ModesNo8Players", panel);
+            ModeOption(screen.UINavigator, "Quick match", screen.SelectQuickMatch);
+            ModeOption(screen.UINavigator, "Ranked", screen.SelectRanked);
+            ModeOption(screen.UINavigator, "Custom match", screen.SelectCustomMatch);
+            ModeOption(screen.UINavigator, "Tournament", screen.SelectTournamentMode);
+        }
+
+        private static void ModeOption(UINavigator navigator, string name, UnityAction selected)
+        {
+            OnlineModeOption option = Build.Element<OnlineModeOption>(name, navigator, selected);
+            option.ModeName = Text(name);
+            option.ModeNameText = Build.Text("ModeName", option.transform);
+            option.ModeNameShadow = Build.Text("ModeNameShadow", option.transform);
+            option.ModeDescriptionText = Build.Text("ModeDescription", option.transform);
+            option.RectTransformAutoRebuild = Build.Ui<RectTransformAutoRebuild>("Labels", option.transform);
+            option.HighlightRef = option.GetComponent<RectTransform>();
+        }
+
+        private static void LobbyMenu(Transform screens, PracticeMenuWorld practice)
+        {
+            OnlineHub screen = MainMenuScene.Screen<OnlineHub>("LobbyMenu", screens);
+            LobbyMenuWorld world = Build.Ui<LobbyMenuWorld>("LobbyMenuWorld", screen.transform);
+            world.Animator = world.With<Animator>();
+            world.CustomLobbyString = Text("Custom match");
+            world.PracticeMenu = practice;
+            screen.WorldUI = world;
+            OnlineModeDisplay display = Build.Ui<OnlineModeDisplay>("ModeDisplay", world.transform);
+            display.ModeNameText = Build.Text("ModeName", display.transform);
+            display.ModeNameDescription = Build.Text("ModeDescription", display.transform);
+            UINavigator options = Build.Navigator("Options", world.transform);
+            options.CancelEvent.AddListener(world.ReturnToPreviousScreen);
+            MenuOption(world, options, display, "Create lobby", world.SelectCreateLobby);
+            MenuOption(world, options, display, "Public lobbies", world.SelectEnterPublicLobby);
+            MenuOption(world, options, display, "Private lobby", world.SelectEnterPrivateLobby);
+        }
+
+        private static void MenuOption(LobbyMenuWorld world, UINavigator options, OnlineModeDisplay display, string name, UnityAction selected)
+        {
+            OnlineMenuOption option = Build.Element<OnlineMenuOption>(name, options, selected);
+            option.ModeName = Text(name);
+            option.ModeNameText = Build.Text("ModeName", option.transform);
+            option.ModeDisplay = display;
+            world.OnlineMenuOptions.Add(option);
+        }
+
+        private static void CreateLobbyMenu(Transform screens)
+        {
+            MainMenuScreen screen = MainMenuScene.Screen<MainMenuScreen>("CreateLobbyMenu", screens);
+            CreateLobbyMenuWorld world = Build.Ui<CreateLobbyMenuWorld>("CreateLobbyWorld", screen.transform);
+            world.Animator = world.With<Animator>();
+            screen.WorldUI = world;
+            world.YesString = Text("Yes");
+            world.NoString = Text("No");
+            world.NoCPUsString = Text("None");
+            world.FillCPUsString = Text("Fill");
+            world.GameModes = new[] { new LobbyGameModeData { GameModeName = Text("Race"), GameModeID = Quantum.GameModeID.Race } };
+            world.SettingsPanelAnimator = Build.Add<Animator>("SettingsPanel", world.transform, false);
+            world.SettingsTitleText = Build.Text("SettingsTitle", world.SettingsPanelAnimator.transform);
+            UINavigator settings = world.SettingsUINavigator = Build.Navigator("Settings", world.SettingsPanelAnimator.transform);
+            world.PrivateLobby = Selector("Private", settings, world.SetPublicLobby);
+            world.PlayerLimitSelector = Selector("PlayerLimit", settings, world.PlayerLimitChanged);
+            world.GameModeSelector = Selector("GameMode", settings, world.SetGameMode);
+            world.CPUsSelector = Selector("CPUs", settings, world.CPUsOptionChanged);
+            world.CPUsDifficultySelector = Selector("CPUsDifficulty", settings, world.CPUsDifficultyOptionChanged);
+        }
+
+        private static StellarSelectorOption Selector(string name, UINavigator navigator, UnityAction<int> changed)
+        {
+            StellarSelectorOption selector = Build.Element<StellarSelectorOption>(name, navigator);
+            selector.ValueText = Build.Text("Value", selector.transform);
+            Build.Field<StellarSelectorOption.InteractEventClass>(selector, "OnSelectorChangeValue").AddListener(changed);
+            return selector;
+        }
+
+        private static void JoinPrivateLobby(Transform screens)
+        {
+            MainMenuScreen screen = MainMenuScene.Screen<MainMenuScreen>("JoinPrivateLobby", screens);
+            JoinPrivateLobbyWorld world = Build.Ui<JoinPrivateLobbyWorld>("JoinPrivateLobbyWorld", screen.transform);
+            world.Animator = world.With<Animator>();
+            screen.WorldUI = world;
+            world.PrivateLobbiesString = Text("Private lobby");
+            world.ErrorLobbyFullString = Text("The lobby is full");
+            world.UINavigator = Build.Navigator("Options", world.transform);
+            UINavigationElement codeElement = Build.Element<UINavigationElement>("Code", world.UINavigator);
+            world.PasswordInputField = codeElement.With<StellarInputField>();
+            world.PasswordInputField.InputField = Build.Ui<TMP_InputField>("InputField", codeElement.transform);
+            world.PasswordInputField.InputField.textComponent = Build.Text("Text", world.PasswordInputField.InputField.transform);
+        }
+
+        private static void LobbyList(Transform screens, Parts.MenuLog log)
+        {
+            MainMenuScreen screen = MainMenuScene.Screen<MainMenuScreen>("LobbyList", screens);
+            LobbyListWorld world = Build.Ui<LobbyListWorld>("LobbyListWorld", screen.transform);
+            world.Animator = world.With<Animator>();
+            screen.WorldUI = world;
+            world.LobbyNameString = Text("{0}'s lobby");
+            world.PublicLobbiesString = Text("Public lobbies");
+            world.ErrorLobbyFullString = Text("The lobby is full");
+            world.LobbyListPanel = Build.Object("LobbyListPanel", world.transform, false);
+            world.NoLobbiesPanel = Build.Text("NoLobbiesPanel", world.transform, "No lobbies").gameObject;
+            world.NoLobbiesPanel.SetActive(false);
+            world.ScrollBar = Build.Object("ScrollBar", world.LobbyListPanel.transform, false);
+            world.UINavigator = Build.Navigator("Lobbies", world.LobbyListPanel.transform);
+            world.LobbyOptions = world.UINavigator.transform;
+            for (int i = 0; i < LobbyListSlots; i++)
+            {
+                LobbyOption option = Build.Element<LobbyOption>("Lobby" + i, world.UINavigator);
+                option.SelectionEvent.AddListener(option.SelectOption);
+                option.LobbyNameText = Build.Text("LobbyName", option.transform);
+                option.PlayersAmountText = Build.Text("PlayersAmount", option.transform);
+                option.CPUsContainer = Build.Object("CPUs", option.transform, false);
+                option.CPUsDifficultyBackground = Build.Image("CPUsDifficultyBackground", option.CPUsContainer.transform);
+                option.CPUsDifficultyText = Build.Ui<TextProxy>("CPUsDifficulty", option.CPUsContainer.transform);
+                log.Watched.Add(option.LobbyNameText);
+                log.Watched.Add(option.PlayersAmountText);
+            }
+        }
+    }
+}
