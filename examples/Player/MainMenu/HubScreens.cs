@@ -3,7 +3,8 @@
 // panels, the costume footer, the lobby manager and the menu character spawner), the local hub ("LocalHub": local
 // versus, campaign, practice) and the extras ("ExtrasMenu": item glossary and credits); the main menu's leaning header, Discord button and
 // the header's recent-players list. The UIManager of the
-// GameManager prefab gets the main menu's data (the characters and stages the menus offer).
+// GameManager prefab gets the main menu's data (the characters and stages the menus offer) and
+// its AudioManager the announcer's data (no announcer lines: the menus' calls play nothing).
 using Player.Start;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,6 +18,7 @@ namespace Player.Menus
             Scenes.Extend(Scenes.GameManagerPrefab, root =>
             {
                 root.GetComponentInChildren<UIManager>(true).MainMenuData = Scenes.Data<MainMenuData>("MainMenuData");
+                root.GetComponentInChildren<AudioManager>(true).AnnouncerVOData = Scenes.Data<AnnouncerVOData>("AnnouncerVOData");
             });
             Scenes.Extend(Scenes.MainMenuScene, root =>
             {
