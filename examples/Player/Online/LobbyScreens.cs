@@ -26,7 +26,11 @@ namespace Player.Online
                 LeaningHeader(mainMenu.LeaningHeader, log);
                 Transform screens = MainMenuScene.Screens(root);
                 ModeSelect(screens);
-                LobbyMenu(screens, root.GetComponentInChildren<PracticeMenuWorld>(true));
+                PracticeMenuWorld practice = root.GetComponentInChildren<PracticeMenuWorld>(true);
+                // The hub's quick match asks to try the tutorial first, as the custom-match menu does
+                root.GetComponentInChildren<MainMenuLobbyManager>(true).PracticeMenu = practice;
+                HubBadges(root.GetComponentInChildren<BadgesPanel>(true), log);
+                LobbyMenu(screens, practice);
                 CreateLobbyMenu(screens);
                 JoinPrivateLobby(screens);
                 LobbyList(screens, log);
@@ -48,6 +52,27 @@ namespace Player.Online
             header.ButtonIcon = Build.Image("ButtonIcon", root);
             header.RectAutoRebuild = header.With<RectTransformAutoRebuild>();
             log.Watched.Add(header.SectionLabels[0]);
+        }
+
+        /// <summary>The hub's badges of the players in the quick-match lobby (the log prints their names and count).</summary>
+        private static void HubBadges(BadgesPanel badges, Parts.MenuLog log)
+        {
+            badges.UINavigator.ElementsContainers.Add(badges.Badges.gameObject);
+            for (int i = 0; i < 4; i++)
+            {
+                MainMenuPlayerBadge badge = Build.Ui<UINavigationElement>("Badge" + i, badges.Badges).With<MainMenuPlayerBadge>();
+                badge.gameObject.SetActive(false);
+                OnlineBadgeElement element = badge.OnlineBadgeElements = badge.With<OnlineBadgeElement>();
+                element.PlayerNameText = Build.Text("PlayerName", badge.transform);
+                element.PlayerNameTextShadow = Build.Text("PlayerNameShadow", badge.transform);
+                element.TitleText = Build.Text("Title", badge.transform);
+                element.TitleTextShadow = Build.Text("TitleShadow", badge.transform);
+                element.Background = Build.Image("Background", badge.transform);
+                element.PlayerIcon = badge.PlayerIcon = Build.Image("PlayerIcon", badge.transform);
+                badge.RankImage = Build.Image("RankImage", badge.transform);
+                log.Watched.Add(element.PlayerNameText);
+            }
+            log.Watched.Add(badges.PlayerCount);
         }
 
         private static void ModeSelect(Transform screens)

@@ -1,6 +1,6 @@
 // The online parts of the GameManager prefab: the online system's server operations, matchmaking, room migrator and
 // timer (children of StellarOnlineSystem), the brainCloud environment the BrainCloudManager signs in to, and the UI's
-// chat box (Ultimate Chat Box with the profanity list it masks).
+// chat box (Ultimate Chat Box with the profanity list it masks), whose messages the log prints.
 using UnityEngine;
 
 namespace Player.Online
@@ -30,7 +30,24 @@ namespace Player.Online
                 chat.CanvasGroup = chat.With<CanvasGroup>();
                 chat.ProfanityList = Scenes.Data<ProfanityList>("ProfanityWords");
                 chat.MainMenuConfig = new TankAndHealerStudioAssets.UltimateChatBox.DisplayConfig();
+                chat.With<ChatLog>().ChatBox = chat.ChatBox;
             });
+        }
+
+        /// <summary>Prints each message the chat box shows (nothing is drawn here), as "[chat] name: message".</summary>
+        public class ChatLog : MonoBehaviour
+        {
+            public TankAndHealerStudioAssets.UltimateChatBox ChatBox;
+            private int shown;
+
+            private void LateUpdate()
+            {
+                shown = System.Math.Min(shown, ChatBox.Chats.Count);
+                for (; shown < ChatBox.Chats.Count; shown++)
+                {
+                    Debug.Log("[chat] " + ChatBox.Chats[shown].Username + ": " + ChatBox.Chats[shown].Message);
+                }
+            }
         }
     }
 }

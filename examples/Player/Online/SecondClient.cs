@@ -1,16 +1,21 @@
 // A second player on another machine, as the Photon stand-in sees it: its own client of the shared in-process master
-// server, which creates or joins rooms, sets its player properties under the game's keys (OnlineProperties) and sends
-// the game's events. It prints what reaches it, so the Player's output shows both sides of an online session.
+// server, which does what that player's game does through the rooms: creates a lobby with the game's room properties,
+// joins one by its code or from the lobby list, searches a quick match as MatchmakingManager does, picks a runner and
+// readies up, votes a stage, reports its stage loaded, and sends chat messages. Its game can't run in this process:
+// once the match's Quantum game runs here, it hands that game its player data and its runner's spawn command, as the
+// Quantum server relays a remote client's. It prints what reaches it, so the Player's output shows both sides.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ExitGames.Client.Photon;
 using Photon.Realtime;
+using Quantum;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Player.Online
 {
-    public class SecondClient : IMatchmakingCallbacks, IInRoomCallbacks, IOnEventCallback
+    public class SecondClient : IConnectionCallbacks, IMatchmakingCallbacks, IInRoomCallbacks, IOnEventCallback, ILobbyCallbacks
     {
         public readonly LoadBalancingClient Client = new LoadBalancingClient();
         public readonly OnlineProperties Keys = new OnlineProperties();
@@ -18,7 +23,19 @@ namespace Player.Online
         /// <summary>Chat messages received (the game's JSON PlayerChatMessage).</summary>
         public readonly List<PlayerChatMessage> Chat = new List<PlayerChatMessage>();
 
+        /// <summary>The lobby's room list.</summary>
+        public readonly Dictionary<string, RoomInfo> Rooms = new Dictionary<string, RoomInfo>();
+
+        /// <summary>The runner this player picks, and its quick-play / ranked rating.</summary>
+        public HashString Character = CharacterID.Unic;
+        public int Rating = 1000;
+        public HashString Stage = new HashString("Metro");
+
         public string LastError { get; private set; }
+
+        private bool voted;
+        private bool loadingMatch;
+        private QuantumGame joinedGame;
 
         public SecondClient(string nickName)
         {
@@ -32,14 +49,17 @@ namespace Player.Online
 
         public Room Room => Client.CurrentRoom;
 
-        /// <summary>Connects to the region of the game's Photon settings (or the one given) and waits on the master server.</summary>
+        /// <summary>Connects to the region of the game's Photon settings (or the one given, or the best one) and joins
+        /// the lobby, which lists the rooms (Ready).</summary>
         public bool Connect(AppSettings settings, string region = null)
         {
             AppSettings copy = settings.GetCopy();
             copy.FixedRegion = region ?? settings.FixedRegion;
-            Client.ConnectUsingSettings(copy);
-            return EngineHost.RunUntil(() => Client.IsConnectedAndReady && Client.Server == ServerConnection.MasterServer, 60);
+            return Client.ConnectUsingSettings(copy);
         }
+
+        /// <summary>In the lobby (or a room) of the master server.</summary>
+        public bool Ready => Client.InLobby || Client.InRoom;
 
         public void Service()
         {
@@ -47,23 +67,77 @@ namespace Player.Online
             {
                 Client.Service();
             }
+            if (InRoom)
+            {
+                FollowLevelSelect();
+                JoinMatch();
+            }
         }
 
         public bool CreateRoom(string name, int maxPlayers, Hashtable properties, string[] listedProperties)
         {
+            LastError = null;
             EnterRoomParams enter = new EnterRoomParams
             {
                 RoomName = name,
                 Lobby = TypedLobby.Default,
                 RoomOptions = new RoomOptions { MaxPlayers = (byte)maxPlayers, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = listedProperties }
             };
-            return Client.OpCreateRoom(enter) && EngineHost.RunUntil(() => Client.InRoom || LastError != null, 60) && Client.InRoom;
+            return Client.OpCreateRoom(enter);
+        }
+
+        /// <summary>Creates a lobby as the game's OnlineCoordinator does (its room properties, listed ones by type), named
+        /// by its code; a custom lobby (Default) is public or private.</summary>
+        public bool CreateLobby(string code, OnlineLobbyType type, int maxPlayers, bool publicLobby = true)
+        {
+            Hashtable properties = new Hashtable
+            {
+                { Keys.LobbyTypeID, type }, { Keys.MatchGameModeID, GameModeID.Race.Hash }, { Keys.LobbyRatingID, Rating },
+                { Keys.LobbyPasswordHiddenID, false }, { Keys.LobbyVisibleID, publicLobby }, { Keys.LobbyPasswordID, code },
+                { Keys.LobbyRegionID, Client.CloudRegion }, { Keys.LobbyCrossplayEnabledID, false }, { Keys.LobbyVersionID, StellarManager.Instance.Data.OnlineVersion },
+                { Keys.LobbyOwnerNameID, Client.NickName }, { Keys.LobbyMaxPlayersID, maxPlayers }, { Keys.SimulationSeedID, 7 }
+            };
+            string[] listed = type == OnlineLobbyType.Default
+                ? new[] { Keys.LobbyTypeID, Keys.LobbyVisibleID, Keys.LobbyPasswordID, Keys.LobbyVersionID, Keys.LobbyOwnerNameID, Keys.MatchGameModeID, Keys.LobbyMaxPlayersID, Keys.CPUsNumberID, Keys.CPUsDifficultyID }
+                : new[] { Keys.LobbyTypeID, Keys.LobbyVisibleID, Keys.LobbyVersionID, Keys.MatchGameModeID, Keys.LobbyRatingID };
+            Print("creates " + type + " lobby " + code + (publicLobby ? "" : " (private)"));
+            return CreateRoom(code, maxPlayers, properties, listed);
         }
 
         public bool JoinRoom(string name)
         {
             LastError = null;
-            return Client.OpJoinRoom(new EnterRoomParams { RoomName = name }) && EngineHost.RunUntil(() => Client.InRoom || LastError != null, 60) && Client.InRoom;
+            return Client.OpJoinRoom(new EnterRoomParams { RoomName = name });
+        }
+
+        /// <summary>Joins the lobby whose code was typed, looked up in the room list as JoinPrivateLobbyWorld does.</summary>
+        public bool JoinByCode(string code)
+        {
+            foreach (RoomInfo room in Rooms.Values)
+            {
+                if (room.CustomProperties.TryGetValue(Keys.LobbyPasswordID, out object password) && (string)password == code)
+                {
+                    return JoinRoom(room.Name);
+                }
+            }
+            LastError = "ErrorLobbyUnavailable";
+            return false;
+        }
+
+        /// <summary>A quick-match search as MatchmakingManager's: joins a listed open lobby of the type, else creates one
+        /// and waits in it.</summary>
+        public bool Search(OnlineLobbyType type, int maxPlayers)
+        {
+            foreach (RoomInfo room in Rooms.Values)
+            {
+                if (room.PlayerCount > 0 && room.PlayerCount < maxPlayers && room.CustomProperties.TryGetValue(Keys.LobbyTypeID, out object lobbyType) && (OnlineLobbyType)lobbyType == type
+                    && room.CustomProperties.TryGetValue(Keys.LobbyVisibleID, out object visible) && (bool)visible)
+                {
+                    Print("found " + type + " lobby " + room.Name);
+                    return JoinRoom(room.Name);
+                }
+            }
+            return CreateLobby("q" + Client.NickName.ToLowerInvariant(), type, maxPlayers);
         }
 
         /// <summary>Sets the local player's properties (the keys of OnlineProperties).</summary>
@@ -72,9 +146,38 @@ namespace Player.Online
             Client.LocalPlayer.SetCustomProperties(properties);
         }
 
+        /// <summary>Picks the runner and readies up in the lobby's character select, with the player data a game sets on
+        /// joining a room (StellarOnlineSystem.SetPlayerDataInRoom).</summary>
+        public void Pick()
+        {
+            SetPlayer(new Hashtable
+            {
+                { Keys.PlayerPlatformID, GamePlatform.Steam }, { Keys.PlayerSpawnOrderID, Room.PlayerCount - 1 }, { Keys.PlayerIsSpectatorID, false },
+                { Keys.PlayerCharacterID + 0, Character.Hash }, { Keys.PlayerCharacterCostumeID + 0, 0 }, { Keys.PlayerCharacterIsRandomID, false },
+                { Keys.PlayerRatingID, Rating }, { Keys.PlayerCharacterReadyID, true }, { Keys.PlayerLobbyLocationID, PlayerLobbyLocation.CharacterSelect }
+            });
+        }
+
+        /// <summary>Votes a stage (its first layout) and is ready in the level select.</summary>
+        public void Vote(HashString stage)
+        {
+            SetPlayer(new Hashtable
+            {
+                { Keys.PlayerStageID, stage.Hash }, { Keys.PlayerStageLayoutID, StellarManager.Instance.Data.StagesData.GetStageData(stage.Hash).Layouts[0].LayoutID },
+                { Keys.PlayerStageIsRandomID, false }, { Keys.PlayerLevelReadyID, true }, { Keys.PlayerLobbyLocationID, PlayerLobbyLocation.LevelSelect }
+            });
+            Print("voted " + stage.Value);
+        }
+
         public void Send(PhotonEventCode code, object content)
         {
             Client.OpRaiseEvent((byte)code, content, new RaiseEventOptions { Receivers = ReceiverGroup.All }, SendOptions.SendReliable);
+        }
+
+        public void Say(string message)
+        {
+            Send(PhotonEventCode.ChatMessage, JsonUtility.ToJson(new PlayerChatMessage { PlayerNickname = Client.NickName, Message = message }));
+            Print("says: " + message);
         }
 
         public void Leave()
@@ -96,18 +199,84 @@ namespace Player.Online
             Console.WriteLine("[" + Client.NickName + "] " + text);
         }
 
+        /// <summary>Its game goes to the level select with the others (all ready): there it votes its stage.</summary>
+        private void FollowLevelSelect()
+        {
+            if (!voted && Room.Players.Values.Any(p => !p.IsLocal && p.CustomProperties.TryGetValue(Keys.PlayerLobbyLocationID, out object location) && (PlayerLobbyLocation)location == PlayerLobbyLocation.LevelSelect))
+            {
+                voted = true;
+                Vote(Stage);
+            }
+        }
+
+        /// <summary>Once the match's Quantum game runs, hands it this player's data and runner (its player slot follows
+        /// the game's local ones).</summary>
+        private void JoinMatch()
+        {
+            QuantumRunner runner = QuantumRunner.Default;
+            if (!loadingMatch || runner == null || !runner.IsRunning || runner.Game == joinedGame || runner.Game.Frames.Verified == null)
+            {
+                return;
+            }
+            joinedGame = runner.Game;
+            loadingMatch = false;
+            int slot = runner.Game.Session.LocalPlayerCount;
+            runner.Game.SendPlayerData(slot, new RuntimePlayer { PlayerIndex = slot });
+            CharacterSpawnData data = new CharacterSpawnData { CharacterID = Character, Nickname = Client.NickName, SpawnOrder = slot };
+            runner.Game.SendCommand(slot, new CommandSpawnPlayerCharacter { PlayerRef = slot, CharacterSpawnData = data, StartDisabled = true });
+            Print("joined the match as player " + slot + " with " + Character.Value);
+        }
+
         public void OnEvent(EventData photonEvent)
         {
-            if (photonEvent.Code == (byte)PhotonEventCode.ChatMessage)
+            switch ((PhotonEventCode)photonEvent.Code)
             {
-                PlayerChatMessage message = JsonUtility.FromJson<PlayerChatMessage>((string)photonEvent.CustomData);
-                Chat.Add(message);
-                Print("chat: " + message.Message);
+                case PhotonEventCode.ChatMessage:
+                    PlayerChatMessage message = JsonUtility.FromJson<PlayerChatMessage>((string)photonEvent.CustomData);
+                    Chat.Add(message);
+                    Print("chat: " + message.Message);
+                    break;
+                case PhotonEventCode.StartMatch:
+                    // Its game loads the stage and waits for the simulation
+                    Print("event StartMatch: loading the stage");
+                    SetPlayer(new Hashtable { { Keys.PlayerStateID, PlayerState.WaitingSimulation }, { Keys.PlayerLobbyLocationID, PlayerLobbyLocation.OnMatch } });
+                    break;
+                case PhotonEventCode.StartSimulation:
+                    Print("event StartSimulation");
+                    loadingMatch = true;
+                    break;
+                default:
+                    if (photonEvent.Code < 200)
+                    {
+                        Print("event " + (PhotonEventCode)photonEvent.Code);
+                    }
+                    break;
             }
-            else if (photonEvent.Code < 200)
-            {
-                Print("event " + (PhotonEventCode)photonEvent.Code);
-            }
+        }
+
+        public void OnConnected()
+        {
+        }
+
+        public void OnConnectedToMaster()
+        {
+            Client.OpJoinLobby(TypedLobby.Default);
+        }
+
+        public void OnDisconnected(DisconnectCause cause)
+        {
+        }
+
+        public void OnRegionListReceived(RegionHandler regionHandler)
+        {
+        }
+
+        public void OnCustomAuthenticationResponse(Dictionary<string, object> data)
+        {
+        }
+
+        public void OnCustomAuthenticationFailed(string debugMessage)
+        {
         }
 
         public void OnCreatedRoom()
@@ -117,6 +286,8 @@ namespace Player.Online
         public void OnJoinedRoom()
         {
             Print("joined room " + Client.CurrentRoom.Name + " (" + Client.CurrentRoom.PlayerCount + " players)");
+            voted = false;
+            Pick();
         }
 
         public void OnCreateRoomFailed(short returnCode, string message)
@@ -142,6 +313,33 @@ namespace Player.Online
         }
 
         public void OnFriendListUpdate(List<FriendInfo> friendList)
+        {
+        }
+
+        public void OnJoinedLobby()
+        {
+        }
+
+        public void OnLeftLobby()
+        {
+        }
+
+        public void OnRoomListUpdate(List<RoomInfo> roomList)
+        {
+            foreach (RoomInfo room in roomList)
+            {
+                if (room.RemovedFromList)
+                {
+                    Rooms.Remove(room.Name);
+                }
+                else
+                {
+                    Rooms[room.Name] = room;
+                }
+            }
+        }
+
+        public void OnLobbyStatisticsUpdate(List<TypedLobbyInfo> lobbyStatistics)
         {
         }
 
