@@ -62,6 +62,17 @@ public class GameEntityManager : StellarMonoBehaviour
         {
             Character.OnInstantiated(frame);
         }
+
+        QuantumCallback.Subscribe<CallbackUpdateView>(this, OnUpdateView);
+    }
+
+    private unsafe void OnUpdateView(CallbackUpdateView callback)
+    {
+        var frame = callback.Game.Frames.Predicted;
+        if (EntityUtils.TryGetGameEntity(frame, Entity.EntityRef, out GameEntity* gameEntity))
+        {
+            OnUpdate(frame, gameEntity, out _, out _);
+        }
     }
 
     private void Awake()

@@ -11,6 +11,8 @@ public class StellarGameMode : StellarMonoBehaviour
 
     public virtual void Init()
     {
+        DontDestroyOnLoad(gameObject);
+
         for (int i = 0; i < GameModeHUDs.Length; i++)
         {
             GameModeHUDs[i].Initialize();
