@@ -23,6 +23,105 @@ namespace Tests
             return RaceSimulation.Current;
         }
 
+        /// <summary>A match started and run until the race starts (the players' input enabled); its race simulation.</summary>
+        internal static RaceSimulation StartRace(HashString gameMode, int cpus = 1)
+        {
+            RaceSimulation race = StartMatch(gameMode, cpus);
+            Assert.True(EngineHost.RunUntil(() => GameManager.Instance.UIManager.MatchHUD.MatchInputEnabled, 600), "The race did not start");
+            return race;
+        }
+
+        internal static Frame Frame => QuantumRunner.Default.Game.Frames.Verified;
+
+        [Fact]
+        public void RunnersWithEqualRoundsWonArePlacedByTheirTimeAlive()
+        {
+            RaceSimulation race = StartRace(GameModeID.LapsRace, 2);
+            race.Scripted = false;
+            (int roundsWon, int aliveSeconds)[] stats = { (0, 40), (1, 30), (0, 50) };
+            for (int i = 0; i < stats.Length; i++)
+            {
+                PlayerStats playerStats = Frame.Get<PlayerStats>(race.Runners[i]);
+                playerStats.RoundsWon = stats[i].roundsWon;
+                playerStats.AliveTimer = stats[i].aliveSeconds;
+                Frame.Set(race.Runners[i], playerStats);
+            }
+            Frame.Events.NotifyRaceEnd();
+            EngineHost.RunFrames(5);
+
+            GameStateManager state = GameManager.Instance.GameStateManager;
+            string local = StellarManager.Instance.DataSystem.LocalPlayers[0].Nickname;
+            Assert.Equal(new[] { "CPU1", "CPU2", local }, state.PlayerRaceResults.Select(r => r.PlayerSimulationData.Nickname));
+            Assert.Equal(new[] { 0, 1, 2 }, state.PlayerRaceResults.Select(r => r.MatchPlacement));
+            Assert.Equal(state.PlayerRaceResults[0].PlayerID, state.WinnerPlayerID);
+            Assert.Equal("CPU1", GameManager.Instance.UIManager.MatchHUD.HUDEndAnimation.UsernameText.text);
+        }
+
+        [Fact]
+        public void TheHoldBarFillsWhileHeldDrainsWhenLetGoAndQuitsOnceFull()
+        {
+            StartRace(GameModeID.LapsRace, 0).Scripted = false;
+            StellarManager.Instance.InputSystem.SetInputMode("CampaignDialogue", InputContext.UI);
+            PauseHoldBar bar = new GameObject("HoldBar").AddComponent<PauseHoldBar>();
+            bar.Animator = bar.gameObject.AddComponent<Animator>();
+            bar.HoldBar = bar.gameObject.AddComponent<UnityEngine.UI.Image>();
+            int Run(int frames, bool held)
+            {
+                int quits = 0;
+                for (int i = 0; i < frames; i++)
+                {
+                    if (held)
+                    {
+                        UnityEngine.InputSystem.InputHost.Hold(UnityEngine.InputSystem.Key.Tab);
+                    }
+                    else
+                    {
+                        UnityEngine.InputSystem.InputHost.Release(UnityEngine.InputSystem.Key.Tab);
+                    }
+                    EngineHost.Frame();
+                    quits += bar.CheckHoldBar() ? 1 : 0;
+                }
+                return quits;
+            }
+
+            Assert.Equal(0, Run(30, true));
+            Assert.InRange(bar.HoldBar.fillAmount, 0.37f, 0.41f);
+            Assert.Contains(bar.HoldSFX, FMODUnity.RuntimeManager.PlayingEvents());
+            Assert.Equal(0, Run(10, false));
+            Assert.InRange(bar.HoldBar.fillAmount, 0.10f, 0.16f);
+            Assert.DoesNotContain(bar.HoldSFX, FMODUnity.RuntimeManager.PlayingEvents());
+            int frames = 1;
+            while (Run(1, true) == 0 && frames < 120)
+            {
+                frames++;
+            }
+            Assert.InRange(frames, 45, 55);
+            Assert.Equal(0f, bar.HoldBar.fillAmount);
+            Assert.True(bar.Animator.GetBool("Complete"));
+        }
+
+        [Fact]
+        public void TrainingsRestartEventResetsItsAdjustmentsAndPromptsAndRestartsTheLevel()
+        {
+            StartRace(GameModeID.Training, 0);
+            TrainingMatchHUD hud = (TrainingMatchHUD)GameManager.Instance.UIManager.MatchHUD;
+            hud.GameAdjustmentOptions.GameSpeedSelector.SetDefaultOption(4);
+            hud.GameAdjustmentOptions.FrameByFrameSelector.SetDefaultOption(1);
+            Assert.Equal(FP._2, hud.GameAdjustmentOptions.GameSpeed);
+            QuantumGame game = QuantumRunner.Default.Game;
+
+            Frame.Events.RestartTrainingMatch();
+            EngineHost.RunFrames(2);
+
+            Assert.False(hud.GameAdjustmentOptions.IsFrameByFrameActive);
+            Assert.Equal(FP._1, hud.GameAdjustmentOptions.GameSpeed);
+            Assert.Equal(2, hud.GameAdjustmentOptions.GameSpeedIndex);
+            Assert.True(hud.StartFrameByFramePrompt.gameObject.activeSelf);
+            Assert.False(hud.ExitFrameByFramePrompt.gameObject.activeSelf);
+            Assert.True(EngineHost.RunUntil(() => QuantumRunner.Default != null && QuantumRunner.Default.Game != game && hud.CharacterHUD.Initialized, 900), "The level did not restart");
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+
         [Fact]
         public void ALapsRaceShowsItsCountdownLapsPlacementsAndResults()
         {

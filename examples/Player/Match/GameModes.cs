@@ -17,6 +17,7 @@ namespace Player.Match
         public static void Register()
         {
             Scenes.Prefab(LapsRacePrefab, BuildLapsRace);
+            Scenes.Prefab(TrainingPrefab, BuildTraining);
         }
 
         private static GameObject BuildLapsRace()
@@ -36,6 +37,72 @@ namespace Player.Match
             hud.SpectatorHUD = Build.Object("SpectatorHUD", parent, false);
             hud.LapsAndPlacementManager = LapsAndPlacement(hud.StandardCharactersUI.transform);
             return root;
+        }
+
+        private static GameObject BuildTraining()
+        {
+            TrainingManager manager = Build.Add<TrainingManager>("TrainingGameMode");
+            GameObject root = manager.gameObject;
+            TrainingMatchHUD hud = MatchHud.Hud<TrainingMatchHUD>(root, 1);
+            manager.MatchHUD = hud;
+            manager.GameModeHUDs = new StellarGameModeHUD[] { hud };
+            Transform parent = hud.transform;
+            hud.CharacterHUD = MatchHud.CharacterHUD("CharacterHUD", parent);
+            hud.GameAdjustmentOptions = GameAdjustments(root, hud.PauseMenu);
+            hud.Chronometer = Build.Ui<TrainingMatchHUDChronometer>("Chronometer", parent);
+            hud.Chronometer.CurrentTimeText = Build.Text("CurrentTime", hud.Chronometer.transform);
+            hud.Chronometer.BestTimeText = Build.Text("BestTime", hud.Chronometer.transform);
+            hud.Chronometer.ChronometerBar = Build.Image("Bar", hud.Chronometer.transform);
+            hud.EquipItemMenuAnimator = Build.Ui<Animator>("EquipItemMenu", parent);
+            hud.EquipItemNavigator = Build.Navigator("Items", hud.EquipItemMenuAnimator.transform);
+            hud.ItemButtonsContainer = hud.EquipItemNavigator.transform;
+            EquipableItemOption none = Build.Element<EquipableItemOption>("None", hud.EquipItemNavigator);
+            none.ItemIcon = Build.Image("ItemIcon", none.transform);
+            none.NoItemSprite = MatchHud.Sprite("NoItem");
+            hud.CurrentItemName = Build.Text("CurrentItemName", hud.EquipItemMenuAnimator.transform);
+            GameObject prompts = Build.Object("Prompts", parent);
+            hud.StartFrameByFramePrompt = Prompt("StartFrameByFrame", prompts.transform);
+            hud.ExitFrameByFramePrompt = Prompt("ExitFrameByFrame", prompts.transform);
+            hud.NextFramePrompt = Prompt("NextFrame", prompts.transform);
+            hud.FocusOnPlayerPrompt = Prompt("FocusOnPlayer", prompts.transform);
+            hud.FocusOnGhostPrompt = Prompt("FocusOnGhost", prompts.transform);
+            hud.OpenItemListPrompt = Prompt("OpenItemList", prompts.transform);
+            hud.RestartPrompt = Prompt("Restart", prompts.transform);
+            return root;
+        }
+
+        /// <summary>The pause menu's game adjustments (infinite boost, game speed, frame by frame), a sub-menu of its own
+        /// whose selectors set them.</summary>
+        private static GameAdjustmentOptions GameAdjustments(GameObject root, PauseMenu pause)
+        {
+            GameAdjustmentOptions options = Build.Ui<GameAdjustmentOptions>("GameAdjustments", pause.GetPanel().transform, false);
+            options.ID = PauseSubMenuID.GameAdjustments;
+            options.ShowAnimTrigger = "ShowAdjustments";
+            options.HideAnimTrigger = "HideAdjustments";
+            options.UINavigator = Build.Navigator("Options", options.transform);
+            options.YesString = new LocalizedString("Pause", "Yes");
+            options.NoString = new LocalizedString("Pause", "No");
+            options.InfiniteBoostSelector = Selector(root, "InfiniteBoost", options, nameof(GameAdjustmentOptions.OnInfiniteBoostChange));
+            options.GameSpeedSelector = Selector(root, "GameSpeed", options, nameof(GameAdjustmentOptions.OnGameSpeedChange));
+            options.FrameByFrameSelector = Selector(root, "FrameByFrame", options, nameof(GameAdjustmentOptions.OnFrameByFrameChange));
+            pause.SubMenus.Add(options);
+            return options;
+        }
+
+        private static StellarSelectorOption Selector(GameObject root, string name, GameAdjustmentOptions options, string method)
+        {
+            StellarSelectorOption selector = Build.Element<StellarSelectorOption>(name, options.UINavigator);
+            selector.ValueText = Build.Text("Value", selector.transform);
+            PersistentCalls.Wire(root, selector, "OnSelectorChangeValue", options, method);
+            return selector;
+        }
+
+        private static TrainingMatchHUDPrompt Prompt(string name, Transform parent)
+        {
+            TrainingMatchHUDPrompt prompt = Build.Ui<TrainingMatchHUDPrompt>(name, parent);
+            prompt.HoldProgressBarBackground = Build.Object("HoldBackground", prompt.transform);
+            prompt.HoldProgressBar = Build.Image("HoldBar", prompt.transform);
+            return prompt;
         }
 
         private static LapsAndPlacementManager LapsAndPlacement(Transform parent)

@@ -197,6 +197,7 @@ namespace Player.Match
         private static RegularPauseMenu PauseMenu(GameObject root, Transform parent)
         {
             RegularPauseMenu pause = Build.Ui<RegularPauseMenu>("PauseMenu", parent);
+            pause.Animator = pause.With<Animator>();
             GameObject panel = Build.Ui<RectTransform>("Panel", pause.transform).gameObject;
             panel.SetActive(false);
             pause.NavigatorCanvasGroup = panel.AddComponent<CanvasGroup>();

@@ -25,6 +25,7 @@ namespace Player.Match
                 gameManager.GameModeManager.GameModePrefabs = new[]
                 {
                     GameModePrefab(GameModes.LapsRacePrefab, GameModeID.LapsRace),
+                    GameModePrefab(GameModes.TrainingPrefab, GameModeID.Training),
                 };
                 gameManager.AudioManager.AnnouncerVOData = Scenes.Data<AnnouncerVOData>("AnnouncerVOData");
                 gameManager.GameStateManager.WinnerCharacter = Build.Object("WinnerCharacter", gameManager.GameStateManager.transform).transform;

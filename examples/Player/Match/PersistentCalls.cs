@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
 using Object = UnityEngine.Object;
 
 namespace Player.Match
@@ -24,7 +23,7 @@ namespace Player.Match
 
         public List<Call> Calls = new List<Call>();
 
-        /// <summary>Wires owner's event (a UnityEvent or delegate field, by name) to target's method, on the root's
+        /// <summary>Wires owner's event (a UnityEvent field, or a delegate field, by name) to target's method, on the root's
         /// PersistentCalls (made when missing).</summary>
         public static void Wire(GameObject root, Object owner, string eventName, Object target, string method)
         {
@@ -38,14 +37,15 @@ namespace Player.Match
             {
                 FieldInfo field = FindField(call.Owner.GetType(), call.Event);
                 object value = field.GetValue(call.Owner);
-                if (value is UnityEvent unityEvent)
+                MethodInfo addListener = value?.GetType().GetMethod("AddListener");
+                if (addListener != null)
                 {
-                    unityEvent.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), call.Target, call.Method));
+                    Type listenerType = addListener.GetParameters()[0].ParameterType;
+                    addListener.Invoke(value, new object[] { Delegate.CreateDelegate(listenerType, call.Target, call.Method) });
                 }
                 else
                 {
-                    Delegate listener = Delegate.CreateDelegate(field.FieldType, call.Target, call.Method);
-                    field.SetValue(call.Owner, Delegate.Combine((Delegate)value, listener));
+                    field.SetValue(call.Owner, Delegate.Combine((Delegate)value, Delegate.CreateDelegate(field.FieldType, call.Target, call.Method)));
                 }
             }
         }
