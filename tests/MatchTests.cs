@@ -31,7 +31,7 @@ namespace Tests
             return race;
         }
 
-        internal static Frame Frame => QuantumRunner.Default.Game.Frames.Verified;
+        internal static Frame Verified => QuantumRunner.Default.Game.Frames.Verified;
 
         [Fact]
         public void RunnersWithEqualRoundsWonArePlacedByTheirTimeAlive()
@@ -41,12 +41,12 @@ namespace Tests
             (int roundsWon, int aliveSeconds)[] stats = { (0, 40), (1, 30), (0, 50) };
             for (int i = 0; i < stats.Length; i++)
             {
-                PlayerStats playerStats = Frame.Get<PlayerStats>(race.Runners[i]);
+                PlayerStats playerStats = Verified.Get<PlayerStats>(race.Runners[i]);
                 playerStats.RoundsWon = stats[i].roundsWon;
                 playerStats.AliveTimer = stats[i].aliveSeconds;
-                Frame.Set(race.Runners[i], playerStats);
+                Verified.Set(race.Runners[i], playerStats);
             }
-            Frame.Events.NotifyRaceEnd();
+            Verified.Events.NotifyRaceEnd();
             EngineHost.RunFrames(5);
 
             GameStateManager state = GameManager.Instance.GameStateManager;
@@ -110,7 +110,7 @@ namespace Tests
             Assert.Equal(FP._2, hud.GameAdjustmentOptions.GameSpeed);
             QuantumGame game = QuantumRunner.Default.Game;
 
-            Frame.Events.RestartTrainingMatch();
+            Verified.Events.RestartTrainingMatch();
             EngineHost.RunFrames(2);
 
             Assert.False(hud.GameAdjustmentOptions.IsFrameByFrameActive);
@@ -120,6 +120,50 @@ namespace Tests
             Assert.False(hud.ExitFrameByFramePrompt.gameObject.activeSelf);
             Assert.True(EngineHost.RunUntil(() => QuantumRunner.Default != null && QuantumRunner.Default.Game != game && hud.CharacterHUD.Initialized, 900), "The level did not restart");
             Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+
+        [Fact]
+        public void ThePauseMenuPausesResumesAndQuitsToTheMainMenu()
+        {
+            StartRace(GameModeID.LapsRace);
+            RegularPauseMenu pause = (RegularPauseMenu)GameManager.Instance.UIManager.MatchHUD.PauseMenu;
+
+            GameStart.Press("Escape");
+            Assert.True(pause.PauseActive);
+            Assert.Equal(0f, Time.timeScale);
+            int frame = Verified.Number;
+            EngineHost.RunFrames(30);
+            Assert.Equal(frame, Verified.Number);
+
+            GameStart.Press("Enter");
+            Assert.False(pause.PauseActive);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(Verified.Number > frame);
+
+            GameStart.Press("Escape", "Down", "Down", "Enter", "Enter");
+            Assert.True(EngineHost.RunUntil(() => GameStart.Screen == "TitleScreen" || GameStart.Screen == "MainMenuHub", 900), "Not back in the main menu: " + GameStart.Screen);
+            Assert.Null(QuantumRunner.Default);
+        }
+
+        [Fact]
+        public void AnEmoteShowsAboveItsRunner()
+        {
+            RaceSimulation race = StartRace(GameModeID.LapsRace);
+            race.Scripted = false;
+            GameManager.Instance.SaveManager.Data.HudOnlyEmotes = false;
+            EmotesManager emotes = GameManager.Instance.UIManager.MatchHUD.EmotesManager;
+
+            GameStart.Press("P", "Digit2");
+
+            GameplayEmote emote = emotes.RunnerEmotes[0];
+            Assert.True(emote.gameObject.activeSelf && emote.IsActive);
+            Assert.Equal("Laugh", emote.CurrentEmoteID);
+            Assert.True(emote.EmoteGraphicAnimator.Animator.GetBool("Laugh"));
+            Transform head = ((SpeedRunnersCharacterManager)emotes.LocalCharacterData.StellarCharacterManager).CharacterIndicatorPoint;
+            Vector3 above = StellarManager.Instance.CameraSystem.Camera.WorldToScreenPoint(head.position);
+            Assert.Equal(above.x, emote.RectTransform.position.x, 2);
+            Assert.Equal(above.y, emote.RectTransform.position.y, 2);
+            Assert.Equal(race.Runners[0], emote.CharacterEntity);
         }
 
         [Fact]

@@ -248,7 +248,7 @@ namespace Player.Match
             }
         }
 
-        /// <summary>Sets the camera manager's rectangle around the runners, with a margin.</summary>
+        /// <summary>Sets the camera manager's rectangle around the runners, with a margin, as wide as the screen's 16:9.</summary>
         public void FrameRunners(Frame frame)
         {
             FPVector2 min = new FPVector2(FP.UseableMax, FP.UseableMax);
@@ -259,9 +259,11 @@ namespace Player.Match
                 min = FPVector2.Min(min, position);
                 max = FPVector2.Max(max, position);
             }
-            FP margin = 4;
+            FPVector2 center = (min + max) / 2;
+            FP halfWidth = (max.X - min.X) / 2 + 4;
+            FP halfHeight = FPMath.Max((max.Y - min.Y) / 2 + 4, halfWidth * 9 / 16);
             Quantum.CameraManager camera = frame.Get<Quantum.CameraManager>(cameraManager);
-            camera.CameraRect = new SimpleAABB(new FPVector2(min.X - margin, max.Y + margin), new FPVector2(max.X + margin, min.Y - margin));
+            camera.CameraRect = new SimpleAABB(new FPVector2(center.X - halfWidth, center.Y + halfHeight), new FPVector2(center.X + halfWidth, center.Y - halfHeight));
             frame.Set(cameraManager, camera);
         }
 

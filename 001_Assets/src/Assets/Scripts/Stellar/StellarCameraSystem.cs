@@ -28,6 +28,15 @@ public class StellarCameraSystem : MonoBehaviour
 		StageCamera.Init();
 		StillCamera.Init();
 		CinemachineBrain.gameObject.AddComponent<StudioListener>();
+		QuantumCallback.Subscribe<CallbackUpdateView>(this, OnUpdateView);
+	}
+
+	private unsafe void OnUpdateView(CallbackUpdateView callback)
+	{
+		Frame frame = callback.Game.Frames.Predicted;
+		if (Quantum.CameraManager.TryFind(frame, out Quantum.CameraManager* cameraManager)) {
+			UpdateCamera(frame, cameraManager);
+		}
 	}
 
 	public void SetupCameras(StellarCamera[] customStellarCameras) {

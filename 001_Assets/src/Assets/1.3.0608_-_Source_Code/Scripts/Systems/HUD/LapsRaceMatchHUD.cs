@@ -165,7 +165,7 @@ public class LapsRaceMatchHUD : SpeedRunnersMatchHUD
         }
 
         audioManager.StellarSystem.StopAllMusic();
-        uiManager.GoToMainMenu();
+        uiManager.GoToMainMenu(true);
     }
 
     public override void OnShowRaceRoundEndMessage(EventShowRaceRoundEndMessage callback)
