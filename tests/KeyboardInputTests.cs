@@ -1,4 +1,5 @@
 using Quantum;
+using Player;
 using Tests.Support;
 using UnityEngine;
 using UnityEngine.InputSystem;

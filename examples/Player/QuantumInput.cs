@@ -1,11 +1,11 @@
-// Reads a player's Quantum Input from a frame, as the simulation does (Frame.GetPlayerInput), in tests that are built
-// without unsafe code: the pointer that the frame returns is read through a small dynamic method.
+// Reads a player's Quantum Input from a frame, as the simulation does (Frame.GetPlayerInput), for the Player's log and
+// the tests, which are built without unsafe code: the pointer that the frame returns is read through a dynamic method.
 using System;
 using System.Reflection.Emit;
 using System.Runtime.InteropServices;
 using Quantum;
 
-namespace Tests.Support
+namespace Player
 {
     public static class QuantumInput
     {
