@@ -13,12 +13,11 @@ namespace Tests
         private static InputProfileScreen Screen => (InputProfileScreen)Menu.GetMainMenuScreen("InputProfile");
         private static Key Bound(InputFlag input) => ((StellarPCKeyboard)Input.GetPlayerInputDevice(0)).CurrentInputMapping.GetGameplayInput(input).Key;
 
-        /// <summary>From the title screen: the header's settings tab, then the settings' Controls option.</summary>
+        /// <summary>From the title screen (Enter, then Enter accepts the EULA): the hub's settings tab, then Controls.</summary>
         private static void OpenInputProfiles()
         {
             GameStart.ToMainMenu();
-            Menu.Header.SelectSettingsOption();
-            GameStart.Press("Down", "Down", "Down", "Down", "Enter");
+            GameStart.Press("Enter", "Enter", "E", "E", "E", "E", "Down", "Down", "Down", "Down", "Enter");
             Assert.True(Screen.InputProfileSelectSubMenu.Active);
         }
 

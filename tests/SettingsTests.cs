@@ -9,11 +9,10 @@ namespace Tests
     {
         private static MainMenu Menu => GameManager.Instance.UIManager.MainMenu;
 
-        /// <summary>From the title screen to the settings screen, as the header's settings tab does.</summary>
+        /// <summary>From the title screen (Enter, then Enter accepts the EULA) to the hub's settings tab.</summary>
         private static void OpenSettings()
         {
-            Menu.Header.SelectSettingsOption();
-            GameStart.Press("Wait");
+            GameStart.Press("Enter", "Enter", "E", "E", "E", "E");
             Assert.Equal("SettingsMenu", GameStart.Screen);
         }
 
