@@ -83,8 +83,8 @@ namespace Player.Menus
 
         private static ScreenFooterButton FooterButton(string name, Transform parent)
         {
+            // The menu only sets its bumper icon and text (ScreenFooterButton.Initialize)
             ScreenFooterButton button = Build.Ui<ScreenFooterButton>(name, parent);
-            button.ButtonActionAnimator = button.With<Animator>();
             button.ButtonIcon = Build.Image("Icon", button.transform);
             button.ButtonText = Build.Text("Text", button.transform);
             return button;
