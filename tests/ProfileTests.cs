@@ -3,10 +3,61 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quantum;
+using Tests.Support;
 using UnityEngine;
 using Xunit;
 
-public class ProfileTests : IDisposable
+public class ProfileTests
+{
+    static MainMenu Menu => GameManager.Instance.UIManager.MainMenu;
+    static SaveData Data => GameManager.Instance.SaveManager.Data;
+    static PlayerProfileMenu Profile => (PlayerProfileMenu)Menu.GetMainMenuScreen("PlayerProfile");
+
+    /// <summary>From the title screen to the hub (any key, then on a first start the EULA's accept), then the header's
+    /// profile sub menu (R) and its first option, the profile; the customization segment's first option (background)
+    /// is highlighted.</summary>
+    static string ToProfile(string dataFolder = null)
+    {
+        bool firstStart = dataFolder == null;
+        dataFolder = GameStart.ToMainMenu(dataFolder);
+        GameStart.Press(firstStart ? new[] { "Enter", "Enter" } : new[] { "Enter" });
+        GameStart.Press("R", "Enter");
+        Assert.Equal("PlayerProfile", GameStart.Screen);
+        Assert.True(Player.Program.WaitReady(), "The profile was not shown");
+        return dataFolder;
+    }
+
+    [Fact]
+    public void TheBadgeAndTitleChosenInTheProfileAreKeptForTheNextStart()
+    {
+        string data = ToProfile();
+        // Backgrounds: the second (Museum); back; titles (third option): the second (Racer).
+        GameStart.Press("Enter", "Down", "Enter", "Escape", "Down", "Down", "Enter", "Down");
+        Assert.True(GameStart.Saving(() => GameStart.Press("Enter")));
+        Assert.Equal("Racer", Profile.OnlineBadgeElement.TitleText.text);
+
+        ToProfile(data);
+        Assert.Equal("BackgroundMuseum", Data.PlayerCustomization.BackgroundID.Value);
+        Assert.Equal("Racer", Data.PlayerCustomization.TitleID.Value);
+        Assert.Equal("Racer", Profile.OnlineBadgeElement.TitleText.text);
+        Assert.Equal("BackgroundMuseum", Profile.OnlineBadgeElement.Background.sprite.name);
+    }
+
+    [Fact]
+    public void ALockedOptionCannotBeEquipped()
+    {
+        ToProfile();
+        // Titles: the fourth, Champion, which nothing has unlocked.
+        GameStart.Press("Down", "Down", "Enter", "Down", "Down", "Down", "Enter");
+        CustomizationOption champion = Profile.CustomizationSubScreen.BigCustomizationOptions[3];
+        Assert.Equal("Champion", champion.ButtonText.text);
+        Assert.False(champion.Unlocked);
+        Assert.Equal("Rookie", Data.PlayerCustomization.TitleID.Value);
+        Assert.Equal("Rookie", Profile.OnlineBadgeElement.TitleText.text);
+    }
+}
+
+public class ProgressionRuleTests : IDisposable
 {
     static Unlockable Reward(UnlockableType type, string id) => new Unlockable { Type = type, UnlockableID = new HashString(id) };
 
@@ -20,7 +71,7 @@ public class ProfileTests : IDisposable
 
     // The managers that ProgressionManager reaches through GameManager, on an inactive object (no Awake: no start path),
     // with four levels of 100 experience each, every one with its reward.
-    public ProfileTests()
+    public ProgressionRuleTests()
     {
         EngineHost.Reset();
         GameObject go = new GameObject("GameManager");

@@ -1,9 +1,10 @@
 // The player's profile in the main menu: the header's profile sub menu (R, the header's Option2: profile, rewards and
 // recent players), the rewards popup, and the "PlayerProfile" screen with its online badge, level, stats and the
 // customization segment whose options (background, icon, title, trail, catch phrase) open the customization sub
-// screen's lists. The GameManager prefab gets the achievements data.
+// screen's lists. The main menu's log prints the badge's title, the level and experience, and the previewed option.
+// The GameManager prefab gets the achievements data.
+using FMODUnity;
 using Player.Start;
-using TMPro;
 using UnityEngine;
 
 namespace Player.Profile
@@ -13,8 +14,14 @@ namespace Player.Profile
         /// <summary>Options a customization list shows at most (the data has fewer of each kind).</summary>
         private const int OptionCount = 6;
 
+        private static readonly string[] Sounds = { "Equip", "Error" };
+
         public static void Register()
         {
+            foreach (string sound in Sounds)
+            {
+                RuntimeManager.RegisterEvent("Master", "event:/Sound Effects/UI/" + sound);
+            }
             Scenes.Extend(Scenes.GameManagerPrefab, root =>
             {
                 root.GetComponentInChildren<AchievementsManager>(true).AchievementsData = Scenes.Data<ZenleLin.AchievementsNAS.AchievementsData>("AchievementsData");
@@ -25,7 +32,9 @@ namespace Player.Profile
             {
                 global::MainMenu mainMenu = root.GetComponent<global::MainMenu>();
                 ProfileSubMenu(mainMenu.Header);
-                PlayerProfile(MainMenuScene.Screens(root));
+                LeaningHeader(mainMenu.LeaningHeader);
+                PlayerProfileMenu profile = PlayerProfile(MainMenuScene.Screens(root));
+                Player.Menus.Parts.Log(root).Watched.AddRange(new[] { profile.OnlineBadgeElement.TitleText, profile.CurrentLevelText, profile.ExperiencePointsText, profile.CustomizationSubScreen.ItemTextPreview });
             });
         }
 
@@ -74,7 +83,27 @@ namespace Player.Profile
             header.PlayerListButton ??= Build.Ui<UINavigationElement>("PlayerListButton", root);
         }
 
-        private static void PlayerProfile(Transform screens)
+        /// <summary>The parts of the main menu's leaning header that the profile screen shows and hides: its section
+        /// label (in place of the tabs, which it has none of) and the player data it hides.</summary>
+        private static void LeaningHeader(MainMenuHeader header)
+        {
+            if (header.SectionGroup != null)
+            {
+                return;
+            }
+            Transform root = header.transform;
+            header.Animator = header.With<Animator>();
+            header.RectAutoRebuild = header.With<RectTransformAutoRebuild>();
+            header.PlayerData = Build.Object("PlayerData", root);
+            header.ExperiencePointsText = Build.Text("ExperiencePointsText", header.PlayerData.transform);
+            header.PlayerIcon = Build.Image("PlayerIcon", header.PlayerData.transform);
+            header.TabsMenu = Build.Object("TabsMenu", root, false);
+            header.TabsUINavigator = Build.Navigator("Tabs", header.TabsMenu.transform, UINavigator.NavigationStyles.HorizontalBumpers);
+            header.SectionGroup = Build.Object("SectionGroup", root, false);
+            header.SectionLabels.Add(Build.Text("SectionLabel", header.SectionGroup.transform));
+        }
+
+        private static PlayerProfileMenu PlayerProfile(Transform screens)
         {
             PlayerProfileMenu screen = MainMenuScene.Screen<PlayerProfileMenu>("PlayerProfile", screens);
             Transform panel = screen.GetPanel().transform;
@@ -113,6 +142,7 @@ namespace Player.Profile
             Build.Element<UINavigationElement>("Title", kinds, customization.EditTitleOption);
             Build.Element<UINavigationElement>("Trail", kinds, customization.EditTrailOption);
             Build.Element<UINavigationElement>("CatchPhrase", kinds, customization.EditCatchPhraseOption);
+            return screen;
         }
 
         /// <summary>The online badge: name and title (with their shadows), background and icon.</summary>
