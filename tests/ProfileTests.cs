@@ -55,6 +55,20 @@ public class ProfileTests
         Assert.Equal("Rookie", Data.PlayerCustomization.TitleID.Value);
         Assert.Equal("Rookie", Profile.OnlineBadgeElement.TitleText.text);
     }
+    [Fact]
+    public void AnAccoladeAchievementUnlocksOnceItsCountPassesTheThreshold()
+    {
+        GameStart.ToMainMenu();
+        AchievementsManager achievements = GameManager.Instance.AchievementsManager;
+
+        achievements.CheckToUnlockAccoladeAchievements("Tackle", 2);
+        Assert.Empty(Data.AchievementsUnlocked);
+        achievements.CheckToUnlockAccoladeAchievements("Tackle", 2);
+        achievements.CheckToUnlockAccoladeAchievements("Tackle", 1);
+
+        Assert.Equal(5, Data.AccoladeTackleCounter);
+        Assert.Equal(new[] { "ACHIEVEMENT_TACKLE" }, Data.AchievementsUnlocked);
+    }
 }
 
 public class ProgressionRuleTests : IDisposable
