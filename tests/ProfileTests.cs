@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quantum;
+using Tests;
 using Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -13,14 +14,13 @@ public class ProfileTests
     static SaveData Data => GameManager.Instance.SaveManager.Data;
     static PlayerProfileMenu Profile => (PlayerProfileMenu)Menu.GetMainMenuScreen("PlayerProfile");
 
-    /// <summary>From the title screen to the hub (any key, then on a first start the EULA's accept), then the header's
+    /// <summary>From the title screen to the hub (any key, then the EULA's accept if not yet accepted), then the header's
     /// profile sub menu (R) and its first option, the profile; the customization segment's first option (background)
     /// is highlighted.</summary>
     static string ToProfile(string dataFolder = null)
     {
-        bool firstStart = dataFolder == null;
         dataFolder = GameStart.ToMainMenu(dataFolder);
-        GameStart.Press(firstStart ? new[] { "Enter", "Enter" } : new[] { "Enter" });
+        GameStart.Press(Data.EulaAccepted ? new[] { "Enter" } : new[] { "Enter", "Enter" });
         GameStart.Press("R", "Enter");
         Assert.Equal("PlayerProfile", GameStart.Screen);
         Assert.True(Player.Program.WaitReady(), "The profile was not shown");
@@ -41,6 +41,33 @@ public class ProfileTests
         Assert.Equal("Racer", Data.PlayerCustomization.TitleID.Value);
         Assert.Equal("Racer", Profile.OnlineBadgeElement.TitleText.text);
         Assert.Equal("BackgroundMuseum", Profile.OnlineBadgeElement.Background.sprite.name);
+    }
+
+    [Fact]
+    public void AMatchGivesExperienceAndALevelWhoseRewardTheProfileThenOffers()
+    {
+        // A laps race that the player runs alone, and wins: a round won gives 120 experience, past level 1's 100.
+        MatchTests.StartMatch(GameModeID.LapsRace, cpus: 0);
+        Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindFirstObjectByType<WinnerScreen>() is WinnerScreen winner && winner.Enabled, 1500), "No winner screen");
+        Assert.True(GameStart.Saving(() => GameStart.Press("Enter")));
+
+        LevelUpScreen levelUp = UnityEngine.Object.FindFirstObjectByType<LevelUpScreen>();
+        Assert.Equal(120, Data.Experience);
+        Assert.Equal("+120 XP", levelUp.ExperienceGained.text);
+        Assert.Equal("2", levelUp.PlayerLevelBar.Level.text);
+        Assert.Equal("19/199 XP", levelUp.PlayerLevelBar.ExperiencePoints.text);
+        Assert.Equal("1", levelUp.RewardsCountText.text);
+        Unlockable speedster = new Unlockable { Type = UnlockableType.Title, UnlockableID = new HashString("Speedster") };
+        Assert.Equal(new[] { speedster }, Data.CurrentMatchRewards);
+
+        // The next start: the profile's titles (third option) offer Speedster, the third, unlocked; it can be equipped.
+        ToProfile(Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH"));
+        GameStart.Press("Down", "Down", "Enter", "Down", "Down");
+        CustomizationOption option = Profile.CustomizationSubScreen.BigCustomizationOptions[2];
+        Assert.Equal("Speedster", option.ButtonText.text);
+        Assert.True(option.Unlocked);
+        GameStart.Press("Enter");
+        Assert.Equal("Speedster", Profile.OnlineBadgeElement.TitleText.text);
     }
 
     [Fact]
