@@ -44,9 +44,10 @@ public class ProfileTests
     }
 
     [Fact]
-    public void AMatchGivesExperienceAndALevelWhoseRewardTheProfileThenOffers()
+    public void AMatchGivesExperienceALevelWhoseRewardTheProfileThenOffersAndTheFirstRaceAchievement()
     {
-        // A laps race that the player runs alone, and wins: a round won gives 120 experience, past level 1's 100.
+        // A laps race that the player runs alone, and wins: a round won gives 120 experience, past level 1's 100; the
+        // winner screen unlocks the first race's achievement.
         MatchTests.StartMatch(GameModeID.LapsRace, cpus: 0);
         Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindFirstObjectByType<WinnerScreen>() is WinnerScreen winner && winner.Enabled, 1500), "No winner screen");
         Assert.True(GameStart.Saving(() => GameStart.Press("Enter")));
@@ -59,6 +60,7 @@ public class ProfileTests
         Assert.Equal("1", levelUp.RewardsCountText.text);
         Unlockable speedster = new Unlockable { Type = UnlockableType.Title, UnlockableID = new HashString("Speedster") };
         Assert.Equal(new[] { speedster }, Data.CurrentMatchRewards);
+        Assert.Equal(new[] { "ACHIEVEMENT_FIRST_RACE" }, Data.AchievementsUnlocked);
 
         // The next start: the profile's titles (third option) offer Speedster, the third, unlocked; it can be equipped.
         ToProfile(Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH"));
