@@ -1,6 +1,7 @@
 // The online parts of the GameManager prefab: the online system's server operations, matchmaking, room migrator and
 // timer (children of StellarOnlineSystem), the brainCloud environment the BrainCloudManager signs in to, and the UI's
-// chat box (Ultimate Chat Box with the profanity list it masks), whose messages the log prints.
+// chat box (Ultimate Chat Box with the profanity list it masks); the log prints the chat box's messages and the room's
+// master client.
 using UnityEngine;
 
 namespace Player.Online
@@ -21,6 +22,11 @@ namespace Player.Online
                 online.RoomMigrator = online.With<StellarRoomMigrator>();
                 online.StellarOnlineTimer = online.With<StellarOnlineTimer>();
 
+                OnlineMatchManager match = root.GetComponentInChildren<OnlineMatchManager>(true);
+                match.PlayerLeftMatchMessageString = LobbyScreens.Text("{0} left the match");
+                match.MatchCannotContinueMessageString = LobbyScreens.Text("The match can't continue");
+                match.CPUPrefixString = LobbyScreens.Text("CPU");
+
                 BrainCloudManager brainCloud = root.GetComponentInChildren<BrainCloudManager>(true);
                 brainCloud.EnvironmentDatas.Add(new EnvironmentData { ID = "Dev", DispacherURL = "https://api.braincloudservers.com/dispatcherv2", AppId = "speedrunners", AppSecret = "dev", AppVersion = "1.0" });
 
@@ -31,7 +37,25 @@ namespace Player.Online
                 chat.ProfanityList = Scenes.Data<ProfanityList>("ProfanityWords");
                 chat.MainMenuConfig = new TankAndHealerStudioAssets.UltimateChatBox.DisplayConfig();
                 chat.With<ChatLog>().ChatBox = chat.ChatBox;
+                online.With<MasterLog>();
             });
+        }
+
+        /// <summary>Prints which player is the master client of the room the game is in, when that changes.</summary>
+        public class MasterLog : StellarMonoBehaviour
+        {
+            private string master;
+
+            private void LateUpdate()
+            {
+                Photon.Realtime.Room room = onlineSystem.Client != null && onlineSystem.Client.InRoom ? onlineSystem.Client.CurrentRoom : null;
+                string current = room == null || room.GetPlayer(room.MasterClientId) == null ? null : room.GetPlayer(room.MasterClientId).NickName;
+                if (current != master && current != null)
+                {
+                    Debug.Log("[online] room " + room.Name + ": the master client is " + current + (room.GetPlayer(room.MasterClientId).IsLocal ? " (this client)" : ""));
+                }
+                master = current;
+            }
         }
 
         /// <summary>Prints each message the chat box shows (nothing is drawn here), as "[chat] name: message".</summary>

@@ -1,9 +1,9 @@
 // A second player on another machine, as the Photon stand-in sees it: its own client of the shared in-process master
 // server, which does what that player's game does through the rooms: creates a lobby with the game's room properties,
 // joins one by its code or from the lobby list, searches a quick match as MatchmakingManager does, picks a runner and
-// readies up, votes a stage, reports its stage loaded, and sends chat messages. Its game can't run in this process:
-// once the match's Quantum game runs here, it hands that game its player data and its runner's spawn command, as the
-// Quantum server relays a remote client's. It prints what reaches it, so the Player's output shows both sides.
+// readies up, votes a stage, reports its stage and runners loaded, and sends chat messages. Its game can't run in this process:
+// once the match's Quantum game runs here, it hands that game its player data, as the Quantum server relays a remote
+// client's. It prints what reaches it, so the Player's output shows both sides.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -209,8 +209,11 @@ namespace Player.Online
             }
         }
 
-        /// <summary>Once the match's Quantum game runs, hands it this player's data and runner (its player slot follows
-        /// the game's local ones).</summary>
+        /// <summary>The game's player (the room's player whose client is not one of these).</summary>
+        private static bool IsGame(Photon.Realtime.Player player) => player.NickName == StellarManager.Instance.DataSystem.MainUserNickname;
+
+        /// <summary>Once the match's Quantum game runs, hands it this player's data for its slot (after the game's local
+        /// players and those of the room's other clients that joined before it).</summary>
         private void JoinMatch()
         {
             QuantumRunner runner = QuantumRunner.Default;
@@ -220,11 +223,11 @@ namespace Player.Online
             }
             joinedGame = runner.Game;
             loadingMatch = false;
-            int slot = runner.Game.Session.LocalPlayerCount;
+            int slot = runner.Game.Session.LocalPlayerCount + Room.Players.Values.Count(p => p.ActorNumber < Client.LocalPlayer.ActorNumber && !IsGame(p));
             runner.Game.SendPlayerData(slot, new RuntimePlayer { PlayerIndex = slot });
-            CharacterSpawnData data = new CharacterSpawnData { CharacterID = Character, Nickname = Client.NickName, SpawnOrder = slot };
-            runner.Game.SendCommand(slot, new CommandSpawnPlayerCharacter { PlayerRef = slot, CharacterSpawnData = data, StartDisabled = true });
-            Print("joined the match as player " + slot + " with " + Character.Value);
+            // Its game has loaded the runners and waits for the race to start
+            SetPlayer(new Hashtable { { Keys.PlayerStateID, PlayerState.WaitingMatchStart } });
+            Print("joined the match as player " + slot);
         }
 
         public void OnEvent(EventData photonEvent)

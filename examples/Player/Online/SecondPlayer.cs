@@ -1,100 +1,100 @@
-// The Player's second player (option --second STEPS): a SecondClient named "Second" that connects to the best region
-// once the game has started and then takes its steps in order, each waiting for what it needs:
-//   host-public / host-private   creates a custom lobby, listed or private (code "secnd01e")
+// The Player's other players (options --second STEPS and --third STEPS): a SecondClient named "Second" or "Third" that
+// connects to the best region once the game has started and then takes its steps in order, each waiting for what it
+// needs:
+//   host-public / host-private   creates a custom lobby, listed ("publc01e") or private (code "secnd01e")
 //   host-quick                   creates a quick-play lobby, as a search that found none does
 //   search                       once the game searches a quick match (in its lobby), searches one too and joins it
 //   join-code                    once the game is in a private lobby, joins it by the code the game shows
+//   join:ROOM                    once the game is in a room, joins the room ROOM
+//   players:N                    waits until its room has N players
+//   match                        waits until the match's Quantum game has run five seconds
 //   chat:TEXT                    once the game is in its room, sends TEXT to the room's chat
 //   leave                        once the game is in its room, leaves it
 // In a room it picks Unic and readies up, votes Metro in the level select and joins the match (see SecondClient).
 using System.Collections;
 using System.Collections.Generic;
+using Quantum;
 using UnityEngine;
 
 namespace Player.Online
 {
     public static class SecondPlayer
     {
+        public const string PublicRoom = "publc01e";
         public const string PrivateCode = "secnd01e";
 
-        private static string[] steps = new string[0];
+        private static readonly Dictionary<string, string[]> players = new Dictionary<string, string[]>();
 
         public static bool Option(string name, string value)
         {
-            if (name != "--second")
+            if (name != "--second" && name != "--third")
             {
                 return false;
             }
-            steps = value.Split(',');
+            players[name == "--second" ? "Second" : "Third"] = value.Split(',');
             return true;
         }
 
         public static void Register()
         {
-            if (steps.Length > 0)
+            foreach (KeyValuePair<string, string[]> player in players)
             {
-                IEnumerator script = Run(steps);
+                IEnumerator script = Run(player.Key, player.Value);
                 EngineHost.FrameStarted += () => script.MoveNext();
             }
         }
 
         private static OnlineManager Game => GameManager.Instance != null && GameManager.Instance.Initialized ? GameManager.Instance.OnlineManager : null;
 
-        private static IEnumerator Run(IEnumerable<string> steps)
+        private static bool GameInRoom => Game.StellarSystem.IsInPhotonRoom;
+
+        private static IEnumerator Run(string name, IEnumerable<string> steps)
         {
             while (Game == null)
             {
                 yield return null;
             }
-            SecondClient second = new SecondClient("Second");
-            second.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings);
-            while (!second.Ready)
-            {
-                yield return null;
-            }
+            SecondClient client = new SecondClient(name);
+            client.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings);
             foreach (string step in steps)
             {
                 string[] parts = step.Split(':', 2);
+                while (!client.Ready || (parts[0] == "search" || parts[0] == "join-code") && (!GameInRoom || !client.Rooms.ContainsKey(Game.StellarSystem.GetCurrentRoomID())))
+                {
+                    yield return null;
+                }
+                while (parts[0] == "join" && !GameInRoom || parts[0] == "players" && (!client.InRoom || client.Room.PlayerCount < int.Parse(parts[1]))
+                    || (parts[0] == "chat" || parts[0] == "leave") && (!client.InRoom || client.Room.PlayerCount < 2)
+                    || parts[0] == "match" && (QuantumRunner.Default == null || !QuantumRunner.Default.IsRunning || QuantumRunner.Default.Game.Frames.Verified.Number < 300))
+                {
+                    yield return null;
+                }
                 switch (parts[0])
                 {
                     case "host-public":
                     case "host-private":
-                        second.CreateLobby(parts[0] == "host-public" ? "publc01e" : PrivateCode, OnlineLobbyType.Default, 4, parts[0] == "host-public");
+                        client.CreateLobby(parts[0] == "host-public" ? PublicRoom : PrivateCode, OnlineLobbyType.Default, 4, parts[0] == "host-public");
                         break;
                     case "host-quick":
-                        second.CreateLobby("quick01e", OnlineLobbyType.QuickPlayDefault, 4);
+                        client.CreateLobby("quick01e", OnlineLobbyType.QuickPlayDefault, 4);
                         break;
                     case "search":
-                        while (!Game.StellarSystem.IsInPhotonRoom || !second.Rooms.ContainsKey(Game.StellarSystem.GetCurrentRoomID()))
-                        {
-                            yield return null;
-                        }
-                        second.Search(OnlineLobbyType.QuickPlayDefault, 4);
+                        client.Search(OnlineLobbyType.QuickPlayDefault, 4);
                         break;
                     case "join-code":
-                        while (!Game.StellarSystem.IsInPhotonRoom || !second.Rooms.ContainsKey(Game.StellarSystem.GetCurrentRoomID()))
-                        {
-                            yield return null;
-                        }
-                        second.JoinByCode(Game.Properties.GetLobbyPassword());
+                        client.JoinByCode(Game.Properties.GetLobbyPassword());
+                        break;
+                    case "join":
+                        client.JoinRoom(parts[1]);
                         break;
                     case "chat":
+                        client.Say(parts[1]);
+                        break;
                     case "leave":
-                        while (!second.InRoom || second.Room.PlayerCount < 2)
-                        {
-                            yield return null;
-                        }
-                        if (parts[0] == "chat")
-                        {
-                            second.Say(parts[1]);
-                        }
-                        else
-                        {
-                            second.Leave();
-                        }
+                        client.Leave();
                         break;
                 }
-                while (parts[0] != "leave" && parts[0] != "chat" && !second.InRoom && second.LastError == null)
+                while (parts[0].StartsWith("host") || parts[0].StartsWith("join") || parts[0] == "search" ? !client.InRoom && client.LastError == null : false)
                 {
                     yield return null;
                 }
