@@ -1,130 +1,203 @@
-using System.Collections.Generic;
-using Photon.Realtime;
+using System;
+using System.Linq;
 using Player.Online;
+using Quantum;
 using Tests.Support;
 using UnityEngine;
 using Xunit;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Tests
 {
-    /// <summary>Online play (issue 12): the game's online system and a second client through the Photon stand-in.</summary>
+    /// <summary>Online play (issue 12): the game from its start, with keys, and other players' clients (SecondClient)
+    /// of the Photon stand-in.</summary>
     public class OnlineTests
     {
-        /// <summary>The game's online system on its own: Stellar's online, data and platform systems with the Photon settings.</summary>
-        internal static StellarManager OnlineSystemOnly()
+        private static OnlineManager Online => GameManager.Instance.OnlineManager;
+
+        /// <summary>A main-menu screen, once the game waits for the player.</summary>
+        private static T Screen<T>(string id) where T : MainMenuScreen
         {
-            EngineHost.Reset();
-            PhotonMasterServer.Reset();
-            GameObject root = new GameObject("Stellar");
-            StellarManager stellar = root.AddComponent<StellarManager>();
-            StellarManager.Instance = stellar;
-            stellar.Data = ScriptableObject.CreateInstance<StellarData>();
-            stellar.Data.PhotonServerSettings = ScriptableObject.CreateInstance<Quantum.PhotonServerSettings>();
-            stellar.Data.PhotonServerSettings.AppSettings.AppIdRealtime = "speedrunners";
-            stellar.Data.OnlineVersion = "1";
-            stellar.Data.Regions.Add(new RegionData { PhotonCode = "eu", PasswordLetter = "e" });
-            stellar.DataSystem = root.AddComponent<StellarDataSystem>();
-            stellar.DataSystem.MainUserNickname = "Host";
-            stellar.OnlineSystem = root.AddComponent<StellarOnlineSystem>();
-            stellar.OnlineSystem.ServerOperations = root.AddComponent<StellarServerOperations>();
-            stellar.OnlineSystem.MatchmakingSystem = root.AddComponent<StellarMatchmakingSystem>();
-            stellar.OnlineSystem.CurrentOnlineRegion = "eu";
-            GameObject platform = new GameObject("Platform");
-            platform.AddComponent<StellarPCSimpleOnlineSystem>();
-            platform.AddComponent<StellarPlatformSaveSystem>();
-            stellar.PlatformSystem = platform.AddComponent<StellarPlatformSystem>();
-            stellar.PlatformSystem.InitializePlatform();
-            return stellar;
+            Assert.True(Player.Program.WaitReady());
+            return (T)GameManager.Instance.UIManager.MainMenu.GetMainMenuScreen(id);
         }
 
-        /// <summary>The online system with the GameManager's online manager beside it (its match manager, coordinator and matchmaking).</summary>
-        internal static OnlineManager WithOnlineManager()
+        private static bool Until(Func<bool> condition) => EngineHost.RunUntil(condition, 1200);
+
+        /// <summary>Another player's client, connected and in the lobby (the room list).</summary>
+        internal static SecondClient Other(string name = "Other")
         {
-            StellarManager stellar = OnlineSystemOnly();
-            GameObject holder = new GameObject("GameManager");
-            holder.SetActive(false);
-            GameManager.Instance = holder.AddComponent<GameManager>();
-            GameManager.Instance.Stellar = stellar;
-            GameObject managers = new GameObject("Managers");
-            OnlineManager online = GameManager.Instance.OnlineManager = managers.AddComponent<OnlineManager>();
-            online.OnlineMatchManager = managers.AddComponent<OnlineMatchManager>();
-            online.Coordinator = managers.AddComponent<OnlineCoordinator>();
-            online.MatchmakingManager = managers.AddComponent<MatchmakingManager>();
-            online.OnlineMatchManager.CPUPrefixString = new UnityEngine.Localization.LocalizedString();
-            stellar.OnlineSystem.Properties = online.Properties;
-            stellar.SaveSystem = stellar.gameObject.AddComponent<StellarSaveSystem>();
-            stellar.SimulationSystem = stellar.gameObject.AddComponent<StellarSimulationSystem>();
-            GameManager.Instance.SaveManager = managers.AddComponent<SaveManager>();
-            GameManager.Instance.SaveManager.Data = new SaveData();
-            GameManager.Instance.AnalyticsManager = managers.AddComponent<AnalyticsManager>();
-            GameManager.Instance.GameStateManager = managers.AddComponent<GameStateManager>();
-            online.OnlineRatingManager = managers.AddComponent<OnlineRatingManager>();
-            stellar.Data.CharactersDetails = ScriptableObject.CreateInstance<CharactersDetails>();
-            stellar.Data.CharactersDetails.Characters = new List<CharacterDetails> { new CharacterDetails { CharacterID = new Quantum.HashString("speedrunner") } };
-            return online;
+            SecondClient other = new SecondClient(name);
+            Assert.True(other.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings) && Until(() => other.Ready));
+            return other;
         }
 
-        /// <summary>Connects the game's client and puts it in a new lobby of the given type, as its creator.</summary>
-        internal static void CreateLobby(OnlineManager online, string name, OnlineLobbyType type)
+        /// <summary>From a new start to the custom-match menu: title, EULA, the hub's mode option, custom match.</summary>
+        internal static void ToLobbyMenu()
         {
-            StellarOnlineSystem system = online.StellarSystem;
-            Connect(system);
-            system.OnlineActive = true;
-            bool? created = null;
-            System.Action<bool> result = success => created = success;
-            StellarEvents.LobbyCreationResult += result;
-            system.MatchmakingSystem.CreateLobby(name, name, true, 4, new Hashtable { { online.Properties.LobbyTypeID, type } }, new string[0], false);
-            EngineHost.RunUntil(() => created != null, 60);
-            StellarEvents.LobbyCreationResult -= result;
-            Assert.True(created);
+            GameStart.ToMainMenu();
+            GameStart.Press("Enter", "Enter", "Down", "Enter", "Down", "Down", "Enter");
+            Assert.Equal("LobbyMenu", GameStart.Screen);
         }
 
-        internal static void Connect(StellarOnlineSystem online)
+        /// <summary>Creates a private lobby from the custom-match menu (past the try-the-tutorial prompt) and lets another
+        /// client join it by the code the game shows.</summary>
+        internal static SecondClient PrivateLobbyWithOther()
         {
-            bool? connected = null;
-            System.Action<bool, string> result = (success, error) => connected = success;
-            StellarEvents.ConnectOnline += result;
-            online.ConnectOnline();
-            EngineHost.RunUntil(() => connected != null, 60);
-            StellarEvents.ConnectOnline -= result;
-            Assert.True(connected);
+            ToLobbyMenu();
+            GameStart.Press("Enter", "Right", "Enter", "Space");
+            Assert.Equal("CharacterSelectOnline", GameStart.Screen);
+            SecondClient other = Other();
+            Assert.True(Until(() => other.Rooms.ContainsKey(Online.StellarSystem.GetCurrentRoomID())));
+            Assert.True(other.JoinByCode(Online.Properties.GetLobbyPassword()) && Until(() => other.InRoom));
+            return other;
         }
 
         [Fact]
-        public void FullOrClosedRoomCantBeJoinedAndClosedRoomsLeaveTheList()
+        public void PrivateLobbyIsJoinedByItsCodeFromAnotherClient()
         {
-            StellarOnlineSystem online = OnlineSystemOnly().OnlineSystem;
-            Connect(online);
-            SecondClient other = new SecondClient("Other");
+            SecondClient other = PrivateLobbyWithOther();
             try
             {
-                Assert.True(other.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings, "eu"));
-                Assert.True(other.CreateRoom("full1", 1, new Hashtable(), new string[0]));
-                EngineHost.RunFrames(2);
-                Assert.True(online.CurrentPhotonRooms.ContainsKey("full1"));
+                Assert.False(Online.Properties.GetLobbyVisible());
+                Assert.Equal(Online.StellarSystem.GetCurrentRoomID(), other.Room.Name);
+                CharacterSelectOnline screen = Screen<CharacterSelectOnline>("CharacterSelectOnline");
+                Assert.True(Until(() => screen.PlayersReady.text == "1/2"));
+                Assert.Contains(screen.Badges.GetComponentsInChildren<CharacterSelectOnlineBadge>(), b => b.PlayerNameText.text == "Other");
+            }
+            finally
+            {
+                other.Disconnect();
+            }
+        }
 
-                var results = new List<(bool, string)>();
-                System.Action<bool, string> joined = (success, error) => results.Add((success, error));
-                StellarEvents.LobbyJoinResult += joined;
-                online.MatchmakingSystem.JoinLobbyWithPhotonRoomID("full1", "", false);
-                EngineHost.RunUntil(() => results.Count > 0, 60);
-                Assert.Equal((false, "ErrorLobbyFull"), results[0]);
+        [Fact]
+        public void AWrongCodeFailsWithItsMessageAndTheRightOneJoins()
+        {
+            ToLobbyMenu();
+            SecondClient other = Other();
+            try
+            {
+                other.CreateLobby(SecondPlayer.PrivateCode, OnlineLobbyType.Default, 4, false);
+                Assert.True(Until(() => other.InRoom));
+                GameStart.Press("Down", "Down", "Enter", "Right", "Enter");
+                Assert.Equal("JoinPrivateLobby", GameStart.Screen);
+                Typing.Option("--type", "wrong01e");
+                GameStart.Press("Space");
+                ConfirmationPopup popup = GameManager.Instance.UIManager.PopupManager.Popup;
+                Assert.True(popup.isActiveAndEnabled);
+                Assert.Equal("ErrorLobbyUnavailable", popup.MessageText.text);
+                Assert.False(Online.StellarSystem.IsInPhotonRoom);
 
-                // A room that closes leaves the lobby's list (matchmaking would otherwise pick it) and can't be joined.
-                other.Leave();
-                EngineHost.RunFrames(2);
-                Assert.True(other.CreateRoom("closed1", 4, new Hashtable(), new string[0]));
-                EngineHost.RunFrames(2);
-                Assert.True(online.CurrentPhotonRooms.ContainsKey("closed1"));
+                GameStart.Press("Enter", "Escape");
+                Typing.Option("--type", SecondPlayer.PrivateCode);
+                GameStart.Press("Enter", "Space");
+                Assert.True(Until(() => GameStart.Screen == "CharacterSelectOnline"));
+                Assert.Equal(2, other.Room.PlayerCount);
+            }
+            finally
+            {
+                other.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void PublicLobbyIsListedAndJoined()
+        {
+            ToLobbyMenu();
+            SecondClient other = Other();
+            try
+            {
+                other.CreateLobby(SecondPlayer.PublicRoom, OnlineLobbyType.Default, 4);
+                Assert.True(Until(() => other.InRoom), other.LastError);
+                GameStart.Press("Down", "Enter", "Right", "Enter");
+                LobbyOption first = Screen<MainMenuScreen>("LobbyList").GetComponentInChildren<LobbyOption>();
+                Assert.Equal("Other's lobby", first.LobbyNameText.text);
+                Assert.Equal("1/4", first.PlayersAmountText.text);
+                GameStart.Press("Enter");
+                Assert.True(Until(() => GameStart.Screen == "CharacterSelectOnline"));
+                Assert.Equal(SecondPlayer.PublicRoom, Online.StellarSystem.GetCurrentRoomID());
+                Assert.Equal(2, other.Room.PlayerCount);
+            }
+            finally
+            {
+                other.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void AFullLobbyCantBeJoinedAndAClosedOneLeavesTheList()
+        {
+            ToLobbyMenu();
+            SecondClient other = Other();
+            SecondClient third = Other("Third");
+            try
+            {
+                other.CreateLobby(SecondPlayer.PublicRoom, OnlineLobbyType.Default, 2);
+                Assert.True(Until(() => other.InRoom));
+                third.JoinRoom(SecondPlayer.PublicRoom);
+                Assert.True(Until(() => third.InRoom));
+                GameStart.Press("Down", "Enter", "Right", "Enter");
+                Assert.Equal("2/2", Screen<MainMenuScreen>("LobbyList").GetComponentInChildren<LobbyOption>().PlayersAmountText.text);
+                GameStart.Press("Enter");
+                Assert.Equal("The lobby is full", GameManager.Instance.UIManager.PopupManager.Popup.MessageText.text);
+                Assert.False(Online.StellarSystem.IsInPhotonRoom);
+
+                // Closed: gone from the list the lobby keeps (Tab refreshes the screen's list)
+                third.Leave();
                 other.Room.IsOpen = false;
-                EngineHost.RunFrames(2);
-                Assert.False(online.CurrentPhotonRooms.ContainsKey("closed1"));
-                online.MatchmakingSystem.JoinLobbyWithPhotonRoomID("closed1", "", false);
-                EngineHost.RunUntil(() => results.Count > 1, 60);
-                StellarEvents.LobbyJoinResult -= joined;
-                Assert.Equal((false, "ErrorJoiningLobby"), results[1]);
-                Assert.False(online.Client.InRoom);
+                GameStart.Press("Enter", "Tab", "Wait");
+                LobbyListWorld list = Screen<MainMenuScreen>("LobbyList").GetComponentInChildren<LobbyListWorld>();
+                Assert.True(list.NoLobbiesPanel.activeSelf);
+                Assert.False(Online.StellarSystem.CurrentPhotonRooms.ContainsKey(SecondPlayer.PublicRoom));
+            }
+            finally
+            {
+                other.Disconnect();
+                third.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void QuickMatchPutsTwoSearchingClientsInOneRoom()
+        {
+            GameStart.ToMainMenu();
+            GameStart.Press("Enter", "Enter", "Enter", "Right", "Enter");
+            Assert.True(Online.MatchmakingManager.IsSearchingMatch);
+            SecondClient other = Other();
+            try
+            {
+                Assert.True(Until(() => other.Rooms.Values.Any(r => r.PlayerCount == 1)));
+                other.Search(OnlineLobbyType.QuickPlayDefault, 4);
+                Assert.True(Until(() => other.InRoom));
+                Assert.Equal(Online.StellarSystem.GetCurrentRoomID(), other.Room.Name);
+                BadgesPanel badges = GameManager.Instance.UIManager.MainMenu.GetComponentInChildren<BadgesPanel>(true);
+                Assert.True(Until(() => badges.PlayerCount.text == "2/4"));
+                Assert.Equal(OnlineLobbyType.QuickPlayDefault, Online.Properties.GetLobbyType());
+            }
+            finally
+            {
+                other.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void BothPickAndTheOnlineMatchStartsWithBothPlayers()
+        {
+            SecondClient other = PrivateLobbyWithOther();
+            try
+            {
+                GameStart.Press("Wait", "Enter");
+                Assert.Equal("LevelSelectOnline", GameStart.Screen);
+                GameStart.Press("Right", "Enter");
+                Assert.True(Until(() => StellarManager.Instance.SimulationSystem.CurrentPlayers.Count == 2));
+                Frame frame = QuantumRunner.Default.Game.Frames.Verified;
+                Assert.True(frame.RuntimeConfig.OnlineActive);
+                Assert.Equal("Metro", frame.RuntimeConfig.StageID);
+                Assert.NotNull(frame.GetPlayerData(0));
+                Assert.NotNull(frame.GetPlayerData(1));
+                var players = StellarManager.Instance.SimulationSystem.CurrentPlayers;
+                Assert.Equal(new[] { "Other", StellarManager.Instance.DataSystem.MainUserNickname }, players.Select(p => p.Nickname).OrderBy(n => n));
+                Assert.Equal(CharacterID.Unic.Hash, players.Find(p => !p.LocalPlayer).Characters[0].CharacterID);
             }
             finally
             {
@@ -135,32 +208,21 @@ namespace Tests
         [Fact]
         public void ChatMessageReachesTheOtherClientWithABannedWordMasked()
         {
-            GameStart.ToMainMenu();
-            OnlineManager online = GameManager.Instance.OnlineManager;
-            Connect(online.StellarSystem);
-            online.StellarSystem.OnlineActive = true;
-            bool? created = null;
-            online.Coordinator.CreatingLobbyFinish += (success, error) => created = success;
-            online.Coordinator.StartLobbyCreationProcess(OnlineLobbyType.Default, true, false, 4, new Quantum.MatchRules { GameMode = Quantum.GameModeID.Race });
-            Assert.True(EngineHost.RunUntil(() => created != null, 120) && created.Value);
-            SecondClient other = new SecondClient("Other");
+            SecondClient other = PrivateLobbyWithOther();
             try
             {
-                Assert.True(other.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings, online.StellarSystem.CurrentOnlineRegion));
-                Assert.True(other.JoinRoom(online.StellarSystem.GetCurrentRoomID()));
                 ChatBoxManager chat = GameManager.Instance.UIManager.ChatBoxManager;
-                chat.Initialize();
-                chat.EnableChatBox();
+                Assert.True(chat.ChatBox.isActiveAndEnabled);
 
                 // Typed in the game's chat box: the other client gets it masked.
                 chat.ChatBox.EnableInputField();
                 chat.ChatBox.SubmitInputField("gg noob");
-                Assert.True(EngineHost.RunUntil(() => other.Chat.Count > 0, 60));
+                Assert.True(Until(() => other.Chat.Count > 0));
                 Assert.Equal("gg ****", other.Chat[0].Message);
 
                 // Sent by the other client unmasked: the game's chat box shows it masked.
-                other.Send(PhotonEventCode.ChatMessage, JsonUtility.ToJson(new PlayerChatMessage { PlayerNickname = "Other", Message = "you LOSER" }));
-                Assert.True(EngineHost.RunUntil(() => chat.ChatBox.Chats.Count >= 2, 60));
+                other.Say("you LOSER");
+                Assert.True(Until(() => chat.ChatBox.Chats.Any(c => c.Username == "Other")));
                 Assert.Contains(chat.ChatBox.Chats, c => c.Username == "Other" && c.Message == "you *****");
             }
             finally
@@ -169,38 +231,65 @@ namespace Tests
             }
         }
 
-        [Theory]
-        [InlineData(LobbyCPUsNumberSetting.Fill, 2)]
-        [InlineData(LobbyCPUsNumberSetting.One, 1)]
-        [InlineData(LobbyCPUsNumberSetting.None, 0)]
-        public void LobbyCPUSettingFillsTheEmptySlots(LobbyCPUsNumberSetting setting, int cpus)
+        [Fact]
+        public void WhenTheHostLeavesTheGameRunsTheLobby()
         {
-            OnlineManager online = WithOnlineManager();
-            StellarOnlineSystem system = online.StellarSystem;
-            CreateLobby(online, "cpus1", OnlineLobbyType.Default);
-            int character = new Quantum.HashString("speedrunner").Hash;
-            var data = new List<SimpleCPUData>();
-            for (int i = 0; i < 6; i++)
-            {
-                data.Add(new SimpleCPUData { CharacterID = character, Difficulty = 2 });
-            }
-            online.Properties.SetCPUsLobbyInfo(new CPULobbyInfo { CPUNumberSetting = setting, CPUDifficulty = LobbyCPUDifficulty.Hard, CPUsData = data });
-
-            SecondClient other = new SecondClient("Other");
+            ToLobbyMenu();
+            SecondClient host = Other("Host");
+            SecondClient third = Other("Third");
             try
             {
-                Assert.True(other.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings, "eu"));
-                Assert.True(other.JoinRoom("cpus1"));
-                EngineHost.RunFrames(2);
-                Assert.Equal(2, system.GetPlayersList().Count);
+                host.CreateLobby(SecondPlayer.PublicRoom, OnlineLobbyType.Default, 4);
+                Assert.True(Until(() => host.InRoom));
+                GameStart.Press("Down", "Enter", "Right", "Enter", "Enter");
+                third.JoinRoom(SecondPlayer.PublicRoom);
+                Assert.True(Until(() => third.InRoom));
+                Assert.False(Online.StellarSystem.IsMasterClient);
 
-                online.OnlineMatchManager.SetMatchCPUs();
+                host.Leave();
+                Assert.True(Until(() => Online.StellarSystem.IsMasterClient));
+                // The new master client states its crossplay setting as the lobby's (the host's was off)
+                Assert.True(Until(() => Online.Properties.GetLobbyCrossplayEnabled()));
+                GameStart.Press("Enter");
+                Assert.Equal("LevelSelectOnline", GameStart.Screen);
+                GameStart.Press("Right", "Enter");
+                Assert.True(Until(() => third.Events.Contains(PhotonEventCode.StartMatch)));
+                Assert.Contains(PhotonEventCode.UpdateTimer, third.Events);
+            }
+            finally
+            {
+                host.Disconnect();
+                third.Disconnect();
+            }
+        }
+
+        [Theory]
+        [InlineData(0, 0)]
+        [InlineData(1, 2)]
+        [InlineData(2, 1)]
+        public void ALobbysCPUSettingFillsTheEmptySlots(int rightPresses, int cpus)
+        {
+            ToLobbyMenu();
+            GameStart.Press("Enter", "Right", "Enter", "Down", "Down", "Down");
+            for (int i = 0; i < rightPresses; i++)
+            {
+                GameStart.Press("Right");
+            }
+            GameStart.Press("Space");
+            SecondClient other = Other();
+            try
+            {
+                Assert.True(Until(() => other.Rooms.ContainsKey(Online.StellarSystem.GetCurrentRoomID())));
+                Assert.True(other.JoinByCode(Online.Properties.GetLobbyPassword()) && Until(() => other.InRoom));
+                EngineHost.RunFrames(2);
+
+                Online.OnlineMatchManager.SetMatchCPUs();
                 var npcs = StellarManager.Instance.DataSystem.MatchData.MatchNPC.StartNPC;
                 Assert.Equal(cpus, npcs.Count);
                 for (int i = 0; i < npcs.Count; i++)
                 {
                     Assert.Equal(2 + i, npcs[i].SpawnOrder);
-                    Assert.Equal(2, npcs[i].Difficulty);
+                    Assert.Equal("CPU " + (i + 1), npcs[i].Nickname);
                 }
             }
             finally

@@ -23,6 +23,9 @@ namespace Player.Online
         /// <summary>Chat messages received (the game's JSON PlayerChatMessage).</summary>
         public readonly List<PlayerChatMessage> Chat = new List<PlayerChatMessage>();
 
+        /// <summary>The game's events received (PhotonEventCode).</summary>
+        public readonly List<PhotonEventCode> Events = new List<PhotonEventCode>();
+
         /// <summary>The lobby's room list.</summary>
         public readonly Dictionary<string, RoomInfo> Rooms = new Dictionary<string, RoomInfo>();
 
@@ -232,6 +235,10 @@ namespace Player.Online
 
         public void OnEvent(EventData photonEvent)
         {
+            if (photonEvent.Code < 200)
+            {
+                Events.Add((PhotonEventCode)photonEvent.Code);
+            }
             switch ((PhotonEventCode)photonEvent.Code)
             {
                 case PhotonEventCode.ChatMessage:
