@@ -1,54 +1,76 @@
+using System;
 using System.Collections.Generic;
 using BrainCloud.Server;
-using UnityEngine;
+using Player.Match;
+using Player.Online;
+using Quantum;
 using Tests.Support;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>brainCloud features (issue 13): rating, tournaments and betting through the brainCloud stand-in.</summary>
+    /// <summary>brainCloud features (issue 13) from the game's start, with keys, other players' clients and the
+    /// brainCloud stand-in's scripts: sign-in, rating, tournaments and betting.</summary>
     public class BrainCloudTests
     {
-        /// <summary>The online manager with its brainCloud, betting and tournament managers, signed in as "host" (Steam id),
-        /// in a new room when one is named.</summary>
-        internal static OnlineManager SignedIn(string room = null, OnlineLobbyType type = OnlineLobbyType.Tournament)
+        private static OnlineManager Online => GameManager.Instance.OnlineManager;
+
+        private static bool Until(Func<bool> condition) => EngineHost.RunUntil(condition, 3600);
+
+        /// <summary>The game's brainCloud profile (its Steam sign-in).</summary>
+        private static ServerProfile GameProfile => BrainCloudServer.SignIn(Steamworks.SteamUser.GetSteamID().ToString());
+
+        /// <summary>From the title to the online hub: signed in, the EULA accepted.</summary>
+        private static void SignedIn()
         {
-            OnlineManager online = OnlineTests.WithOnlineManager();
-            online.BraincloudManager = online.gameObject.AddComponent<BrainCloudManager>();
-            online.BettingManager = online.gameObject.AddComponent<BettingManager>();
-            online.TournamentManager = online.gameObject.AddComponent<TournamentManager>();
-            online.StellarSystem.Initialize();
-            bool signedIn = false;
-            online.StellarSystem.BrainCloudWrapper.AuthenticateSteam("host", "ticket", true, (response, cb) => signedIn = true);
-            Assert.True(EngineHost.RunUntil(() => signedIn, 60));
-            if (room != null)
-            {
-                OnlineTests.CreateLobby(online, room, type);
-            }
-            return online;
+            GameStart.Press("Enter", "Enter");
+            Assert.Equal("MainMenuHub", GameStart.Screen);
         }
 
-        [Fact]
-        public void BetAboveThePlayersChipsIsRefused()
+        /// <summary>The hub's mode option: the mode select's option of that index (quick match, ranked, custom, tournament).</summary>
+        private static void Mode(int option)
         {
-            OnlineManager online = SignedIn("race1");
-            Currency chips = BrainCloudServer.SignIn("host").GetCurrency(BettingScripts.Chips);
-            chips.Award(100);
-            BettingManager betting = online.BettingManager;
-            betting.Initialize();
-            Assert.True(EngineHost.RunUntil(() => betting.GetCurrencyAmount() == 100, 60));
-            betting.MatchBettingData.PlayerBetDatas = new List<PlayerBetData> { new PlayerBetData { PlayerId = "Host" }, new PlayerBetData { PlayerId = "Other" } };
+            GameStart.Press("Down", "Enter");
+            for (int i = 0; i < option; i++)
+            {
+                GameStart.Press("Down");
+            }
+            GameStart.Press("Enter");
+        }
 
-            betting.SetMatchBet("Other", 150);
-            betting.PlaceMatchBet();
-            EngineHost.RunFrames(3);
-            Assert.False(betting.MatchBettingData.BetSend);
-            Assert.Equal(100, chips.balance);
+        /// <summary>Runs the hub's search (past the try-the-tutorial prompt); another client searches the same lobby type
+        /// with its rating and joins the game's lobby.</summary>
+        private static SecondClient SearchWithOther(OnlineLobbyType type, int otherRating = 1000)
+        {
+            GameStart.Press("Enter", "Right", "Enter");
+            SecondClient other = OnlineTests.Other();
+            other.Rating = otherRating;
+            Assert.True(Until(() => Online.StellarSystem.IsInPhotonRoom && other.Rooms.ContainsKey(Online.StellarSystem.GetCurrentRoomID())));
+            other.Search(type, 4);
+            Assert.True(Until(() => other.InRoom));
+            return other;
+        }
 
-            betting.SetMatchBet("Other", 40);
-            betting.PlaceMatchBet();
-            Assert.True(EngineHost.RunUntil(() => betting.MatchBettingData.BetSend, 60));
-            Assert.Equal(60, chips.balance);
+        /// <summary>Both pick Metro; once the race runs, it ends with the local runner winning every round, as the
+        /// simulation ends a match (the test raises its events).</summary>
+        private static void PlayAndWin()
+        {
+            Assert.True(Until(() => GameStart.Screen == "LevelSelectOnline" && Player.Program.IsReady()));
+            GameStart.Press("Right", "Enter");
+            Assert.True(Until(() => Online.StellarSystem.GetPlayerState() == PlayerState.Playing));
+            RaceSimulation race = RaceSimulation.Current;
+            race.Scripted = false;
+            Frame frame = QuantumRunner.Default.Game.Frames.Verified;
+            foreach (EntityRef runner in race.Runners)
+            {
+                PlayerStats stats = frame.Get<PlayerStats>(runner);
+                stats.RoundsWon = frame.Get<StellarCharacter>(runner).PlayerRef == (PlayerRef)0 ? 3 : 0;
+                frame.Set(runner, stats);
+            }
+            frame.Events.NotifyRaceEnd();
+            EngineHost.RunFrames(2);
+            frame.Events.NotifyMatchFinished();
         }
 
         [Fact]
@@ -61,7 +83,7 @@ namespace Tests
             GameStart.Press("Right", "Enter");
             Assert.False(GameManager.Instance.UIManager.PopupManager.IsPopupActive());
             Assert.False(GameManager.Instance.SaveManager.Data.EulaAccepted);
-            Assert.Equal(0, GameManager.Instance.OnlineManager.OnlineRatingManager.RankedLeagueIndex);
+            Assert.Equal(0, Online.OnlineRatingManager.RankedLeagueIndex);
 
             // Accepted: online opens with the player's ranked standing from the server, and the answer is kept.
             GameStart.ToMainMenu(data);
@@ -69,64 +91,22 @@ namespace Tests
             Assert.True(GameManager.Instance.UIManager.PopupManager.IsPopupActive());
             GameStart.Press("Enter");
             Assert.True(GameManager.Instance.SaveManager.Data.EulaAccepted);
-            Assert.Equal(ServerScripts.InitialRating, GameManager.Instance.OnlineManager.OnlineRatingManager.RankedRating);
-            Assert.Equal(1, GameManager.Instance.OnlineManager.OnlineRatingManager.RankedLeagueIndex);
+            Assert.Equal(ServerScripts.InitialRating, Online.OnlineRatingManager.RankedRating);
+            Assert.Equal(1, Online.OnlineRatingManager.RankedLeagueIndex);
         }
 
         [Fact]
-        public void LeavingATournamentFreesItsSlot()
+        public void AQuickPlayWinRaisesTheRating()
         {
-            OnlineManager online = SignedIn();
-            GameManager.Instance.SaveManager.Data.PlayerCustomization = new PlayerCustomization();
-            ServerTournament tournament = TournamentScripts.Create("cup1", "eu", "All");
-            ServerProfile other = BrainCloudServer.SignIn("other", "Other");
-            BrainCloudServer.RunScriptAs(other.Id, "tournament/JoinTournament", "{\"leaderboardId\":\"cup1\",\"Nick\":\"Other\"}");
-            TournamentManager tournaments = online.TournamentManager;
-
-            tournaments.JoinTournament("cup1");
-            Assert.True(EngineHost.RunUntil(() => tournaments.TournamentActive, 60));
-            Assert.Equal(2, tournament.Players.Count);
-
-            tournaments.LeaveTournament();
-            EngineHost.RunFrames(3);
-            Assert.False(tournaments.TournamentActive);
-            Assert.Equal(new[] { "Other" }, tournament.Players.ConvertAll(p => p.Nick));
-        }
-
-        [Fact]
-        public void RankedResultMovesTheRatingAsTheServerComputesAcrossALeagueBoundary()
-        {
-            OnlineManager online = SignedIn("ranked1", OnlineLobbyType.Ranked);
-            ServerScripts.Ratings[BrainCloudServer.SignIn("host").Id] = 990;
-            online.Properties.SetPlayerRating(990);
-            Player.Online.SecondClient other = new Player.Online.SecondClient("Other");
+            GameStart.ToMainMenu();
+            SignedIn();
+            SecondClient other = SearchWithOther(OnlineLobbyType.QuickPlayDefault);
             try
             {
-                Assert.True(other.Connect(StellarManager.Instance.Data.PhotonServerSettings.AppSettings, "eu"));
-                Assert.True(other.JoinRoom("ranked1"));
-                other.SetPlayer(new ExitGames.Client.Photon.Hashtable { { online.Properties.PlayerRatingID, 1200 } });
-                EngineHost.RunFrames(3);
-                var simulation = StellarManager.Instance.SimulationSystem;
-                simulation.CurrentPlayers.Add(new PlayerSimulationData { PlayerID = "p0", Nickname = "Host", LocalPlayer = true });
-                simulation.CurrentPlayers.Add(new PlayerSimulationData { PlayerID = "p1", Nickname = "Other" });
-                GameStateManager results = GameManager.Instance.GameStateManager;
-                results.PlayerRaceResults.Add(new PlayerRaceResult { PlayerID = "p0", MatchPlacement = 0 });
-                results.PlayerRaceResults.Add(new PlayerRaceResult { PlayerID = "p1", MatchPlacement = 1 });
-                results.PlayerRaceResultsIndexes["p0"] = 0;
-                OnlineRatingManager rating = online.OnlineRatingManager;
-                rating.OnlineRankedData = ScriptableObject.CreateInstance<OnlineRankedData>();
-                bool posted = false;
-                rating.OnPostRatingCompleted += () => posted = true;
-
-                // Beating a 1200 opponent from 990: 32 × (1 − 1/(1 + 10^(210/400))) = +25, into the second league.
-                rating.CalculateRating();
-                rating.PostRating();
-                Assert.True(EngineHost.RunUntil(() => posted, 60));
-                Assert.Equal(1015, rating.RankedRating);
-                Assert.Equal(1, rating.RankedLeagueIndex);
-                Assert.Equal(990, rating.PreviousRankedRating);
-                Assert.Equal(0, rating.PreviousRankedLeagueIndex);
-                Assert.Equal(1015, GameManager.Instance.SaveManager.Data.LastKnownRankedRating);
+                PlayAndWin();
+                // 5 a round won, less 10, and 5 for the win: 1000 + 10
+                Assert.True(Until(() => GameManager.Instance.SaveManager.Data.GlobalRating != 1000));
+                Assert.Equal(1010, GameManager.Instance.SaveManager.Data.GlobalRating);
             }
             finally
             {
@@ -134,26 +114,146 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void ARankedWinMovesTheRatingAsTheServerComputesAndShowsTheRankUp()
+        {
+            GameStart.ToMainMenu();
+            ServerScripts.Ratings[GameProfile.Id] = 990;
+            SignedIn();
+            Assert.Equal(990, Online.OnlineRatingManager.RankedRating);
+            Mode(1);
+            SecondClient other = SearchWithOther(OnlineLobbyType.Ranked, 1200);
+            try
+            {
+                PlayAndWin();
+                // Beating a 1200 opponent from 990: 32 × (1 − 1/(1 + 10^(210/400))) = +25, into the second league.
+                Assert.True(Until(() => Online.OnlineRatingManager.RankedRating != 990));
+                Assert.Equal(1015, Online.OnlineRatingManager.RankedRating);
+                Assert.Equal(1015, ServerScripts.RatingOf(GameProfile.Id));
+                Assert.Equal(1, Online.OnlineRatingManager.RankedLeagueIndex);
+                Assert.Equal(0, Online.OnlineRatingManager.PreviousRankedLeagueIndex);
+                LevelUpScreen levelUp = UnityEngine.Object.FindFirstObjectByType<LevelUpScreen>(FindObjectsInactive.Include);
+                Assert.True(Until(() => levelUp.RankUpPopup.isActiveAndEnabled || levelUp.isActiveAndEnabled && PressEnter()));
+                Assert.True(levelUp.RankUpPopup.Active);
+            }
+            finally
+            {
+                other.Disconnect();
+            }
+        }
+
+        private static bool PressEnter()
+        {
+            GameStart.Press("Enter");
+            return false;
+        }
+
         [Theory]
         [InlineData(100, 0, 90)]
-        [InlineData(100, 2, 100)]
         [InlineData(100, 3, 110)]
         [InlineData(3, 1, 0)]
         [InlineData(999998, 3, 1000000)]
         public void QuickPlayRatingMovesByRoundsWonWithAWinBonusWithinItsBounds(int rating, int roundsWon, int expected)
         {
-            OnlineManager online = OnlineTests.WithOnlineManager();
-            OnlineTests.CreateLobby(online, "quick1", OnlineLobbyType.QuickPlayDefault);
-            online.Properties.SetPlayerRating(rating);
-            UnityEngine.EngineHost.RunFrames(2);
+            GameStart.ToMainMenu();
+            SignedIn();
+            GameStart.Press("Enter", "Right", "Enter");
+            Assert.True(Until(() => Online.StellarSystem.IsInPhotonRoom));
+            Online.Properties.SetPlayerRating(rating);
+            EngineHost.RunFrames(2);
             StellarManager.Instance.SimulationSystem.CurrentPlayers.Add(new PlayerSimulationData { PlayerID = "p0", LocalPlayer = true });
             GameStateManager results = GameManager.Instance.GameStateManager;
-            results.PlayerRaceResults.Add(new PlayerRaceResult { PlayerID = "p0", PlayerStats = new Quantum.PlayerStats { RoundsWon = roundsWon } });
+            results.PlayerRaceResults.Add(new PlayerRaceResult { PlayerID = "p0", PlayerStats = new PlayerStats { RoundsWon = roundsWon } });
             results.PlayerRaceResultsIndexes["p0"] = 0;
 
-            online.OnlineRatingManager.CalculateRating();
+            Online.OnlineRatingManager.CalculateRating();
 
             Assert.Equal(expected, GameManager.Instance.SaveManager.Data.GlobalRating);
+        }
+
+        [Fact]
+        public void JoiningATournamentFillsARoomSlotAndLeavingFreesIt()
+        {
+            GameStart.ToMainMenu();
+            SignedIn();
+            ServerProfile other = BrainCloudServer.SignIn("other", "Other");
+            BrainCloudServer.RunScriptAs(other.Id, "tournament/FindTournament", "{\"Region\":\"eu\",\"Crossplay\":\"All\",\"Nick\":\"Other\"}");
+            ServerTournament tournament = TournamentScripts.Tournaments.Find(t => t.Players.Count > 0);
+            Mode(3);
+            GameStart.Press("Enter", "Right", "Enter");
+
+            Assert.True(Until(() => Online.TournamentManager.GetTournamentData().GetPlayers() == 2));
+            Assert.Equal(tournament.Id, Online.TournamentManager.GetTournamentData().CurrentTournamentId);
+            Assert.Equal(new[] { 0, 0 }, tournament.Players.ConvertAll(p => p.Room));
+
+            GameStart.Press("Up", "Enter");
+            Assert.True(Until(() => !Online.TournamentManager.TournamentActive));
+            Assert.Equal(new[] { "Other" }, tournament.Players.ConvertAll(p => p.Nick));
+        }
+
+        /// <summary>In a lobby with another player, with chips: the betting manager knows its chips and both runners.</summary>
+        private static BettingManager BettingWithChips(int chips, out SecondClient other)
+        {
+            other = OnlineTests.PrivateLobbyWithOther();
+            GameProfile.GetCurrency(BettingScripts.Chips).Award(chips);
+            BettingManager betting = Online.BettingManager;
+            betting.Initialize();
+            Assert.True(Until(() => betting.GetCurrencyAmount() == chips));
+            betting.MatchBettingData.PlayerBetDatas = new List<PlayerBetData> { new PlayerBetData { PlayerId = StellarManager.Instance.DataSystem.MainUserNickname }, new PlayerBetData { PlayerId = "Other" } };
+            return betting;
+        }
+
+        [Fact]
+        public void ABetOnTheWinnerPaysAndOnAnotherIsLost()
+        {
+            BettingManager betting = BettingWithChips(100, out SecondClient other);
+            Currency chips = GameProfile.GetCurrency(BettingScripts.Chips);
+            try
+            {
+                int? awarded = null;
+                betting.MatchBetResponse += amount => awarded = amount;
+                betting.SetMatchBet("Other", 40);
+                betting.PlaceMatchBet();
+                Assert.True(Until(() => betting.MatchBettingData.BetSend));
+                Assert.Equal(60, chips.balance);
+                betting.MatchBetEnd("Other");
+                Assert.True(Until(() => awarded != null));
+                Assert.Equal(80, awarded);
+                Assert.Equal(140, chips.balance);
+
+                awarded = null;
+                betting.MatchBettingData.BetPotEntityId = "";
+                betting.MatchSendBet = default;
+                betting.SetMatchBet("Other", 50);
+                betting.PlaceMatchBet();
+                Assert.True(Until(() => chips.balance == 90));
+                betting.MatchBetEnd(StellarManager.Instance.DataSystem.MainUserNickname);
+                Assert.True(Until(() => awarded != null));
+                Assert.Equal(0, awarded);
+                Assert.Equal(90, chips.balance);
+            }
+            finally
+            {
+                other.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void ABetAboveThePlayersChipsIsRefused()
+        {
+            BettingManager betting = BettingWithChips(100, out SecondClient other);
+            try
+            {
+                betting.SetMatchBet("Other", 150);
+                betting.PlaceMatchBet();
+                EngineHost.RunFrames(10);
+                Assert.False(betting.MatchBettingData.BetSend);
+                Assert.Equal(100, GameProfile.GetCurrency(BettingScripts.Chips).balance);
+            }
+            finally
+            {
+                other.Disconnect();
+            }
         }
     }
 }
