@@ -2,10 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Player.CharacterViewerTool;
 using Quantum;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 public class CharacterViewerTests : IDisposable
@@ -61,15 +61,8 @@ public class CharacterViewerTests : IDisposable
     // Drags a slot and drops it on a cover (top or bottom half) of another slot of the list.
     static void Drag(CharacterViewerDragDropList list, int from, int onto, bool bottom)
     {
-        CharacterViewerDragDropItemSlot dragged = list.Slots[from];
         CharacterViewerDragDropItemSlot target = list.Slots[onto];
-        PointerEventData pointer = new PointerEventData(EventSystem.current) { pointerDrag = dragged.gameObject };
-        ExecuteEvents.Execute(dragged.gameObject, pointer, ExecuteEvents.beginDragHandler);
-        pointer.dragging = true;
-        pointer.pointerCurrentRaycast = new RaycastResult { gameObject = bottom ? target.BottomCover : target.TopCover };
-        ExecuteEvents.Execute(target.gameObject, pointer, ExecuteEvents.pointerMoveHandler);
-        ExecuteEvents.Execute(list.gameObject, pointer, ExecuteEvents.dropHandler);
-        ExecuteEvents.Execute(dragged.gameObject, pointer, ExecuteEvents.endDragHandler);
+        Pointer.Drag(list.Slots[from].gameObject, bottom ? target.BottomCover : target.TopCover);
     }
 
     static string[] Order(CharacterViewerDragDropList list) => list.PlaylistElements.Select(a => a.AnimationValue).ToArray();

@@ -77,7 +77,8 @@ namespace Player.Profile
                 screen.ScrollArrows = Build.Object("ScrollArrows", events);
                 screen.Rebuild = Build.Ui<RectTransformAutoRebuild>("Rebuild", events);
 
-                ResultsLog log = root.AddComponent<ResultsLog>();
+                TextLog log = root.AddComponent<TextLog>();
+                log.Prefix = "[results] ";
                 log.Watched.AddRange(new[] { screen.ExperienceGained, screen.PlayerLevelBar.Level, screen.PlayerLevelBar.ExperiencePoints, screen.RewardsCountText });
             });
         }
@@ -97,26 +98,6 @@ namespace Player.Profile
             bar.ExperiencePointsString = new LocalizedString(Table, "ExperiencePoints");
             bar.ExperienceGainedString = new LocalizedString(Table, "ExperienceGained");
             return bar;
-        }
-
-        /// <summary>Prints what the player sees change on the result screen (nothing is drawn here): the texts it
-        /// watches, as "[results] name: text".</summary>
-        public class ResultsLog : MonoBehaviour
-        {
-            public System.Collections.Generic.List<TMPro.TMP_Text> Watched = new System.Collections.Generic.List<TMPro.TMP_Text>();
-            private readonly System.Collections.Generic.Dictionary<TMPro.TMP_Text, string> texts = new System.Collections.Generic.Dictionary<TMPro.TMP_Text, string>();
-
-            private void LateUpdate()
-            {
-                foreach (TMPro.TMP_Text text in Watched)
-                {
-                    if (text.isActiveAndEnabled && (!texts.TryGetValue(text, out string shown) || shown != text.text))
-                    {
-                        texts[text] = text.text;
-                        Debug.Log("[results] " + text.name + ": " + text.text);
-                    }
-                }
-            }
         }
     }
 }
