@@ -68,6 +68,28 @@ public class CharacterViewerTests : IDisposable
     static string[] Order(CharacterViewerDragDropList list) => list.PlaylistElements.Select(a => a.AnimationValue).ToArray();
 
     [Fact]
+    public void TheViewerOpensOnItsCharactersAndSkinsAndAPickIsWhatItSpawns()
+    {
+        Player.Program.Start(CharacterViewerScene.Name, Tests.Support.GameStart.NewDataFolder());
+        EngineHost.RunFrames(Player.Program.KeyGapFrames);
+        Frame frame = QuantumRunner.Default.Game.Frames.Verified;
+        Assert.Equal(GameModeID.Training, frame.RuntimeConfig.MatchRules.GameMode);
+        Assert.Equal(new[] { "SpeedRunner", "Unic", "Hothead" }, Texts("Character{0}/Character{0}Name", 3));
+
+        // Unic's skins, the second of them, and confirm: the viewer spawns Unic in that skin for the first player.
+        Pointer.Act("Character1/Button");
+        Assert.Equal(new[] { "Skin 0", "Skin 1" }, Texts("Skin{0}/Skin{0}Name", 2));
+        Pointer.Act("Skin1/Button");
+        Pointer.Act("Confirm");
+        EngineHost.RunFrames(Player.Program.KeyGapFrames);
+        CharacterSpawnData spawned = StellarManager.Instance.DataSystem.LocalPlayers[0].Characters[0];
+        Assert.Equal("Unic", spawned.CharacterID.Value);
+        Assert.Equal(1, spawned.Costume);
+    }
+
+    static string[] Texts(string path, int count) => Enumerable.Range(0, count).Select(i => Pointer.Find(string.Format(path, i)).GetComponent<TMP_Text>().text).ToArray();
+
+    [Fact]
     public void DraggingAPlaylistElementMovesItWithoutCopyingIt()
     {
         CharacterViewerDragDropList list = NewPlaylist(4).PlayList;

@@ -251,9 +251,9 @@ public class CharacterViewer : StellarTestRunner
 
     public void SpawnCPU(HashString characterId, int costume = 0)
     {
-        var CPUDefaultData = stellarData.DefaultPlayerData;
+        var CPUDefaultData = CopyUtility.DeepCopy(stellarData.DefaultPlayerData);
         CPUDefaultData.PlayerIndex = 1;
-        LocalPlayers.Add(stellarData.DefaultPlayerData);
+        LocalPlayers.Add(CPUDefaultData);
         LocalPlayers[1].Characters[0].TeamIndex = 2;
         LocalPlayers[1].PlayerIndex = 1; 
         LocalPlayers[1].Characters[0].CharacterID = characterId; 
@@ -596,7 +596,7 @@ public class CharacterViewer : StellarTestRunner
     public virtual void SpawnCharacter(HashString characterID, int costume = 0)
     {
         selectedCharacterHashstring = characterID;
-        LocalPlayers[0] = stellarData.DefaultPlayerData;
+        LocalPlayers[0] = CopyUtility.DeepCopy(stellarData.DefaultPlayerData);
         LocalPlayers[0].Characters[0].CharacterID = characterID;
         LocalPlayers[0].Characters[0].Costume = costume;
         LocalPlayers[0].Characters[0].TeamIndex = 1;
