@@ -167,6 +167,28 @@ namespace Tests
         }
 
         [Fact]
+        public void ALocalRaceFromTheMenusShowsItsCountdownRoundsAndWinner()
+        {
+            GameStart.ToMainMenu();
+            GameStart.Press("Enter", "Enter", "E", "Enter", "Right", "Enter"); // the local hub's versus, past the tutorial's prompt
+            GameStart.Press("Enter", "R", "Right", "Enter", "Down", "Down", "Enter", "Enter", "R", "Space"); // a runner and a CPU
+            GameStart.Press("Right", "Enter"); // Metro
+            Assert.True(EngineHost.RunUntil(() => GameManager.Instance.UIManager.MatchHUD is RaceMatchHUD hud && hud.HUDIntroAnimation.gameObject.activeSelf, 1200), "No race");
+            RaceMatchHUD race = (RaceMatchHUD)GameManager.Instance.UIManager.MatchHUD;
+            Assert.True(race.HUDIntroAnimation.CountdownAnimator.GetBool("IntroAnimationRight"));
+            CharacterHUD cpu = race.ActiveCharacterHUDs[1];
+            string cpuName = Verified.Get<StellarCharacter>(RaceSimulation.Current.Runners[1]).Nickname;
+
+            Assert.True(EngineHost.RunUntil(() => race.HUDEndAnimation.gameObject.activeSelf, 1800), "No round end");
+            Assert.Equal(cpuName, race.HUDEndAnimation.UsernameText.text);
+            Assert.True(cpu.Medals[0].Medal.gameObject.activeSelf);
+            Assert.False(cpu.Medals[1].Medal.gameObject.activeSelf);
+            Assert.True(EngineHost.RunUntil(() => Object.FindFirstObjectByType<WinnerScreen>() is WinnerScreen winner && winner.Enabled, 6000), "No winner screen");
+            Assert.Equal(cpuName, Object.FindFirstObjectByType<WinnerScreen>().OnlineBadge.PlayerNameText.text);
+            Assert.Equal(3, GameManager.Instance.GameStateManager.WinnerPlayerStats.RoundsWon);
+        }
+
+        [Fact]
         public void ALapsRaceShowsItsCountdownLapsPlacementsAndResults()
         {
             StartMatch(GameModeID.LapsRace);
@@ -180,9 +202,9 @@ namespace Tests
             Assert.True(EngineHost.RunUntil(() => hud.MatchInputEnabled, 600), "The race did not start");
             Assert.True(hud.MatchElementsAnimator.GetBool("Show"));
 
-            Assert.True(EngineHost.RunUntil(() => laps.LapText.text == "2/3", 600), "No lap");
             Assert.Equal("1st", laps.PlacementImage.sprite.name);
             Assert.True(EngineHost.RunUntil(() => laps.PlacementImage.sprite.name == "2nd", 600), "No overtaking");
+            Assert.True(EngineHost.RunUntil(() => laps.LapText.text == "2/3", 600), "No lap");
             Assert.True(EngineHost.RunUntil(() => laps.LapText.text == "3/3", 600), "No final lap");
             Assert.True(laps.FinalLapContainerAnimator.GetBool("Show"));
 

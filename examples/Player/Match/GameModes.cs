@@ -1,6 +1,7 @@
 // The game-mode prefabs that the GameModeManager instantiates for a match (MatchManagers lists them by game mode): the
-// mode's manager (a StellarGameMode) with its HUD. The laps race shows the runners' HUDs, the lap and the local
-// runner's placement; training shows its chronometer, prompts and game adjustments.
+// mode's manager (a StellarGameMode) with its HUD. The race (local play's mode) shows the runners' HUDs with the rounds
+// they won and the blastzone; the laps race shows the runners' HUDs, the lap and the local runner's placement;
+// training shows its chronometer, prompts and game adjustments.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Localization;
@@ -9,15 +10,87 @@ namespace Player.Match
 {
     public static class GameModes
     {
+        public const string RacePrefab = "Assets/Prefabs/GameModes/RaceGameMode.prefab";
         public const string LapsRacePrefab = "Assets/Prefabs/GameModes/LapsRaceGameMode.prefab";
+        public const string BlastzoneExplosionsPrefab = "Assets/Prefabs/VFX/BlastzoneExplosions.prefab";
         public const string TrainingPrefab = "Assets/Prefabs/GameModes/TrainingGameMode.prefab";
 
         public static readonly string[] Ordinals = { "1st", "2nd", "3rd", "4th" };
 
         public static void Register()
         {
+            Scenes.Prefab(RacePrefab, BuildRace);
+            Scenes.Prefab(BlastzoneExplosionsPrefab, BuildBlastzoneExplosions);
             Scenes.Prefab(LapsRacePrefab, BuildLapsRace);
             Scenes.Prefab(TrainingPrefab, BuildTraining);
+        }
+
+        private static GameObject BuildRace()
+        {
+            SpeedRunnersGameModeManager manager = Build.Add<SpeedRunnersGameModeManager>("RaceGameMode");
+            GameObject root = manager.gameObject;
+            RaceMatchHUD hud = MatchHud.Hud<RaceMatchHUD>(root);
+            manager.GameModeHUDs = new StellarGameModeHUD[] { hud };
+            Transform parent = hud.transform;
+            (hud.StandardCharactersUI, hud.ExtendedCharactersUI, hud.ExtendedLocalPlayerHUD) = CharacterHUDs(parent, hud.StandardCharacterHUDs);
+            hud.BlastzoneHUD = Blastzone(parent);
+            hud.MatchCountdownHud = Countdown("MatchCountdown", parent, false);
+            hud.RocketCountdownHUD = Countdown("RocketCountdown", parent, true);
+            hud.BettingHUD = Build.Ui<BettingHUD>("BettingHUD", parent, false);
+            hud.SpectatorHUD = Build.Object("SpectatorHUD", parent, false);
+            hud.LeftPromptsContainer = Build.Object("LeftPrompts", parent);
+            return root;
+        }
+
+        /// <summary>The runners' HUDs: four standard ones (added to the list), and the local player's of the extended
+        /// layout (for more than four runners), each under its container.</summary>
+        private static (GameObject standard, GameObject extended, CharacterHUD extendedLocal) CharacterHUDs(Transform parent, List<CharacterHUD> huds)
+        {
+            GameObject standard = Build.Object("StandardCharacters", parent);
+            GameObject extended = Build.Object("ExtendedCharacters", parent, false);
+            for (int i = 0; i < 4; i++)
+            {
+                huds.Add(MatchHud.CharacterHUD("CharacterHUD" + i, standard.transform));
+            }
+            return (standard, extended, MatchHud.CharacterHUD("ExtendedLocalPlayerHUD", extended.transform));
+        }
+
+        /// <summary>The blastzone: the burning edge of the screen that closes in, its bomb timer and the explosions' handler.</summary>
+        private static BlastzoneHUD Blastzone(Transform parent)
+        {
+            BlastzoneHUD blastzone = Build.Ui<BlastzoneHUD>("Blastzone", parent);
+            blastzone.ExplosionHandlerPrefab = (GameObject)EngineHost.LoadAsset(BlastzoneExplosionsPrefab);
+            blastzone.Canvas = blastzone.With<Canvas>();
+            blastzone.CanvasScaler = blastzone.With<UnityEngine.UI.CanvasScaler>();
+            blastzone.CanvasRectTransform = (RectTransform)blastzone.transform;
+            blastzone.BlastzoneImage = Build.Image("Fire", blastzone.transform);
+            blastzone.BlastzoneFireMaterial = new Material(Shader.Find("Blastzone/Fire"));
+            blastzone.TimerAnimator = Build.Ui<Animator>("Timer", blastzone.transform);
+            blastzone.TimerGlow = Build.Object("Glow", blastzone.TimerAnimator.transform);
+            blastzone.TimerText = Build.Text("TimerText", blastzone.TimerAnimator.transform);
+            return blastzone;
+        }
+
+        private static GameObject BuildBlastzoneExplosions()
+        {
+            BlastzoneExplosionsHandler explosions = Build.Add<BlastzoneExplosionsHandler>("BlastzoneExplosions");
+            explosions.TopLeft = Build.Object("TopLeft", explosions.transform).transform;
+            explosions.TopLeft.localPosition = new Vector3(-8, 4.5f, 0);
+            explosions.BottomRight = Build.Object("BottomRight", explosions.transform).transform;
+            explosions.BottomRight.localPosition = new Vector3(8, -4.5f, 0);
+            BlastzoneExplosionCameraUpdater camera = Build.Add<BlastzoneExplosionCameraUpdater>("ExplosionCamera", explosions.transform);
+            camera.TargetCamera = camera.With<Camera>();
+            return explosions.gameObject;
+        }
+
+        private static MatchCountdownHud Countdown(string name, Transform parent, bool rockets)
+        {
+            MatchCountdownHud countdown = Build.Ui<MatchCountdownHud>(name, parent, false);
+            countdown.RocketWaveTimer = rockets;
+            countdown.TimerAnimator = countdown.With<Animator>();
+            countdown.TimerGlow = Build.Object("Glow", countdown.transform);
+            countdown.TimerText = Build.Text("TimerText", countdown.transform);
+            return countdown;
         }
 
         private static GameObject BuildLapsRace()
@@ -27,13 +100,7 @@ namespace Player.Match
             LapsRaceMatchHUD hud = MatchHud.Hud<LapsRaceMatchHUD>(root);
             manager.GameModeHUDs = new StellarGameModeHUD[] { hud };
             Transform parent = hud.transform;
-            hud.StandardCharactersUI = Build.Object("StandardCharacters", parent);
-            hud.ExtendedCharactersUI = Build.Object("ExtendedCharacters", parent, false);
-            for (int i = 0; i < 4; i++)
-            {
-                hud.StandardCharacterHUDs.Add(MatchHud.CharacterHUD("CharacterHUD" + i, hud.StandardCharactersUI.transform));
-            }
-            hud.ExtendedLocalPlayerHUD = MatchHud.CharacterHUD("ExtendedLocalPlayerHUD", hud.ExtendedCharactersUI.transform);
+            (hud.StandardCharactersUI, hud.ExtendedCharactersUI, hud.ExtendedLocalPlayerHUD) = CharacterHUDs(parent, hud.StandardCharacterHUDs);
             hud.SpectatorHUD = Build.Object("SpectatorHUD", parent, false);
             hud.LapsAndPlacementManager = LapsAndPlacement(hud.StandardCharactersUI.transform);
             return root;

@@ -1,5 +1,6 @@
-// The FMOD events that a match plays (the banks are not files here): the stage's music, the runners' sounds and voices,
-// the announcer and the HUD's sounds, registered under the Master bank that the game loads at its start.
+// The FMOD events that a match plays (the banks are not files here): the stage's music (which plays until stopped), the
+// runners' sounds and voices, the announcer and the HUD's sounds (which end), registered under the Master bank that the
+// game loads at its start.
 using FMODUnity;
 
 namespace Player.Match
@@ -8,14 +9,16 @@ namespace Player.Match
     {
         public static void Register()
         {
+            RuntimeManager.RegisterEvent("Master", "event:/Music/Metro");
+            RuntimeManager.RegisterEvent("Master", "event:/Music/MetroFinal");
             foreach (string path in new[]
             {
-                "event:/Music/Metro", "event:/Music/MetroFinal", RaceSimulation.JumpSFX,
-                "event:/Dialogue/SpeedRunner/RoundVictory", "event:/Dialogue/SpeedRunner/MatchVictory", "event:/Dialogue/Announcer/MidMatchComment",
-                "event:/Sound Effects/UI/Lap", "event:/Sound Effects/UI/LapFinal", "event:/Sound Effects/UI/MatchFinish",
+                RaceSimulation.JumpSFX, "event:/Dialogue/SpeedRunner/RoundVictory", "event:/Dialogue/SpeedRunner/MatchVictory",
+                "event:/Dialogue/Announcer/MidMatchComment", "event:/Sound Effects/UI/Lap", "event:/Sound Effects/UI/LapFinal",
+                "event:/Sound Effects/UI/MatchFinish",
             })
             {
-                RuntimeManager.RegisterEvent("Master", path);
+                RuntimeManager.RegisterEvent("Master", path, 500);
             }
         }
     }

@@ -1,4 +1,5 @@
-// The match's parts of the GameManager prefab: the race's simulation (RaceSimulation, beside the simulation system),
+// The match's parts of the GameManager prefab: the race's simulation (RaceSimulation, beside the simulation system) and
+// what the Player prints of the match (MatchOutput),
 // the stage and still cameras (their IDs, virtual cameras and camera data), the game-mode prefabs the GameModeManager
 // loads, the announcer, and the spots where the GameStateManager keeps the winner's and the local runner's models for
 // the result screens.
@@ -20,10 +21,12 @@ namespace Player.Match
                 GameManager gameManager = root.GetComponent<GameManager>();
                 StellarManager stellar = gameManager.Stellar;
                 stellar.SimulationSystem.With<RaceSimulation>();
+                gameManager.With<MatchOutput>();
                 SetupCamera(stellar.CameraSystem.StageCamera, "StageCamera");
                 SetupCamera(stellar.CameraSystem.StillCamera, "StillCamera");
                 gameManager.GameModeManager.GameModePrefabs = new[]
                 {
+                    GameModePrefab(GameModes.RacePrefab, GameModeID.Race),
                     GameModePrefab(GameModes.LapsRacePrefab, GameModeID.LapsRace),
                     GameModePrefab(GameModes.TrainingPrefab, GameModeID.Training),
                 };

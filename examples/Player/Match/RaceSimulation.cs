@@ -3,7 +3,8 @@
 // reacts to come from here, raised through the frame's event API as the engine raises the systems' events. Each tick
 // (after the frame's update, so the events reach the client on the next tick) it spawns the runners of the match data,
 // answers their loading, starts the race after the intro, moves the runners, ranks them, frames them for the camera,
-// counts their laps (a jump dust and sound at each lap) and ends the round and the match when the leader finishes.
+// counts their laps (a jump dust and sound at each lap) and ends the rounds (in a race: the runner that leaves the
+// others behind wins the round; in a laps race: the first to finish its laps) and the match.
 // Scripted false leaves the frame to the caller (a test that raises its own events).
 using System.Collections.Generic;
 using Photon.Deterministic;
@@ -20,6 +21,10 @@ namespace Player.Match
         /// <summary>Length of a lap, in units along the stage.</summary>
         public static readonly FP LapLength = 30;
 
+        /// <summary>In a race (not a laps race), the lead over every other runner that wins the round (the others fall
+        /// behind the screen's edge).</summary>
+        public static readonly FP RoundLead = 8;
+
         public bool Scripted = true;
 
         /// <summary>The runners' entities, in spawn order.</summary>
@@ -31,6 +36,7 @@ namespace Player.Match
         private bool loadingFinished;
         private FP introStart = -1;
         private FP raceStart = -1;
+        private FP roundEndTime = -1;
         private FP finishTime = -1;
         private bool matchFinished;
 
@@ -50,6 +56,7 @@ namespace Player.Match
             loadingFinished = false;
             introStart = -1;
             raceStart = -1;
+            roundEndTime = -1;
             finishTime = -1;
             matchFinished = false;
             Scripted = true;
@@ -84,7 +91,14 @@ namespace Player.Match
                 }
                 return;
             }
-            if (finishTime < 0)
+            if (roundEndTime >= 0)
+            {
+                if (now >= roundEndTime + 3)
+                {
+                    ResetRound(frame);
+                }
+            }
+            else if (finishTime < 0)
             {
                 Run(frame);
             }
@@ -126,7 +140,7 @@ namespace Player.Match
         private EntityRef Spawn(Frame frame, CharacterSpawnData character, PlayerRef player, string playerID, string nickname, int spawnOrder)
         {
             EntityRef entity = frame.Create();
-            frame.Add(entity, new Transform2D { Position = new FPVector2(-10 * spawnOrder, 2 * spawnOrder) });
+            frame.Add(entity, new Transform2D { Position = SpawnPoint(spawnOrder) });
             frame.Add(entity, new View { Current = new AssetRefEntityView { Id = RunnerView.Asset } });
             frame.Add(entity, new GameEntity { Entity = entity, Visible = true, FacingDirection = 1, Scale = 1, CostumeIndex = character.Costume, ID = character.CharacterID.Hash });
             frame.Add(entity, new StellarCharacter { Entity = entity, CharacterID = character.CharacterID.Hash, PlayerRef = player, PlayerID = playerID, Nickname = nickname, SpawnOrder = spawnOrder, StartDisabled = true });
@@ -206,6 +220,67 @@ namespace Player.Match
             }
             RankRunners(frame);
             FrameRunners(frame);
+            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && !(mode is LapsRaceGameMode))
+            {
+                CheckRoundEnd(frame);
+            }
+        }
+
+        /// <summary>In a race, a runner far enough ahead of all the others wins the round: the others are knocked out;
+        /// the winner of as many rounds as the match has wins the race.</summary>
+        private void CheckRoundEnd(Frame frame)
+        {
+            EntityRef leader = Runners.Find(r => frame.Get<SpeedRunnersCharacter>(r).Rank == 1);
+            FP leaderX = frame.Get<Transform2D>(leader).Position.X;
+            if (Runners.Count < 2 || Runners.Exists(r => r != leader && leaderX - frame.Get<Transform2D>(r).Position.X < RoundLead))
+            {
+                return;
+            }
+            foreach (EntityRef runner in Runners)
+            {
+                if (runner != leader)
+                {
+                    SpeedRunnersCharacter character = frame.Get<SpeedRunnersCharacter>(runner);
+                    character.Alive = false;
+                    frame.Set(runner, character);
+                    frame.Events.OnCharacterKnockOut(runner);
+                }
+            }
+            PlayerStats stats = frame.Get<PlayerStats>(leader);
+            stats.RoundsWon++;
+            frame.Set(leader, stats);
+            frame.Events.ShowRaceRoundEndMessage(leader, stats.RoundsWon);
+            string nickname = frame.Get<StellarCharacter>(leader).Nickname;
+            if (stats.RoundsWon >= frame.RuntimeConfig.MatchRules.RoundsAmount)
+            {
+                finishTime = Seconds(frame);
+                frame.Events.NotifyRaceEnd();
+                Debug.Log("[Race] " + nickname + " wins the race");
+            }
+            else
+            {
+                roundEndTime = Seconds(frame);
+                Debug.Log("[Race] " + nickname + " wins round " + stats.RoundsWon);
+            }
+        }
+
+        /// <summary>Puts the runners back at their spawn points for the next round.</summary>
+        private void ResetRound(Frame frame)
+        {
+            roundEndTime = -1;
+            for (int i = 0; i < Runners.Count; i++)
+            {
+                frame.Set(Runners[i], new Transform2D { Position = SpawnPoint(i) });
+                SpeedRunnersCharacter character = frame.Get<SpeedRunnersCharacter>(Runners[i]);
+                character.Alive = true;
+                character.Laps = 0;
+                character.DistanceTraveled = 0;
+                frame.Set(Runners[i], character);
+            }
+            raceStart = Seconds(frame);
+            frame.Events.OnResetRaceRound();
+            frame.Events.RoundStart();
+            Debug.Log("[Race] next round");
         }
 
         public void FinishLap(Frame frame, EntityRef runner, FP lapTime)
@@ -266,6 +341,9 @@ namespace Player.Match
             camera.CameraRect = new SimpleAABB(new FPVector2(center.X - halfWidth, center.Y + halfHeight), new FPVector2(center.X + halfWidth, center.Y - halfHeight));
             frame.Set(cameraManager, camera);
         }
+
+        /// <summary>Where a runner starts: each one a little behind and above the one spawned before.</summary>
+        private static FPVector2 SpawnPoint(int spawnOrder) => new FPVector2(-4 * spawnOrder, 2 * spawnOrder);
 
         private static FP Seconds(Frame frame) => (FP)frame.Number / frame.SessionConfig.UpdateFPS;
     }

@@ -1,0 +1,115 @@
+// Prints what a player of the match sees and hears change (nothing is drawn here), once a frame, from the game's own
+// objects: "[hud] …" for the match HUD (countdown, start, lap, placement, rounds won, round winner, pause menu and its
+// highlighted option, emotes above the runners or on their HUDs), "[results] …" for the winner screen, "[view] …" for the runners'
+// views and the camera (each second while the race runs), "[audio] …" for the sounds that start, "[vfx] …" for the
+// effects that start and "[stage] …" for the stage's light and sky while the timeline blends them.
+using System.Collections.Generic;
+using System.Linq;
+using Quantum;
+using UnityEngine;
+
+namespace Player.Match
+{
+    public class MatchOutput : MonoBehaviour
+    {
+        private readonly Dictionary<string, string> shown = new Dictionary<string, string>();
+        private readonly HashSet<Object> active = new HashSet<Object>();
+        private List<string> sounds = new List<string>();
+        private float nextViewLine;
+
+        private void LateUpdate()
+        {
+            SpeedRunnersMatchHUD hud = GameManager.Instance.UIManager.MatchHUD;
+            if (hud != null)
+            {
+                Hud(hud);
+            }
+            WinnerScreen winner = FindFirstObjectByType<WinnerScreen>();
+            Show("results", winner != null && winner.Enabled ? "winner " + winner.OnlineBadge.PlayerNameText.text : null);
+            Views();
+            Effects();
+        }
+
+        private void Hud(SpeedRunnersMatchHUD hud)
+        {
+            Show("hud", hud.HUDIntroAnimation != null && hud.HUDIntroAnimation.isActiveAndEnabled ? "countdown" : null);
+            Show("hud input", hud.MatchInputEnabled ? "go" : null);
+            if (hud is LapsRaceMatchHUD laps)
+            {
+                Show("hud lap", laps.LapsAndPlacementManager.LapText.text);
+                Show("hud placement", laps.LapsAndPlacementManager.PlacementImage.sprite?.name);
+            }
+            foreach (CharacterHUD character in hud.ActiveCharacterHUDs ?? new List<CharacterHUD>())
+            {
+                if (character.Initialized)
+                {
+                    Show("hud " + character.name, character.NicknameText.text + ", rounds won " + character.Medals.Count(m => m.Medal.gameObject.activeSelf));
+                    Show("hud " + character.name + " emote", character.Emote.IsActive ? character.Emote.CurrentEmoteID : null);
+                }
+            }
+            Show("hud round winner", hud.HUDEndAnimation.isActiveAndEnabled ? hud.HUDEndAnimation.UsernameText.text : null);
+            PauseSubMenu subMenu = hud.PauseMenu.SubMenus.FirstOrDefault(m => m.gameObject.activeSelf);
+            UINavigationElement option = (subMenu != null ? subMenu.UINavigator : hud.PauseMenu.UINavigator).LastHighlightedElement;
+            Show("hud pause menu", hud.PauseMenu.PauseActive ? "shown" + (subMenu != null ? ", " + subMenu.ID : "") + (option != null ? ", on " + option.name : "") : "hidden");
+            foreach (GameplayEmote emote in hud.EmotesManager.RunnerEmotes)
+            {
+                Show("hud emote " + emote.name, emote.IsActive ? emote.CurrentEmoteID + " above " + emote.PlayerNickname : null);
+            }
+        }
+
+        private void Views()
+        {
+            StellarSimulationSystem simulation = StellarManager.Instance.SimulationSystem;
+            if (!simulation.SimulationActive || Time.time < nextViewLine)
+            {
+                return;
+            }
+            nextViewLine = Time.time + 1;
+            string runners = string.Join(", ", simulation.CurrentPlayers.SelectMany(p => p.Characters).Where(c => c.EntityView).Select(c => c.StellarCharacter.Nickname + " at " + c.EntityView.transform.position));
+            Debug.Log("[view] " + runners + "; camera at " + StellarManager.Instance.CameraSystem.Camera.transform.position);
+            LightController lights = FindFirstObjectByType<LightController>();
+            MeshRenderer sky = GameObject.Find("Sky")?.GetComponent<MeshRenderer>();
+            if (lights != null && sky != null)
+            {
+                MaterialPropertyBlock block = new MaterialPropertyBlock();
+                sky.GetPropertyBlock(block);
+                Color skyColor = block.GetColor(StageContents.SkyColor);
+                Show("stage", "sun intensity " + lights.Scenelights[0].LightReference.intensity.ToString("0.00") + ", sky " + (skyColor.a > 0 ? skyColor : sky.sharedMaterial.GetColor(StageContents.SkyColor)));
+            }
+        }
+
+        private void Effects()
+        {
+            List<string> playing = FMODUnity.RuntimeManager.PlayingEvents();
+            foreach (string sound in playing.Except(sounds))
+            {
+                Debug.Log("[audio] " + sound);
+            }
+            sounds = playing;
+            foreach (VFXObject effect in FindObjectsByType<VFXObject>(FindObjectsSortMode.None))
+            {
+                if (effect.gameObject.activeInHierarchy && active.Add(effect))
+                {
+                    Debug.Log("[vfx] " + effect.ID + " at " + effect.transform.position);
+                }
+                else if (!effect.gameObject.activeInHierarchy)
+                {
+                    active.Remove(effect);
+                }
+            }
+        }
+
+        /// <summary>Prints "[key] value" when what the key shows changes (null: nothing shown).</summary>
+        private void Show(string key, string value)
+        {
+            if (shown.TryGetValue(key, out string previous) ? previous != value : value != null)
+            {
+                shown[key] = value;
+                if (value != null)
+                {
+                    Debug.Log("[" + key + "] " + value);
+                }
+            }
+        }
+    }
+}
