@@ -47,7 +47,8 @@ namespace Quantum
         }
 
         private readonly List<SystemBase> systems = new List<SystemBase>();
-        private readonly Dictionary<int, DeterministicCommand> pendingCommands = new Dictionary<int, DeterministicCommand>();
+        /// <summary>Commands sent by each player, one of which goes into each tick (as Quantum sends one a player a tick).</summary>
+        private readonly Dictionary<int, Queue<DeterministicCommand>> pendingCommands = new Dictionary<int, Queue<DeterministicCommand>>();
         private readonly Dictionary<int, RuntimePlayer> pendingPlayerData = new Dictionary<int, RuntimePlayer>();
         private readonly Dictionary<int, byte[]> lastInput = new Dictionary<int, byte[]>();
         private Frame frame;
@@ -222,8 +223,15 @@ namespace Quantum
                 frame.SetPlayerData(data.Key, data.Value);
             }
             pendingPlayerData.Clear();
-            frame.SetPlayerCommands(pendingCommands);
-            pendingCommands.Clear();
+            Dictionary<int, DeterministicCommand> tickCommands = new Dictionary<int, DeterministicCommand>();
+            foreach (KeyValuePair<int, Queue<DeterministicCommand>> queue in pendingCommands)
+            {
+                if (queue.Value.Count > 0)
+                {
+                    tickCommands[queue.Key] = queue.Value.Dequeue();
+                }
+            }
+            frame.SetPlayerCommands(tickCommands);
             foreach (SystemBase system in systems.ToArray())
             {
                 if (system.Enabled)
@@ -301,7 +309,11 @@ namespace Quantum
         {
             if (command != null)
             {
-                pendingCommands[player] = command;
+                if (!pendingCommands.TryGetValue(player, out Queue<DeterministicCommand> queue))
+                {
+                    queue = pendingCommands[player] = new Queue<DeterministicCommand>();
+                }
+                queue.Enqueue(command);
             }
         }
 

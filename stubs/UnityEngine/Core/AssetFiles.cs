@@ -53,6 +53,7 @@ namespace UnityEngine
             {
                 JsonSerializer.Create(JsonUtility.AssetSettings).Populate(reader, asset);
             }
+            SerializedDefaults.Fill(asset);
             EngineHost.CallMessage(asset, "Awake");
             EngineHost.CallMessage(asset, "OnEnable");
             return asset;
