@@ -50,7 +50,7 @@ namespace Player.Match
             Show("hud round winner", hud.HUDEndAnimation.isActiveAndEnabled ? hud.HUDEndAnimation.UsernameText.text : null);
             PauseSubMenu subMenu = hud.PauseMenu.SubMenus.FirstOrDefault(m => m.gameObject.activeSelf);
             UINavigationElement option = (subMenu != null ? subMenu.UINavigator : hud.PauseMenu.UINavigator).LastHighlightedElement;
-            Show("hud pause menu", hud.PauseMenu.PauseActive ? "shown" + (subMenu != null ? ", " + subMenu.ID : "") + (option != null ? ", on " + option.name : "") : "hidden");
+            Show("hud pause menu", hud.PauseMenu.PauseActive ? "shown" + (Time.timeScale == 0 ? " (game paused)" : "") + (subMenu != null ? ", " + subMenu.ID : "") + (option != null ? ", on " + option.name : "") : "hidden");
             foreach (GameplayEmote emote in hud.EmotesManager.RunnerEmotes)
             {
                 Show("hud emote " + emote.name, emote.IsActive ? emote.CurrentEmoteID + " above " + emote.PlayerNickname : null);
