@@ -2,10 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Player.CharacterViewerTool;
 using Quantum;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 public class CharacterViewerTests : IDisposable
@@ -61,18 +61,33 @@ public class CharacterViewerTests : IDisposable
     // Drags a slot and drops it on a cover (top or bottom half) of another slot of the list.
     static void Drag(CharacterViewerDragDropList list, int from, int onto, bool bottom)
     {
-        CharacterViewerDragDropItemSlot dragged = list.Slots[from];
         CharacterViewerDragDropItemSlot target = list.Slots[onto];
-        PointerEventData pointer = new PointerEventData(EventSystem.current) { pointerDrag = dragged.gameObject };
-        ExecuteEvents.Execute(dragged.gameObject, pointer, ExecuteEvents.beginDragHandler);
-        pointer.dragging = true;
-        pointer.pointerCurrentRaycast = new RaycastResult { gameObject = bottom ? target.BottomCover : target.TopCover };
-        ExecuteEvents.Execute(target.gameObject, pointer, ExecuteEvents.pointerMoveHandler);
-        ExecuteEvents.Execute(list.gameObject, pointer, ExecuteEvents.dropHandler);
-        ExecuteEvents.Execute(dragged.gameObject, pointer, ExecuteEvents.endDragHandler);
+        Pointer.Drag(list.Slots[from].gameObject, bottom ? target.BottomCover : target.TopCover);
     }
 
     static string[] Order(CharacterViewerDragDropList list) => list.PlaylistElements.Select(a => a.AnimationValue).ToArray();
+
+    [Fact]
+    public void TheViewerOpensOnItsCharactersAndSkinsAndAPickIsWhatItSpawns()
+    {
+        Player.Program.Start(CharacterViewerScene.Name, Tests.Support.GameStart.NewDataFolder());
+        EngineHost.RunFrames(Player.Program.KeyGapFrames);
+        Frame frame = QuantumRunner.Default.Game.Frames.Verified;
+        Assert.Equal(GameModeID.Training, frame.RuntimeConfig.MatchRules.GameMode);
+        Assert.Equal(new[] { "SpeedRunner", "Unic", "Hothead" }, Texts("Character{0}/Character{0}Name", 3));
+
+        // Unic's skins, the second of them, and confirm: the viewer spawns Unic in that skin for the first player.
+        Pointer.Act("Character1/Button");
+        Assert.Equal(new[] { "Skin 0", "Skin 1" }, Texts("Skin{0}/Skin{0}Name", 2));
+        Pointer.Act("Skin1/Button");
+        Pointer.Act("Confirm");
+        EngineHost.RunFrames(Player.Program.KeyGapFrames);
+        CharacterSpawnData spawned = StellarManager.Instance.DataSystem.LocalPlayers[0].Characters[0];
+        Assert.Equal("Unic", spawned.CharacterID.Value);
+        Assert.Equal(1, spawned.Costume);
+    }
+
+    static string[] Texts(string path, int count) => Enumerable.Range(0, count).Select(i => Pointer.Find(string.Format(path, i)).GetComponent<TMP_Text>().text).ToArray();
 
     [Fact]
     public void DraggingAPlaylistElementMovesItWithoutCopyingIt()
