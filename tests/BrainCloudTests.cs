@@ -132,20 +132,18 @@ namespace Tests
                 Assert.Equal(1015, ServerScripts.RatingOf(GameProfile.Id));
                 Assert.Equal(1, Online.OnlineRatingManager.RankedLeagueIndex);
                 Assert.Equal(0, Online.OnlineRatingManager.PreviousRankedLeagueIndex);
-                LevelUpScreen levelUp = UnityEngine.Object.FindFirstObjectByType<LevelUpScreen>(FindObjectsInactive.Include);
-                Assert.True(Until(() => levelUp.RankUpPopup.isActiveAndEnabled || levelUp.isActiveAndEnabled && PressEnter()));
+                // The results' level-up screen shows the new league; going on from it shows the rank-up
+                LevelUpScreen levelUp = null;
+                Assert.True(Until(() => (levelUp = UnityEngine.Object.FindFirstObjectByType<LevelUpScreen>()) != null && Player.Program.IsReady()));
+                Assert.Equal("Silver", levelUp.LeagueName.text);
+                GameStart.Press("Enter");
                 Assert.True(levelUp.RankUpPopup.Active);
+                Assert.Equal("Silver", levelUp.RankUpPopup.LeagueTitles[0].text);
             }
             finally
             {
                 other.Disconnect();
             }
-        }
-
-        private static bool PressEnter()
-        {
-            GameStart.Press("Enter");
-            return false;
         }
 
         [Theory]
@@ -186,7 +184,8 @@ namespace Tests
             Assert.Equal(tournament.Id, Online.TournamentManager.GetTournamentData().CurrentTournamentId);
             Assert.Equal(new[] { 0, 0 }, tournament.Players.ConvertAll(p => p.Room));
 
-            GameStart.Press("Up", "Enter");
+            // The hub's cancel option, below the search one
+            GameStart.Press("Down", "Enter");
             Assert.True(Until(() => !Online.TournamentManager.TournamentActive));
             Assert.Equal(new[] { "Other" }, tournament.Players.ConvertAll(p => p.Nick));
         }

@@ -1,8 +1,10 @@
-// The online parts of the GameManager prefab: the online system's server operations, matchmaking, room migrator and
+// The online parts of the GameManager prefab and the result screen: the online system's server operations, matchmaking, room migrator and
 // timer (children of StellarOnlineSystem), the brainCloud environment the BrainCloudManager signs in to, and the UI's
-// chat box (Ultimate Chat Box with the profanity list it masks); the log prints the chat box's messages and the room's
-// master client.
+// chat box (Ultimate Chat Box with the profanity list it masks) and its prompt in the match HUDs; the log prints the chat box's messages, the room's
+// master client and the player's ratings.
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Localization.Settings;
 
 namespace Player.Online
 {
@@ -10,6 +12,16 @@ namespace Player.Online
     {
         public static void Register()
         {
+            LocalizationSettings.RegisterStringTable("en", "Ranked", new Dictionary<string, string>
+            {
+                { "Bronze", "Bronze" }, { "Silver", "Silver" }, { "Gold", "Gold" }, { "Platinum", "Platinum" }, { "Diamond", "Diamond" }, { "Champion", "Champion" }
+            });
+            Scenes.Extend(Match.ResultScreenScene.Name, root => root.AddComponent<RankedResultsLog>());
+            foreach (string mode in new[] { Match.GameModes.RacePrefab, Match.GameModes.LapsRacePrefab })
+            {
+                // Online, the match HUD's chat prompt shows its background while the local runner is out
+                Scenes.Extend(mode, root => Build.Image("Background", Build.Object("Prompt", root.GetComponentInChildren<SpeedRunnersMatchHUD>(true).ChatPrompt.transform).transform));
+            }
             Scenes.Extend(Scenes.GameManagerPrefab, root =>
             {
                 // The Photon app's id: its AppSettings can't come from the data file while the stand-in's class is not
@@ -38,6 +50,7 @@ namespace Player.Online
                 chat.MainMenuConfig = new TankAndHealerStudioAssets.UltimateChatBox.DisplayConfig();
                 chat.With<ChatLog>().ChatBox = chat.ChatBox;
                 online.With<MasterLog>();
+                root.GetComponentInChildren<OnlineRatingManager>(true).With<RatingLog>();
             });
         }
 
@@ -55,6 +68,38 @@ namespace Player.Online
                     Debug.Log("[online] room " + room.Name + ": the master client is " + current + (room.GetPlayer(room.MasterClientId).IsLocal ? " (this client)" : ""));
                 }
                 master = current;
+            }
+        }
+
+        /// <summary>Has the result screen's log print a ranked match's league and points, and the league of the rank-up
+        /// popup (the profile's contents build them, after this file's additions).</summary>
+        public class RankedResultsLog : MonoBehaviour
+        {
+            private void Start()
+            {
+                LevelUpScreen levelUp = GetComponentInChildren<LevelUpScreen>(true);
+                GetComponent<Profile.TextLog>().Watched.AddRange(new[] { levelUp.LeagueName, levelUp.PointsText, levelUp.RankUpPopup.LeagueTitles[0] });
+            }
+        }
+
+        /// <summary>Prints the player's quick-play rating and ranked rating and league when they change.</summary>
+        public class RatingLog : SRMonoBehaviour
+        {
+            private string shown;
+
+            private void LateUpdate()
+            {
+                OnlineRatingManager rating = onlineManager.OnlineRatingManager;
+                if (saveManager.Data == null)
+                {
+                    return;
+                }
+                string current = "quick play " + saveManager.Data.GlobalRating + ", ranked " + rating.RankedRating + " (league " + rating.RankedLeagueIndex + ")";
+                if (current != shown)
+                {
+                    shown = current;
+                    Debug.Log("[online] rating: " + current);
+                }
             }
         }
 

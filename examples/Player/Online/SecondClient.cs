@@ -1,7 +1,8 @@
 // A second player on another machine, as the Photon stand-in sees it: its own client of the shared in-process master
 // server, which does what that player's game does through the rooms: creates a lobby with the game's room properties,
 // joins one by its code or from the lobby list, searches a quick match as MatchmakingManager does, picks a runner and
-// readies up, votes a stage, reports its stage and runners loaded, and sends chat messages. Its game can't run in this process:
+// readies up, votes a stage, reports its stage and runners loaded, follows its room to the next match's room, and sends
+// chat messages. Its game can't run in this process:
 // once the match's Quantum game runs here, it hands that game its player data, as the Quantum server relays a remote
 // client's. It prints what reaches it, so the Player's output shows both sides.
 using System;
@@ -37,6 +38,8 @@ namespace Player.Online
         public string LastError { get; private set; }
 
         private bool voted;
+        private string migrationRoom;
+        private bool joiningMigration;
         private bool loadingMatch;
         private QuantumGame joinedGame;
 
@@ -74,6 +77,11 @@ namespace Player.Online
             {
                 FollowLevelSelect();
                 JoinMatch();
+            }
+            else if (migrationRoom != null && !joiningMigration && Client.IsConnectedAndReady && Client.Server == ServerConnection.MasterServer)
+            {
+                // The master client may not have created the new room yet: tries until it has
+                joiningMigration = JoinRoom(migrationRoom);
             }
         }
 
@@ -247,8 +255,9 @@ namespace Player.Online
                     Print("chat: " + message.Message);
                     break;
                 case PhotonEventCode.StartMatch:
+                case PhotonEventCode.RoomMigrationFinished:
                     // Its game loads the stage and waits for the simulation
-                    Print("event StartMatch: loading the stage");
+                    Print("event " + (PhotonEventCode)photonEvent.Code + ": loading the stage");
                     SetPlayer(new Hashtable { { Keys.PlayerStateID, PlayerState.WaitingSimulation }, { Keys.PlayerLobbyLocationID, PlayerLobbyLocation.OnMatch } });
                     break;
                 case PhotonEventCode.StartSimulation:
@@ -270,7 +279,10 @@ namespace Player.Online
 
         public void OnConnectedToMaster()
         {
-            Client.OpJoinLobby(TypedLobby.Default);
+            if (migrationRoom == null)
+            {
+                Client.OpJoinLobby(TypedLobby.Default);
+            }
         }
 
         public void OnDisconnected(DisconnectCause cause)
@@ -298,6 +310,11 @@ namespace Player.Online
             Print("joined room " + Client.CurrentRoom.Name + " (" + Client.CurrentRoom.PlayerCount + " players)");
             voted = false;
             Pick();
+            if (migrationRoom == Client.CurrentRoom.Name)
+            {
+                migrationRoom = null;
+                SetPlayer(new Hashtable { { Keys.PlayerMigrationReadyID, true } });
+            }
         }
 
         public void OnCreateRoomFailed(short returnCode, string message)
@@ -308,6 +325,7 @@ namespace Player.Online
 
         public void OnJoinRoomFailed(short returnCode, string message)
         {
+            joiningMigration = false;
             LastError = message;
             Print("join room failed: " + message);
         }
@@ -363,8 +381,17 @@ namespace Player.Online
             Print(otherPlayer.NickName + " left the room");
         }
 
+        /// <summary>The room's master names the room that the next match moves to (StellarRoomMigrator): its game
+        /// leaves this one and joins that one.</summary>
         public void OnRoomPropertiesUpdate(Hashtable propertiesThatChanged)
         {
+            if (propertiesThatChanged.TryGetValue(Keys.NewPhotonRoomID, out object room) && room is string name && name != "" && name != Room.Name)
+            {
+                Print("moves to room " + name);
+                migrationRoom = name;
+                joiningMigration = false;
+                Leave();
+            }
         }
 
         public void OnPlayerPropertiesUpdate(Photon.Realtime.Player targetPlayer, Hashtable changedProps)

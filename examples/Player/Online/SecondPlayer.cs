@@ -8,6 +8,7 @@
 //   join:ROOM                    once the game is in a room, joins the room ROOM
 //   players:N                    waits until its room has N players
 //   match                        waits until the match's Quantum game has run five seconds
+//   results                      waits until the game shows a match's results
 //   chat:TEXT                    once the game is in its room, sends TEXT to the room's chat
 //   leave                        once the game is in its room, leaves it
 // In a room it picks Unic and readies up, votes Metro in the level select and joins the match (see SecondClient).
@@ -65,7 +66,8 @@ namespace Player.Online
                 }
                 while (parts[0] == "join" && !GameInRoom || parts[0] == "players" && (!client.InRoom || client.Room.PlayerCount < int.Parse(parts[1]))
                     || (parts[0] == "chat" || parts[0] == "leave") && (!client.InRoom || client.Room.PlayerCount < 2)
-                    || parts[0] == "match" && (QuantumRunner.Default == null || !QuantumRunner.Default.IsRunning || QuantumRunner.Default.Game.Frames.Verified.Number < 300))
+                    || parts[0] == "match" && (QuantumRunner.Default == null || !QuantumRunner.Default.IsRunning || QuantumRunner.Default.Game.Frames.Verified.Number < 300)
+                    || parts[0] == "results" && (!GameInRoom || Game.Properties.GetPlayerLobbyLocation() != PlayerLobbyLocation.OnResults))
                 {
                     yield return null;
                 }

@@ -140,6 +140,11 @@ public class StellarRoomMigrator : StellarMonoBehaviour
                         newRoomID = roomID;
                         stage = MigrationStage.LeavingRoom;
                         client.OpLeaveRoom(false);
+                        // The match that ran in the old room ends with it, as when leaving a lobby
+                        if (simulationSystem.SimulationActive)
+                        {
+                            simulationSystem.FinishSimulation();
+                        }
                     }
                     break;
                 }
