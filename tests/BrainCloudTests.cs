@@ -190,6 +190,53 @@ namespace Tests
             Assert.Equal(new[] { "Other" }, tournament.Players.ConvertAll(p => p.Nick));
         }
 
+        [Fact]
+        public void TheTournamentsListShowsTheServersTournamentsAndOneIsWatched()
+        {
+            GameStart.ToMainMenu();
+            SignedIn();
+            BrainCloudServer.RunScriptAs(BrainCloudServer.SignIn("other", "Other").Id, "tournament/FindTournament", "{\"Region\":\"eu\",\"Crossplay\":\"All\",\"Nick\":\"Other\"}");
+            Mode(3);
+            GameStart.Press("Down", "Down", "Down", "Enter", "Wait");
+            Assert.Equal("TournamentsList", GameStart.Screen);
+            TournamentOption first = UnityEngine.Object.FindFirstObjectByType<TournamentOption>();
+            Assert.Equal("tournament-eu-1", first.PasscodeText.text);
+            Assert.Equal("Round 1", first.PhaseText.text);
+
+            GameStart.Press("Enter");
+            Assert.Equal("TournamentScreen", GameStart.Screen);
+            Assert.True(StellarManager.Instance.DataSystem.PlayerIsSpectator);
+            Assert.True(Until(() => Online.TournamentManager.GetTournamentData().GetPlayers() == 1));
+            Assert.Equal(new[] { GameProfile.Id }, TournamentScripts.Tournaments[0].Spectators);
+        }
+
+        [Fact]
+        public void AReportedScoreMovesTheBracket()
+        {
+            GameStart.ToMainMenu();
+            SignedIn();
+            Mode(3);
+            GameStart.Press("Enter", "Right", "Enter");
+            SecondClient second = OnlineTests.Other("Second");
+            try
+            {
+                Assert.True(Until(() => Online.TournamentManager.TournamentActive));
+                second.FindTournament("eu");
+                // The countdown, the bracket, the round's room and its match, with two bots
+                Assert.True(EngineHost.RunUntil(() => Online.TournamentManager.GetTournamentData().CurrentPhase == 1, 20000));
+                TournamentEntrant me = second.Tournament.Players.Find(p => p.ProfileId == GameProfile.Id);
+                Assert.Equal(1, me.Phase);
+                Assert.True(Until(() => GameStart.Screen == "TournamentScreen"));
+                TournamentPhaseData phase = Online.TournamentManager.GetCurrentPhase();
+                Assert.Contains(phase.TournamentPlayers, p => p.LocalPlayer && p.Phase == 1);
+                Assert.Equal(4, phase.RoomsData.Count);
+            }
+            finally
+            {
+                second.Disconnect();
+            }
+        }
+
         /// <summary>In a lobby with another player, with chips: the betting manager knows its chips and both runners.</summary>
         private static BettingManager BettingWithChips(int chips, out SecondClient other)
         {

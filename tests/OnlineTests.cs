@@ -85,7 +85,8 @@ namespace Tests
                 GameStart.Press("Space");
                 ConfirmationPopup popup = GameManager.Instance.UIManager.PopupManager.Popup;
                 Assert.True(popup.isActiveAndEnabled);
-                Assert.Equal("ErrorLobbyUnavailable", popup.MessageText.text);
+                Assert.Equal("Lobby unavailable", popup.TitleText.text);
+                Assert.Equal("No lobby has this code, or it can't be joined now.", popup.MessageText.text);
                 Assert.False(Online.StellarSystem.IsInPhotonRoom);
 
                 GameStart.Press("Enter", "Escape");

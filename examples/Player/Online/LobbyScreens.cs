@@ -6,10 +6,12 @@
 // each listed lobby's name and players.
 using Player.Menus;
 using Player.Start;
+using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Localization;
+using UnityEngine.Localization.Settings;
 
 namespace Player.Online
 {
@@ -19,6 +21,14 @@ namespace Player.Online
 
         public static void Register()
         {
+            // The messages of the online alerts (PopupManager.ShowAlert by ID)
+            LocalizationSettings.RegisterStringTable("en", "Alerts", new Dictionary<string, string>
+            {
+                { "ErrorLobbyUnavailable_Title", "Lobby unavailable" }, { "ErrorLobbyUnavailable", "No lobby has this code, or it can't be joined now." },
+                { "ErrorLobbyFull_Title", "Lobby full" }, { "ErrorLobbyFull", "The lobby is full." },
+                { "ErrorJoiningLobby_Title", "Lobby unavailable" }, { "ErrorJoiningLobby", "The lobby could not be joined." },
+                { "ErrorJoiningTournament_Title", "Tournament unavailable" }, { "ErrorJoiningTournament", "The tournament could not be joined." }
+            });
             Scenes.Extend(Scenes.MainMenuScene, root =>
             {
                 global::MainMenu mainMenu = root.GetComponent<global::MainMenu>();

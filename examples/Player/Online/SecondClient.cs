@@ -1,8 +1,8 @@
 // A second player on another machine, as the Photon stand-in sees it: its own client of the shared in-process master
 // server, which does what that player's game does through the rooms: creates a lobby with the game's room properties,
 // joins one by its code or from the lobby list, searches a quick match as MatchmakingManager does, picks a runner and
-// readies up, votes a stage, reports its stage and runners loaded, follows its room to the next match's room, and sends
-// chat messages. Its game can't run in this process:
+// readies up, votes a stage, reports its stage and runners loaded, follows its room to the next match's room, sends
+// chat messages, and plays a tournament's rounds through the brainCloud stand-in's scripts. Its game can't run in this process:
 // once the match's Quantum game runs here, it hands that game its player data, as the Quantum server relays a remote
 // client's. It prints what reaches it, so the Player's output shows both sides.
 using System;
@@ -36,6 +36,11 @@ namespace Player.Online
         public HashString Stage = new HashString("Metro");
 
         public string LastError { get; private set; }
+
+        /// <summary>Its brainCloud profile and the tournament it entered (the stand-in's server state, which its game
+        /// follows through the tournament's RTT updates).</summary>
+        public BrainCloud.Server.ServerProfile Profile { get; private set; }
+        public BrainCloud.Server.ServerTournament Tournament { get; private set; }
 
         private bool voted;
         private string migrationRoom;
@@ -72,6 +77,10 @@ namespace Player.Online
             if (Client.IsConnected || Client.State != ClientState.PeerCreated)
             {
                 Client.Service();
+            }
+            if (Tournament != null)
+            {
+                PlayTournament();
             }
             if (InRoom)
             {
@@ -149,6 +158,52 @@ namespace Player.Online
                 }
             }
             return CreateLobby("q" + Client.NickName.ToLowerInvariant(), type, maxPlayers);
+        }
+
+        /// <summary>Signs in to brainCloud and finds a tournament in the region (the one filling there), as the game's
+        /// TournamentManager does.</summary>
+        public void FindTournament(string region)
+        {
+            Profile = BrainCloud.Server.BrainCloudServer.SignIn(Client.NickName.ToLowerInvariant(), Client.NickName);
+            string id = (string)Newtonsoft.Json.Linq.JObject.Parse(RunScript("tournament/FindTournament", "\"Region\":\"" + region + "\",\"Crossplay\":\"All\""))["response"]["leaderboardId"];
+            Tournament = BrainCloud.Server.TournamentScripts.Tournaments.Find(t => t.Id == id);
+            Print("entered tournament " + id);
+        }
+
+        private string RunScript(string script, string data)
+        {
+            return BrainCloud.Server.BrainCloudServer.RunScriptAs(Profile.Id, script, "{\"leaderboardId\":\"" + Tournament?.Id + "\",\"Nick\":\"" + Client.NickName + "\"," + data + "}");
+        }
+
+        /// <summary>A tournament's round as its game plays it: ready up when the bracket starts, meet the room's
+        /// players in its Photon room once the round starts, post its place once the room's match is over.</summary>
+        private void PlayTournament()
+        {
+            BrainCloud.Server.TournamentEntrant me = Tournament.Players.Find(p => p.ProfileId == Profile.Id);
+            if (me == null || me.Out || me.Phase != Tournament.Phase)
+            {
+                return;
+            }
+            if (Tournament.Status == "Starting" && me.Status != "Ready")
+            {
+                RunScript("tournament/ReadyUp", "\"x\":0");
+                Print("ready for " + Tournament.Id + " phase " + Tournament.Phase);
+            }
+            string room = Tournament.Id + "-" + Tournament.Phase + "-" + me.Room;
+            if ((Tournament.Status == "Started" || Tournament.Status == "Playing") && me.Status == "Ready" && !InRoom && Client.InLobby && Rooms.ContainsKey(room))
+            {
+                JoinRoom(room);
+                RunScript("tournament/SetPlayingStatus", "\"x\":0");
+            }
+            if (InRoom && Room.Name == room && me.Score == null && Tournament.InRoom(me.Room).Any(p => p.Score != null))
+            {
+                // Its game posts its place in the room's match, as the others' did
+                List<PlayerRaceResult> results = GameManager.Instance.GameStateManager.PlayerRaceResults;
+                int place = results.FindIndex(r => r.PlayerSimulationData.Nickname == Client.NickName) + 1;
+                RunScript("tournament/PostTournamentScore", "\"score\":" + place);
+                Print("posted place " + place + " in " + room);
+                Leave();
+            }
         }
 
         /// <summary>Sets the local player's properties (the keys of OnlineProperties).</summary>

@@ -9,6 +9,8 @@
 //   players:N                    waits until its room has N players
 //   match                        waits until the match's Quantum game has run five seconds
 //   results                      waits until the game shows a match's results
+//   tournament                   once the game is in a tournament, enters it too and plays its rounds
+//   tournament:now               enters a tournament of the region at once (the one filling there)
 //   chat:TEXT                    once the game is in its room, sends TEXT to the room's chat
 //   leave                        once the game is in its room, leaves it
 // In a room it picks Unic and readies up, votes Metro in the level select and joins the match (see SecondClient).
@@ -67,6 +69,7 @@ namespace Player.Online
                 while (parts[0] == "join" && !GameInRoom || parts[0] == "players" && (!client.InRoom || client.Room.PlayerCount < int.Parse(parts[1]))
                     || (parts[0] == "chat" || parts[0] == "leave") && (!client.InRoom || client.Room.PlayerCount < 2)
                     || parts[0] == "match" && (QuantumRunner.Default == null || !QuantumRunner.Default.IsRunning || QuantumRunner.Default.Game.Frames.Verified.Number < 300)
+                    || step == "tournament" && !Game.TournamentManager.TournamentActive
                     || parts[0] == "results" && (!GameInRoom || Game.Properties.GetPlayerLobbyLocation() != PlayerLobbyLocation.OnResults))
                 {
                     yield return null;
@@ -88,6 +91,9 @@ namespace Player.Online
                         break;
                     case "join":
                         client.JoinRoom(parts[1]);
+                        break;
+                    case "tournament":
+                        client.FindTournament(Game.StellarSystem.IsConnected ? Game.StellarSystem.CurrentOnlineRegion : "eu");
                         break;
                     case "chat":
                         client.Say(parts[1]);
