@@ -233,29 +233,33 @@ namespace Tests
         }
 
         [Fact]
-        public void WhenTheHostLeavesTheGameRunsTheLobby()
+        public void WhenTheHostLeavesTheGameHostsAndTheNextMatchMigratesTheRoom()
         {
-            ToLobbyMenu();
+            GameStart.ToMainMenu();
+            GameStart.Press("Enter", "Enter");
             SecondClient host = Other("Host");
             SecondClient third = Other("Third");
             try
             {
-                host.CreateLobby(SecondPlayer.PublicRoom, OnlineLobbyType.Default, 4);
+                host.CreateLobby("quick01e", OnlineLobbyType.QuickPlayDefault, 4);
                 Assert.True(Until(() => host.InRoom));
-                GameStart.Press("Down", "Enter", "Right", "Enter", "Enter");
-                third.JoinRoom(SecondPlayer.PublicRoom);
-                Assert.True(Until(() => third.InRoom));
+                GameStart.Press("Enter", "Right", "Enter");
+                Assert.True(Until(() => Online.StellarSystem.IsInPhotonRoom));
+                third.Search(OnlineLobbyType.QuickPlayDefault, 4);
+                Assert.True(Until(() => third.InRoom && third.Room.PlayerCount == 3));
                 Assert.False(Online.StellarSystem.IsMasterClient);
 
                 host.Leave();
                 Assert.True(Until(() => Online.StellarSystem.IsMasterClient));
                 // The new master client states its crossplay setting as the lobby's (the host's was off)
                 Assert.True(Until(() => Online.Properties.GetLobbyCrossplayEnabled()));
-                GameStart.Press("Enter");
-                Assert.Equal("LevelSelectOnline", GameStart.Screen);
-                GameStart.Press("Right", "Enter");
-                Assert.True(Until(() => third.Events.Contains(PhotonEventCode.StartMatch)));
-                Assert.Contains(PhotonEventCode.UpdateTimer, third.Events);
+
+                // The game runs the lobby's match; the next one moves both players to a room the game creates
+                Assert.True(EngineHost.RunUntil(() => Online.Properties.GetSimulationActive() && GameStart.Screen == "MainMenuHub", 12000));
+                Assert.True(EngineHost.RunUntil(() => Online.StellarSystem.Client.InRoom && Online.StellarSystem.GetCurrentRoomID() != "quick01e" && StellarManager.Instance.SimulationSystem.CurrentPlayers.Count == 2, 6000));
+                Assert.Equal(Online.StellarSystem.GetCurrentRoomID(), third.Room.Name);
+                Assert.True(Online.StellarSystem.IsMasterClient);
+                Assert.Contains(PhotonEventCode.RoomMigrationFinished, third.Events);
             }
             finally
             {
