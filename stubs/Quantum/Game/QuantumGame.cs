@@ -115,20 +115,20 @@ namespace Quantum
             QuantumCallbacks.Call(c => c.OnGameStart(this));
         }
 
-        /// <summary>Calls Quantum.SystemSetup.CreateSystems of the project if it has one.</summary>
+        /// <summary>Systems that the host adds to every game it starts: the game's simulation is not part of this client, so
+        /// the host (the Player, a test) plays its part through them. Cleared by EngineHost.Reset.</summary>
+        public static readonly List<Func<RuntimeConfig, SimulationConfig, SystemBase>> HostSystems = new List<Func<RuntimeConfig, SimulationConfig, SystemBase>>();
+
+        /// <summary>Calls Quantum.SystemSetup.CreateSystems of the project if it has one, then the host's systems.</summary>
         private static IEnumerable<SystemBase> CreateSystems(RuntimeConfig runtimeConfig, SimulationConfig simulationConfig)
         {
+            List<SystemBase> list = new List<SystemBase>();
             MethodInfo create = null;
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
                 create ??= assembly.GetType("Quantum.SystemSetup")?.GetMethod("CreateSystems", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
             }
-            if (create == null)
-            {
-                return Array.Empty<SystemBase>();
-            }
-            object result = create.Invoke(null, new object[] { runtimeConfig, simulationConfig });
-            List<SystemBase> list = new List<SystemBase>();
+            object result = create?.Invoke(null, new object[] { runtimeConfig, simulationConfig });
             if (result is IEnumerable enumerable)
             {
                 foreach (object item in enumerable)
@@ -138,6 +138,10 @@ namespace Quantum
                         list.Add(system);
                     }
                 }
+            }
+            foreach (Func<RuntimeConfig, SimulationConfig, SystemBase> hostSystem in HostSystems)
+            {
+                list.Add(hostSystem(runtimeConfig, simulationConfig));
             }
             return list;
         }

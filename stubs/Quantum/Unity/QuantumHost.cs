@@ -16,6 +16,7 @@ namespace Quantum
         private static void Reset()
         {
             QuantumRunner.ShutdownAll();
+            QuantumGame.HostSystems.Clear();
             QuantumEvent.Clear();
             QuantumCallback.Clear();
             UnityDB.Clear();
