@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Photon.Deterministic;
 using Player.CharacterViewerTool;
 using Quantum;
 using TMPro;
@@ -67,13 +68,28 @@ public class CharacterViewerTests : IDisposable
 
     static string[] Order(CharacterViewerDragDropList list) => list.PlaylistElements.Select(a => a.AnimationValue).ToArray();
 
+    // Opens the viewer, picks a character (its slot in the character select) and waits until its animations are listed.
+    static void Open(string characterSlot)
+    {
+        Player.Program.Start(CharacterViewerScene.Name, Tests.Support.GameStart.NewDataFolder());
+        EngineHost.RunFrames(Player.Program.KeyGapFrames);
+        Pointer.Act(characterSlot + "/Button");
+        Pointer.Act("Confirm");
+        EngineHost.RunFrames(2 * Player.Program.KeyGapFrames);
+    }
+
+    static Frame Frame => QuantumRunner.Default.Game.Frames.Verified;
+
+    static EntityRef PlayerCharacter => StellarManager.Instance.SimulationSystem.CurrentPlayers[0].Characters[0].EntityRef;
+
+    static string Shown(string text) => Pointer.Find(text).GetComponent<TMP_Text>().text;
+
     [Fact]
     public void TheViewerOpensOnItsCharactersAndSkinsAndAPickIsWhatItSpawns()
     {
         Player.Program.Start(CharacterViewerScene.Name, Tests.Support.GameStart.NewDataFolder());
         EngineHost.RunFrames(Player.Program.KeyGapFrames);
-        Frame frame = QuantumRunner.Default.Game.Frames.Verified;
-        Assert.Equal(GameModeID.Training, frame.RuntimeConfig.MatchRules.GameMode);
+        Assert.Equal(GameModeID.Training, Frame.RuntimeConfig.MatchRules.GameMode);
         Assert.Equal(new[] { "SpeedRunner", "Unic", "Hothead" }, Texts("Character{0}/Character{0}Name", 3));
 
         // Unic's skins, the second of them, and confirm: the viewer spawns Unic in that skin for the first player.
@@ -82,9 +98,76 @@ public class CharacterViewerTests : IDisposable
         Pointer.Act("Skin1/Button");
         Pointer.Act("Confirm");
         EngineHost.RunFrames(Player.Program.KeyGapFrames);
-        CharacterSpawnData spawned = StellarManager.Instance.DataSystem.LocalPlayers[0].Characters[0];
-        Assert.Equal("Unic", spawned.CharacterID.Value);
-        Assert.Equal(1, spawned.Costume);
+        GameEntity spawned = Frame.Get<GameEntity>(PlayerCharacter);
+        Assert.Equal(CharacterID.Unic.Hash, spawned.ID);
+        Assert.Equal(1, spawned.CostumeIndex);
+    }
+
+    [Fact]
+    public void AnAnimationPlaysOnTheCharacterAndStepsOneFrameAClickWhilePaused()
+    {
+        Open("Character0");
+        Pointer.Act("Slot1/Item/Button");
+        EngineHost.RunFrames(30);
+        Pointer.Act("Pause");
+        EngineHost.RunFrames(10);
+        string paused = Shown("Frames");
+        FP time = Frame.Get<CustomAnimator>(PlayerCharacter).HighestWeightClipTime;
+        EngineHost.RunFrames(10);
+        Assert.Equal(paused, Shown("Frames"));
+        Assert.Equal(time, Frame.Get<CustomAnimator>(PlayerCharacter).HighestWeightClipTime);
+
+        // Two steps: the play bar and the character's Run animation advance two frames.
+        Pointer.Act("AdvanceFrame");
+        EngineHost.RunFrames(5);
+        Pointer.Act("AdvanceFrame");
+        EngineHost.RunFrames(5);
+        int frame = int.Parse(paused.Split(':', '/')[1]);
+        Assert.Equal("Frames:" + (frame + 2) + "/90", Shown("Frames"));
+        Assert.Equal(time + 2 * Frame.DeltaTime, Frame.Get<CustomAnimator>(PlayerCharacter).HighestWeightClipTime);
+        Assert.Equal(1, Frame.Get<CustomAnimator>(PlayerCharacter).HighestWeightClipIndex);
+        Assert.Equal("Run", Frame.Get<StateMachine>(PlayerCharacter).CurrentStateName.ToString());
+
+        Pointer.Act("Play");
+        EngineHost.RunFrames(90);
+        Assert.Equal("Frames:90/90", Shown("Frames"));
+    }
+
+    [Fact]
+    public void APlaylistReorderedByDragPlaysInItsNewOrder()
+    {
+        Open("Character0");
+        Pointer.Act("EditPlayAll/Deselected");
+        Assert.Equal(new[] { "Idle", "Run" }, Texts("Playlist{0}Name", 2));
+        Pointer.Act("Drag:PlayList/Slots/Slot0>PlayList/Slots/Slot1/BottomCover");
+        Assert.Equal(new[] { "Run", "Idle" }, Texts("Playlist{0}Name", 2));
+        Pointer.Act("PlaylistEditor/PlayAll");
+        Pointer.Act("AnimationList/PlayAll/Deselected");
+
+        CharacterViewerAnimationList list = UnityEngine.Object.FindAnyObjectByType<CharacterViewerAnimationList>();
+        List<string> played = new List<string>();
+        Assert.True(EngineHost.RunUntil(() =>
+        {
+            string name = Shown("AnimationName");
+            if (list.RunningPlaylist && name != "" && (played.Count == 0 || played[played.Count - 1] != name))
+            {
+                played.Add(name);
+            }
+            return !list.RunningPlaylist;
+        }, 900));
+        Assert.Equal(new[] { "Run", "Idle" }, played);
+    }
+
+    [Fact]
+    public void TheInputsRecordedForAnAnimationReachTheCharactersQuantumInput()
+    {
+        // Unic's saved viewer data holds Run's inputs: AbilityOne held from its frame 10 to its frame 40.
+        Open("Character1");
+        Pointer.Act("Slot1/Item/Button");
+        EngineHost.RunFrames(25);
+        Assert.Equal(InputFlag.AbilityOne, Frame.Get<InputBuffer>(PlayerCharacter).CurrentInput);
+        EngineHost.RunFrames(30);
+        Assert.Equal(InputFlag.None, Frame.Get<InputBuffer>(PlayerCharacter).CurrentInput);
     }
 
     static string[] Texts(string path, int count) => Enumerable.Range(0, count).Select(i => Pointer.Find(string.Format(path, i)).GetComponent<TMP_Text>().text).ToArray();

@@ -3,8 +3,9 @@
 // holds the managers it runs on), the CharacterViewer with its CPU and world corners, and the viewer's UI: the
 // character select (character slots, skins, search bars, confirm), the animation list (its slots and search bar, play
 // all and playlist toggles), the play bar (play, pause, step, stop, previous, next), the playlist editor with its
-// draggable slots, the animation editor's buttons and the camera control. The viewer's log prints what the play bar
-// and the character select show (as "[viewer] name: text"). The tool has no keys: --clicks (Pointer) clicks it.
+// draggable slots, the animation editor's buttons and the camera control. The viewer's log prints what the play bar,
+// the character select, the animation list and the playlist show (as "[viewer] name: text"). The tool has no keys:
+// --clicks (Pointer) clicks it. The simulation's part of the viewer's game is CharacterViewerSimulation's.
 using System.Linq;
 using Player.Profile;
 using Quantum;
@@ -30,6 +31,7 @@ namespace Player.CharacterViewerTool
                 string icon = string.Format(data.CharactersIconsPath, character.CharacterID.Value);
                 EngineHost.RegisterAsset(icon, () => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
             }
+            QuantumGame.HostSystems.Add((runtime, simulation) => new CharacterViewerSimulation { Enabled = Object.FindAnyObjectByType<CharacterViewer>() != null });
             Scenes.Scene(Name, () =>
             {
                 GameObject gameManager = Object.Instantiate((GameObject)EngineHost.LoadAsset(Scenes.GameManagerPrefab));
@@ -66,6 +68,7 @@ namespace Player.CharacterViewerTool
                 TextLog log = viewer.gameObject.AddComponent<TextLog>();
                 log.Prefix = "[viewer] ";
                 log.Watched.AddRange(new[] { bar.NameText, bar.FramesText });
+                log.Watched.AddRange(list.AnimationButtons.SlotsContainer.GetComponentsInChildren<TMP_Text>(true).Concat(list.PlaylistEditor.PlayList.SlotsContainer.GetComponentsInChildren<TMP_Text>(true)).Where(t => t.name.EndsWith("Name")));
                 CharacterSelect(ui, viewer, list, log);
                 return viewer.gameObject;
             });
@@ -96,7 +99,7 @@ namespace Player.CharacterViewerTool
         }
 
         /// <summary>A list of draggable slots, each holding an animation element of type T.</summary>
-        private static CharacterViewerDragDropList SlotList<T>(string name, Transform parent, System.Action<T, CharacterViewerDragDropItemSlot> element) where T : CharacterViewerAnimationListElement
+        private static CharacterViewerDragDropList SlotList<T>(string name, string label, Transform parent, System.Action<T, CharacterViewerDragDropItemSlot> element) where T : CharacterViewerAnimationListElement
         {
             CharacterViewerDragDropList list = Build.Ui<CharacterViewerDragDropList>(name, parent);
             list.UICanvas = Build.Ui<Canvas>("Canvas", list.transform);
@@ -112,7 +115,7 @@ namespace Player.CharacterViewerTool
                 slot.BottomCover = Build.Object("BottomCover", slot.transform, false);
                 slot.BottomJoint = Build.Object("BottomJoint", slot.transform, false);
                 T item = slot.ItemContainer.With<T>();
-                item.NameText = Build.Text("NameText", item.transform);
+                item.NameText = Build.Text(label + i + "Name", item.transform);
                 element(item, slot);
                 slot.Item = item;
             }
@@ -125,7 +128,7 @@ namespace Player.CharacterViewerTool
             list.CharacterViewer = viewer;
             list.AnimationPlayBar = bar;
             list.Animator = list.With<Animator>();
-            list.AnimationButtons = SlotList<CharacterViewerStateAnimationElement>("AnimationButtons", root, (item, slot) =>
+            list.AnimationButtons = SlotList<CharacterViewerStateAnimationElement>("AnimationButtons", "Animation", root, (item, slot) =>
             {
                 item.Animator = item.With<Animator>();
                 item.IndexText = Build.Text("IndexText", item.transform);
@@ -182,7 +185,7 @@ namespace Player.CharacterViewerTool
             Transform root = editor.transform;
             editor.AnimationList = list;
             editor.Animator = editor.With<Animator>();
-            editor.PlayList = SlotList<CharacterViewerPlaylistElement>("PlayList", root, (item, slot) =>
+            editor.PlayList = SlotList<CharacterViewerPlaylistElement>("PlayList", "Playlist", root, (item, slot) =>
             {
                 item.Animator = item.With<Animator>();
                 item.IndexText = Build.Text("IndexText", item.transform);
