@@ -5,6 +5,9 @@
 //                    drops it on B ("Drag:Slot0>Slot2/BottomCover" on the lower half of Slot2).
 // A click raises the object's pointer-click handlers (a Button's onClick), a drag the begin-drag, pointer-move,
 // drop and end-drag handlers, as the event system raises them for the mouse. Tests click the same way.
+// The clicks don't wait for Program.IsReady: the viewer puts the game in a match's loading state when it starts its
+// simulation and, a tool without the match's loading screen, never ends it (nothing in the viewer reads that state), so
+// in the viewer the Player's own wait before --keys and --frames runs out (a minute of game time) while the clicks run.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
