@@ -137,6 +137,7 @@ namespace Player.Online
             {
                 if (room.CustomProperties.TryGetValue(Keys.LobbyPasswordID, out object password) && (string)password == code)
                 {
+                    Print("joins the lobby with the code " + code);
                     return JoinRoom(room.Name);
                 }
             }
