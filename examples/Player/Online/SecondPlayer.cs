@@ -3,7 +3,8 @@
 // needs:
 //   host-public / host-private   creates a custom lobby, listed ("publc01e") or private (code "secnd01e")
 //   host-quick                   creates a quick-play lobby, as a search that found none does
-//   search                       once the game searches a quick match (in its lobby), searches one too and joins it
+//   search[:TYPE]                once the game searches a match (in its lobby), searches one too (a quick match, or the
+//                                OnlineLobbyType named, say Ranked) and joins it
 //   join-code                    once the game is in a private lobby, joins it by the code the game shows
 //   join:ROOM                    once the game is in a room, joins the room ROOM
 //   players:N                    waits until its room has N players
@@ -84,7 +85,7 @@ namespace Player.Online
                         client.CreateLobby("quick01e", OnlineLobbyType.QuickPlayDefault, 4);
                         break;
                     case "search":
-                        client.Search(OnlineLobbyType.QuickPlayDefault, 4);
+                        client.Search(parts.Length > 1 ? System.Enum.Parse<OnlineLobbyType>(parts[1]) : OnlineLobbyType.QuickPlayDefault, 4);
                         break;
                     case "join-code":
                         client.JoinByCode(Game.Properties.GetLobbyPassword());
