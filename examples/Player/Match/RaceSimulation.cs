@@ -199,8 +199,8 @@ namespace Player.Match
         }
 
         /// <summary>A tick of the race: the runners run (each one spawned further back and a little faster than the one
-        /// before, so that they overtake), are ranked by distance and framed by the camera; a runner past a lap's end
-        /// finishes it.</summary>
+        /// before, so that they overtake; a player's runner faster still while its stick points ahead), are ranked by
+        /// distance and framed by the camera; a runner past a lap's end finishes it.</summary>
         private void Run(Frame frame)
         {
             FP delta = FP._1 / frame.SessionConfig.UpdateFPS;
@@ -208,7 +208,13 @@ namespace Player.Match
             {
                 EntityRef runner = Runners[i];
                 Transform2D transform = frame.Get<Transform2D>(runner);
-                transform.Position.X += (10 + 2 * i) * delta;
+                FP speed = 10 + 2 * i;
+                PlayerRef player = frame.Get<StellarCharacter>(runner).PlayerRef;
+                if (player.IsValid)
+                {
+                    speed += 6 * FPMath.Max(QuantumInput.Of(frame, player).LeftStickX, 0);
+                }
+                transform.Position.X += speed * delta;
                 frame.Set(runner, transform);
                 SpeedRunnersCharacter character = frame.Get<SpeedRunnersCharacter>(runner);
                 character.DistanceTraveled = transform.Position.X;
