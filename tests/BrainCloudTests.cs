@@ -237,11 +237,45 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void ASpectatorsMatchBetOnTheRoomsWinnerIsPaid()
+        {
+            GameStart.ToMainMenu();
+            SignedIn();
+            SecondClient second = OnlineTests.Other("Second");
+            try
+            {
+                second.FindTournament("eu");
+                Mode(3);
+                GameStart.Press("Down", "Down", "Down", "Enter", "Wait", "Enter", "Wait");
+                // Second, the room's master, starts the tournament (its filling time over) and the room's match; the
+                // spectator's game runs that match
+                second.Tournament.FillSeconds = 0;
+                Assert.True(EngineHost.RunUntil(() => GameManager.Instance.UIManager.MatchHUD?.BettingHUD?.SidePanelActive == true, 6000));
+                BettingHUD betting = GameManager.Instance.UIManager.MatchHUD.BettingHUD;
+                GameStart.Press("R");
+                Assert.True(Until(() => !betting.RoundToggle.Enabled));
+                // The first runner (Second, the room's player) gets two chips
+                GameStart.Press("Right", "Up", "Up", "Enter");
+                Assert.True(Until(() => Online.BettingManager.MatchBettingData.BetSend));
+                Assert.Equal(BettingScripts.StartingChips - 2, GameProfile.GetCurrency(BettingScripts.Chips).balance);
+
+                Assert.True(Until(() => betting.MatchWinnerMessage.AmountAwarded.text != ""));
+                Assert.Equal("8", betting.MatchWinnerMessage.AmountAwarded.text);
+                Assert.Equal(BettingScripts.StartingChips + 6, GameProfile.GetCurrency(BettingScripts.Chips).balance);
+            }
+            finally
+            {
+                second.Disconnect();
+            }
+        }
+
         /// <summary>In a lobby with another player, with chips: the betting manager knows its chips and both runners.</summary>
         private static BettingManager BettingWithChips(int chips, out SecondClient other)
         {
             other = OnlineTests.PrivateLobbyWithOther();
-            GameProfile.GetCurrency(BettingScripts.Chips).Award(chips);
+            Currency held = GameProfile.GetCurrency(BettingScripts.Chips);
+            held.Award(chips - held.balance);
             BettingManager betting = Online.BettingManager;
             betting.Initialize();
             Assert.True(Until(() => betting.GetCurrencyAmount() == chips));

@@ -11,7 +11,8 @@
 //   --keys K1,K2   keys pressed one at a time on the keyboard stand-in (InputHost.Press), once the game is ready (see
 //                  WaitReady), each followed by KeyGapFrames frames. Names of UnityEngine.InputSystem.Key ("Enter",
 //                  "Escape", "Space", "A"…), and Up/Down/Left/Right for the arrows; "Key:N" holds the key N frames
-//                  (a slider moves while its key is held); "Wait" presses nothing and lets KeyGapFrames frames pass.
+//                  (a slider moves while its key is held); "Wait" presses nothing and lets KeyGapFrames frames pass ("Wait:N" N
+//                  frames more).
 //   --frames N     frames run at the end, after the last key (default 120).
 //   Any other "--name value" goes to the areas: a Player class with `public static bool Option(string, string)` takes it.
 //
@@ -116,7 +117,11 @@ namespace Player
             WaitReady();
             Console.WriteLine("[Player] key " + keyName);
             string[] parts = keyName.Split(':');
-            if (parts.Length == 2)
+            if (parts.Length == 2 && parts[0] == "Wait")
+            {
+                EngineHost.RunFrames(int.Parse(parts[1]));
+            }
+            else if (parts.Length == 2)
             {
                 Key key = ParseKey(parts[0]);
                 InputHost.Hold(key);

@@ -81,9 +81,9 @@ namespace Player.Menus
             });
         }
 
-        private static ScreenFooterButton FooterButton(string name, Transform parent)
+        /// <summary>A footer button: its icon and text (all that ScreenFooterButton.Initialize sets).</summary>
+        public static ScreenFooterButton FooterButton(string name, Transform parent)
         {
-            // The menu only sets its bumper icon and text (ScreenFooterButton.Initialize)
             ScreenFooterButton button = Build.Ui<ScreenFooterButton>(name, parent);
             button.ButtonIcon = Build.Image("Icon", button.transform);
             button.ButtonText = Build.Text("Text", button.transform);

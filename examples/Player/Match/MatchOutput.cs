@@ -51,10 +51,28 @@ namespace Player.Match
             PauseSubMenu subMenu = hud.PauseMenu.SubMenus.FirstOrDefault(m => m.gameObject.activeSelf);
             UINavigationElement option = (subMenu != null ? subMenu.UINavigator : hud.PauseMenu.UINavigator).LastHighlightedElement;
             Show("hud pause menu", hud.PauseMenu.PauseActive ? "shown" + (Time.timeScale == 0 ? " (game paused)" : "") + (subMenu != null ? ", " + subMenu.ID : "") + (option != null ? ", on " + option.name : "") : "hidden");
+            Betting(hud.BettingHUD);
             foreach (GameplayEmote emote in hud.EmotesManager.RunnerEmotes)
             {
                 Show("hud emote " + emote.name, emote.IsActive ? emote.CurrentEmoteID + " above " + emote.PlayerNickname : null);
             }
+        }
+
+        /// <summary>The spectator's betting side panel: the mode, the chips left and the chip chosen, each runner's bet
+        /// (the highlighted one marked), whether the bet was sent; and the chips a round or match bet won.</summary>
+        private void Betting(BettingHUD betting)
+        {
+            if (betting == null || !betting.isActiveAndEnabled)
+            {
+                return;
+            }
+            BettingData sent = GameManager.Instance.OnlineManager.BettingManager.MatchBettingData;
+            IEnumerable<string> bets = betting.BettingContainers.Where(c => c.gameObject.activeSelf && c.playerNickName != null)
+                .Select(c => c.playerNickName + " " + c.BettedAmount.text + (c.UINavigator != null && c.UINavigator.LastHighlightedElement == c ? " <" : ""));
+            Show("hud betting", betting.SidePanelActive ? (betting.MatchBetMode ? "match" : "round") + " bets, chips " + betting.CurrencyText.text + ", chip " + betting.GetChip()
+                + ": " + string.Join(", ", bets) + (sent.BetSend ? " (match bet sent)" : "") : "hidden");
+            Show("hud round bet won", betting.RoundWinnerMessage.AmountAwarded.text == "" ? null : betting.RoundWinnerMessage.AmountAwarded.text);
+            Show("hud match bet won", betting.MatchWinnerMessage.AmountAwarded.text == "" ? null : betting.MatchWinnerMessage.AmountAwarded.text);
         }
 
         private void Views()

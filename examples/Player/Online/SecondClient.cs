@@ -42,7 +42,13 @@ namespace Player.Online
         public BrainCloud.Server.ServerProfile Profile { get; private set; }
         public BrainCloud.Server.ServerTournament Tournament { get; private set; }
 
+        /// <summary>Seconds of the level select (LevelSelectOnline's timer) before the room's master starts the match.</summary>
+        public const float LevelSelectSeconds = 15;
+
         private bool voted;
+        private float levelSelectEnd;
+        private bool matchStarted;
+        private bool simulationStarted;
         private string migrationRoom;
         private bool joiningMigration;
         private bool loadingMatch;
@@ -177,7 +183,9 @@ namespace Player.Online
         }
 
         /// <summary>A tournament's round as its game plays it: ready up when the bracket starts, meet the room's
-        /// players in its Photon room once the round starts, post its place once the room's match is over.</summary>
+        /// players in its Photon room once the round starts, post its place once the room's match is over. As its room's
+        /// master (its first player) it also does what the game's TournamentManager does: forces the start once the
+        /// tournament filled for its time, prepares the round, and creates the room, with room for spectators.</summary>
         private void PlayTournament()
         {
             BrainCloud.Server.TournamentEntrant me = Tournament.Players.Find(p => p.ProfileId == Profile.Id);
@@ -185,18 +193,42 @@ namespace Player.Online
             {
                 return;
             }
+            bool master = Tournament.InRoom(me.Room).First() == me;
+            if (master && Tournament.Status == "Filling" && BrainCloud.Server.BrainCloudServer.Clock() - Tournament.FillStartedAt >= Tournament.FillSeconds)
+            {
+                RunScript("tournament/ForcePrepare", "\"x\":0");
+                Print("forces the start of " + Tournament.Id);
+            }
             if (Tournament.Status == "Starting" && me.Status != "Ready")
             {
                 RunScript("tournament/ReadyUp", "\"x\":0");
                 Print("ready for " + Tournament.Id + " phase " + Tournament.Phase);
             }
-            string room = Tournament.Id + "-" + Tournament.Phase + "-" + me.Room;
-            if ((Tournament.Status == "Started" || Tournament.Status == "Playing") && me.Status == "Ready" && !InRoom && Client.InLobby && Rooms.ContainsKey(room))
+            if (master && Tournament.Status == "Ready")
             {
-                JoinRoom(room);
-                RunScript("tournament/SetPlayingStatus", "\"x\":0");
+                RunScript("tournament/PrepareTournament", "\"tournamentPhase\":" + Tournament.Phase);
             }
-            if (InRoom && Room.Name == room && me.Score == null && Tournament.InRoom(me.Room).Any(p => p.Score != null))
+            string room = Tournament.Id + "-" + Tournament.Phase + "-" + me.Room;
+            if ((Tournament.Status == "Started" || Tournament.Status == "Playing") && me.Status == "Ready" && !InRoom && Client.InLobby && (master || Rooms.ContainsKey(room)))
+            {
+                if (master)
+                {
+                    CreateTournamentRoom(room);
+                }
+                else
+                {
+                    JoinRoom(room);
+                }
+                RunScript("tournament/SetPlayingStatus", "\"x\":0");
+                joinedGame = null;
+            }
+            if (InRoom && Room.Name == room && Client.LocalPlayer.IsMasterClient)
+            {
+                StartTournamentMatch();
+            }
+            // The room's match is over once another player posted, or, alone with bots, once the match's game ended
+            bool matchOver = Tournament.InRoom(me.Room).Count() > 1 ? Tournament.InRoom(me.Room).Any(p => p.Score != null) : joinedGame != null && joinedGame.IsDestroyed;
+            if (InRoom && Room.Name == room && me.Score == null && matchOver)
             {
                 // Its game posts its place in the room's match, as the others' did
                 List<PlayerRaceResult> results = GameManager.Instance.GameStateManager.PlayerRaceResults;
@@ -204,6 +236,38 @@ namespace Player.Online
                 RunScript("tournament/PostTournamentScore", "\"score\":" + place);
                 Print("posted place " + place + " in " + room);
                 Leave();
+            }
+        }
+
+        /// <summary>Creates the round's room as the game's TournamentManager does: a tournament lobby with room for
+        /// RoomSize, where spectators take the slots of the bots.</summary>
+        private void CreateTournamentRoom(string room)
+        {
+            CreateLobby(room, OnlineLobbyType.Tournament, Tournament.RoomSize, false);
+        }
+
+        /// <summary>As its tournament room's master, what its game's level select and loading do: votes, picks the
+        /// stage of its vote once the level select's time is over and starts the match, then starts the simulation once
+        /// everyone in the room loaded the stage.</summary>
+        private void StartTournamentMatch()
+        {
+            if (!voted)
+            {
+                voted = true;
+                Vote(Stage);
+                levelSelectEnd = Time.unscaledTime + LevelSelectSeconds;
+            }
+            if (!matchStarted && Time.unscaledTime >= levelSelectEnd)
+            {
+                matchStarted = true;
+                string layout = StellarManager.Instance.Data.StagesData.GetStageData(Stage.Hash).Layouts[0].LayoutID;
+                Room.SetCustomProperties(new Hashtable { { Keys.MatchStageID, Stage.Hash }, { Keys.MatchStageLayoutID, layout } });
+                Send(PhotonEventCode.StartMatch, null);
+            }
+            if (matchStarted && !simulationStarted && Room.Players.Values.All(p => p.CustomProperties.TryGetValue(Keys.PlayerStateID, out object state) && (PlayerState)state == PlayerState.WaitingSimulation))
+            {
+                simulationStarted = true;
+                Send(PhotonEventCode.StartSimulation, null);
             }
         }
 
@@ -365,6 +429,8 @@ namespace Player.Online
         {
             Print("joined room " + Client.CurrentRoom.Name + " (" + Client.CurrentRoom.PlayerCount + " players)");
             voted = false;
+            matchStarted = false;
+            simulationStarted = false;
             Pick();
             if (migrationRoom == Client.CurrentRoom.Name)
             {

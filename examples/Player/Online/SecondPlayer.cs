@@ -11,7 +11,8 @@
 //   match                        waits until the match's Quantum game has run five seconds
 //   results                      waits until the game shows a match's results
 //   tournament                   once the game is in a tournament, enters it too and plays its rounds
-//   tournament:now               enters a tournament of the region at once (the one filling there)
+//   tournament:now               enters a tournament of the region at once (the one filling there); as the first
+//                                player of its room it also starts the tournament and its room's match
 //   chat:TEXT                    once the game is in its room, sends TEXT to the room's chat
 //   leave                        once the game is in its room, leaves it
 // In a room it picks Unic and readies up, votes Metro in the level select and joins the match (see SecondClient).

@@ -29,6 +29,9 @@ namespace BrainCloud.Server
     {
         public const string Chips = "BettingCurrency";
 
+        /// <summary>The currency's initial balance in the app's settings: the chips a new profile starts with.</summary>
+        public const int StartingChips = 100;
+
         public static readonly Dictionary<string, BetEntity> Bets = new Dictionary<string, BetEntity>();
         private static int nextBet;
 

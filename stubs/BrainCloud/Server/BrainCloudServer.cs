@@ -198,6 +198,7 @@ namespace BrainCloud.Server
                 profileId = $"{++nextProfile:x8}-0000-4000-8000-{kind.ToLowerInvariant()}";
                 externalIds[key] = profileId;
                 Profiles[profileId] = new ServerProfile { Id = profileId };
+                Profiles[profileId].GetCurrency(BettingScripts.Chips).Award(BettingScripts.StartingChips);
             }
             return Profiles[profileId];
         }

@@ -31,8 +31,13 @@ using System.Collections.Generic;
             SetPlayerSpectatorState(false);
         }
 
+        /// <summary>A spectator's local players watch the match: they bring no characters into it.</summary>
         public void SetPlayerSpectatorState(bool spectator)
         {
             PlayerIsSpectator = spectator;
+            foreach (StellarPlayer player in LocalPlayers)
+            {
+                player.IsSpectator = spectator;
+            }
         }
     }

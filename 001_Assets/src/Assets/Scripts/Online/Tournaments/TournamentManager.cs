@@ -410,7 +410,8 @@ public class TournamentManager : SRMonoBehaviour
             MatchRules matchRules = new MatchRules();
             matchRules.GameMode = GameModeID.TournamentMode;
             onlineManager.Coordinator.CreatingLobbyFinish += TournamentRoomCreated;
-            onlineManager.Coordinator.StartTournamentRoomCreationProcess(Mathf.Max(1, roomData.Players), tournamentRoomID, matchRules);
+            // Room for RoomSize: the slots that bots take are free for spectators
+            onlineManager.Coordinator.StartTournamentRoomCreationProcess(RoomSize, tournamentRoomID, matchRules);
         }
         else
         {
@@ -455,7 +456,10 @@ public class TournamentManager : SRMonoBehaviour
 
         if (success)
         {
-            StartRoundMatch();
+            if (!stellarDataSystem.PlayerIsSpectator)
+            {
+                StartRoundMatch();
+            }
         }
         else if (joinRoomTries < JoinRoomTries)
         {
@@ -508,7 +512,10 @@ public class TournamentManager : SRMonoBehaviour
         tournamentRoomID = GetPhotonRoomID(tournamentData.CurrentPhase, CurrentRoomID);
         CustomLog.Print("Spectating tournament room " + tournamentRoomID, "tournament");
         stellarDataSystem.SetPlayerSpectatorState(true);
-        stellarOnlineSystem.MatchmakingSystem.JoinLobbyWithPhotonRoomID(tournamentRoomID, "", false);
+        // The match runs here too: with the room's bots, and once its room master has created the room
+        SetMatchNPCs(GetCurrentPhase().RoomsData[CurrentRoomID]);
+        joinRoomTries = 0;
+        JoinTournamentRoom();
     }
 
     /// <summary>Posts the place of the local player in the round's match, and the bots in the order they finished.</summary>

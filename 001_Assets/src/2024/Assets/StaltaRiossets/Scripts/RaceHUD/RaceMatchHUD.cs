@@ -91,7 +91,7 @@ public class RaceMatchHUD : SpeedRunnersMatchHUD
         if(onlineManager.TournamentManager.TournamentActive){
             if (dataSystem.PlayerIsSpectator){         //If spectator, initialize betting
                 BettingHUD.Initialize();
-                BettingHUD.gameObject.SetActive(false);
+                BettingHUD.gameObject.SetActive(true);
             }
             else{
                 BettingHUD.gameObject.SetActive(false);

@@ -53,6 +53,10 @@ public class BettingHUD : SRMonoBehaviour
         QuantumEvent.Subscribe<EventShowIntroAnimation>(this, LockRoundBetting);
         onlineManager.BettingManager.Initialize();
         onlineManager.BettingManager.SetData();
+        foreach (BettingChipSelector chip in ChipSelectors)
+        {
+            chip.SetData(this);
+        }
     }
 
     public void SetColor(StellarCharacterData characterData)
