@@ -79,7 +79,7 @@ namespace Player.Profile
 
                 TextLog log = root.AddComponent<TextLog>();
                 log.Prefix = "[results] ";
-                log.Watched.AddRange(new[] { screen.ExperienceGained, screen.PlayerLevelBar.Level, screen.PlayerLevelBar.ExperiencePoints, screen.RewardsCountText });
+                log.Watched.AddRange(new[] { screen.ExperienceGained, screen.PlayerLevelBar.Level, screen.PlayerLevelBar.ExperiencePoints, screen.RewardsCountText, screen.LeagueName, screen.RankUpPopup.LeagueTitles[0] });
             });
         }
 
