@@ -1,8 +1,9 @@
 // Prints what a player of the match sees and hears change (nothing is drawn here), once a frame, from the game's own
 // objects: "[hud] …" for the match HUD (countdown, start, lap, placement, rounds won, round winner, pause menu and its
-// highlighted option, emotes above the runners or on their HUDs), "[results] …" for the winner screen, "[view] …" for the runners'
-// views and the camera (each second while the race runs), "[audio] …" for the sounds that start, "[vfx] …" for the
-// effects that start and "[stage] …" for the stage's light and sky while the timeline blends them.
+// highlighted option, emotes above the runners or on their HUDs, a spectator's bets), "[results] …" for the winner
+// screen, "[view] …" for the runners' views and the camera (each second while the race runs), "[audio] …" for the
+// sounds that start, "[vfx] …" for the effects that start and "[stage] …" for the stage's light and sky while the
+// timeline blends them.
 using System.Collections.Generic;
 using System.Linq;
 using Quantum;
