@@ -3,7 +3,6 @@
 // with its render, colour and the chips bet on it), the bet timer, the chips left, the confirm and hide buttons, the
 // amount scroller's chips, and the messages of a won round or match bet. MatchOutput prints it ("[hud betting] …").
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Player.Online
 {
