@@ -35,6 +35,20 @@ namespace Tests
         }
 
         [Fact]
+        public void TheEulaAndTheBasicTutorialsPromptShowTheirTitlesAndTexts()
+        {
+            GameStart.ToMainMenu();
+            ConfirmationPopup popup = GameManager.Instance.UIManager.PopupManager.Popup;
+            GameStart.Press("Enter");
+            Assert.Equal(("End User License Agreement", "Accept the End User License Agreement to play online."), (popup.TitleText.text, popup.MessageText.text));
+            Assert.Equal(new[] { "Yes", "No" }, popup.OptionTexts.ConvertAll(o => o.text));
+            GameStart.Press("Enter", "E", "E", "Enter"); // the EULA accepted, the practice menu's training
+            Assert.Equal("BasicTutorial", GameManager.Instance.UIManager.PopupManager.CurrentPopupID);
+            Assert.Equal("Try the basic tutorial?", popup.TitleText.text);
+            Assert.StartsWith("The basic tutorial shows", popup.MessageText.text);
+        }
+
+        [Fact]
         public void TheCreditsScrollFasterWhileDownIsHeldBackWithUpAndEndOnTheHub()
         {
             ToHub();

@@ -176,6 +176,7 @@ namespace Tests
             Assert.True(EngineHost.RunUntil(() => GameManager.Instance.UIManager.MatchHUD is RaceMatchHUD hud && hud.HUDIntroAnimation.gameObject.activeSelf, 1200), "No race");
             RaceMatchHUD race = (RaceMatchHUD)GameManager.Instance.UIManager.MatchHUD;
             Assert.True(race.HUDIntroAnimation.CountdownAnimator.GetBool("IntroAnimationRight"));
+            Assert.Equal("Player 1", race.ActiveCharacterHUDs[0].NicknameText.text); // the local player's tag
             CharacterHUD cpu = race.ActiveCharacterHUDs[1];
             string cpuName = Verified.Get<StellarCharacter>(RaceSimulation.Current.Runners[1]).Nickname;
 

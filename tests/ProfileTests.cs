@@ -28,6 +28,15 @@ public class ProfileTests
     }
 
     [Fact]
+    public void TheProfilesHeaderShowsThePlayersExperience()
+    {
+        ToProfile();
+        EngineHost.RunFrames(1); // the header starts on the frame after the profile shows it
+        Assert.Equal("0/100 XP", Menu.LeaningHeader.ExperiencePointsText.text);
+        Assert.Equal(0, EngineHost.ExceptionCount);
+    }
+
+    [Fact]
     public void TheBadgeAndTitleChosenInTheProfileAreKeptForTheNextStart()
     {
         string data = ToProfile();

@@ -24,7 +24,7 @@ namespace Player.Menus
             {
                 global::MainMenu mainMenu = root.GetComponent<global::MainMenu>();
                 Parts.Log(root);
-                mainMenu.LeaningHeader = Build.Ui<MainMenuHeader>("LeaningHeader", root.transform, false);
+                mainMenu.LeaningHeader = LeaningHeader(root.transform);
                 mainMenu.DiscordButton = Build.Ui<DiscordButton>("DiscordButton", root.transform, false);
                 mainMenu.DiscordButton.Button = Build.Button("Button", mainMenu.DiscordButton.transform);
                 mainMenu.DiscordButton.Navigator = Build.Navigator("Navigator", mainMenu.DiscordButton.transform);
@@ -39,6 +39,26 @@ namespace Player.Menus
                 BuildLocalHub(screens);
                 BuildExtras(screens);
             });
+        }
+
+        /// <summary>The header that a screen without the tabs shows (online menus, profile): its section's label in place
+        /// of the tabs, and the player data that some screens hide.</summary>
+        private static MainMenuHeader LeaningHeader(Transform parent)
+        {
+            MainMenuHeader header = Build.Ui<MainMenuHeader>("LeaningHeader", parent, false);
+            Transform root = header.transform;
+            header.Animator = header.With<Animator>();
+            header.RectAutoRebuild = header.With<RectTransformAutoRebuild>();
+            header.ButtonIcon = Build.Image("ButtonIcon", root);
+            header.PlayerData = Build.Object("PlayerData", root);
+            header.ExperiencePointsText = Build.Text("ExperiencePointsText", header.PlayerData.transform);
+            header.PointsShortString = MainMenuScene.PointsShortString;
+            header.PlayerIcon = Build.Image("PlayerIcon", header.PlayerData.transform);
+            header.TabsMenu = Build.Object("TabsMenu", root, false);
+            header.TabsUINavigator = Build.Navigator("Tabs", header.TabsMenu.transform, UINavigator.NavigationStyles.HorizontalBumpers);
+            header.SectionGroup = Build.Object("SectionGroup", root, false);
+            header.SectionLabels.Add(Build.Text("SectionLabel", header.SectionGroup.transform));
+            return header;
         }
 
         private static void BuildHub(Transform screens)

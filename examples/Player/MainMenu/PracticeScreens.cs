@@ -3,6 +3,7 @@
 // The local hub's world refers to it for the basic-tutorial prompt.
 using Player.Start;
 using UnityEngine;
+using UnityEngine.Localization;
 
 namespace Player.Menus
 {
@@ -16,6 +17,10 @@ namespace Player.Menus
                 PracticeMenuWorld world = Build.Ui<PracticeMenuWorld>("PracticeWorld", screen.transform);
                 world.Animator = world.With<Animator>();
                 screen.WorldUI = world;
+                world.TryBasicTutorialString = new LocalizedString(GameManagerPrefab.Alerts, "BasicTutorial_Title");
+                world.TryBasicTutorialDescriptionString = new LocalizedString(GameManagerPrefab.Alerts, "BasicTutorial");
+                world.BasicTutorialConfirmationTitleString = new LocalizedString(GameManagerPrefab.Alerts, PracticeMenuWorld.BasicTutorialPopupID + "_Title");
+                world.BasicTutorialConfirmationDescription = new LocalizedString(GameManagerPrefab.Alerts, PracticeMenuWorld.BasicTutorialPopupID);
                 PracticeMenuModeDisplay display = Build.Ui<PracticeMenuModeDisplay>("ModeDisplay", world.transform);
                 display.ModeNameText = Build.Text("ModeName", display.transform);
                 display.ModeDescriptionText = Build.Text("ModeDescription", display.transform);

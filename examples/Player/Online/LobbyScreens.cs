@@ -33,7 +33,7 @@ namespace Player.Online
             {
                 global::MainMenu mainMenu = root.GetComponent<global::MainMenu>();
                 Parts.MenuLog log = Parts.Log(root);
-                LeaningHeader(mainMenu.LeaningHeader, log);
+                log.Watched.Add(mainMenu.LeaningHeader.SectionLabels[0]);
                 Transform screens = MainMenuScene.Screens(root);
                 ModeSelect(screens);
                 PracticeMenuWorld practice = root.GetComponentInChildren<PracticeMenuWorld>(true);
@@ -48,21 +48,6 @@ namespace Player.Online
         }
 
         public static LocalizedString Text(string text) => new LocalizedString("Online", text);
-
-        /// <summary>The header that a screen without the tabs shows with its section's label.</summary>
-        private static void LeaningHeader(MainMenuHeader header, Parts.MenuLog log)
-        {
-            Transform root = header.transform;
-            header.Animator = header.With<Animator>();
-            header.PlayerData = Build.Object("PlayerData", root);
-            header.TabsMenu = Build.Object("TabsMenu", root, false);
-            header.TabsUINavigator = Build.Navigator("Tabs", header.TabsMenu.transform);
-            header.SectionGroup = Build.Object("SectionGroup", root, false);
-            header.SectionLabels.Add(Build.Text("SectionLabel", header.SectionGroup.transform));
-            header.ButtonIcon = Build.Image("ButtonIcon", root);
-            header.RectAutoRebuild = header.With<RectTransformAutoRebuild>();
-            log.Watched.Add(header.SectionLabels[0]);
-        }
 
         /// <summary>The hub's badges of the players in the quick-match lobby (the log prints their names and count).</summary>
         private static void HubBadges(BadgesPanel badges, Parts.MenuLog log)

@@ -32,7 +32,6 @@ namespace Player.Profile
             {
                 global::MainMenu mainMenu = root.GetComponent<global::MainMenu>();
                 ProfileSubMenu(mainMenu.Header);
-                LeaningHeader(mainMenu.LeaningHeader);
                 PlayerProfileMenu profile = PlayerProfile(MainMenuScene.Screens(root));
                 Player.Menus.Parts.Log(root).Watched.AddRange(new[] { profile.OnlineBadgeElement.TitleText, profile.CurrentLevelText, profile.ExperiencePointsText, profile.CustomizationSubScreen.ItemTextPreview });
             });
@@ -81,26 +80,6 @@ namespace Player.Profile
             header.RewardsIndicatorText = Build.Text("RewardsIndicatorText", header.RewardsIndicator.transform);
             header.RayCastScreen = Build.Object("RayCastScreen", root, false);
             header.PlayerListButton ??= Build.Ui<UINavigationElement>("PlayerListButton", root);
-        }
-
-        /// <summary>The parts of the main menu's leaning header that the profile screen shows and hides: its section
-        /// label (in place of the tabs, which it has none of) and the player data it hides.</summary>
-        private static void LeaningHeader(MainMenuHeader header)
-        {
-            if (header.SectionGroup != null)
-            {
-                return;
-            }
-            Transform root = header.transform;
-            header.Animator = header.With<Animator>();
-            header.RectAutoRebuild = header.With<RectTransformAutoRebuild>();
-            header.PlayerData = Build.Object("PlayerData", root);
-            header.ExperiencePointsText = Build.Text("ExperiencePointsText", header.PlayerData.transform);
-            header.PlayerIcon = Build.Image("PlayerIcon", header.PlayerData.transform);
-            header.TabsMenu = Build.Object("TabsMenu", root, false);
-            header.TabsUINavigator = Build.Navigator("Tabs", header.TabsMenu.transform, UINavigator.NavigationStyles.HorizontalBumpers);
-            header.SectionGroup = Build.Object("SectionGroup", root, false);
-            header.SectionLabels.Add(Build.Text("SectionLabel", header.SectionGroup.transform));
         }
 
         private static PlayerProfileMenu PlayerProfile(Transform screens)

@@ -1,14 +1,29 @@
 // The GameManager prefab (Scenes.GameManagerPrefab) that InitManager instantiates through Addressables: the GameManager
 // with its SceneLoader and managers, and the StellarManager with its systems, each a child object, wired as the code
 // reads them. Other areas add their parts with Scenes.Extend(Scenes.GameManagerPrefab, root => …).
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Localization;
+using UnityEngine.Localization.Settings;
 
 namespace Player.Start
 {
     public static class GameManagerPrefab
     {
+        public const string Alerts = "Alerts";
+
         public static void Register()
         {
+            // The popups' texts (PopupManager's alerts table: a message under its ID, its title under ID_Title) and the
+            // local players' tag ("Player 1")
+            LocalizationSettings.RegisterStringTable("en", Alerts, new Dictionary<string, string>
+            {
+                { "Eula_Title", "End User License Agreement" }, { "Eula", "Accept the End User License Agreement to play online." },
+                { "Yes", "Yes" }, { "No", "No" }, { "Accept", "Accept" }, { "JoiningLobby", "Joining the lobby…" },
+                { "BasicTutorial_Title", "Try the basic tutorial?" }, { "BasicTutorial", "The basic tutorial shows how a runner runs, jumps and swings." },
+                { PracticeMenuWorld.BasicTutorialPopupID + "_Title", "Basic tutorial" }, { PracticeMenuWorld.BasicTutorialPopupID, "Play the basic tutorial again?" },
+                { "PlayerTag", "Player" }
+            });
             Scenes.Prefab(Scenes.GameManagerPrefab, Build);
         }
 
@@ -82,6 +97,7 @@ namespace Player.Start
         {
             OnlineManager online = Player.Build.Add<OnlineManager>("OnlineManager", parent);
             online.Coordinator = online.With<OnlineCoordinator>();
+            online.Coordinator.JoiningLobbyString = new LocalizedString(Alerts, "JoiningLobby");
             online.MatchmakingManager = online.With<MatchmakingManager>();
             online.TournamentManager = online.With<TournamentManager>();
             online.BettingManager = online.With<BettingManager>();
@@ -98,6 +114,12 @@ namespace Player.Start
             UIManager ui = Player.Build.Add<UIManager>("UIManager", parent);
             Transform root = ui.transform;
             ui.PopupManager = Player.Build.Add<PopupManager>("PopupManager", root);
+            ui.PopupManager.EulaTitleString = new LocalizedString(Alerts, "Eula_Title");
+            ui.PopupManager.EulaString = new LocalizedString(Alerts, "Eula");
+            ui.PopupManager.YesString = new LocalizedString(Alerts, "Yes");
+            ui.PopupManager.NoString = new LocalizedString(Alerts, "No");
+            ui.PopupManager.AcceptString = new LocalizedString(Alerts, "Accept");
+            ui.PlayerTagString = new LocalizedString(Alerts, "PlayerTag");
             ui.PopupManager.Popup = Player.Build.Ui<ConfirmationPopup>("Popup", ui.PopupManager.transform, false);
             ui.PopupManager.Popup.TitleText = Player.Build.Text("Title", ui.PopupManager.Popup.transform);
             ui.PopupManager.Popup.MessageText = Player.Build.Text("Message", ui.PopupManager.Popup.transform);

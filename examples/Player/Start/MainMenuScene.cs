@@ -8,11 +8,15 @@
 using Cinemachine;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
+using UnityEngine.Localization;
 
 namespace Player.Start
 {
     public static class MainMenuScene
     {
+        /// <summary>The headers' experience ("{0}/{1} XP", the progression strings of the result screen).</summary>
+        public static LocalizedString PointsShortString => new LocalizedString("Progression", "ExperiencePoints");
+
         public static void Register()
         {
             Scenes.Scene(Scenes.MainMenuScene, () =>
@@ -73,6 +77,7 @@ namespace Player.Start
             header.PlayerData = Build.Object("PlayerData", root);
             header.PlayerLevelText = Build.Text("PlayerLevelText", header.PlayerData.transform);
             header.ExperiencePointsText = Build.Text("ExperiencePointsText", header.PlayerData.transform);
+            header.PointsShortString = PointsShortString;
             header.LevelBar = Build.Image("LevelBar", header.PlayerData.transform);
             header.PlayerIcon = Build.Image("PlayerIcon", header.PlayerData.transform);
             header.ButtonIcon = Build.Image("ButtonIcon", root);
