@@ -100,13 +100,14 @@ namespace Player.Menus
             CharacterSelectPanel panel = selector.Panel = Player.Build.Ui<CharacterSelectPanel>("Panel" + number, panels);
             JoinMenu(selector, panel, panels);
             RunnerMenu(panel);
+            CharacterSelectEditMenus.Build(panel);
             CPUDifficultyMenu(panel);
             ReadyMenu(panel);
             return selector;
         }
 
         /// <summary>A sub menu of type T shown at the given locations, inactive until then, with a navigator of the style.</summary>
-        private static T SubPanel<T>(string name, CharacterSelectPanel panel, UINavigator.NavigationStyles? style, params CharacterSelectorLocation[] locations) where T : CharacterSelectSubPanel
+        public static T SubPanel<T>(string name, CharacterSelectPanel panel, UINavigator.NavigationStyles? style, params CharacterSelectorLocation[] locations) where T : CharacterSelectSubPanel
         {
             T subPanel = Player.Build.Ui<T>(name, panel.transform, false);
             subPanel.Locations.AddRange(locations);
