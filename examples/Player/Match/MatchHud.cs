@@ -192,8 +192,8 @@ namespace Player.Match
             return indicator;
         }
 
-        /// <summary>The regular pause menu: its panel (the first child) with the resume, restart and exit buttons, the
-        /// leave-race warning, the footer and the pause camera; the buttons are wired on the mode's root.</summary>
+        /// <summary>The regular pause menu: its panel (the first child) with the resume, restart, exit and settings buttons,
+        /// the leave-race warning, the settings, the footer and the pause camera; the buttons are wired on the mode's root.</summary>
         private static RegularPauseMenu PauseMenu(GameObject root, Transform parent)
         {
             RegularPauseMenu pause = Build.Ui<RegularPauseMenu>("PauseMenu", parent);
@@ -205,8 +205,10 @@ namespace Player.Match
             Option(root, pause.UINavigator, "Resume", pause, nameof(RegularPauseMenu.Resume));
             Option(root, pause.UINavigator, "Restart", pause, nameof(RegularPauseMenu.ShowRestartRaceWarning));
             Option(root, pause.UINavigator, "Exit", pause, nameof(RegularPauseMenu.ShowLeaveRaceWarning));
+            Option(root, pause.UINavigator, "Settings", pause, nameof(RegularPauseMenu.ShowSettings));
             pause.SubMenus.Add(Warning(root, PauseSubMenuID.LeaveRaceWarning, panel.transform, pause, nameof(RegularPauseMenu.ReturnToMainMenu)));
             pause.SubMenus.Add(Warning(root, PauseSubMenuID.RestartRaceWarning, panel.transform, pause, nameof(RegularPauseMenu.Restart)));
+            pause.SubMenus.Add(Settings.PauseMenuSettingsContents.SubMenu(root, panel.transform, pause));
             pause.Footer = Footer(pause.transform);
             pause.PauseCamera = Build.Add<CinemachineVirtualCamera>("PauseCamera", pause.transform);
             return pause;

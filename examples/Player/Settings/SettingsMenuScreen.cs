@@ -1,6 +1,8 @@
 // The main menu's settings screen ("SettingsMenu", the header's fifth tab): its world UI with the panel manager, the
 // hub panel's options (game, audio, graphics, online, controls, glossary, credits, report a bug, exit) and the audio,
-// graphics, game and online panels with their sliders and selectors wired to the panels' setters.
+// graphics, game and online panels with their sliders and selectors wired to the panels' setters (the pause menu's
+// settings open the same audio, graphics and game panels).
+using Player.Match;
 using Player.Start;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,29 +37,7 @@ namespace Player.Settings
                 UINavigationElement exit = Build.Element<UINavigationElement>("Exit", hub.UINavigator, world.ExitGame);
                 world.ExitOption = MainMenuScene.UiAnimator("ExitAnimator", exit.transform);
 
-                AudioSettingsPanel audio = Panel<AudioSettingsPanel>("Audio", SettingsSubPanelID.Audio, panels);
-                audio.MasterVolumeSlider = Slider("Master", audio.UINavigator, audio.MasterVolumeChanged);
-                audio.MusicVolumeSlider = Slider("Music", audio.UINavigator, audio.MusicVolumeChanged);
-                audio.AmbientVolumeSlider = Slider("Ambient", audio.UINavigator, audio.AmbientVolumeChanged);
-                audio.SFXVolumeSlider = Slider("SFX", audio.UINavigator, audio.SFXVolumeChanged);
-                audio.VOVolumeSlider = Slider("VO", audio.UINavigator, audio.VOVolumeChanged);
-
-                GraphicsSettingsPanel graphics = Panel<GraphicsSettingsPanel>("Graphics", SettingsSubPanelID.Graphics, panels);
-                graphics.IsInMainMenu = true;
-                graphics.ResolutionsSelector = Selector("Resolution", graphics.UINavigator, graphics.ResolutionChanged);
-                graphics.DisplayModeSelector = Selector("DisplayMode", graphics.UINavigator, graphics.DisplayModeChanged);
-                graphics.QualitySelector = Selector("Quality", graphics.UINavigator, graphics.QualityChanged);
-                graphics.VSyncSelector = Selector("VSync", graphics.UINavigator, graphics.VSyncValueChanged);
-
-                GameSettingsPanel game = Panel<GameSettingsPanel>("Game", SettingsSubPanelID.Game, panels);
-                game.LanguageSelector = Selector("Language", game.UINavigator, game.LanguageChanged);
-                game.CameraFOVSelector = Selector("CameraFOV", game.UINavigator, game.CameraFOVChanged);
-                game.DetailedRopeEffectSelector = Selector("DetailedRopeEffect", game.UINavigator, game.DetailedRopeEffectChanged);
-                game.EmotesSelector = Selector("Emotes", game.UINavigator, game.EmotesEnabledChanged);
-                game.TrailsSelector = Selector("Trails", game.UINavigator, game.TrailsChanged);
-                game.OutlineColorSelector = Selector("OutlineColor", game.UINavigator, game.OutlineColorChanged);
-                game.OutlineOnlineSelector = Selector("OutlineOnline", game.UINavigator, game.OutlineOnlineChanged);
-                game.OpponentsOutlineSelector = Selector("OpponentsOutline", game.UINavigator, game.OpponentsOutlineChanged);
+                GamePanels(panels, true);
 
                 OnlineSettingsPanel online = Panel<OnlineSettingsPanel>("Online", SettingsSubPanelID.Online, panels);
                 online.RegionSelector = Selector("Region", online.UINavigator, online.RegionChanged);
@@ -65,6 +45,36 @@ namespace Player.Settings
                 online.ChatSelector = Selector("Chat", online.UINavigator, online.ChatEnabledChanged);
                 online.ClearBlockListNavElement = Build.Element<UINavigationElement>("ClearBlockList", online.UINavigator, online.ClearBlockedList);
             });
+        }
+
+        /// <summary>The audio, graphics and game panels with their options, which the main menu's settings and the pause
+        /// menu's settings (Settings/PauseMenuSettingsContents.cs) open.</summary>
+        public static void GamePanels(SettingsPanelManager panels, bool inMainMenu)
+        {
+            AudioSettingsPanel audio = Panel<AudioSettingsPanel>("Audio", SettingsSubPanelID.Audio, panels);
+            audio.MasterVolumeSlider = Slider("Master", audio.UINavigator, audio.MasterVolumeChanged);
+            audio.MusicVolumeSlider = Slider("Music", audio.UINavigator, audio.MusicVolumeChanged);
+            audio.AmbientVolumeSlider = Slider("Ambient", audio.UINavigator, audio.AmbientVolumeChanged);
+            audio.SFXVolumeSlider = Slider("SFX", audio.UINavigator, audio.SFXVolumeChanged);
+            audio.VOVolumeSlider = Slider("VO", audio.UINavigator, audio.VOVolumeChanged);
+            audio.fromPauseMenu = !inMainMenu;
+
+            GraphicsSettingsPanel graphics = Panel<GraphicsSettingsPanel>("Graphics", SettingsSubPanelID.Graphics, panels);
+            graphics.IsInMainMenu = inMainMenu;
+            graphics.ResolutionsSelector = Selector("Resolution", graphics.UINavigator, graphics.ResolutionChanged);
+            graphics.DisplayModeSelector = Selector("DisplayMode", graphics.UINavigator, graphics.DisplayModeChanged);
+            graphics.QualitySelector = Selector("Quality", graphics.UINavigator, graphics.QualityChanged);
+            graphics.VSyncSelector = Selector("VSync", graphics.UINavigator, graphics.VSyncValueChanged);
+
+            GameSettingsPanel game = Panel<GameSettingsPanel>("Game", SettingsSubPanelID.Game, panels);
+            game.LanguageSelector = Selector("Language", game.UINavigator, game.LanguageChanged);
+            game.CameraFOVSelector = Selector("CameraFOV", game.UINavigator, game.CameraFOVChanged);
+            game.DetailedRopeEffectSelector = Selector("DetailedRopeEffect", game.UINavigator, game.DetailedRopeEffectChanged);
+            game.EmotesSelector = Selector("Emotes", game.UINavigator, game.EmotesEnabledChanged);
+            game.TrailsSelector = Selector("Trails", game.UINavigator, game.TrailsChanged);
+            game.OutlineColorSelector = Selector("OutlineColor", game.UINavigator, game.OutlineColorChanged);
+            game.OutlineOnlineSelector = Selector("OutlineOnline", game.UINavigator, game.OutlineOnlineChanged);
+            game.OpponentsOutlineSelector = Selector("OpponentsOutline", game.UINavigator, game.OpponentsOutlineChanged);
         }
 
         /// <summary>A settings panel of type T with its ID, Animator and navigator (its options go under the navigator).</summary>
@@ -78,12 +88,14 @@ namespace Player.Settings
             return panel;
         }
 
+        /// <summary>A slider option whose change calls `changed`, wired on its root's PersistentCalls (a prefab's instances,
+        /// such as the pause menu's, keep it); Selector likewise.</summary>
         private static StellarSliderOption Slider(string name, UINavigator navigator, UnityEngine.Events.UnityAction<float> changed)
         {
             StellarSliderOption option = Build.Element<StellarSliderOption>(name, navigator);
             option.Slider = Build.Ui<Slider>("Slider", option.transform);
             option.NumberText = Build.Text("Number", option.transform);
-            Build.Field<StellarSliderOption.InteractEventClass>(option, "OnSliderChangeValue").AddListener(changed);
+            PersistentCalls.Wire(navigator.transform.root.gameObject, option, "OnSliderChangeValue", (Object)changed.Target, changed.Method.Name);
             return option;
         }
 
@@ -91,7 +103,7 @@ namespace Player.Settings
         {
             StellarSelectorOption option = Build.Element<StellarSelectorOption>(name, navigator);
             option.ValueText = Build.Text("Value", option.transform);
-            Build.Field<StellarSelectorOption.InteractEventClass>(option, "OnSelectorChangeValue").AddListener(changed);
+            PersistentCalls.Wire(navigator.transform.root.gameObject, option, "OnSelectorChangeValue", (Object)changed.Target, changed.Method.Name);
             return option;
         }
     }
