@@ -1,8 +1,9 @@
 // A character selector's edit menus (CharacterSelectScreen builds the selector): the edit menu that the ready menu's
 // Edit (Tab) opens, whose runner, costume and controls options open those sub menus as the prefab's buttons do; the
 // costume menu (a CharacterSelectCostumeOption for each costume that the character offers) and the controls menu
-// ("default" and a CharacterSelectProfileOption for each saved input profile). Each menu's options are printed while
-// it is shown, as "[menu] selector N CostumeMenu: Classic (chosen), Gold".
+// ("default" and a CharacterSelectProfileOption for each saved input profile). Their options keep the navigation on
+// selection, so a menu opened again (or the controls menu after a choice) still takes keys. Each menu's options are
+// printed while it is shown, as "[menu] selector N CostumeMenu: Classic (chosen), Gold".
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Localization;
@@ -25,7 +26,7 @@ namespace Player.Menus
             CharacterSelectSubPanel edit = CharacterSelectScreen.SubPanel<CharacterSelectSubPanel>("EditMenu", panel, UINavigator.NavigationStyles.Vertical, CharacterSelectorLocation.EditMenu);
             foreach (CharacterSelectorLocation location in new[] { CharacterSelectorLocation.RunnerMenu, CharacterSelectorLocation.CostumeMenu, CharacterSelectorLocation.ControlsMenu })
             {
-                Player.Build.Element<CharacterSelectPanelUINavigationElement>(location.ToString(), edit.UINavigator, () => edit.selector.SetLocation(location));
+                Player.Build.Element<CharacterSelectPanelUINavigationElement>(location.ToString(), edit.UINavigator, () => edit.selector.SetLocation(location)).DisableNavigationOnSelection = false;
             }
         }
 
@@ -40,6 +41,7 @@ namespace Player.Menus
                 CharacterSelectCostumeOption option = Player.Build.Element<CharacterSelectCostumeOption>("Costume" + i, costumes.UINavigator);
                 option.ButtonText = Player.Build.Text("Text", option.transform);
                 option.SelectionEvent.AddListener(option.SelectOption);
+                option.DisableNavigationOnSelection = false;
             }
             costumes.gameObject.AddComponent<OptionsLog>().SubPanel = costumes;
         }
@@ -57,6 +59,7 @@ namespace Player.Menus
                 CharacterSelectProfileOption option = Player.Build.Element<CharacterSelectProfileOption>("Profile" + i, controls.UINavigator);
                 option.ButtonText = Player.Build.Text("Text", option.transform);
                 option.SelectedIcon = Player.Build.Object("SelectedIcon", option.transform, false);
+                option.DisableNavigationOnSelection = false;
             }
             controls.gameObject.AddComponent<OptionsLog>().SubPanel = controls;
         }
