@@ -42,7 +42,15 @@ namespace Player.Menus
             screen.startText = Player.Build.Text("StartText", screen.StartBanner.transform, "Press start");
             screen.startTextShadow = Player.Build.Text("StartTextShadow", screen.StartBanner.transform);
             screen.startGroup = screen.StartBanner.AddComponent<RectTransform>();
-            screen.PlayerHighlights = Parts.Highlights("PlayerHighlights", panel, Selectors);
+            BuildSelectors(screen, Selectors);
+        }
+
+        /// <summary>What every character select holds: the player highlights, the cancel hold bar, the skin change prompt
+        /// and the selectors manager with the given number of selectors and their panels.</summary>
+        public static void BuildSelectors(CharacterSelectBase screen, int selectors)
+        {
+            Transform panel = screen.GetPanel().transform;
+            screen.PlayerHighlights = Parts.Highlights("PlayerHighlights", panel, selectors);
             screen.CancelHoldBar = Player.Build.Ui<CancelHoldBar>("CancelHoldBar", panel);
             screen.CancelHoldBar.Animator = screen.CancelHoldBar.With<Animator>();
             screen.CancelHoldBar.HoldBar = Player.Build.Image("HoldBar", screen.CancelHoldBar.transform);
@@ -51,7 +59,7 @@ namespace Player.Menus
 
             Transform panels = Player.Build.Ui<RectTransform>("CharacterPanels", panel);
             List<CharacterSelectPanel> characterPanels = new List<CharacterSelectPanel>();
-            for (int i = 0; i < Selectors; i++)
+            for (int i = 0; i < selectors; i++)
             {
                 CharacterSelector selector = Selector(i, panel, panels);
                 screen.SelectorsManager.Selectors.Add(selector);

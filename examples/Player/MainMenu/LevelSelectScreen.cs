@@ -15,32 +15,38 @@ namespace Player.Menus
         {
             Scenes.Extend(Scenes.MainMenuScene, root =>
             {
-                LevelSelect screen = MainMenuScene.Screen<LevelSelect>("LevelSelect", MainMenuScene.Screens(root), "FromCharacterSelect");
-                Transform panel = screen.GetPanel().transform;
-                screen.DecidingAnimationDuration = 1f;
-                screen.ShowChosenLevelAnimationDuration = 1f;
-                screen.PlayerHighlights = Parts.Highlights("PlayerHighlights", panel, CharacterSelectScreen.Selectors);
-                screen.UINavigator = Build.Navigator("LevelOptions", panel, UINavigator.NavigationStyles.Horizontal);
-                screen.UINavigator.MultiplePlayersSupport = true;
-                screen.LevelOptions = screen.UINavigator.transform;
-                for (int i = 0; i < LevelOptions; i++)
-                {
-                    LevelSelectOption option = Build.Element<LevelSelectOption>("Level" + i, screen.UINavigator);
-                    option.DisableNavigationOnSelection = false;
-                    option.LevelImage = Build.Image("LevelImage", option.transform);
-                    option.HighlightRef = option.GetComponent<RectTransform>();
-                    option.Locked = Build.Object("Locked", option.transform, false);
-                }
-                for (int i = 0; i < CharacterSelectScreen.Selectors; i++)
-                {
-                    screen.Selectors.Add(Selector(i, panel));
-                }
-                screen.LevelSelectedAnimation = Build.Ui<LevelSelectedAnimation>("LevelSelectedAnimation", panel, false);
-                screen.LevelSelectedAnimation.Animator = screen.LevelSelectedAnimation.With<Animator>();
-                screen.LevelSelectedAnimation.LevelChosenTexts = new TMPro.TMP_Text[] { Build.Text("LevelChosenText", screen.LevelSelectedAnimation.transform) };
-                screen.LevelSelectedAnimation.LevelChoosenImage = Build.Image("LevelChosenImage", screen.LevelSelectedAnimation.transform);
-                Parts.Log(root).Watched.Add(screen.LevelSelectedAnimation.LevelChosenTexts[0]);
+                BuildLevels(root, MainMenuScene.Screen<LevelSelect>("LevelSelect", MainMenuScene.Screens(root), "FromCharacterSelect"), CharacterSelectScreen.Selectors);
             });
+        }
+
+        /// <summary>What every level select holds: the level options, a level selector for each of the given number of
+        /// players or CPUs, the player highlights and the chosen-level animation (its text watched by the menu's log).</summary>
+        public static void BuildLevels(GameObject root, LevelSelectBase screen, int selectors)
+        {
+            Transform panel = screen.GetPanel().transform;
+            screen.DecidingAnimationDuration = 1f;
+            screen.ShowChosenLevelAnimationDuration = 1f;
+            screen.PlayerHighlights = Parts.Highlights("PlayerHighlights", panel, selectors);
+            screen.UINavigator = Build.Navigator("LevelOptions", panel, UINavigator.NavigationStyles.Horizontal);
+            screen.UINavigator.MultiplePlayersSupport = true;
+            screen.LevelOptions = screen.UINavigator.transform;
+            for (int i = 0; i < LevelOptions; i++)
+            {
+                LevelSelectOption option = Build.Element<LevelSelectOption>("Level" + i, screen.UINavigator);
+                option.DisableNavigationOnSelection = false;
+                option.LevelImage = Build.Image("LevelImage", option.transform);
+                option.HighlightRef = option.GetComponent<RectTransform>();
+                option.Locked = Build.Object("Locked", option.transform, false);
+            }
+            for (int i = 0; i < selectors; i++)
+            {
+                screen.Selectors.Add(Selector(i, panel));
+            }
+            screen.LevelSelectedAnimation = Build.Ui<LevelSelectedAnimation>("LevelSelectedAnimation", panel, false);
+            screen.LevelSelectedAnimation.Animator = screen.LevelSelectedAnimation.With<Animator>();
+            screen.LevelSelectedAnimation.LevelChosenTexts = new TMPro.TMP_Text[] { Build.Text("LevelChosenText", screen.LevelSelectedAnimation.transform) };
+            screen.LevelSelectedAnimation.LevelChoosenImage = Build.Image("LevelChosenImage", screen.LevelSelectedAnimation.transform);
+            Parts.Log(root).Watched.Add(screen.LevelSelectedAnimation.LevelChosenTexts[0]);
         }
 
         private static LevelSelector Selector(int number, Transform parent)

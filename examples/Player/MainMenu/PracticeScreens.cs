@@ -26,7 +26,25 @@ namespace Player.Menus
                 world.BasicTutorialOption.ShowCompletedInfo = true;
                 Option("AdvancedTutorial", options, display, world.SelectAdvancedTutorial);
                 root.GetComponentInChildren<LocalHubWorld>(true).PracticeMenu = world;
+                Training(root);
             });
+        }
+
+        /// <summary>Training's character select (one selector) and level select (its world shows the personal best).</summary>
+        private static void Training(GameObject root)
+        {
+            CharacterSelectTraining characterSelect = MainMenuScene.Screen<CharacterSelectTraining>("CharacterSelectTraining", MainMenuScene.Screens(root), "FromLevelSelect");
+            characterSelect.StartBanner = Build.Object("StartBanner", characterSelect.GetPanel().transform, false);
+            CharacterSelectScreen.BuildSelectors(characterSelect, 1);
+            LevelSelectTraining levelSelect = MainMenuScene.Screen<LevelSelectTraining>("LevelSelectTraining", MainMenuScene.Screens(root), "FromCharacterSelect");
+            LevelSelectScreen.BuildLevels(root, levelSelect, 1);
+            levelSelect.UINavigator.CancelEvent.AddListener(levelSelect.ReturnToPreviousScreen);
+            LevelSelectTrainingWorld world = Build.Ui<LevelSelectTrainingWorld>("TrainingWorld", levelSelect.transform);
+            levelSelect.WorldUI = world;
+            world.RecordData = Build.Object("RecordData", world.transform);
+            world.PersonalBestText = Build.Text("PersonalBest", world.RecordData.transform);
+            world.PersonalBestTextShadow = Build.Text("PersonalBestShadow", world.RecordData.transform);
+            Parts.Log(root).Watched.Add(world.PersonalBestText);
         }
 
         private static PracticeMenuOption Option(string name, UINavigator options, PracticeMenuModeDisplay display, UnityEngine.Events.UnityAction selected)
