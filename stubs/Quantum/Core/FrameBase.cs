@@ -400,7 +400,8 @@ namespace Quantum
 
         internal void SetPlayerData(int player, RuntimePlayer data) => playerData[player] = data;
 
-        /// <summary>The command that the player sent for this tick, or null.</summary>
+        /// <summary>The command that the player sent for the frame's tick (the frame keeps it after the tick, as it keeps
+        /// its input), or null.</summary>
         public DeterministicCommand GetPlayerCommand(PlayerRef player)
         {
             return commands.TryGetValue(player, out DeterministicCommand command) ? command : null;

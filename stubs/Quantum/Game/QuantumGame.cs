@@ -243,7 +243,6 @@ namespace Quantum
                     system.Update(frame);
                 }
             }
-            frame.SetPlayerCommands(new Dictionary<int, DeterministicCommand>());
             Session.FrameVerified = Session.FramePredicted = frame.Number;
             foreach (EventBase ev in frame.Events.TakeRaised())
             {
