@@ -27,7 +27,7 @@ public class MechanicTutorialManager : SpeedRunnersGameModeManager
 
 	private void OnMechanicTutorialStarted(EventMechanicTutorialStarted callback)
 	{
-		CommandSetupMechanicTutorialSection data = default(CommandSetupMechanicTutorialSection);
+		CommandSetupMechanicTutorialSection data = new CommandSetupMechanicTutorialSection();
 		data.SectionIndex = CurrentSectionIndex;
 		simulationSystem.SendCommand(data);
 	}
