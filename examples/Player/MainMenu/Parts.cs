@@ -13,7 +13,7 @@ namespace Player.Menus
         private static readonly string[] CharacterPrefabs =
         {
             "Characters/SpeedRunner.prefab", "Characters/SpeedRunner_Gold.prefab", "Characters/Unic.prefab",
-            "Characters/Unic_Pink.prefab", "Characters/Hothead.prefab"
+            "Characters/Unic_Pink.prefab", "Characters/Hothead.prefab", "Characters/Moonraker.prefab"
         };
 
         private static readonly string[] Sounds = { "CharSelectStart", "CostumeChange", "PlayerReady" };

@@ -19,15 +19,15 @@ namespace Player.Match
 
         public static void Register()
         {
-            Scenes.Prefab(RacePrefab, BuildRace);
+            Scenes.Prefab(RacePrefab, () => BuildRace(Build.Add<SpeedRunnersGameModeManager>("RaceGameMode")).gameObject);
             Scenes.Prefab(BlastzoneExplosionsPrefab, BuildBlastzoneExplosions);
             Scenes.Prefab(LapsRacePrefab, BuildLapsRace);
             Scenes.Prefab(TrainingPrefab, BuildTraining);
         }
 
-        private static GameObject BuildRace()
+        /// <summary>A race's mode on its manager's object: the race HUD with its parts; the HUD.</summary>
+        public static RaceMatchHUD BuildRace(SpeedRunnersGameModeManager manager)
         {
-            SpeedRunnersGameModeManager manager = Build.Add<SpeedRunnersGameModeManager>("RaceGameMode");
             GameObject root = manager.gameObject;
             RaceMatchHUD hud = MatchHud.Hud<RaceMatchHUD>(root);
             manager.GameModeHUDs = new StellarGameModeHUD[] { hud };
@@ -39,7 +39,7 @@ namespace Player.Match
             hud.BettingHUD = Build.Ui<BettingHUD>("BettingHUD", parent, false);
             hud.SpectatorHUD = Build.Object("SpectatorHUD", parent, false);
             hud.LeftPromptsContainer = Build.Object("LeftPrompts", parent);
-            return root;
+            return hud;
         }
 
         /// <summary>The runners' HUDs: four standard ones (added to the list), and the local player's of the extended
@@ -164,7 +164,7 @@ namespace Player.Match
             return selector;
         }
 
-        private static TrainingMatchHUDPrompt Prompt(string name, Transform parent)
+        public static TrainingMatchHUDPrompt Prompt(string name, Transform parent)
         {
             TrainingMatchHUDPrompt prompt = Build.Ui<TrainingMatchHUDPrompt>(name, parent);
             prompt.HoldProgressBarBackground = Build.Object("HoldBackground", prompt.transform);

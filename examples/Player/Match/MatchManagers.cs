@@ -29,6 +29,8 @@ namespace Player.Match
                     GameModePrefab(GameModes.RacePrefab, GameModeID.Race),
                     GameModePrefab(GameModes.LapsRacePrefab, GameModeID.LapsRace),
                     GameModePrefab(GameModes.TrainingPrefab, GameModeID.Training),
+                    GameModePrefab(TutorialModes.RaceTutorialPrefab, GameModeID.RaceTutorial),
+                    GameModePrefab(TutorialModes.MechanicTutorialPrefab, GameModeID.BuildingSpeedTutorial, GameModeID.SwitchingDirectionsTutorial, GameModeID.RocketTutorial, GameModeID.FreezeRayTutorial),
                 };
                 gameManager.AudioManager.AnnouncerVOData = Scenes.Data<AnnouncerVOData>("AnnouncerVOData");
                 gameManager.GameStateManager.WinnerCharacter = Build.Object("WinnerCharacter", gameManager.GameStateManager.transform).transform;

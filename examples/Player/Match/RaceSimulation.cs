@@ -30,6 +30,9 @@ namespace Player.Match
         /// <summary>The runners' entities, in spawn order.</summary>
         public List<EntityRef> Runners { get; } = new List<EntityRef>();
 
+        /// <summary>Whether the client has loaded the runners (the intro shown).</summary>
+        public bool LoadingFinished => loadingFinished;
+
         private readonly HashSet<EntityRef> loaded = new HashSet<EntityRef>();
         private EntityRef cameraManager;
         private QuantumGame game;
