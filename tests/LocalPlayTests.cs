@@ -29,14 +29,14 @@ namespace Tests
         }
 
         /// <summary>Runs frames until the Quantum game runs with the local players' data; its verified frame.</summary>
-        private static Frame RunningGame()
+        internal static Frame RunningGame()
         {
             Assert.True(EngineHost.RunUntil(() => QuantumRunner.Default != null && QuantumRunner.Default.IsRunning
                 && Data.LocalPlayers.All(p => QuantumRunner.Default.Game.Frames.Verified?.GetPlayerData(p.PlayerIndex) != null), 1200), "The Quantum game did not start");
             return QuantumRunner.Default.Game.Frames.Verified;
         }
 
-        private static void InMatch(Action test)
+        internal static void InMatch(Action test)
         {
             try
             {

@@ -118,6 +118,7 @@ namespace Player.Menus
         private static PracticeMenuOption Option(string name, UINavigator options, PracticeMenuModeDisplay display, UnityEngine.Events.UnityAction selected)
         {
             PracticeMenuOption option = Build.Element<PracticeMenuOption>(name, options, selected);
+            option.DisableNavigationOnSelection = false;
             option.ModeDisplay = display;
             option.CompletedInfoContainer = Build.Object("CompletedInfo", option.transform);
             option.CompletedIcon = Build.Image("CompletedIcon", option.CompletedInfoContainer.transform);

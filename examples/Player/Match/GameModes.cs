@@ -19,7 +19,12 @@ namespace Player.Match
 
         public static void Register()
         {
-            Scenes.Prefab(RacePrefab, () => BuildRace(Build.Add<SpeedRunnersGameModeManager>("RaceGameMode")).gameObject);
+            Scenes.Prefab(RacePrefab, () =>
+            {
+                SpeedRunnersGameModeManager manager = Build.Add<SpeedRunnersGameModeManager>("RaceGameMode");
+                BuildRace(manager);
+                return manager.gameObject;
+            });
             Scenes.Prefab(BlastzoneExplosionsPrefab, BuildBlastzoneExplosions);
             Scenes.Prefab(LapsRacePrefab, BuildLapsRace);
             Scenes.Prefab(TrainingPrefab, BuildTraining);
