@@ -79,8 +79,6 @@ namespace Player.Match
                 {
                     case CommandSetupRaceTutorialInfo info:
                         initialSection = info.IsInitialSection;
-                        manager = frame.Create();
-                        frame.Add(manager, new RaceTutorialGameModeManager());
                         ShowDialogue(frame, initialSection ? IntroDialogue : RaceDialogue);
                         break;
                     case CommandSetupMechanicTutorialSection section:
