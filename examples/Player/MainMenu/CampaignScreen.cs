@@ -1,7 +1,12 @@
 // The campaign menu ("CampaignMenu", from the local hub), added to the "MainMenu" scene: the acts' options and the
 // chapters' options (their navigators), the difficulty icons, the chapter's best time, rank and title, and the footer's
-// bumper buttons; CampaignData's acts and chapters, with the chapters' pictures (blank) that the menu loads.
+// bumper buttons; CampaignData's acts and chapters, with the chapters' pictures (blank) that the menu loads; and the
+// chapters' cutscenes ("CampaignCutscene", before and after a chapter), with their panels' pictures (blank).
+using System.Linq;
+using Player.Campaign;
+using Player.Match;
 using Player.Start;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,7 +15,7 @@ namespace Player.Menus
     public static class CampaignScreen
     {
         public const int ActOptions = 2;
-        public const int ChapterOptions = 4;
+        public const int ChapterOptions = 7;
 
         public static void Register()
         {
@@ -19,6 +24,14 @@ namespace Player.Menus
                 foreach (CampaignChapterData chapter in act.Chapters)
                 {
                     EngineHost.RegisterAsset(chapter.SpriteReference.AssetGUID, () => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
+                }
+            }
+            CampaignCutscenesData cutscenes = Scenes.Data<CampaignCutscenesData>("CampaignCutscenesData");
+            foreach (CampaignCutscene cutscene in cutscenes.StartCutscenes.Concat(cutscenes.EndCutscenes))
+            {
+                foreach (Panel panel in cutscene.Panels)
+                {
+                    EngineHost.RegisterAsset(panel.SpriteReference.AssetGUID, () => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
                 }
             }
             Scenes.Extend(Scenes.MainMenuScene, root =>
@@ -77,8 +90,30 @@ namespace Player.Menus
                     option.Locked = Build.Object("Locked", option.transform, false);
                     menu.ChapterOptions.Add(option);
                 }
-                Parts.Log(root).Watched.Add(menu.ChapterTitle);
+                Parts.Log(root).Watched.AddRange(new TMP_Text[] { menu.ChapterTitle, menu.BestTimeText });
+                Cutscene(root);
             });
+        }
+
+        /// <summary>The chapters' cutscenes ("CampaignCutscene"): the panels' pictures, the act's title, the screen text,
+        /// the characters' text box, the skip bar and the pause menu; its texts are printed ("[campaign] …").</summary>
+        private static void Cutscene(GameObject root)
+        {
+            CampaignCutscenesMediaHUD cutscene = MainMenuScene.Screen<CampaignCutscenesMediaHUD>("CampaignCutscene", MainMenuScene.Screens(root));
+            Transform panel = cutscene.GetPanel().transform;
+            cutscene.data = Scenes.Data<CampaignCutscenesData>("CampaignCutscenesData");
+            cutscene.CampaignData = Scenes.Data<CampaignData>("CampaignData");
+            cutscene.PanelAnimator = Build.Ui<Animator>("Panels", panel);
+            cutscene.Background1 = Build.Image("Background1", cutscene.PanelAnimator.transform);
+            cutscene.Background2 = Build.Image("Background2", cutscene.PanelAnimator.transform);
+            cutscene.SwipeOutPositionLeft = Build.Ui<RectTransform>("SwipeOutPositionLeft", panel);
+            cutscene.ActTitleText = Build.Text("ActTitle", panel);
+            cutscene.ScreenTextAnimator = Build.Ui<Animator>("ScreenTextAnimator", panel);
+            cutscene.ScreenText = Build.Text("ScreenText", cutscene.ScreenTextAnimator.transform);
+            cutscene.DialogueBox = CampaignModes.TextBox(panel);
+            cutscene.CancelHoldBar = CampaignModes.HoldBar(panel);
+            cutscene.PauseMenu = MatchHud.PauseMenu(cutscene.gameObject, cutscene.transform);
+            CampaignModes.Log(cutscene, "[campaign] ", cutscene.ActTitleText, cutscene.ScreenText, cutscene.DialogueBox.CharacterNameText, cutscene.DialogueBox.DialogueText);
         }
 
         /// <summary>A footer button: its icon and text (all that ScreenFooterButton.Initialize sets).</summary>

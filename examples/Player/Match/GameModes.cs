@@ -25,11 +25,14 @@ namespace Player.Match
             Scenes.Prefab(TrainingPrefab, BuildTraining);
         }
 
-        private static GameObject BuildRace()
+        private static GameObject BuildRace() => Race<SpeedRunnersGameModeManager, RaceMatchHUD>("RaceGameMode").gameObject;
+
+        /// <summary>A race's mode prefab (the campaign's race is one too): its manager with the race's HUD.</summary>
+        public static TManager Race<TManager, THud>(string name) where TManager : SpeedRunnersGameModeManager where THud : RaceMatchHUD
         {
-            SpeedRunnersGameModeManager manager = Build.Add<SpeedRunnersGameModeManager>("RaceGameMode");
+            TManager manager = Build.Add<TManager>(name);
             GameObject root = manager.gameObject;
-            RaceMatchHUD hud = MatchHud.Hud<RaceMatchHUD>(root);
+            THud hud = MatchHud.Hud<THud>(root);
             manager.GameModeHUDs = new StellarGameModeHUD[] { hud };
             Transform parent = hud.transform;
             (hud.StandardCharactersUI, hud.ExtendedCharactersUI, hud.ExtendedLocalPlayerHUD) = CharacterHUDs(parent, hud.StandardCharacterHUDs);
@@ -39,12 +42,12 @@ namespace Player.Match
             hud.BettingHUD = Build.Ui<BettingHUD>("BettingHUD", parent, false);
             hud.SpectatorHUD = Build.Object("SpectatorHUD", parent, false);
             hud.LeftPromptsContainer = Build.Object("LeftPrompts", parent);
-            return root;
+            return manager;
         }
 
         /// <summary>The runners' HUDs: four standard ones (added to the list), and the local player's of the extended
         /// layout (for more than four runners), each under its container.</summary>
-        private static (GameObject standard, GameObject extended, CharacterHUD extendedLocal) CharacterHUDs(Transform parent, List<CharacterHUD> huds)
+        public static (GameObject standard, GameObject extended, CharacterHUD extendedLocal) CharacterHUDs(Transform parent, List<CharacterHUD> huds)
         {
             GameObject standard = Build.Object("StandardCharacters", parent);
             GameObject extended = Build.Object("ExtendedCharacters", parent, false);
@@ -56,7 +59,7 @@ namespace Player.Match
         }
 
         /// <summary>The blastzone: the burning edge of the screen that closes in, its bomb timer and the explosions' handler.</summary>
-        private static BlastzoneHUD Blastzone(Transform parent)
+        public static BlastzoneHUD Blastzone(Transform parent)
         {
             BlastzoneHUD blastzone = Build.Ui<BlastzoneHUD>("Blastzone", parent);
             blastzone.ExplosionHandlerPrefab = (GameObject)EngineHost.LoadAsset(BlastzoneExplosionsPrefab);
@@ -83,7 +86,7 @@ namespace Player.Match
             return explosions.gameObject;
         }
 
-        private static MatchCountdownHud Countdown(string name, Transform parent, bool rockets)
+        public static MatchCountdownHud Countdown(string name, Transform parent, bool rockets)
         {
             MatchCountdownHud countdown = Build.Ui<MatchCountdownHud>(name, parent, false);
             countdown.RocketWaveTimer = rockets;
@@ -172,7 +175,7 @@ namespace Player.Match
             return prompt;
         }
 
-        private static LapsAndPlacementManager LapsAndPlacement(Transform parent)
+        public static LapsAndPlacementManager LapsAndPlacement(Transform parent)
         {
             LapsAndPlacementManager laps = Build.Ui<LapsAndPlacementManager>("LapsAndPlacement", parent);
             Transform root = laps.transform;

@@ -194,7 +194,7 @@ namespace Player.Match
 
         /// <summary>The regular pause menu: its panel (the first child) with the resume, restart and exit buttons, the
         /// leave-race warning, the footer and the pause camera; the buttons are wired on the mode's root.</summary>
-        private static RegularPauseMenu PauseMenu(GameObject root, Transform parent)
+        public static RegularPauseMenu PauseMenu(GameObject root, Transform parent)
         {
             RegularPauseMenu pause = Build.Ui<RegularPauseMenu>("PauseMenu", parent);
             pause.Animator = pause.With<Animator>();

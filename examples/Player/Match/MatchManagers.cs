@@ -29,6 +29,11 @@ namespace Player.Match
                     GameModePrefab(GameModes.RacePrefab, GameModeID.Race),
                     GameModePrefab(GameModes.LapsRacePrefab, GameModeID.LapsRace),
                     GameModePrefab(GameModes.TrainingPrefab, GameModeID.Training),
+                    GameModePrefab(Campaign.CampaignModes.RacePrefab, GameModeID.CampaignRace),
+                    GameModePrefab(Campaign.CampaignModes.LapsRacePrefab, GameModeID.CampaignLapsRace),
+                    GameModePrefab(Campaign.CampaignModes.HazardsRacePrefab, GameModeID.CampaignHazardsRace),
+                    GameModePrefab(Campaign.CampaignModes.EscapeRoomPrefab, GameModeID.EscapeRoom),
+                    GameModePrefab(Campaign.CampaignModes.BossFightPrefab, GameModeID.BossFight, GameModeID.EndlessFalcon, GameModeID.EndlessFrog),
                 };
                 gameManager.AudioManager.AnnouncerVOData = Scenes.Data<AnnouncerVOData>("AnnouncerVOData");
                 gameManager.GameStateManager.WinnerCharacter = Build.Object("WinnerCharacter", gameManager.GameStateManager.transform).transform;

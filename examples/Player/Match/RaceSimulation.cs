@@ -27,6 +27,10 @@ namespace Player.Match
 
         public bool Scripted = true;
 
+        /// <summary>Set by a mode's part that shows the intro itself (a campaign chapter's, after its dialogue): the
+        /// loading's end leaves the intro to ShowIntro. Each game starts without it.</summary>
+        public bool HoldIntro;
+
         /// <summary>The runners' entities, in spawn order.</summary>
         public List<EntityRef> Runners { get; } = new List<EntityRef>();
 
@@ -35,10 +39,16 @@ namespace Player.Match
         private QuantumGame game;
         private bool loadingFinished;
         private FP introStart = -1;
+        private FP firstStart = -1;
         private FP raceStart = -1;
         private FP roundEndTime = -1;
         private FP finishTime = -1;
         private bool matchFinished;
+
+        public bool LoadingFinished => loadingFinished;
+
+        /// <summary>Seconds from the first go to the race's end.</summary>
+        public FP RaceTime => finishTime - firstStart;
 
         public static RaceSimulation Current => GameManager.Instance.Stellar.SimulationSystem.GetComponent<RaceSimulation>();
 
@@ -55,11 +65,13 @@ namespace Player.Match
             loaded.Clear();
             loadingFinished = false;
             introStart = -1;
+            firstStart = -1;
             raceStart = -1;
             roundEndTime = -1;
             finishTime = -1;
             matchFinished = false;
             Scripted = true;
+            HoldIntro = false;
         }
 
         private void OnSimulateFinished(CallbackSimulateFinished callback)
@@ -85,7 +97,7 @@ namespace Player.Match
             FP now = Seconds(frame);
             if (raceStart < 0)
             {
-                if (now >= introStart + frame.RuntimeConfig.IntroAnimationDuration)
+                if (introStart >= 0 && now >= introStart + frame.RuntimeConfig.IntroAnimationDuration)
                 {
                     StartRace(frame);
                 }
@@ -175,6 +187,14 @@ namespace Player.Match
         {
             loadingFinished = true;
             frame.Events.OnLoadingFinished();
+            if (!HoldIntro)
+            {
+                ShowIntro(frame);
+            }
+        }
+
+        public void ShowIntro(Frame frame)
+        {
             frame.Events.ShowIntroAnimation();
             frame.Events.MatchStarted();
             frame.Events.PlayStageMusic();
@@ -184,7 +204,7 @@ namespace Player.Match
 
         public void StartRace(Frame frame)
         {
-            raceStart = Seconds(frame);
+            raceStart = firstStart = Seconds(frame);
             foreach (EntityRef runner in Runners)
             {
                 StellarCharacter character = frame.Get<StellarCharacter>(runner);
@@ -226,7 +246,7 @@ namespace Player.Match
             }
             RankRunners(frame);
             FrameRunners(frame);
-            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && !(mode is LapsRaceGameMode))
+            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && LapsToFinish(mode) == 0)
             {
                 CheckRoundEnd(frame);
             }
@@ -299,7 +319,7 @@ namespace Player.Match
             frame.Events.PlayVFX(runner, new HashString(JumpVFX).Hash, default);
             frame.Events.PlaySFX(new QString64(JumpSFX), frame.Get<Transform2D>(runner).Position, 0, false, runner);
             Debug.Log("[Race] " + nickname + " finished lap " + character.Laps);
-            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && mode is LapsRaceGameMode laps && character.Laps >= laps.LapsToFinish)
+            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && LapsToFinish(mode) > 0 && character.Laps >= LapsToFinish(mode))
             {
                 finishTime = Seconds(frame);
                 PlayerStats stats = frame.Get<PlayerStats>(runner);
@@ -351,6 +371,9 @@ namespace Player.Match
         /// <summary>Where a runner starts: each one a little behind and above the one spawned before.</summary>
         private static FPVector2 SpawnPoint(int spawnOrder) => new FPVector2(-4 * spawnOrder, 2 * spawnOrder);
 
-        private static FP Seconds(Frame frame) => (FP)frame.Number / frame.SessionConfig.UpdateFPS;
+        /// <summary>The laps that finish a laps race (a campaign's too); 0 in other modes.</summary>
+        private static int LapsToFinish(BaseGameMode mode) => mode is LapsRaceGameMode laps ? laps.LapsToFinish : mode is CampaignLapsRaceGameMode campaignLaps ? campaignLaps.LapsToFinish : 0;
+
+        public static FP Seconds(Frame frame) => (FP)frame.Number / frame.SessionConfig.UpdateFPS;
     }
 }
