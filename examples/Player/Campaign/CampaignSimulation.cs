@@ -9,8 +9,8 @@
 //   (CampaignChapterCompleted), its CommandCampaignRestartMatch restarts the race (the mode's restart event).
 // - An escape room's timer (EscapeRoomGameModeManager) runs from the go: the runner that reaches the goal completes the
 //   room (the race's end, EscapeRoomCompleted, its time); the timer's end restarts the course (RestartEscapeRoomCourse).
-// - In a boss fight (BossFight, and the Endless modes, boss fights too) the boss runs ahead of the runner, a little
-//   faster: each press of the runner's first ability (AbilityOne) hits it, a point of its health
+// - In a boss fight (BossFight, and the Endless modes, boss fights too) the boss (its HUD info, both health bars full)
+//   runs ahead of the runner, a little faster: each press of the runner's first ability (AbilityOne) hits it, a point of its health
 //   (UpdateBossHealthPointsHUD); a runner that falls behind the screen's edge loses half a heart
 //   (UpdatePlayerHealthPointsHUD) and is put back behind the boss. The boss without health ends the fight
 //   (BossFightCompleted, the race's end, the chapter's time and completion); the runner without hearts restarts it
@@ -120,6 +120,8 @@ namespace Player.Campaign
                 bossX = f.Get<Transform2D>(race.Runners[0]).Position.X + BossLead;
                 f.Events.BossFightStarted();
                 f.Events.SetInitialBossHUDInfo(new HashString(mode == GameModeID.EndlessFrog ? "Frog" : "Falcon"), BossHealth);
+                f.Events.ResetBossHealthPointsHUD();
+                f.Events.ResetPlayerHealthPointsHUD();
             }
             Debug.Log("[Campaign] " + mode + " started");
         }

@@ -57,14 +57,13 @@ using UnityEngine.ResourceManagement.AsyncOperations;
 
             CurrentGameMode.Clear();
 
+            // The old mode goes at once: its HUD lets go of the UIManager (OnDestroy) before the new mode's HUD takes it.
+            GameObject gameModeObject = CurrentGameMode.gameObject;
             if (currentGameModeHandle.IsValid())
             {
                 fileLoadingSystem.ReleaseGameObject(currentGameModeHandle.Result);
             }
-            else
-            {
-                Destroy(CurrentGameMode.gameObject);
-            }
+            DestroyImmediate(gameModeObject);
 
             CurrentGameMode = null;
             currentGameModeHandle = default;
