@@ -232,7 +232,7 @@ namespace Player.Match
                 PlayerRef player = frame.Get<StellarCharacter>(runner).PlayerRef;
                 if (player.IsValid)
                 {
-                    speed += 6 * FPMath.Max(QuantumInput.Of(frame, player).LeftStickX, 0);
+                    speed += 6 * FPMath.Max(QuantumInput.Of(frame, player).LeftStickX, 0) / 127;
                 }
                 transform.Position.X += speed * delta;
                 frame.Set(runner, transform);
