@@ -23,7 +23,6 @@ namespace Player.Campaign
         public const string HazardsRacePrefab = "Assets/Prefabs/GameModes/CampaignHazardsRaceGameMode.prefab";
         public const string EscapeRoomPrefab = "Assets/Prefabs/GameModes/EscapeRoomGameMode.prefab";
         public const string BossFightPrefab = "Assets/Prefabs/GameModes/BossFightGameMode.prefab";
-        public const string GameplayBank = "Campaign_Gameplay";
 
         public static void Register()
         {
@@ -34,7 +33,7 @@ namespace Player.Campaign
             Scenes.Prefab(BossFightPrefab, BuildBossFight);
             foreach (string sound in new[] { "Dialogue_Next", "Dialogue_SFX", "TimerCountdown" })
             {
-                RuntimeManager.RegisterEvent(GameplayBank, "event:/Sound Effects/UI/" + sound);
+                RuntimeManager.RegisterEvent("Master", "event:/Sound Effects/UI/" + sound);
             }
             Scenes.Extend(Scenes.GameManagerPrefab, root =>
             {
@@ -148,7 +147,7 @@ namespace Player.Campaign
             dialogue.GameModeScreenAnimator = Build.Ui<Animator>("GameModeScreen", panel);
             dialogue.GamemodeText = Build.Text("GamemodeText", dialogue.GameModeScreenAnimator.transform);
             dialogue.GameModeScreenTime = 2;
-            dialogue.CampaignGameplayAudioBank = new AssetReference(GameplayBank);
+            dialogue.CampaignGameplayAudioBank = new AssetReference("Campaign_Gameplay");
             dialogue.CampaignRaceName = new LocalizedString("Campaign", "Race");
             dialogue.CampaignLapsRaceName = new LocalizedString("Campaign", "Laps Race");
             dialogue.CampaignHazardsRaceName = new LocalizedString("Campaign", "Hazards Race");

@@ -113,7 +113,7 @@ namespace Player.Menus
             cutscene.DialogueBox = CampaignModes.TextBox(panel);
             cutscene.CancelHoldBar = CampaignModes.HoldBar(panel);
             cutscene.PauseMenu = MatchHud.PauseMenu(cutscene.gameObject, cutscene.transform);
-            CampaignModes.Log(cutscene, "[campaign] ", cutscene.ActTitleText, cutscene.ScreenText, cutscene.DialogueBox.CharacterNameText, cutscene.DialogueBox.DialogueText);
+            CampaignModes.Log(cutscene, "[campaign] ", cutscene.ScreenText, cutscene.DialogueBox.CharacterNameText, cutscene.DialogueBox.DialogueText);
         }
 
         /// <summary>A footer button: its icon and text (all that ScreenFooterButton.Initialize sets).</summary>
