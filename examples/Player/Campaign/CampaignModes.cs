@@ -3,7 +3,8 @@
 // the characters' lines in a CutsceneCharacterTextBox, then the mode's name). The campaign's race is the race's prefab
 // with the campaign's manager and HUD; the laps race shows the lap and placement, the hazards race the blastzone; the
 // escape room shows its timer, the boss fight (and the Endless modes, boss fights too) the boss's and the player's
-// health bars. The GameManager's UIManager gets the ranks' and bosses' pictures. What the player reads is printed:
+// health bars. The GameManager's UIManager gets the ranks' and bosses' pictures; the winner screen's chapter rank is
+// hidden until a new best time shows it, and its chapter times are printed. What the player reads is printed:
 // "[campaign] CharacterName: …", "[campaign] DialogueText: …", "[campaign] GamemodeText: …" (TextLog), the escape
 // room's timer ("[hud] TimeText: …"), the boss's name and health ("[hud boss health] …", CampaignOutput).
 using FMODUnity;
@@ -45,6 +46,7 @@ namespace Player.Campaign
             Scenes.Extend(ResultScreenScene.Name, root =>
             {
                 WinnerScreen winner = root.GetComponentInChildren<WinnerScreen>(true);
+                winner.ChapterRankImage.gameObject.SetActive(false);
                 Log(winner, "[results] ", winner.LastChapterTimeText, winner.BestTimeText);
             });
         }
