@@ -31,6 +31,11 @@ namespace Player.Match
                     GameModePrefab(GameModes.TrainingPrefab, GameModeID.Training),
                     GameModePrefab(TutorialModes.RaceTutorialPrefab, GameModeID.RaceTutorial),
                     GameModePrefab(TutorialModes.MechanicTutorialPrefab, GameModeID.BuildingSpeedTutorial, GameModeID.SwitchingDirectionsTutorial, GameModeID.RocketTutorial, GameModeID.FreezeRayTutorial),
+                    GameModePrefab(Campaign.CampaignModes.RacePrefab, GameModeID.CampaignRace),
+                    GameModePrefab(Campaign.CampaignModes.LapsRacePrefab, GameModeID.CampaignLapsRace),
+                    GameModePrefab(Campaign.CampaignModes.HazardsRacePrefab, GameModeID.CampaignHazardsRace),
+                    GameModePrefab(Campaign.CampaignModes.EscapeRoomPrefab, GameModeID.EscapeRoom),
+                    GameModePrefab(Campaign.CampaignModes.BossFightPrefab, GameModeID.BossFight, GameModeID.EndlessFalcon, GameModeID.EndlessFrog),
                 };
                 gameManager.AudioManager.AnnouncerVOData = Scenes.Data<AnnouncerVOData>("AnnouncerVOData");
                 gameManager.GameStateManager.WinnerCharacter = Build.Object("WinnerCharacter", gameManager.GameStateManager.transform).transform;

@@ -27,21 +27,29 @@ namespace Player.Match
 
         public bool Scripted = true;
 
+        /// <summary>Set by a mode's part that shows the intro itself (a campaign chapter's, after its dialogue): the
+        /// loading's end leaves the intro to ShowIntro. Each game starts without it.</summary>
+        public bool HoldIntro;
+
         /// <summary>The runners' entities, in spawn order.</summary>
         public List<EntityRef> Runners { get; } = new List<EntityRef>();
-
-        /// <summary>Whether the client has loaded the runners (the intro shown).</summary>
-        public bool LoadingFinished => loadingFinished;
 
         private readonly HashSet<EntityRef> loaded = new HashSet<EntityRef>();
         private EntityRef cameraManager;
         private QuantumGame game;
         private bool loadingFinished;
         private FP introStart = -1;
+        private FP firstStart = -1;
         private FP raceStart = -1;
         private FP roundEndTime = -1;
         private FP finishTime = -1;
         private bool matchFinished;
+
+        /// <summary>Whether the client has loaded the runners (the intro shown).</summary>
+        public bool LoadingFinished => loadingFinished;
+
+        /// <summary>Seconds from the first go to the race's end.</summary>
+        public FP RaceTime => finishTime - firstStart;
 
         public static RaceSimulation Current => GameManager.Instance.Stellar.SimulationSystem.GetComponent<RaceSimulation>();
 
@@ -58,11 +66,13 @@ namespace Player.Match
             loaded.Clear();
             loadingFinished = false;
             introStart = -1;
+            firstStart = -1;
             raceStart = -1;
             roundEndTime = -1;
             finishTime = -1;
             matchFinished = false;
             Scripted = true;
+            HoldIntro = false;
         }
 
         private void OnSimulateFinished(CallbackSimulateFinished callback)
@@ -88,7 +98,7 @@ namespace Player.Match
             FP now = Seconds(frame);
             if (raceStart < 0)
             {
-                if (now >= introStart + frame.RuntimeConfig.IntroAnimationDuration)
+                if (introStart >= 0 && now >= introStart + frame.RuntimeConfig.IntroAnimationDuration)
                 {
                     StartRace(frame);
                 }
@@ -178,6 +188,14 @@ namespace Player.Match
         {
             loadingFinished = true;
             frame.Events.OnLoadingFinished();
+            if (!HoldIntro)
+            {
+                ShowIntro(frame);
+            }
+        }
+
+        public void ShowIntro(Frame frame)
+        {
             frame.Events.ShowIntroAnimation();
             frame.Events.MatchStarted();
             frame.Events.PlayStageMusic();
@@ -187,7 +205,7 @@ namespace Player.Match
 
         public void StartRace(Frame frame)
         {
-            raceStart = Seconds(frame);
+            raceStart = firstStart = Seconds(frame);
             foreach (EntityRef runner in Runners)
             {
                 StellarCharacter character = frame.Get<StellarCharacter>(runner);
@@ -202,8 +220,8 @@ namespace Player.Match
         }
 
         /// <summary>A tick of the race: the runners run (each one spawned further back and a little faster than the one
-        /// before, so that they overtake; a player's runner faster still while its stick points ahead), are ranked by
-        /// distance and framed by the camera; a runner past a lap's end finishes it.</summary>
+        /// before, so that they overtake; a player's runner faster still, while its stick points ahead, than the last one
+        /// spawned), are ranked by distance and framed by the camera; a runner past a lap's end finishes it.</summary>
         private void Run(Frame frame)
         {
             FP delta = FP._1 / frame.SessionConfig.UpdateFPS;
@@ -215,7 +233,7 @@ namespace Player.Match
                 PlayerRef player = frame.Get<StellarCharacter>(runner).PlayerRef;
                 if (player.IsValid)
                 {
-                    speed += 6 * FPMath.Max(QuantumInput.Of(frame, player).LeftStickX, 0);
+                    speed += FPMath.Max(6, 2 * Runners.Count + 2) * FPMath.Max(QuantumInput.Of(frame, player).LeftStickX, 0) / 127;
                 }
                 transform.Position.X += speed * delta;
                 frame.Set(runner, transform);
@@ -229,7 +247,7 @@ namespace Player.Match
             }
             RankRunners(frame);
             FrameRunners(frame);
-            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && !(mode is LapsRaceGameMode))
+            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && LapsToFinish(mode) == 0)
             {
                 CheckRoundEnd(frame);
             }
@@ -302,7 +320,7 @@ namespace Player.Match
             frame.Events.PlayVFX(runner, new HashString(JumpVFX).Hash, default);
             frame.Events.PlaySFX(new QString64(JumpSFX), frame.Get<Transform2D>(runner).Position, 0, false, runner);
             Debug.Log("[Race] " + nickname + " finished lap " + character.Laps);
-            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && mode is LapsRaceGameMode laps && character.Laps >= laps.LapsToFinish)
+            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && LapsToFinish(mode) > 0 && character.Laps >= LapsToFinish(mode))
             {
                 finishTime = Seconds(frame);
                 PlayerStats stats = frame.Get<PlayerStats>(runner);
@@ -354,6 +372,9 @@ namespace Player.Match
         /// <summary>Where a runner starts: each one a little behind and above the one spawned before.</summary>
         private static FPVector2 SpawnPoint(int spawnOrder) => new FPVector2(-4 * spawnOrder, 2 * spawnOrder);
 
-        private static FP Seconds(Frame frame) => (FP)frame.Number / frame.SessionConfig.UpdateFPS;
+        /// <summary>The laps that finish a laps race (a campaign's too); 0 in other modes.</summary>
+        private static int LapsToFinish(BaseGameMode mode) => mode is LapsRaceGameMode laps ? laps.LapsToFinish : mode is CampaignLapsRaceGameMode campaignLaps ? campaignLaps.LapsToFinish : 0;
+
+        public static FP Seconds(Frame frame) => (FP)frame.Number / frame.SessionConfig.UpdateFPS;
     }
 }

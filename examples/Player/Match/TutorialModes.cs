@@ -55,8 +55,8 @@ namespace Player.Match
 
         private static GameObject BuildRaceTutorial()
         {
-            RaceTutorialManager manager = Build.Add<RaceTutorialManager>("RaceTutorialGameMode");
-            RaceMatchHUD hud = GameModes.BuildRace(manager);
+            RaceTutorialManager manager = GameModes.Race<RaceTutorialManager, RaceMatchHUD>("RaceTutorialGameMode");
+            RaceMatchHUD hud = (RaceMatchHUD)manager.GameModeHUDs[0];
             hud.DialogueHUD = Dialogue<TutorialDialogueHUD>(hud.transform);
             return manager.gameObject;
         }
