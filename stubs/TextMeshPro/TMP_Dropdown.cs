@@ -1,5 +1,6 @@
 // Stand-in for TMPro.TMP_Dropdown: a list of options with the chosen index (kept within the options), shown in the
-// caption; onValueChanged when the value changes. The list itself is not shown.
+// caption; onValueChanged when the value changes. Shown (a click), it holds its list as TMP makes it: a child "Dropdown
+// List" with a Toggle "Item i: <option>" an option, whose click chooses that option and hides the list.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -51,7 +52,7 @@ namespace TMPro
         [SerializeField]
         private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        private bool expanded;
+        private GameObject list;
 
         public TMP_Text captionText
         {
@@ -85,7 +86,7 @@ namespace TMPro
             set => SetValue(value, true);
         }
 
-        public bool IsExpanded => expanded;
+        public bool IsExpanded => list != null;
 
         public void SetValueWithoutNotify(int input) => SetValue(input, false);
 
@@ -137,13 +138,36 @@ namespace TMPro
 
         public void Show()
         {
-            if (IsActive() && IsInteractable())
+            if (!IsActive() || !IsInteractable() || list != null)
             {
-                expanded = true;
+                return;
+            }
+            list = new GameObject("Dropdown List", typeof(RectTransform));
+            list.transform.SetParent(transform, false);
+            for (int i = 0; i < m_Options.Count; i++)
+            {
+                int index = i;
+                Toggle item = new GameObject("Item " + i + ": " + m_Options[i].text, typeof(RectTransform)).AddComponent<Toggle>();
+                item.transform.SetParent(list.transform, false);
+                item.SetIsOnWithoutNotify(i == m_Value);
+                item.onValueChanged.AddListener(_ =>
+                {
+                    value = index;
+                    Hide();
+                });
             }
         }
 
-        public void Hide() => expanded = false;
+        /// <summary>Removes the list (at the frame's end, out of sight at once).</summary>
+        public void Hide()
+        {
+            if (list != null)
+            {
+                list.SetActive(false);
+                Destroy(list);
+                list = null;
+            }
+        }
 
         public virtual void OnPointerClick(PointerEventData eventData) => Show();
 

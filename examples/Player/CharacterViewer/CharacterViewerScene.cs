@@ -3,7 +3,7 @@
 // holds the managers it runs on), the CharacterViewer with its CPU and world corners, and the viewer's UI: the
 // character select (character slots, skins, search bars, confirm), the animation list (its slots and search bar, play
 // all and playlist toggles), the play bar (play, pause, step, stop, previous, next), the playlist editor with its
-// draggable slots, the animation editor's buttons and the camera control. The viewer's log prints what the play bar,
+// draggable slots, the animation editor (its tabs and panels in CharacterViewerPanels) and the camera control. The viewer's log prints what the play bar,
 // the character select, the animation list and the playlist show (as "[viewer] name: text"). The tool has no keys:
 // --clicks (Pointer) clicks it. The simulation's part of the viewer's game is CharacterViewerSimulation's.
 using System.Linq;
@@ -25,6 +25,7 @@ namespace Player.CharacterViewerTool
 
         public static void Register()
         {
+            CharacterViewerPanels.RegisterExtraSettings();
             CharacterViewerData data = Scenes.Data<CharacterViewerData>("CharacterViewerData");
             foreach (CharacterDetails character in Scenes.Data<CharactersDetails>("CharactersDetails").Characters)
             {
@@ -44,6 +45,7 @@ namespace Player.CharacterViewerTool
                 viewer.CharactersDetails = Scenes.Data<CharactersDetails>("CharactersDetails");
                 viewer.SimulatedInputMapping = Scenes.Data<ControllerMapping>("CharacterViewerInputMapping");
                 viewer.InstigatorGameEntityDataRef = (GameEntityDataAsset)EngineHost.LoadAsset("Assets/Resources/DB/CharacterViewer/Instigator.asset");
+                viewer.InstigatorAttackDatasPoolRef = new AssetRefAttackDatasPool { Id = ((AttackDatasPoolAsset)EngineHost.LoadAsset("Assets/Resources/DB/CharacterViewer/InstigatorAttacks.asset")).Settings.Guid };
                 viewer.MatchData = new MatchData { StageID = StageID.Metro, StageLayout = "Default" };
                 viewer.MatchData.MatchRules.GameMode = GameModeID.Training;
                 viewer.LocalPlayers.Add(StellarPlayer.GetOnePlayerList(CharacterID.SpeedRunner)[0]);
@@ -70,11 +72,12 @@ namespace Player.CharacterViewerTool
                 log.Watched.AddRange(new[] { bar.NameText, bar.FramesText });
                 log.Watched.AddRange(list.AnimationButtons.SlotsContainer.GetComponentsInChildren<TMP_Text>(true).Concat(list.PlaylistEditor.PlayList.SlotsContainer.GetComponentsInChildren<TMP_Text>(true)).Where(t => t.name.EndsWith("Name")));
                 CharacterSelect(ui, viewer, list, log);
+                CharacterViewerPanels.Add(editor, log);
                 return viewer.gameObject;
             });
         }
 
-        private static Button Button(string name, Transform parent, UnityAction clicked)
+        internal static Button Button(string name, Transform parent, UnityAction clicked)
         {
             Button button = Build.Button(name, parent, name);
             button.onClick.AddListener(clicked);
@@ -82,7 +85,7 @@ namespace Player.CharacterViewerTool
         }
 
         /// <summary>A toggle button: its selected and deselected buttons (each a Button that toggles it).</summary>
-        private static CustomToggleButton Toggle(string name, Transform parent, UnityAction toggled)
+        internal static CustomToggleButton Toggle(string name, Transform parent, UnityAction toggled)
         {
             CustomToggleButton toggle = Build.Ui<CustomToggleButton>(name, parent);
             toggle.SelectedButton = Button("Selected", toggle.transform, () => toggle.Toggle(false)).gameObject;

@@ -5,7 +5,8 @@
 // entity of a CommandSpawnGameEntity (the instigator), despawns, answers each character view that is up
 // (CommandNotifyCharacterLoaded) and the client's end of loading (CommandFinishCharacterLoading); a state change puts
 // the character in the state and plays the animation of the state's PlayAnimation behaviour, whose time runs by the
-// game's speed; frame by frame pauses the game time, lets one tick run a step and resumes. Each tick it reads each
+// game's speed; a position command places the character; frame by frame pauses the game time, lets one tick run a
+// step and resumes. Each tick it reads each
 // character's player input into the character's InputBuffer. It prints "[viewer simulation] …" for what it spawns and
 // plays.
 using System.Collections.Generic;
@@ -93,6 +94,9 @@ namespace Player.CharacterViewerTool
                 case CommandChangeCharacterState change:
                     ChangeState(f, change.EntityRef, change.StateHash);
                     break;
+                case CommandApplyPosition place:
+                    Place(f, place);
+                    break;
                 case CommandStartFrameByFrame _:
                     SetPaused(f, true);
                     break;
@@ -157,6 +161,20 @@ namespace Player.CharacterViewerTool
                     Debug.Log("[viewer simulation] " + f.Get<StellarCharacter>(entity).PlayerID + " state " + state.Name.Value + ", animation " + clip.ClipName.Value);
                 }
             }
+        }
+
+        /// <summary>Puts a character where the command says, facing its direction.</summary>
+        private void Place(Frame f, CommandApplyPosition place)
+        {
+            if (!f.TryGet(place.EntityRef, out StellarCharacter character))
+            {
+                return;
+            }
+            f.Set(place.EntityRef, new Transform2D { Position = place.Position });
+            GameEntity entity = f.Get<GameEntity>(place.EntityRef);
+            entity.FacingDirection = place.Direction;
+            f.Set(place.EntityRef, entity);
+            Debug.Log("[viewer simulation] " + character.PlayerID + " placed at (" + place.Position.X.AsFloat.ToString("0.00") + ", " + place.Position.Y.AsFloat.ToString("0.00") + "), facing " + place.Direction);
         }
 
         private void SetPaused(Frame f, bool paused)

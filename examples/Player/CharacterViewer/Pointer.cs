@@ -3,8 +3,9 @@
 //                    time, Program.KeyGapFrames frames apart, alongside any keys (--frames must leave them the time);
 //                    a name may hold its parents' ("Skin1/Button"); "Wait" clicks nothing; "Drag:A>B" drags A and
 //                    drops it on B ("Drag:Slot0>Slot2/BottomCover" on the lower half of Slot2).
-// A click raises the object's pointer-click handlers (a Button's onClick), a drag the begin-drag, pointer-move,
-// drop and end-drag handlers, as the event system raises them for the mouse. Tests click the same way.
+// A click raises the object's pointer-click handlers (a Button's onClick), a drag the press, begin-drag, drag (to B's
+// place: a slider's value, a map icon), pointer-move, release, drop and end-drag handlers, as the event system raises
+// them for the mouse. Tests click the same way.
 // The clicks don't wait for Program.IsReady: the viewer puts the game in a match's loading state when it starts its
 // simulation and, a tool without the match's loading screen, never ends it (nothing in the viewer reads that state), so
 // in the viewer the Player's own wait before --keys and --frames runs out (a minute of game time) while the clicks run.
@@ -78,16 +79,24 @@ namespace Player.CharacterViewerTool
             ExecuteEvents.Execute(Find(action), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
         }
 
-        /// <summary>Drags an object onto another: the target's handlers see the pointer over it (or over one of its
-        /// children, named in the target), then the drop reaches the parents that handle it.</summary>
+        /// <summary>Drags an object onto another, as the mouse does from the first's place to the second's: the press and
+        /// the drag reach the dragged object's handlers (the pointer at the target, or one of its children named in the
+        /// target), the target's handlers see the pointer over it, the release ends it and the drop reaches the parents
+        /// that handle it.</summary>
         public static void Drag(GameObject dragged, GameObject over)
         {
-            PointerEventData pointer = new PointerEventData(EventSystem.current) { pointerDrag = dragged };
+            PointerEventData pointer = new PointerEventData(EventSystem.current) { pointerDrag = dragged, position = dragged.transform.position };
+            pointer.pointerCurrentRaycast = new RaycastResult { gameObject = dragged };
+            ExecuteEvents.ExecuteHierarchy(dragged, pointer, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.Execute(dragged, pointer, ExecuteEvents.beginDragHandler);
             pointer.dragging = true;
+            pointer.delta = (Vector2)over.transform.position - pointer.position;
+            pointer.position = over.transform.position;
             pointer.pointerCurrentRaycast = new RaycastResult { gameObject = over };
+            ExecuteEvents.Execute(dragged, pointer, ExecuteEvents.dragHandler);
             GameObject moved = ExecuteEvents.GetEventHandler<IPointerMoveHandler>(over);
             ExecuteEvents.Execute(moved, pointer, ExecuteEvents.pointerMoveHandler);
+            ExecuteEvents.ExecuteHierarchy(dragged, pointer, ExecuteEvents.pointerUpHandler);
             ExecuteEvents.ExecuteHierarchy(over, pointer, ExecuteEvents.dropHandler);
             ExecuteEvents.Execute(dragged, pointer, ExecuteEvents.endDragHandler);
         }

@@ -4,7 +4,8 @@
 // selectors, the boost and item buttons and the mute toggles, each wired to its handler as the inspector wires it
 // (CheatsMenuWiring), and the player stats panel; the prefab also gets the debug menu (Insert shows its stats panel). Each stage scene
 // gets the hierarchy debugger (E shows the stage's root objects, Q hides it; Tab enables or disables the highlighted
-// one, Enter lists its children), whose options the stage's log prints (as "[debug] name: text").
+// one, Enter lists its children), whose options the stage's log prints (as "[debug] name: text"). The local character
+// select of a dev build (Debug, which defines SRDEV) gets the eight-players switch (LocalPlay8Characters).
 using Player.Profile;
 using TMPro;
 using UnityEngine;
@@ -32,6 +33,22 @@ namespace Player.DebugTools
                 string scene = stage.StageID.Value + "Stage";
                 Scenes.Extend(scene, root => HierarchyDebugger(scene));
             }
+        }
+
+        /// <summary>The eight-players switch of the local character select (the screen's child, so it runs while the
+        /// screen shows): R3 (P on the keyboard) forces eight runners at the start (the player and seven CPUs); the
+        /// screen's log prints its label (as "[debug] StatusLabel: 8 Players Enforced: True").</summary>
+        public static void LocalPlay8Characters(CharacterSelect screen)
+        {
+#if DEBUG
+            LocalPlay8CharactersDebug debug = Build.Add<LocalPlay8CharactersDebug>("LocalPlay8CharactersDebug", screen.transform);
+            debug.CharacterSelectScreen = screen;
+            debug.StatusLabel = Build.Text("StatusLabel", debug.transform);
+            debug.StatusLabel.gameObject.SetActive(false);
+            TextLog log = debug.gameObject.AddComponent<TextLog>();
+            log.Prefix = "[debug] ";
+            log.Watched.Add(debug.StatusLabel);
+#endif
         }
 
         private static Toggle Toggle(string name, Transform parent)

@@ -61,6 +61,7 @@ namespace Player.Menus
             {
                 characterPanel.GetComponentInChildren<CharacterSelectReadyMenu>(true).CharacterPanels = characterPanels.ToArray();
             }
+            Player.DebugTools.DebugToolsContents.LocalPlay8Characters(screen);
         }
 
         private static CharacterSelector Selector(int number, Transform parent, Transform panels)
