@@ -69,7 +69,7 @@ public class CharacterViewerTests : IDisposable
     static string[] Order(CharacterViewerDragDropList list) => list.PlaylistElements.Select(a => a.AnimationValue).ToArray();
 
     // Opens the viewer, picks a character (its slot in the character select) and waits until its animations are listed.
-    static void Open(string characterSlot)
+    internal static void Open(string characterSlot)
     {
         Player.Program.Start(CharacterViewerScene.Name, Tests.Support.GameStart.NewDataFolder());
         EngineHost.RunFrames(Player.Program.KeyGapFrames);
@@ -78,11 +78,11 @@ public class CharacterViewerTests : IDisposable
         EngineHost.RunFrames(2 * Player.Program.KeyGapFrames);
     }
 
-    static Frame Frame => QuantumRunner.Default.Game.Frames.Verified;
+    internal static Frame Frame => QuantumRunner.Default.Game.Frames.Verified;
 
-    static EntityRef PlayerCharacter => StellarManager.Instance.SimulationSystem.CurrentPlayers[0].Characters[0].EntityRef;
+    internal static EntityRef PlayerCharacter => StellarManager.Instance.SimulationSystem.CurrentPlayers[0].Characters[0].EntityRef;
 
-    static string Shown(string text) => Pointer.Find(text).GetComponent<TMP_Text>().text;
+    internal static string Shown(string text) => Pointer.Find(text).GetComponent<TMP_Text>().text;
 
     [Fact]
     public void TheViewerOpensOnItsCharactersAndSkinsAndAPickIsWhatItSpawns()
