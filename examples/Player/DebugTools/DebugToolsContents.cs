@@ -5,7 +5,12 @@
 // (CheatsMenuWiring), and the player stats panel; the prefab also gets the debug menu (Insert shows its stats panel). Each stage scene
 // gets the hierarchy debugger (E shows the stage's root objects, Q hides it; Tab enables or disables the highlighted
 // one, Enter lists its children), whose options the stage's log prints (as "[debug] name: text"). The local character
-// select of a dev build (Debug, which defines SRDEV) gets the eight-players switch (LocalPlay8Characters).
+// select of a dev build (Debug, which defines SRDEV) gets the eight-players switch (LocalPlay8Characters), and the
+// GameManager's debug menu the playground game mode's override (F4 steps it: the game mode that online playground
+// matches take, printed as "[debug] PlaygroundGameModeText: Playground: <mode>"). The option "--test-runner keyboard"
+// puts the team's test runner in the Init scene, set to control all players with the keyboard: the PC input makes a
+// keyboard of each of StellarData's debug keyboard mappings (the first the usual keys, the second I/J/K/L, U to
+// confirm, Y to start), and a key of an idle one joins its player.
 using Player.Profile;
 using TMPro;
 using UnityEngine;
@@ -19,14 +24,34 @@ namespace Player.DebugTools
         /// <summary>Objects the hierarchy debugger lists at most.</summary>
         private const int OptionCount = 8;
 
+        private static bool testRunner;
+
+        public static bool Option(string name, string value)
+        {
+            testRunner |= name == "--test-runner" && value == "keyboard";
+            return name == "--test-runner";
+        }
+
         public static void Register()
         {
+            Scenes.Extend("Init", root =>
+            {
+                if (testRunner)
+                {
+                    Build.Add<StellarTestRunner>("StellarTestRunner").ControlAllPlayersWithKeyboard = true;
+                }
+            });
             Scenes.Extend(Scenes.GameManagerPrefab, root =>
             {
                 CheatsMenu(root.GetComponentInChildren<CheatsManager>(true));
                 DebugMenu debugMenu = Build.Add<DebugMenu>("DebugMenu", root.transform);
                 debugMenu.StatsPanel = Build.Ui<DebugMenuStatsPanel>("StatsPanel", debugMenu.transform, false);
                 debugMenu.With<CheatsMenuWiring>().Stats = PlayerStats(debugMenu.StatsPanel.transform);
+                PlaygroundGameModeDebugUpdater playground = Build.Add<PlaygroundGameModeDebugUpdater>("PlaygroundGameModeDebugUpdater", debugMenu.transform);
+                playground.PlaygroundGameModeText = Build.Text("PlaygroundGameModeText", playground.transform);
+                TextLog log = playground.gameObject.AddComponent<TextLog>();
+                log.Prefix = "[debug] ";
+                log.Watched.Add(playground.PlaygroundGameModeText);
             });
             foreach (StageData stage in Scenes.Data<StagesData>("StagesData").Stages)
             {

@@ -66,6 +66,9 @@ namespace Player.Match
             return hud;
         }
 
+        /// <summary>Runners a match holds at most: the character HUD has a colour for each one's spawn order.</summary>
+        private const int SpawnOrders = 8;
+
         /// <summary>A character HUD: the runner's name, icon, boost, item, medals and emote.</summary>
         public static CharacterHUD CharacterHUD(string name, Transform parent)
         {
@@ -73,7 +76,10 @@ namespace Player.Match
             Transform root = hud.transform;
             hud.RectTransform = (RectTransform)root;
             hud.CanvasGroup = hud.With<CanvasGroup>();
-            hud.ColorsData.Add(new CharacterHUD.CharacterColorData { ShadowColor = Color.black });
+            for (int i = 0; i < SpawnOrders; i++)
+            {
+                hud.ColorsData.Add(new CharacterHUD.CharacterColorData { ShadowColor = Color.black });
+            }
             hud.NicknameText = Build.Text("Nickname", root);
             hud.NicknameShadowText = Build.Text("NicknameShadow", root);
             hud.Background = Build.Image("Background", root);

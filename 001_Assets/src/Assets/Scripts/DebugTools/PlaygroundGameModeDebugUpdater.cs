@@ -16,6 +16,16 @@ public class PlaygroundGameModeDebugUpdater : SRMonoBehaviour
 
     void Update()
     {
+        if (Input.GetKeyDown(KeyCode.F4))
+        {
+            GameMode = (PlaygroundGameMode)(((int)GameMode + 1) % (int)PlaygroundGameMode.Last);
+            onlineManager.OnlineRatingManager.OverridePlaygroundGameMode(GameMode == PlaygroundGameMode.FromServer ? default : new Quantum.HashString(GameMode.ToString()));
+            if (PlaygroundGameModeText != null)
+            {
+                PlaygroundGameModeText.gameObject.SetActive(true);
+                PlaygroundGameModeText.text = "Playground: " + GameMode;
+            }
+        }
     }
 
     public enum PlaygroundGameMode
