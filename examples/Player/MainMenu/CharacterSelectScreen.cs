@@ -43,6 +43,7 @@ namespace Player.Menus
             screen.startTextShadow = Player.Build.Text("StartTextShadow", screen.StartBanner.transform);
             screen.startGroup = screen.StartBanner.AddComponent<RectTransform>();
             BuildSelectors(screen, Selectors);
+            Player.DebugTools.DebugToolsContents.LocalPlay8Characters(screen);
         }
 
         /// <summary>What every character select holds: the player highlights, the cancel hold bar, the skin change prompt
@@ -69,7 +70,6 @@ namespace Player.Menus
             {
                 characterPanel.GetComponentInChildren<CharacterSelectReadyMenu>(true).CharacterPanels = characterPanels.ToArray();
             }
-            Player.DebugTools.DebugToolsContents.LocalPlay8Characters(screen);
         }
 
         private static CharacterSelector Selector(int number, Transform parent, Transform panels)
