@@ -115,7 +115,7 @@ namespace Player.Menus
             badges.PlayerCount = Build.Text("PlayerCount", badges.transform);
 
             PlaygroundRulesPanel rules = hub.RulesPanel = Parts.SubPanel<PlaygroundRulesPanel>("RulesPanel", panel, UINavigator.NavigationStyles.Vertical);
-            rules.PlaygroundGameModeLabel = Build.Text("GameModeLabel", rules.transform);
+            rules.PlaygroundGameModeLabel = Build.Text("PlaygroundGameModeLabel", rules.transform);
             rules.PlaygroundRulesImage = Build.Image("RulesImage", rules.transform);
             rules.PlaygroundRulesDescription = Build.Text("RulesDescription", rules.transform);
 

@@ -44,7 +44,7 @@ namespace Player.Match
 
         /// <summary>The runners' HUDs: four standard ones (added to the list), and the local player's of the extended
         /// layout (for more than four runners), each under its container.</summary>
-        private static (GameObject standard, GameObject extended, CharacterHUD extendedLocal) CharacterHUDs(Transform parent, List<CharacterHUD> huds)
+        public static (GameObject standard, GameObject extended, CharacterHUD extendedLocal) CharacterHUDs(Transform parent, List<CharacterHUD> huds)
         {
             GameObject standard = Build.Object("StandardCharacters", parent);
             GameObject extended = Build.Object("ExtendedCharacters", parent, false);
@@ -56,7 +56,7 @@ namespace Player.Match
         }
 
         /// <summary>The blastzone: the burning edge of the screen that closes in, its bomb timer and the explosions' handler.</summary>
-        private static BlastzoneHUD Blastzone(Transform parent)
+        public static BlastzoneHUD Blastzone(Transform parent)
         {
             BlastzoneHUD blastzone = Build.Ui<BlastzoneHUD>("Blastzone", parent);
             blastzone.ExplosionHandlerPrefab = (GameObject)EngineHost.LoadAsset(BlastzoneExplosionsPrefab);
@@ -83,7 +83,7 @@ namespace Player.Match
             return explosions.gameObject;
         }
 
-        private static MatchCountdownHud Countdown(string name, Transform parent, bool rockets)
+        public static MatchCountdownHud Countdown(string name, Transform parent, bool rockets)
         {
             MatchCountdownHud countdown = Build.Ui<MatchCountdownHud>(name, parent, false);
             countdown.RocketWaveTimer = rockets;

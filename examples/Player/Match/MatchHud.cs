@@ -96,6 +96,8 @@ namespace Player.Match
             }
             hud.ItemContainer = Build.Object("ItemContainer", root);
             hud.CollectorsScoreContainer = Build.Object("CollectorsScore", root);
+            hud.CollectorScoreText = Build.Text("CollectorScore", hud.CollectorsScoreContainer.transform);
+            hud.CollectorScoreAnimator = hud.CollectorScoreText.With<Animator>();
             hud.Emote = Emote("Emote", root);
             hud.ScreenStatic = Build.Object("ScreenStatic", root, false);
             hud.Highlight = Build.Object("Highlight", root, false);

@@ -4,7 +4,8 @@
 // (after the frame's update, so the events reach the client on the next tick) it spawns the runners of the match data,
 // answers their loading, starts the race after the intro, moves the runners, ranks them, frames them for the camera,
 // counts their laps (a jump dust and sound at each lap) and ends the rounds (in a race: the runner that leaves the
-// others behind wins the round; in a laps race: the first to finish its laps) and the match.
+// others behind wins the round; in a laps race: the first to finish its laps; a collectors race's own part ends it)
+// and the match.
 // Scripted false leaves the frame to the caller (a test that raises its own events).
 using System.Collections.Generic;
 using Photon.Deterministic;
@@ -41,6 +42,9 @@ namespace Player.Match
         private bool matchFinished;
 
         public static RaceSimulation Current => GameManager.Instance.Stellar.SimulationSystem.GetComponent<RaceSimulation>();
+
+        /// <summary>The runners run: the race started, no round or race end being shown (a mode's own part runs meanwhile).</summary>
+        public bool Racing => Scripted && raceStart >= 0 && roundEndTime < 0 && finishTime < 0;
 
         private void Awake()
         {
@@ -212,7 +216,8 @@ namespace Player.Match
                 PlayerRef player = frame.Get<StellarCharacter>(runner).PlayerRef;
                 if (player.IsValid)
                 {
-                    speed += 6 * FPMath.Max(QuantumInput.Of(frame, player).LeftStickX, 0);
+                    // The stick as the input device gives it: -127 to 127 (StellarInputDevice.GetAnalogInput)
+                    speed += 6 * FPMath.Max(QuantumInput.Of(frame, player).LeftStickX, 0) / 127;
                 }
                 transform.Position.X += speed * delta;
                 frame.Set(runner, transform);
@@ -226,7 +231,7 @@ namespace Player.Match
             }
             RankRunners(frame);
             FrameRunners(frame);
-            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && !(mode is LapsRaceGameMode))
+            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && !(mode is LapsRaceGameMode || mode is CollectorsGameMode))
             {
                 CheckRoundEnd(frame);
             }
@@ -301,14 +306,20 @@ namespace Player.Match
             Debug.Log("[Race] " + nickname + " finished lap " + character.Laps);
             if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && mode is LapsRaceGameMode laps && character.Laps >= laps.LapsToFinish)
             {
-                finishTime = Seconds(frame);
-                PlayerStats stats = frame.Get<PlayerStats>(runner);
-                stats.RoundsWon++;
-                frame.Set(runner, stats);
-                frame.Events.ShowRaceRoundEndMessage(runner, stats.RoundsWon);
-                frame.Events.NotifyRaceEnd();
-                Debug.Log("[Race] " + nickname + " wins the race");
+                WinRace(frame, runner);
             }
+        }
+
+        /// <summary>The runner wins the race with the round it finishes: the race ends, and the match two seconds later.</summary>
+        public void WinRace(Frame frame, EntityRef runner)
+        {
+            finishTime = Seconds(frame);
+            PlayerStats stats = frame.Get<PlayerStats>(runner);
+            stats.RoundsWon++;
+            frame.Set(runner, stats);
+            frame.Events.ShowRaceRoundEndMessage(runner, stats.RoundsWon);
+            frame.Events.NotifyRaceEnd();
+            Debug.Log("[Race] " + frame.Get<StellarCharacter>(runner).Nickname + " wins the race");
         }
 
         /// <summary>Ranks the runners by laps, then by distance (1 is the leader).</summary>

@@ -1,5 +1,6 @@
 // The online screens before a lobby, added to the "MainMenu" scene: the mode select of the hub's mode option
-// ("OnlineModeSelect": quick match, ranked, custom match, tournament), the custom-match menu ("LobbyMenu": the online
+// ("OnlineModeSelect": quick match, ranked, custom match, tournament, ranked 1v1, 8 players, playground; its world part
+// shows the ranked standing), the custom-match menu ("LobbyMenu": the online
 // hub screen, which signs in, connects and makes online active, with its create / public / private options), the lobby
 // creation settings ("CreateLobbyMenu"), the private-lobby code entry ("JoinPrivateLobby") and the public lobby list
 // ("LobbyList"); and the main menu's leaning header, which these screens label. The log prints the section labels and
@@ -35,7 +36,7 @@ namespace Player.Online
                 Parts.MenuLog log = Parts.Log(root);
                 LeaningHeader(mainMenu.LeaningHeader, log);
                 Transform screens = MainMenuScene.Screens(root);
-                ModeSelect(screens);
+                ModeSelect(screens, log);
                 PracticeMenuWorld practice = root.GetComponentInChildren<PracticeMenuWorld>(true);
                 // The hub's quick match asks to try the tutorial first, as the custom-match menu does
                 root.GetComponentInChildren<MainMenuLobbyManager>(true).PracticeMenu = practice;
@@ -64,13 +65,21 @@ namespace Player.Online
             log.Watched.Add(header.SectionLabels[0]);
         }
 
-        /// <summary>The hub's badges of the players in the quick-match lobby (the log prints their names and count).</summary>
+        /// <summary>The hub's badges of the players in the quick-match lobby, four, and eight in a grid for the 8-player
+        /// quick play (the log prints their names and count).</summary>
         private static void HubBadges(BadgesPanel badges, Parts.MenuLog log)
         {
-            badges.UINavigator.ElementsContainers.Add(badges.Badges.gameObject);
-            for (int i = 0; i < 4; i++)
+            HubBadges(badges, badges.Badges, 4, log);
+            HubBadges(badges, badges.Badges8Players, 8, log);
+            log.Watched.Add(badges.PlayerCount);
+        }
+
+        private static void HubBadges(BadgesPanel badges, Transform container, int count, Parts.MenuLog log)
+        {
+            badges.UINavigator.ElementsContainers.Add(container.gameObject);
+            for (int i = 0; i < count; i++)
             {
-                MainMenuPlayerBadge badge = Build.Ui<UINavigationElement>("Badge" + i, badges.Badges).With<MainMenuPlayerBadge>();
+                MainMenuPlayerBadge badge = Build.Ui<UINavigationElement>("Badge" + i, container).With<MainMenuPlayerBadge>();
                 badge.gameObject.SetActive(false);
                 OnlineBadgeElement element = badge.OnlineBadgeElements = badge.With<OnlineBadgeElement>();
                 element.PlayerNameText = Build.Text("PlayerName", badge.transform);
@@ -82,10 +91,9 @@ namespace Player.Online
                 badge.RankImage = Build.Image("RankImage", badge.transform);
                 log.Watched.Add(element.PlayerNameText);
             }
-            log.Watched.Add(badges.PlayerCount);
         }
 
-        private static void ModeSelect(Transform screens)
+        private static void ModeSelect(Transform screens, Parts.MenuLog log)
         {
             OnlineModeSelect screen = MainMenuScene.Screen<OnlineModeSelect>("OnlineModeSelect", screens);
             Transform panel = screen.GetPanel().transform;
@@ -96,6 +104,17 @@ namespace Player.Online
             ModeOption(screen.UINavigator, "Ranked", screen.SelectRanked);
             ModeOption(screen.UINavigator, "Custom match", screen.SelectCustomMatch);
             ModeOption(screen.UINavigator, "Tournament", screen.SelectTournamentMode);
+            ModeOption(screen.UINavigator, "Ranked 1v1", screen.SelectRanked1v1);
+            ModeOption(screen.UINavigator, "8 players", screen.Select8PlayersMode);
+            ModeOption(screen.UINavigator, "Playground", screen.SelectPlaygroundMode);
+            // Its world part: the player's ranked standing; its options are the screen's
+            OnlineModeSelectWorld world = Build.Ui<OnlineModeSelectWorld>("OnlineModeSelectWorld", screen.transform);
+            world.Animator = world.With<Animator>();
+            screen.WorldUI = world;
+            world.Navigator = screen.UINavigator;
+            world.RankText = Build.Text("RankText", world.transform);
+            world.RankProgressText = Build.Text("RankProgressText", world.transform);
+            log.Watched.AddRange(new[] { world.RankText, world.RankProgressText });
         }
 
         private static void ModeOption(UINavigator navigator, string name, UnityAction selected)
