@@ -1,6 +1,7 @@
 // The tournament screens, added to the "MainMenu" scene: the list of the server's tournaments that the hub's spectate
 // option opens in tournament mode ("TournamentsList": an option a tournament with its code, phase, region and
-// spectators, the not-found panel and the code search), and the bracket ("TournamentScreen": its code, cancel hold bar
+// spectators, the not-found panel and the code search), the code entry of a private tournament that the hub's
+// Option1 opens in tournament mode ("JoinTournament"), and the bracket ("TournamentScreen": its code, cancel hold bar
 // and character select button, and its world with the finding panel, the four phases of rooms of four player slots,
 // the round label, state, timer, winner panel and the spectator's room preview). The log prints the listed tournaments
 // and, on the bracket, the tournament's state and each room of the current phase with its players and bots.
@@ -38,6 +39,11 @@ namespace Player.Online
             {
                 Transform screens = MainMenuScene.Screens(root);
                 List(screens, Parts.Log(root));
+                JoinTournament(screens);
+                // The runner of a tournament joined by its code is picked in the hub's runner panel, beside the runner's data
+                CharacterDataPanel data = root.GetComponentInChildren<CharacterDataPanel>(true);
+                Build.Element<UINavigationElement>("Data", data.UINavigator);
+                Parts.Log(root).Watched.Add(data.CharacterLabel);
                 Bracket(screens);
                 MatchResult(screens, Parts.Log(root));
             });
@@ -69,6 +75,23 @@ namespace Player.Online
             world.SearchPanel = Build.Object("SearchPanel", world.transform, false);
             world.SearchPanelUINavigator = Build.Navigator("Search", world.SearchPanel.transform);
             UINavigationElement code = Build.Element<UINavigationElement>("Code", world.SearchPanelUINavigator);
+            world.PasswordInputField = code.With<StellarInputField>();
+            world.PasswordInputField.InputField = Build.Ui<TMP_InputField>("InputField", code.transform);
+            world.PasswordInputField.InputField.textComponent = Build.Text("Text", world.PasswordInputField.InputField.transform);
+        }
+
+        /// <summary>A private tournament joined by its code (its password), typed in the code field.</summary>
+        private static void JoinTournament(Transform screens)
+        {
+            MainMenuScreen screen = MainMenuScene.Screen<MainMenuScreen>("JoinTournament", screens);
+            JoinTournamentWorld world = Build.Ui<JoinTournamentWorld>("JoinTournamentWorld", screen.transform);
+            world.Animator = world.With<Animator>();
+            screen.WorldUI = world;
+            world.JoiningLobbyString = LobbyScreens.Text("Joining the tournament");
+            world.ConfirmString = LobbyScreens.Text("Join");
+            world.PrivateLobbiesString = LobbyScreens.Text("Private tournament");
+            world.UINavigator = Build.Navigator("Options", world.transform);
+            UINavigationElement code = Build.Element<UINavigationElement>("Code", world.UINavigator);
             world.PasswordInputField = code.With<StellarInputField>();
             world.PasswordInputField.InputField = Build.Ui<TMP_InputField>("InputField", code.transform);
             world.PasswordInputField.InputField.textComponent = Build.Text("Text", world.PasswordInputField.InputField.transform);

@@ -380,6 +380,8 @@ public class TournamentManager : SRMonoBehaviour
                 }
                 break;
             case TournamentState.Started:
+            case TournamentState.Playing:
+                // Playing: another player of the round entered its room first
                 if (localPlayerActive && enteredPhase != tournamentData.CurrentPhase && GetRoundTimer() <= 0)
                 {
                     EnterTournamentRoom(phaseData);
