@@ -22,14 +22,15 @@ namespace Tests
         private static ServerProfile GameProfile => BrainCloudServer.SignIn(Steamworks.SteamUser.GetSteamID().ToString());
 
         /// <summary>From the title to the online hub: signed in, the EULA accepted.</summary>
-        private static void SignedIn()
+        internal static void SignedIn()
         {
             GameStart.Press("Enter", "Enter");
             Assert.Equal("MainMenuHub", GameStart.Screen);
         }
 
-        /// <summary>The hub's mode option: the mode select's option of that index (quick match, ranked, custom, tournament).</summary>
-        private static void Mode(int option)
+        /// <summary>The hub's mode option: the mode select's option of that index (quick match, ranked, custom, tournament,
+        /// ranked 1v1, 8 players, playground).</summary>
+        internal static void Mode(int option)
         {
             GameStart.Press("Down", "Enter");
             for (int i = 0; i < option; i++)
@@ -41,7 +42,7 @@ namespace Tests
 
         /// <summary>Runs the hub's search (past the try-the-tutorial prompt); another client searches the same lobby type
         /// with its rating and joins the game's lobby.</summary>
-        private static SecondClient SearchWithOther(OnlineLobbyType type, int otherRating = 1000)
+        internal static SecondClient SearchWithOther(OnlineLobbyType type, int otherRating = 1000)
         {
             GameStart.Press("Enter", "Right", "Enter");
             SecondClient other = OnlineTests.Other();
@@ -54,7 +55,7 @@ namespace Tests
 
         /// <summary>Both pick Metro; once the race runs, it ends with the local runner winning every round, as the
         /// simulation ends a match (the test raises its events).</summary>
-        private static void PlayAndWin()
+        internal static void PlayAndWin()
         {
             Assert.True(Until(() => GameStart.Screen == "LevelSelectOnline" && Player.Program.IsReady()));
             GameStart.Press("Right", "Enter");

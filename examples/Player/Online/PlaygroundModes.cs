@@ -37,8 +37,6 @@ namespace Player.Online
         {
             if (playgroundMode != null)
             {
-                // Once the server is up (its start sets its data as at start)
-                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(BrainCloud.Server.BrainCloudServer).TypeHandle);
                 BrainCloud.Server.ServerScripts.ActivePlaygroundGameMode = playgroundMode;
             }
             FMODUnity.RuntimeManager.RegisterEvent("Master", "event:/Sound Effects/UI/TimerCountdown");

@@ -26,6 +26,12 @@ namespace BrainCloud.Server
         public static int KFactor;
         public static string ActivePlaygroundGameMode;
 
+        /// <summary>The server is up (its start sets these as at start) before a setting is read or changed.</summary>
+        static ServerScripts()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(BrainCloudServer).TypeHandle);
+        }
+
         internal static void Reset()
         {
             Leagues.Clear();
