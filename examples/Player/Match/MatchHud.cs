@@ -66,7 +66,7 @@ namespace Player.Match
             return hud;
         }
 
-        /// <summary>A character HUD: the runner's name, icon, boost, item, medals and emote.</summary>
+        /// <summary>A character HUD: the runner's name, icon, boost, item, medals, emote and collectors score.</summary>
         public static CharacterHUD CharacterHUD(string name, Transform parent)
         {
             CharacterHUD hud = Build.Ui<CharacterHUD>(name, parent);
