@@ -69,7 +69,7 @@ namespace Player.Match
         /// <summary>Runners a match holds at most: the character HUD has a colour for each one's spawn order.</summary>
         private const int SpawnOrders = 8;
 
-        /// <summary>A character HUD: the runner's name, icon, boost, item, medals and emote.</summary>
+        /// <summary>A character HUD: the runner's name, icon, boost, item, medals, emote and collectors score.</summary>
         public static CharacterHUD CharacterHUD(string name, Transform parent)
         {
             CharacterHUD hud = Build.Ui<CharacterHUD>(name, parent);
@@ -102,6 +102,8 @@ namespace Player.Match
             }
             hud.ItemContainer = Build.Object("ItemContainer", root);
             hud.CollectorsScoreContainer = Build.Object("CollectorsScore", root);
+            hud.CollectorScoreText = Build.Text("CollectorScore", hud.CollectorsScoreContainer.transform);
+            hud.CollectorScoreAnimator = hud.CollectorScoreText.With<Animator>();
             hud.Emote = Emote("Emote", root);
             hud.ScreenStatic = Build.Object("ScreenStatic", root, false);
             hud.Highlight = Build.Object("Highlight", root, false);

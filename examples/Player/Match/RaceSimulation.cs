@@ -4,7 +4,8 @@
 // (after the frame's update, so the events reach the client on the next tick) it spawns the runners of the match data,
 // answers their loading, starts the race after the intro, moves the runners, ranks them, frames them for the camera,
 // counts their laps (a jump dust and sound at each lap) and ends the rounds (in a race: the runner that leaves the
-// others behind wins the round; in a laps race: the first to finish its laps) and the match.
+// others behind wins the round; in a laps race: the first to finish its laps; a collectors race's own part ends it)
+// and the match.
 // Scripted false leaves the frame to the caller (a test that raises its own events).
 using System.Collections.Generic;
 using Photon.Deterministic;
@@ -52,6 +53,9 @@ namespace Player.Match
         public FP RaceTime => finishTime - firstStart;
 
         public static RaceSimulation Current => GameManager.Instance.Stellar.SimulationSystem.GetComponent<RaceSimulation>();
+
+        /// <summary>The runners run: the race started, no round or race end being shown (a mode's own part runs meanwhile).</summary>
+        public bool Racing => Scripted && raceStart >= 0 && roundEndTime < 0 && finishTime < 0;
 
         private void Awake()
         {
@@ -233,6 +237,7 @@ namespace Player.Match
                 PlayerRef player = frame.Get<StellarCharacter>(runner).PlayerRef;
                 if (player.IsValid)
                 {
+                    // The stick as the input device gives it: -127 to 127 (StellarInputDevice.GetAnalogInput)
                     speed += FPMath.Max(6, 2 * Runners.Count + 2) * FPMath.Max(QuantumInput.Of(frame, player).LeftStickX, 0) / 127;
                 }
                 transform.Position.X += speed * delta;
@@ -247,7 +252,7 @@ namespace Player.Match
             }
             RankRunners(frame);
             FrameRunners(frame);
-            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && LapsToFinish(mode) == 0)
+            if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && LapsToFinish(mode) == 0 && !(mode is CollectorsGameMode))
             {
                 CheckRoundEnd(frame);
             }
@@ -322,14 +327,20 @@ namespace Player.Match
             Debug.Log("[Race] " + nickname + " finished lap " + character.Laps);
             if (finishTime < 0 && frame.SimulationConfig.TryGetGameMode(frame, out BaseGameMode mode) && LapsToFinish(mode) > 0 && character.Laps >= LapsToFinish(mode))
             {
-                finishTime = Seconds(frame);
-                PlayerStats stats = frame.Get<PlayerStats>(runner);
-                stats.RoundsWon++;
-                frame.Set(runner, stats);
-                frame.Events.ShowRaceRoundEndMessage(runner, stats.RoundsWon);
-                frame.Events.NotifyRaceEnd();
-                Debug.Log("[Race] " + nickname + " wins the race");
+                WinRace(frame, runner);
             }
+        }
+
+        /// <summary>The runner wins the race with the round it finishes: the race ends, and the match two seconds later.</summary>
+        public void WinRace(Frame frame, EntityRef runner)
+        {
+            finishTime = Seconds(frame);
+            PlayerStats stats = frame.Get<PlayerStats>(runner);
+            stats.RoundsWon++;
+            frame.Set(runner, stats);
+            frame.Events.ShowRaceRoundEndMessage(runner, stats.RoundsWon);
+            frame.Events.NotifyRaceEnd();
+            Debug.Log("[Race] " + frame.Get<StellarCharacter>(runner).Nickname + " wins the race");
         }
 
         /// <summary>Ranks the runners by laps, then by distance (1 is the leader).</summary>
