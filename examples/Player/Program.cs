@@ -96,8 +96,8 @@ namespace Player
         }
 
         /// <summary>Runs frames until the game waits for the player: the GameManager initialized, no scene loading, input
-        /// not blocked (a menu screen unblocks it once shown) and, in the main menu, its current screen shown. False when
-        /// that did not come within the limit.</summary>
+        /// not blocked (a menu screen unblocks it once shown) and, in the main menu, its current screen shown (but for the
+        /// logo parade, which ends by itself). False when that did not come within the limit.</summary>
         public static bool WaitReady(int maxFrames = ReadyFrameLimit) => EngineHost.RunUntil(IsReady, maxFrames);
 
         public static bool IsReady()
@@ -108,7 +108,7 @@ namespace Player
                 return false;
             }
             MainMenu mainMenu = gameManager.UIManager.MainMenu;
-            return mainMenu == null || mainMenu.CurrentScreenID != null && mainMenu.GetMainMenuScreen(mainMenu.CurrentScreenID).ScreenActive;
+            return mainMenu == null || mainMenu.CurrentScreenID != null && mainMenu.GetMainMenuScreen(mainMenu.CurrentScreenID) is MainMenuScreen screen && screen.ScreenActive && !(screen is LogoParadeScreen);
         }
 
         /// <summary>Presses one key ("Key:N" holds it N frames) once the game is ready, then runs KeyGapFrames frames.</summary>

@@ -29,7 +29,7 @@ namespace Player.Match
             }
         }
 
-        private static void RegisterSprite(AssetReference sprite)
+        public static void RegisterSprite(AssetReference sprite)
         {
             if (sprite != null && sprite.RuntimeKeyIsValid())
             {

@@ -36,7 +36,7 @@ namespace Player.Match
             });
         }
 
-        private static void SetupCamera(StellarCamera camera, string id)
+        public static void SetupCamera(StellarCamera camera, string id)
         {
             camera.ID = new HashString(id);
             camera.VirtualCamera = camera.With<CinemachineVirtualCamera>();

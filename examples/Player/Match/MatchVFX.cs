@@ -47,7 +47,7 @@ namespace Player.Match
             return new VFXEntry { ID = pool.ID, VFXPool = pool };
         }
 
-        private static VFXObject Effect(string name, Transform parent)
+        public static VFXObject Effect(string name, Transform parent)
         {
             VFXObject effect = Build.Add<VFXObject>(name, parent);
             effect.ID = new HashString(name);

@@ -176,6 +176,7 @@ namespace Player.Match
             loadingFinished = true;
             frame.Events.OnLoadingFinished();
             frame.Events.ShowIntroAnimation();
+            frame.Events.ShowCountdownBannerAnimation();
             frame.Events.MatchStarted();
             frame.Events.PlayStageMusic();
             introStart = Seconds(frame);
@@ -250,6 +251,7 @@ namespace Player.Match
                     character.Alive = false;
                     frame.Set(runner, character);
                     frame.Events.OnCharacterKnockOut(runner);
+                    frame.Events.CharacterKnockout(runner, frame.Get<Transform2D>(runner).Position, true);
                 }
             }
             PlayerStats stats = frame.Get<PlayerStats>(leader);

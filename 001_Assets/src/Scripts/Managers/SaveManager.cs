@@ -15,6 +15,7 @@ public class SaveManager : SRMonoBehaviour
     public SaveData Data; //property to access save data
     [NonSerialized]
     public string EncryptedSaveData;
+    public AutoSaveIcon AutoSaveIcon;
 
     const string saveFileName = "SaveData";
 
@@ -35,8 +36,19 @@ public class SaveManager : SRMonoBehaviour
     public void Save()
     {
         Data.Version = StellarManager.Instance.GetFullGameVersion();
+        if (AutoSaveIcon != null)
+        {
+            AutoSaveIcon.Show();
+            StellarPlatformEvents.SaveDataSaved += HideAutoSaveIcon;
+        }
         stellarSystem.SaveData(Data, saveFileName);
         analyticsManager.AnalyticEngine.SaveAnalyticsData();
+    }
+
+    void HideAutoSaveIcon(bool success)
+    {
+        StellarPlatformEvents.SaveDataSaved -= HideAutoSaveIcon;
+        AutoSaveIcon.Hide();
     }
 
     /// <summary>

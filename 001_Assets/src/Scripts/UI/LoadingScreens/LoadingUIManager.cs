@@ -6,6 +6,7 @@ public class LoadingUIManager : SRMonoBehaviour
 	public float LoadingAnimDuration { get; set; } = 0.42f;
 
 	public SimpleLoadingScreen SimpleLoadingScreen;
+	public MatchLoadingScreen MatchLoadingScreen;
 	public LoadingProgressBar LoadingProgressBar;
 
 	LoadingScreen currentLoadingScreen;
@@ -13,6 +14,10 @@ public class LoadingUIManager : SRMonoBehaviour
 	public void ShowLoadingScreen(bool immediate = false)
 	{
 		LoadingScreen previousScreen = SimpleLoadingScreen;
+		if (MatchLoadingScreen != null && stellarManager.LoadingState == LoadingState.LoadingMatch)
+		{
+			previousScreen = MatchLoadingScreen;
+		}
 		if (previousScreen != currentLoadingScreen)
 		{
 			currentLoadingScreen?.Disable();

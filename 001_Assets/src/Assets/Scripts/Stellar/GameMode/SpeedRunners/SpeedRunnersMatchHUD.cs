@@ -324,6 +324,13 @@ public class SpeedRunnersMatchHUD : StellarGameModeHUD
     bool isLocal = simulationSystem.IsLocalPlayer(characterData.PlayerRef);
     CharacterHUD hud = GetCharacterHUD(characterData.EntityRef);
 
+    CharacterNameIndicator cni = CharacterNameIndicators?.Find(x => !x.Initialized);
+    if (cni != null)
+    {
+      cni.Initialize(characterData.StellarCharacter, ((SpeedRunnersCharacterManager)characterData.StellarCharacterManager).CharacterIndicatorPoint, CanvasRect, uiManager.GetCharacterNickname(characterData), isLocal);
+      cni.SetState(IndicatorState.Indicator);
+    }
+
     if (isLocal)
     {
       SpeedRunnersCharacterManager characterManager = (SpeedRunnersCharacterManager)characterData.StellarCharacterManager;

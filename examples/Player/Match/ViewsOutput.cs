@@ -1,0 +1,73 @@
+// Prints, as MatchOutput does for the rest, what the views of the start, the loads and the match show when it changes:
+// "[menu] logo …" for the logo parade's logos, "[loading] MatchLoadingScreen: …" for the match loading screen's message
+// and dots, "[ui] autosave icon …", "[camera] …" for the active stage camera's field of view and the shakes it plays,
+// "[hud intro banner N] …" and "[hud name N] …" for the intro banners and the names above the runners, and
+// "[stage object] …" for what the views of the stage's map entities show.
+using System.Collections.Generic;
+using Cinemachine;
+using UnityEngine;
+
+namespace Player.Match
+{
+    public class ViewsOutput : MonoBehaviour
+    {
+        private readonly Dictionary<string, string> shown = new Dictionary<string, string>();
+        private int shakes;
+
+        private void LateUpdate()
+        {
+            LogoParadeScreen parade = FindFirstObjectByType<LogoParadeScreen>();
+            if (parade != null)
+            {
+                foreach (Animator logo in parade.LogoGroup)
+                {
+                    Show("menu", "logo " + logo.name, parade.ScreenActive && logo.GetBool("Show") && !logo.GetBool("Hide") ? "shown" : null);
+                }
+            }
+            LoadingUIManager loading = GameManager.Instance.UIManager.LoadingUIManager;
+            MatchLoadingScreen match = loading.MatchLoadingScreen;
+            Show("loading", "MatchLoadingScreen", match != null && match.LoadingScreenActive ? match.TempMessage.text + " " + match.GetComponentInChildren<LoadingTextAnimation>().DotsText.text : null);
+            AutoSaveIcon icon = GameManager.Instance.SaveManager.AutoSaveIcon;
+            Show("ui", "autosave icon", icon.gameObject.activeSelf ? "shown" : null);
+            Camera();
+            SpeedRunnersMatchHUD hud = GameManager.Instance.UIManager.MatchHUD;
+            if (hud != null)
+            {
+                foreach (IntroBanner banner in hud.GetComponentsInChildren<IntroBanner>(true))
+                {
+                    Show("hud intro banner", banner.name, banner.Initialized && banner.Animator.GetBool("ShowBanner") && !banner.Animator.GetBool("HideBanner") ? banner.UsernameText.text : null);
+                }
+                foreach (CharacterNameIndicator indicator in hud.CharacterNameIndicators)
+                {
+                    Show("hud name", indicator.name, indicator.Initialized && indicator.isActiveAndEnabled ? indicator.Name.text + (indicator.IsLocal ? " (local)" : "") : null);
+                }
+            }
+        }
+
+        private void Camera()
+        {
+            StellarCamera camera = StellarManager.Instance.CameraSystem.ActiveCamera;
+            if (!(camera is SpeedRunnersCamera))
+            {
+                return;
+            }
+            Show("camera", camera.GetType().Name, "field of view " + camera.VirtualCamera.m_Lens.FieldOfView);
+            IReadOnlyList<GeneratedImpulse> impulses = camera.ImpulseSource.GeneratedImpulses;
+            for (; shakes < impulses.Count; shakes++)
+            {
+                Debug.Log("[camera] " + camera.GetType().Name + " shakes: impulse " + impulses[shakes].Velocity);
+            }
+        }
+
+        /// <summary>Prints "[key] label: value" when what the label shows changes, "[key] label: hidden" once it shows nothing
+        /// (null) after it showed something.</summary>
+        private void Show(string key, string label, string value)
+        {
+            if (shown.TryGetValue(key + label, out string previous) ? previous != value : value != null)
+            {
+                shown[key + label] = value;
+                Debug.Log("[" + key + "] " + label + ": " + (value ?? "hidden"));
+            }
+        }
+    }
+}
