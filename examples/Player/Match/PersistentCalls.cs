@@ -2,8 +2,11 @@
 // serialized with it, so every instance of the prefab has them. The stand-in's events keep run-time listeners only,
 // which Instantiate does not copy; a PersistentCalls component keeps such wiring as data (Instantiate copies it and
 // points its references at the copy) and adds the listeners when it awakes.
+// A method without parameters can listen to an event with arguments, as in the inspector.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -41,13 +44,26 @@ namespace Player.Match
                 if (addListener != null)
                 {
                     Type listenerType = addListener.GetParameters()[0].ParameterType;
-                    addListener.Invoke(value, new object[] { Delegate.CreateDelegate(listenerType, call.Target, call.Method) });
+                    addListener.Invoke(value, new object[] { Listener(listenerType, call) });
                 }
                 else
                 {
-                    field.SetValue(call.Owner, Delegate.Combine((Delegate)value, Delegate.CreateDelegate(field.FieldType, call.Target, call.Method)));
+                    field.SetValue(call.Owner, Delegate.Combine((Delegate)value, Listener(field.FieldType, call)));
                 }
             }
+        }
+
+        /// <summary>A listener of the event's type that calls the target's method; a method without parameters is called
+        /// without the event's arguments, as the inspector lets an event call it.</summary>
+        private static Delegate Listener(Type type, Call call)
+        {
+            Delegate listener = Delegate.CreateDelegate(type, call.Target, call.Method, false, false);
+            if (listener != null)
+            {
+                return listener;
+            }
+            ParameterExpression[] arguments = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+            return Expression.Lambda(type, Expression.Call(Expression.Constant(call.Target), call.Method, null), arguments).Compile();
         }
 
         private static FieldInfo FindField(Type type, string name)

@@ -353,6 +353,6 @@ namespace Player.Match
         /// <summary>Where a runner starts: each one a little behind and above the one spawned before.</summary>
         private static FPVector2 SpawnPoint(int spawnOrder) => new FPVector2(-4 * spawnOrder, 2 * spawnOrder);
 
-        private static FP Seconds(Frame frame) => (FP)frame.Number / frame.SessionConfig.UpdateFPS;
+        public static FP Seconds(Frame frame) => (FP)frame.Number / frame.SessionConfig.UpdateFPS;
     }
 }

@@ -5,6 +5,7 @@
 // "[stage object] …" for what the views of the stage's map entities show.
 using System.Collections.Generic;
 using Cinemachine;
+using Quantum;
 using UnityEngine;
 
 namespace Player.Match
@@ -42,6 +43,56 @@ namespace Player.Match
                     Show("hud name", indicator.name, indicator.Initialized && indicator.isActiveAndEnabled ? indicator.Name.text + (indicator.IsLocal ? " (local)" : "") : null);
                 }
             }
+            MapData map = FindFirstObjectByType<MapData>();
+            foreach (EntityView view in map != null ? map.GetComponentsInChildren<EntityView>() : new EntityView[0])
+            {
+                string state = StageObject(view);
+                if (state != null)
+                {
+                    Show("stage object", view.name, state);
+                }
+            }
+        }
+
+        /// <summary>What the view of a stage object shows (null while it changes from one state to another).</summary>
+        private static string StageObject(EntityView view)
+        {
+            if (view.TryGetComponent(out BreakableGlassManager glass))
+            {
+                return glass.GlassObject.GetComponent<Renderer>().enabled ? "glass whole" : "glass broken";
+            }
+            if (view.TryGetComponent(out TrapDoorSwitchManager trapDoorSwitch))
+            {
+                float angle = Mathf.Round(trapDoorSwitch.SwitchPivot.eulerAngles.z);
+                return angle == trapDoorSwitch.OnRotation ? "switched on" : angle == trapDoorSwitch.OffRotation ? "switched off" : null;
+            }
+            SimpleLineRendererManager line = view.GetComponentInChildren<SimpleLineRendererManager>();
+            if (line != null)
+            {
+                return line.VisualsGameObject.activeSelf ? (line is SpringLineRendererManager ? "spring" : "line") + " pulled, " + line.LineRenderer.positionCount + " points" : "at rest";
+            }
+            ObjectRotator rotator = view.GetComponentInChildren<ObjectRotator>();
+            if (rotator != null)
+            {
+                return rotator.transform.localEulerAngles.z != 0 ? "turning at " + rotator.RotationSpeed + "°/s" : null;
+            }
+            if (view.TryGetComponent(out NonDeterministicAnimationManager animation))
+            {
+                return animation.Animator.GetBool(StageObjects.TouchedTrigger) ? "animation " + StageObjects.TouchedTrigger : "still";
+            }
+            DynamicStageElementVisualizer element = view.GetComponentInChildren<DynamicStageElementVisualizer>();
+            if (element != null)
+            {
+                return "at " + element.transform.GetChild(0).position;
+            }
+            if (view.TryGetComponent(out SecretRoomTriggerManager secretRoom))
+            {
+                MaterialPropertyBlock block = new MaterialPropertyBlock();
+                secretRoom.WallMesh.GetComponent<Renderer>().GetPropertyBlock(block);
+                float alpha = block.GetFloat(secretRoom.AlphaShaderProperty);
+                return alpha == 0 ? "wall solid" : alpha <= secretRoom.MinAlpha ? "wall see-through (alpha " + alpha.ToString("0.00") + ")" : null;
+            }
+            return null;
         }
 
         private void Camera()

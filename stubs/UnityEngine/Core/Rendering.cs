@@ -425,7 +425,8 @@ namespace UnityEngine
 
     public sealed class LineRenderer : Renderer
     {
-        private Vector3[] points = new Vector3[0];
+        /// <summary>A new line renderer has two positions, as Unity's.</summary>
+        private Vector3[] points = { Vector3.zero, new Vector3(0, 0, 1) };
 
         public int positionCount
         {
