@@ -2,7 +2,8 @@
 // (SpeedRunnersCamera, one of the CameraManager's cameras, whose FOV preset follows the settings' camera FOV and which
 // the blastzone's explosions shake), the race HUD's intro banners (IntroBanners, which RaceMatchHUD finds) and the names
 // above the runners (CharacterNameIndicators), the blastzone explosions' knockout effects and screen explosion chain,
-// and what the Player prints of them (ViewsOutput).
+// the runner view's animation parts (RunnerViewParts, with the race's RunnerAnimations), and what the Player prints of
+// them (ViewsOutput).
 using Quantum;
 using UnityEngine;
 
@@ -27,9 +28,11 @@ namespace Player.Match
                     MatchHud.RegisterSprite(costume.IntroBannerSprite);
                 }
             }
+            Scenes.Extend(RunnerView.Prefab, RunnerViewParts.Add);
             Scenes.Extend(Scenes.GameManagerPrefab, root =>
             {
                 root.AddComponent<ViewsOutput>();
+                root.GetComponentInChildren<StellarSimulationSystem>(true).With<RunnerAnimations>();
                 StellarCameraSystem cameras = root.GetComponentInChildren<StellarCameraSystem>(true);
                 SpeedRunnersCamera camera = Build.Add<SpeedRunnersCamera>(StageCameraID, cameras.transform);
                 MatchManagers.SetupCamera(camera, StageCameraID);

@@ -1,9 +1,11 @@
 // Prints, as MatchOutput does for the rest, what the views of the start, the loads and the match show when it changes:
 // "[menu] logo …" for the logo parade's logos, "[loading] MatchLoadingScreen: …" for the match loading screen's message
 // and dots, "[ui] autosave icon …", "[camera] …" for the active stage camera's field of view and the shakes it plays,
-// "[hud intro banner N] …" and "[hud name N] …" for the intro banners and the names above the runners, and
-// "[stage object] …" for what the views of the stage's map entities show.
+// "[hud intro banner] …" and "[hud name] …" for the intro banners and the names above the runners, "[view] <runner>
+// <object>: …" for the objects of the runners' rigs that their animations show, and "[stage object] …" for what the
+// views of the stage's map entities show.
 using System.Collections.Generic;
+using System.Linq;
 using Cinemachine;
 using Quantum;
 using UnityEngine;
@@ -41,6 +43,15 @@ namespace Player.Match
                 foreach (CharacterNameIndicator indicator in hud.CharacterNameIndicators)
                 {
                     Show("hud name", indicator.name, indicator.Initialized && indicator.isActiveAndEnabled ? indicator.Name.text + (indicator.IsLocal ? " (local)" : "") : null);
+                }
+            }
+            StellarSimulationSystem simulation = StellarManager.Instance.SimulationSystem;
+            foreach (StellarCharacterData character in simulation.SimulationActive ? simulation.CurrentPlayers.SelectMany(p => p.Characters).Where(c => c.EntityView) : new StellarCharacterData[0])
+            {
+                GameEntityObjectsManager objects = character.EntityView.GetComponent<GameEntityManager>().ObjectsManager;
+                foreach (EntityObject rigObject in objects.Rigs.SelectMany(r => r.Objects))
+                {
+                    Show("view", character.StellarCharacter.Nickname + " " + rigObject.ID.Value, rigObject.ObjectReference.activeSelf ? "shown" : null);
                 }
             }
             MapData map = FindFirstObjectByType<MapData>();
