@@ -105,7 +105,7 @@ namespace Player.Match
                 Debug.Log("[audio] " + sound);
             }
             sounds = playing;
-            foreach (VFXObject effect in FindObjectsByType<VFXObject>(FindObjectsSortMode.None))
+            foreach (VFXObject effect in FindObjectsByType<VFXObject>(FindObjectsInactive.Include, FindObjectsSortMode.None))
             {
                 if (effect.gameObject.activeInHierarchy && active.Add(effect))
                 {

@@ -56,17 +56,28 @@ namespace Player.Match
                 BlastzoneExplosionsHandler explosions = root.GetComponent<BlastzoneExplosionsHandler>();
                 for (int i = 0; i < 2; i++)
                 {
-                    explosions.KnockoutVFXList.Add(MatchVFX.Effect("KnockoutExplosion" + i, explosions.transform));
+                    explosions.KnockoutVFXList.Add(Explosion("KnockoutExplosion" + i, explosions.transform));
                 }
                 explosions.ScreenExplosion = Build.Add<ScreenExplosionVFX>("ScreenExplosion", explosions.transform);
                 explosions.ScreenExplosion.DelayBetweenExplosion = 0.1f;
                 Vector3[] edges = { new Vector3(-8, 4.5f, 0), new Vector3(8, 4.5f, 0), new Vector3(8, -4.5f, 0), new Vector3(-8, -4.5f, 0) };
                 for (int i = 0; i < edges.Length; i++)
                 {
-                    MatchVFX.Effect("ScreenExplosion" + i, explosions.ScreenExplosion.transform).transform.localPosition = edges[i];
+                    Explosion("ScreenExplosion" + i, explosions.ScreenExplosion.transform).transform.localPosition = edges[i];
                 }
                 explosions.ScreenExplosion.DefaultStartingVFX = explosions.ScreenExplosion.transform.GetChild(0);
             });
+        }
+
+        /// <summary>An explosion effect: its particles play once (half a second) whenever it is set active.</summary>
+        private static VFXObject Explosion(string name, Transform parent)
+        {
+            VFXObject explosion = MatchVFX.Effect(name, parent);
+            ParticleSystem.MainModule main = explosion.GetComponentInChildren<ParticleSystem>().main;
+            main.loop = false;
+            main.duration = 0.5f;
+            main.startLifetime = 0.5f;
+            return explosion;
         }
 
         /// <summary>The intro banners: one for each of up to four runners (each shown once it has its runner).</summary>

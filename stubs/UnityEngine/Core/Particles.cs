@@ -75,7 +75,9 @@ namespace UnityEngine
 
         private ParticleSystem[] Systems(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
 
-        private void Awake()
+        /// <summary>A system that plays on awake starts each time its object is enabled (a pooled effect set active again
+        /// plays again), as Unity's.</summary>
+        private void OnEnable()
         {
             if (playOnAwake)
             {
