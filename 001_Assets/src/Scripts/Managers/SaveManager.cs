@@ -36,11 +36,8 @@ public class SaveManager : SRMonoBehaviour
     public void Save()
     {
         Data.Version = StellarManager.Instance.GetFullGameVersion();
-        if (AutoSaveIcon != null)
-        {
-            AutoSaveIcon.Show();
-            StellarPlatformEvents.SaveDataSaved += HideAutoSaveIcon;
-        }
+        AutoSaveIcon.Show();
+        StellarPlatformEvents.SaveDataSaved += HideAutoSaveIcon;
         stellarSystem.SaveData(Data, saveFileName);
         analyticsManager.AnalyticEngine.SaveAnalyticsData();
     }

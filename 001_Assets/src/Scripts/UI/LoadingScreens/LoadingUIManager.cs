@@ -14,7 +14,7 @@ public class LoadingUIManager : SRMonoBehaviour
 	public void ShowLoadingScreen(bool immediate = false)
 	{
 		LoadingScreen previousScreen = SimpleLoadingScreen;
-		if (MatchLoadingScreen != null && stellarManager.LoadingState == LoadingState.LoadingMatch)
+		if (stellarManager.LoadingState == LoadingState.LoadingMatch)
 		{
 			previousScreen = MatchLoadingScreen;
 		}
