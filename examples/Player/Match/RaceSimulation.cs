@@ -201,6 +201,7 @@ namespace Player.Match
         public void ShowIntro(Frame frame)
         {
             frame.Events.ShowIntroAnimation();
+            frame.Events.ShowCountdownBannerAnimation();
             frame.Events.MatchStarted();
             frame.Events.PlayStageMusic();
             introStart = Seconds(frame);
@@ -276,6 +277,7 @@ namespace Player.Match
                     character.Alive = false;
                     frame.Set(runner, character);
                     frame.Events.OnCharacterKnockOut(runner);
+                    frame.Events.CharacterKnockout(runner, frame.Get<Transform2D>(runner).Position, true);
                 }
             }
             PlayerStats stats = frame.Get<PlayerStats>(leader);
