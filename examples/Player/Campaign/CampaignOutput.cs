@@ -10,6 +10,7 @@ namespace Player.Campaign
         private float? lastFill;
         private string health;
         private string rank;
+        private readonly Match.MatchOutput.SceneObject<WinnerScreen> winnerScreen = new Match.MatchOutput.SceneObject<WinnerScreen>();
 
         private void LateUpdate()
         {
@@ -20,8 +21,8 @@ namespace Player.Campaign
                 Show("hud boss health", ref health, fill?.ToString("0.00") ?? (hud != null && health != null ? "hidden" : null));
             }
             lastFill = fill;
-            WinnerScreen winner = FindFirstObjectByType<WinnerScreen>();
-            Show("results", ref rank, winner != null && winner.Enabled && winner.ChapterRankImage.gameObject.activeInHierarchy ? "chapter rank " + winner.ChapterRankImage.sprite?.name : null);
+            WinnerScreen winner = winnerScreen.Get();
+            Show("results", ref rank, winner != null && winner.isActiveAndEnabled && winner.Enabled && winner.ChapterRankImage.gameObject.activeInHierarchy ? "chapter rank " + winner.ChapterRankImage.sprite?.name : null);
         }
 
         private static void Show(string key, ref string shown, string value)

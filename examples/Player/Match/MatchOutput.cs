@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quantum;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Player.Match
 {
@@ -17,6 +18,8 @@ namespace Player.Match
         private readonly HashSet<Object> active = new HashSet<Object>();
         private List<string> sounds = new List<string>();
         private float nextViewLine;
+        private readonly SceneObject<WinnerScreen> winnerScreen = new SceneObject<WinnerScreen>();
+        private readonly SceneObject<LightController> lightController = new SceneObject<LightController>();
 
         private void LateUpdate()
         {
@@ -25,8 +28,8 @@ namespace Player.Match
             {
                 Hud(hud);
             }
-            WinnerScreen winner = FindFirstObjectByType<WinnerScreen>();
-            Show("results", winner != null && winner.Enabled ? "winner " + winner.OnlineBadge.PlayerNameText.text : null);
+            WinnerScreen winner = winnerScreen.Get();
+            Show("results", winner != null && winner.isActiveAndEnabled && winner.Enabled ? "winner " + winner.OnlineBadge.PlayerNameText.text : null);
             Views();
             Effects();
         }
@@ -86,9 +89,9 @@ namespace Player.Match
             nextViewLine = Time.time + 1;
             string runners = string.Join(", ", simulation.CurrentPlayers.SelectMany(p => p.Characters).Where(c => c.EntityView).Select(c => c.StellarCharacter.Nickname + " at " + c.EntityView.transform.position));
             Debug.Log("[view] " + runners + "; camera at " + StellarManager.Instance.CameraSystem.Camera.transform.position);
-            LightController lights = FindFirstObjectByType<LightController>();
+            LightController lights = lightController.Get();
             MeshRenderer sky = GameObject.Find("Sky")?.GetComponent<MeshRenderer>();
-            if (lights != null && sky != null)
+            if (lights != null && lights.isActiveAndEnabled && sky != null)
             {
                 MaterialPropertyBlock block = new MaterialPropertyBlock();
                 sky.GetPropertyBlock(block);
@@ -128,6 +131,24 @@ namespace Player.Match
                 {
                     Debug.Log("[" + key + "] " + value);
                 }
+            }
+        }
+
+        /// <summary>The active scene's object of type T, active or not, looked for once a scene: the scene's builder makes
+        /// it, and the logs look at it every frame (a search of every live object each time would slow the game down).</summary>
+        public class SceneObject<T> where T : Object
+        {
+            private Scene scene;
+            private T found;
+
+            public T Get()
+            {
+                if (scene != EngineHost.ActiveScene)
+                {
+                    scene = EngineHost.ActiveScene;
+                    found = FindFirstObjectByType<T>(FindObjectsInactive.Include);
+                }
+                return found;
             }
         }
     }

@@ -16,11 +16,12 @@ namespace Player.Match
     {
         private readonly Dictionary<string, string> shown = new Dictionary<string, string>();
         private int shakes;
+        private readonly MatchOutput.SceneObject<MapData> mapData = new MatchOutput.SceneObject<MapData>();
 
         private void LateUpdate()
         {
-            LogoParadeScreen parade = FindFirstObjectByType<LogoParadeScreen>();
-            if (parade != null)
+            global::MainMenu mainMenu = GameManager.Instance.UIManager.MainMenu;
+            if (mainMenu != null && mainMenu.GetMainMenuScreen("LogoParadeScreen") is LogoParadeScreen parade)
             {
                 foreach (Animator logo in parade.LogoGroup)
                 {
@@ -54,8 +55,8 @@ namespace Player.Match
                     Show("view", character.StellarCharacter.Nickname + " " + rigObject.ID.Value, rigObject.ObjectReference.activeSelf ? "shown" : null);
                 }
             }
-            MapData map = FindFirstObjectByType<MapData>();
-            foreach (EntityView view in map != null ? map.GetComponentsInChildren<EntityView>() : new EntityView[0])
+            MapData map = mapData.Get();
+            foreach (EntityView view in map != null && map.isActiveAndEnabled ? map.GetComponentsInChildren<EntityView>() : new EntityView[0])
             {
                 string state = StageObject(view);
                 if (state != null)

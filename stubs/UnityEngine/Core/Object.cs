@@ -108,18 +108,19 @@ namespace UnityEngine
             List<T> found = new List<T>();
             foreach (GameObject go in EngineHost.LiveGameObjects())
             {
-                if (!includeInactive && !go.activeInHierarchy)
-                {
-                    continue;
-                }
+                // An object's activity (up its parents) is looked at only once it holds a T
+                bool? active = includeInactive ? true : null;
                 if (go is T goT)
                 {
-                    found.Add(goT);
+                    if (active ??= go.activeInHierarchy)
+                    {
+                        found.Add(goT);
+                    }
                     continue;
                 }
                 foreach (Component c in go.components)
                 {
-                    if (c is T t && (includeInactive || !(c is Behaviour b) || b.enabled))
+                    if (c is T t && (active ??= go.activeInHierarchy) && (includeInactive || !(c is Behaviour b) || b.enabled))
                     {
                         found.Add(t);
                     }
