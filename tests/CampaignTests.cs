@@ -76,6 +76,7 @@ namespace Tests
             BestChapterTime best = Save.GetBestChapterTime(FirstChapter);
             Assert.InRange(best.BestTime, 1, 20);
             Assert.Equal(ChapterScoreRank.A, best.ChapterRank);
+            Assert.Equal(0, EngineHost.ExceptionCount);
             EngineHost.RunFrames(60);
 
             GameStart.ToMainMenu(folder);

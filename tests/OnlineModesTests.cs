@@ -139,6 +139,7 @@ namespace Tests
                 Assert.False(hud.UpHazardsIndicators[0].HazardIndicator.activeSelf);
                 Assert.True(Until(() => !hud.LeftHazardsIndicators[0].HazardIndicator.activeSelf));
                 Assert.True(LocalRunnerWins(3600));
+                Assert.Equal(0, EngineHost.ExceptionCount);
             }
             finally
             {

@@ -41,15 +41,23 @@ namespace Player.Match
                 camera.HighFOVCameraPreset = new CameraSettingsPreset { FieldOfView = FieldsOfView[2], ShakeMultiplier = 1 };
                 root.GetComponentInChildren<CameraManager>(true).Cameras = new StellarCamera[] { camera };
             });
-            Scenes.Extend(GameModes.RacePrefab, root =>
+            // The modes with a blastzone, whose explosions shake the stage camera; the races' HUDs show the intro banners
+            // and the names
+            foreach (string mode in new[] { GameModes.RacePrefab, TutorialModes.RaceTutorialPrefab, Campaign.CampaignModes.RacePrefab, Campaign.CampaignModes.HazardsRacePrefab, Campaign.CampaignModes.BossFightPrefab, Online.PlaygroundModes.HazardsRacePrefab })
             {
-                RaceMatchHUD hud = root.GetComponentInChildren<RaceMatchHUD>(true);
-                root.GetComponent<SpeedRunnersGameModeManager>().DefaultCameraID = new HashString(StageCameraID);
-                hud.BlastzoneHUD.ExplosionCameraShakePreset = new HashString(ExplosionShake);
-                hud.BlastzoneHUD.CanvasRectTransform.sizeDelta = new Vector2(1920, 1080);
-                IntroBanners(hud.transform);
-                NameIndicators(hud);
-            });
+                Scenes.Extend(mode, root =>
+                {
+                    root.GetComponent<StellarGameMode>().DefaultCameraID = new HashString(StageCameraID);
+                    BlastzoneHUD blastzone = root.GetComponentInChildren<BlastzoneHUD>(true);
+                    blastzone.ExplosionCameraShakePreset = new HashString(ExplosionShake);
+                    blastzone.CanvasRectTransform.sizeDelta = new Vector2(1920, 1080);
+                    if (root.GetComponentInChildren<RaceMatchHUD>(true) is RaceMatchHUD hud)
+                    {
+                        IntroBanners(hud.transform);
+                        NameIndicators(hud);
+                    }
+                });
+            }
             Scenes.Extend(GameModes.LapsRacePrefab, root => root.GetComponent<SpeedRunnersGameModeManager>().DefaultCameraID = new HashString(StageCameraID));
             Scenes.Extend(GameModes.BlastzoneExplosionsPrefab, root =>
             {

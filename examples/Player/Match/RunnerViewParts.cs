@@ -64,6 +64,10 @@ namespace Player.Match
                 if (!frame.TryGet(runner, out CustomAnimator animator))
                 {
                     GameEntityData data = frame.SimulationConfig.GetCharacterGameEntityData(frame, new HashString { Hash = frame.Get<StellarCharacter>(runner).CharacterID });
+                    if (data == null)
+                    {
+                        continue; // a character without its entity data (only some have theirs here) has no animations
+                    }
                     animator = new CustomAnimator { Active = true, Entity = runner, AnimationsPool = data.AnimationsPoolData, HighestWeightClipIndex = -1 };
                 }
                 FPVector2 position = frame.Get<Transform2D>(runner).Position;

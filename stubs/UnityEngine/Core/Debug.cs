@@ -13,6 +13,10 @@ namespace UnityEngine
         private static void Write(LogType type, object message, Object context = null)
         {
             string text = message?.ToString() ?? "Null";
+            if (type == LogType.Exception)
+            {
+                EngineHost.ExceptionCount++;
+            }
             string prefix = type == LogType.Log ? "" : "[" + type + "] ";
             Console.WriteLine(prefix + text);
             LogWritten?.Invoke(type, text);

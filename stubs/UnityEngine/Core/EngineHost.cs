@@ -63,8 +63,9 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit; the host stops running frames.</summary>
         public static bool QuitRequested { get; internal set; }
 
-        /// <summary>Exceptions that the game's messages threw; Unity logs them and goes on, so does the loop.</summary>
-        public static int ExceptionCount { get; private set; }
+        /// <summary>Exceptions that the game's code threw (its messages, coroutines, event and callback handlers): Unity
+        /// logs them and goes on, so does the loop; each one logged (Debug.LogException) counts.</summary>
+        public static int ExceptionCount { get; internal set; }
 
         // ----- registration by the host -----
 
@@ -563,7 +564,6 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                ExceptionCount++;
                 Debug.LogException(e.InnerException ?? e);
             }
         }
@@ -716,7 +716,6 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                ExceptionCount++;
                 Debug.LogException(e);
                 more = false;
             }
@@ -744,7 +743,6 @@ namespace UnityEngine
 
         internal static void ReportException(Exception e)
         {
-            ExceptionCount++;
             Debug.LogException(e);
         }
 
