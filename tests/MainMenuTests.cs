@@ -84,6 +84,37 @@ namespace Tests
         }
 
         [Fact]
+        public void TheHeadersRecentPlayersListShowsASavedPlayerWhoseOptionsOpenItsSteamProfileAndBackHidesIt()
+        {
+            ToHub();
+            MainMenuHeader header = Menu.Header;
+            OnlinePlayerList list = header.RecentPlayerList;
+            // No recent player: the profile sub menu's RecentPlayers leaves the sub menu open.
+            GameStart.Press("R", "Down", "Enter");
+            Assert.False(list.gameObject.activeSelf);
+            Assert.True(header.ProfileSubMenuAnimator.gameObject.activeSelf);
+
+            // A player met online, saved as an online match saves it: listed after the two empty badges.
+            GameManager.Instance.SaveManager.Data.AddRecentPlayer(new SavedPlayerData { ID = "76561197960265730", PlayerName = "Second", Platform = GamePlatform.Steam });
+            GameStart.Press("Down", "Enter");
+            Assert.True(list.gameObject.activeSelf);
+            Assert.False(list.EmptyBadge.gameObject.activeSelf);
+            Assert.Equal("Second", list.BadgesContainer.GetChild(2).GetComponent<PlayerListOnlineBadge>().PlayerNameText.text);
+            Assert.False(list.BadgesContainer.GetChild(3).gameObject.activeSelf);
+
+            // Its options (only its Steam profile), the profile opened in the overlay; back closes the options, then the list.
+            GameStart.Press("Enter", "Enter");
+            Assert.Equal(new[] { "steamid:76561197960265730" }, Steamworks.SteamTestHost.OverlayRequests);
+            GameStart.Press("Escape");
+            Assert.False(list.PlayerListOptionsGO.gameObject.activeSelf);
+            Assert.True(list.gameObject.activeSelf);
+            GameStart.Press("Escape");
+            Assert.False(list.gameObject.activeSelf);
+            Assert.True(header.ProfileSubMenuAnimator.gameObject.activeSelf);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+
+        [Fact]
         public void ANavigatorSkipsADisabledElementAndWrapsAroundBothWays()
         {
             ToHub();

@@ -27,7 +27,7 @@ namespace Steamworks
 
         public static bool LoggedOn { get; set; }
 
-        /// <summary>What the game asked the overlay to open ("invite:&lt;lobby&gt;", a dialog name or a web page), in order.</summary>
+        /// <summary>What the game asked the overlay to open ("invite:&lt;lobby&gt;", a dialog name, "&lt;dialog&gt;:&lt;user&gt;" or a web page), in order.</summary>
         public static List<string> OverlayRequests { get; } = new List<string>();
 
         /// <summary>A friend invites the local user into a lobby (as if accepted in the Steam client): GameLobbyJoinRequested_t on the next RunCallbacks.</summary>
@@ -168,6 +168,14 @@ namespace Steamworks
         {
             SteamAPI.EnsureInitialized();
             SteamTestHost.OverlayRequests.Add("invite:" + steamIDLobby);
+        }
+
+        /// <summary>The overlay's dialog for a user ("steamid": the user's profile page); printed, as the host shows nothing.</summary>
+        public static void ActivateGameOverlayToUser(string pchDialog, CSteamID steamID)
+        {
+            SteamAPI.EnsureInitialized();
+            SteamTestHost.OverlayRequests.Add(pchDialog + ":" + steamID);
+            Debug.Log("[steam] overlay " + pchDialog + " " + steamID);
         }
 
         public static void ActivateGameOverlayToWebPage(string pchURL)

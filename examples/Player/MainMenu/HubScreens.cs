@@ -28,7 +28,8 @@ namespace Player.Menus
                 mainMenu.DiscordButton = Build.Ui<DiscordButton>("DiscordButton", root.transform, false);
                 mainMenu.DiscordButton.Button = Build.Button("Button", mainMenu.DiscordButton.transform);
                 mainMenu.DiscordButton.Navigator = Build.Navigator("Navigator", mainMenu.DiscordButton.transform);
-                mainMenu.Header.RecentPlayerList = PlayerList("RecentPlayerList", mainMenu.Header.transform);
+                mainMenu.Header.RecentPlayerList = PlayerList("RecentPlayerList", mainMenu.Header.transform, "PlayerProfileSubMenu");
+                mainMenu.Header.RecentPlayerList.navigator.CancelEvent.AddListener(mainMenu.Header.HideRecentPlayersList);
                 foreach (MainMenuHeaderTab tab in mainMenu.Header.TabsUINavigator.GetComponentsInChildren<MainMenuHeaderTab>(true))
                 {
                     // The tabs stay navigable after one is selected: no screen gives the header's tabs input back.
@@ -157,14 +158,34 @@ namespace Player.Menus
             }
         }
 
-        /// <summary>An online player list (inactive until shown) with its options and the navigator of its badges.</summary>
-        private static OnlinePlayerList PlayerList(string name, Transform parent)
+        /// <summary>An online player list (inactive until shown), in the input layer of the menu that opens it: its options
+        /// (back hides them) and the navigator of its badges, the two empty badges first (shown when there is no player), then
+        /// a badge for each of a room's players, whose names the log prints.</summary>
+        private static OnlinePlayerList PlayerList(string name, Transform parent, string inputLayer = "")
         {
             OnlinePlayerList players = Build.Ui<OnlinePlayerList>(name, parent, false);
-            players.PlayerListOptionsGO = Build.Ui<PlayerListOptions>("Options", players.transform);
-            players.PlayerListOptionsGO.Navigator = Build.Navigator("Navigator", players.PlayerListOptionsGO.transform);
             players.navigator = Build.Navigator("Navigator", players.transform);
+            players.navigator.InputLayer = inputLayer;
+            players.navigator.ScrollContent = players.navigator.GetComponent<RectTransform>();
+            players.PlayerListOptionsGO = Parts.PlayerOptions(players.transform);
+            players.PlayerListOptionsGO.Navigator.InputLayer = inputLayer;
+            players.PlayerListOptionsGO.Navigator.CancelEvent.AddListener(players.PlayerListOptionsGO.HideOptions);
+            players.PlayerListOptionsGO.Navigator.CancelEvent.AddListener(() => players.navigator.EnableNavigation());
             players.BadgesContainer = players.navigator.transform;
+            players.EmptyBadge = Build.Element<UINavigationElement>("EmptyBadge", players.navigator).With<PlayerListOnlineBadge>();
+            players.EmptyBadge2 = Build.Element<UINavigationElement>("EmptyBadge2", players.navigator).With<PlayerListOnlineBadge>();
+            for (int i = 0; i < 8; i++)
+            {
+                UINavigationElement element = Build.Element<UINavigationElement>("Badge" + i, players.navigator);
+                PlayerListOnlineBadge badge = element.With<PlayerListOnlineBadge>();
+                badge.navigationElement = element;
+                badge.PlayerNameText = Build.Text(name, badge.transform);
+                badge.PlayerNameTextShadow = Build.Text("PlayerNameShadow", badge.transform);
+                badge.PlayerIconIcon = Build.Image("PlayerIcon", badge.transform);
+                badge.LocalPlayerIcon = Build.Image("LocalPlayerIcon", badge.transform);
+                badge.BadgeBackground = Build.Image("BadgeBackground", badge.transform);
+                Parts.Log(parent.root.gameObject).Watched.Add(badge.PlayerNameText);
+            }
             return players;
         }
 

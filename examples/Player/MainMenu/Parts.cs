@@ -138,6 +138,20 @@ namespace Player.Menus
             return highlights;
         }
 
+        /// <summary>A player's options (inactive until opened): block, unblock, report, the player's platform profile and
+        /// "you", in the navigator that PlayerListOptions.SetOptions shows them in.</summary>
+        public static PlayerListOptions PlayerOptions(Transform parent)
+        {
+            PlayerListOptions options = Build.Ui<PlayerListOptions>("Options", parent, false);
+            options.Navigator = Build.Navigator("Navigator", options.transform);
+            options.BlockPlayerOption = Build.Element<UINavigationElement>("Block", options.Navigator);
+            options.UnblockPlayerOption = Build.Element<UINavigationElement>("Unblock", options.Navigator);
+            options.ReportPlayerOption = Build.Element<UINavigationElement>("Report", options.Navigator);
+            options.OpenPlayerProfileOption = Build.Element<UINavigationElement>("Profile", options.Navigator);
+            options.YouOption = Build.Element<UINavigationElement>("You", options.Navigator);
+            return options;
+        }
+
         public static MainMenuCharacterSpawner CharacterSpawner(string name, Transform parent)
         {
             MainMenuCharacterSpawner spawner = Build.Add<MainMenuCharacterSpawner>(name, parent);

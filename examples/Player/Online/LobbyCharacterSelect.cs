@@ -75,13 +75,7 @@ namespace Player.Online
             badge.CharacterIcon = Build.Image("CharacterIcon", real);
             badge.BadgeBackground = Build.Image("BadgeBackground", real);
             badge.CharacterBackground = Build.Image("CharacterBackground", real);
-            badge.playerListOptions = Build.Ui<PlayerListOptions>("Options", root, false);
-            badge.playerListOptions.Navigator = Build.Navigator("Navigator", badge.playerListOptions.transform);
-            badge.playerListOptions.BlockPlayerOption = Build.Element<UINavigationElement>("Block", badge.playerListOptions.Navigator);
-            badge.playerListOptions.UnblockPlayerOption = Build.Element<UINavigationElement>("Unblock", badge.playerListOptions.Navigator);
-            badge.playerListOptions.ReportPlayerOption = Build.Element<UINavigationElement>("Report", badge.playerListOptions.Navigator);
-            badge.playerListOptions.OpenPlayerProfileOption = Build.Element<UINavigationElement>("Profile", badge.playerListOptions.Navigator);
-            badge.playerListOptions.YouOption = Build.Element<UINavigationElement>("You", badge.playerListOptions.Navigator);
+            badge.playerListOptions = Parts.PlayerOptions(root);
             badge.CPUPlayerContainer = Build.Object("CPUPlayer", root, false);
             badge.CPUPlayerName = Build.Ui<TextProxy>("CPUName", badge.CPUPlayerContainer.transform);
             badge.CPUPlayerName.Texts.Add(Build.Text("Text", badge.CPUPlayerName.transform));

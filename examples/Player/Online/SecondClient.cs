@@ -35,6 +35,10 @@ namespace Player.Online
         public int Rating = 1000;
         public HashString Stage = new HashString("Metro");
 
+        /// <summary>The Steam user ID that its game sets in a room (a new one for each client of the process, after the local user's).</summary>
+        public readonly string SteamID = (76561197960265729ul + (ulong)++clients).ToString();
+        private static int clients;
+
         public string LastError { get; private set; }
 
         /// <summary>Its brainCloud profile and the tournament it entered (the stand-in's server state, which its game
@@ -283,7 +287,7 @@ namespace Player.Online
         {
             SetPlayer(new Hashtable
             {
-                { Keys.PlayerPlatformID, GamePlatform.Steam }, { Keys.PlayerSpawnOrderID, Room.PlayerCount - 1 }, { Keys.PlayerIsSpectatorID, false },
+                { Keys.PlayerPlatformID, GamePlatform.Steam }, { Keys.PlayerPlatformUserID, SteamID }, { Keys.PlayerSpawnOrderID, Room.PlayerCount - 1 }, { Keys.PlayerIsSpectatorID, false },
                 { Keys.PlayerCharacterID + 0, Character.Hash }, { Keys.PlayerCharacterCostumeID + 0, 0 }, { Keys.PlayerCharacterIsRandomID, false },
                 { Keys.PlayerRatingID, Rating }, { Keys.PlayerCharacterReadyID, true }, { Keys.PlayerLobbyLocationID, PlayerLobbyLocation.CharacterSelect }
             });

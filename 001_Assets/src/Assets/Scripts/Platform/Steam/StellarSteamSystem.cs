@@ -46,6 +46,11 @@ public class StellarSteamSystem : StellarPCSystem
         return SteamUser.GetSteamID().ToString();
     }
 
+    public override void OpenPlatformUserInfo(string platformUserID)
+    {
+        SteamFriends.ActivateGameOverlayToUser("steamid", new CSteamID(ulong.Parse(platformUserID)));
+    }
+
     private void OnDestroy()
     {
         lobbyJoinRequestedCallback?.Dispose();
