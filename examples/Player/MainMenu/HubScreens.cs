@@ -7,6 +7,7 @@
 // its AudioManager the announcer's data (no announcer lines: the menus' calls play nothing).
 using Player.Start;
 using UnityEngine;
+using UnityEngine.Localization;
 using UnityEngine.UI;
 
 namespace Player.Menus
@@ -66,6 +67,8 @@ namespace Player.Menus
             MainMenuHub hub = MainMenuScene.Screen<MainMenuHub>("MainMenuHub", screens, "FromTitle", "FromSettings", "FromExtras", "PracticeToOnline", "FromTab", "FromLevelSelectOnline", "FromTournamentList");
             Transform panel = hub.GetPanel().transform;
             hub.VersionText = Build.Text("VersionText", panel);
+            hub.ExitGameString = new LocalizedString(GameManagerPrefab.Alerts, "Exit_Title");
+            hub.ExitGameWarningString = new LocalizedString(GameManagerPrefab.Alerts, "Exit");
             hub.OnlineSettingsLabelText = Build.Text("OnlineSettingsLabelText", panel);
             hub.MatchMakingVirtualCamera = Build.Add<Cinemachine.CinemachineVirtualCamera>("MatchMakingCamera", hub.transform);
             hub.PlayerHighlights = Parts.Highlights("PlayerHighlights", panel, 1);

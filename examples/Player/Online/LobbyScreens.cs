@@ -28,7 +28,8 @@ namespace Player.Online
                 { "ErrorLobbyUnavailable_Title", "Lobby unavailable" }, { "ErrorLobbyUnavailable", "No lobby has this code, or it can't be joined now." },
                 { "ErrorLobbyFull_Title", "Lobby full" }, { "ErrorLobbyFull", "The lobby is full." },
                 { "ErrorJoiningLobby_Title", "Lobby unavailable" }, { "ErrorJoiningLobby", "The lobby could not be joined." },
-                { "ErrorJoiningTournament_Title", "Tournament unavailable" }, { "ErrorJoiningTournament", "The tournament could not be joined." }
+                { "ErrorJoiningTournament_Title", "Tournament unavailable" }, { "ErrorJoiningTournament", "The tournament could not be joined." },
+                { "tournament_over_popup", "You are out of the tournament: watch its other matches, or go back to the main menu." }
             });
             Scenes.Extend(Scenes.MainMenuScene, root =>
             {

@@ -11,6 +11,7 @@ using Player.Menus;
 using Player.Start;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Localization;
 
 namespace Player.Online
 {
@@ -156,6 +157,7 @@ namespace Player.Online
             TournamentMatchResult screen = MainMenuScene.Screen<TournamentMatchResult>("TournamentMatchResult", screens);
             Transform panel = screen.GetPanel().transform;
             screen.TournamentOverString = LobbyScreens.Text("Tournament over");
+            screen.TournamentOverDescriptionString = new LocalizedString(GameManagerPrefab.Alerts, "tournament_over_popup");
             screen.ContinueAsSpectatorString = LobbyScreens.Text("Watch");
             screen.ReturnToMainMenuString = LobbyScreens.Text("Main menu");
             screen.PlayerNamesFooter = Build.Object("PlayerNamesFooter", panel);

@@ -5,6 +5,7 @@
 using Player.Match;
 using Player.Start;
 using UnityEngine;
+using UnityEngine.Localization;
 using UnityEngine.UI;
 
 namespace Player.Settings
@@ -19,6 +20,8 @@ namespace Player.Settings
                 SettingsMenuWorld world = Build.Ui<SettingsMenuWorld>("SettingsWorld", screen.transform);
                 world.Animator = world.With<Animator>();
                 world.VersionText = Build.Text("VersionText", world.transform);
+                world.ExitGameString = new LocalizedString(GameManagerPrefab.Alerts, "Exit_Title");
+                world.ExitGameWarningString = new LocalizedString(GameManagerPrefab.Alerts, "Exit");
                 screen.WorldUI = world;
                 SettingsPanelManager panels = Build.Ui<SettingsPanelManager>("Panels", world.transform);
                 panels.PanelTitle = Build.Text("PanelTitle", panels.transform);

@@ -22,6 +22,7 @@ namespace Player.Start
                 { "Yes", "Yes" }, { "No", "No" }, { "Accept", "Accept" }, { "JoiningLobby", "Joining the lobby…" },
                 { "BasicTutorial_Title", "Try the basic tutorial?" }, { "BasicTutorial", "The basic tutorial shows how a runner runs, jumps and swings." },
                 { PracticeMenuWorld.BasicTutorialPopupID + "_Title", "Basic tutorial" }, { PracticeMenuWorld.BasicTutorialPopupID, "Play the basic tutorial again?" },
+                { "Exit_Title", "Exit the game" }, { "Exit", "Do you really want to quit the game?" },
                 { "PlayerTag", "Player" }
             });
             Scenes.Prefab(Scenes.GameManagerPrefab, Build);
