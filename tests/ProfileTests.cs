@@ -79,6 +79,16 @@ public class ProfileTests
         Assert.True(option.Unlocked);
         GameStart.Press("Enter");
         Assert.Equal("Speedster", Profile.OnlineBadgeElement.TitleText.text);
+
+        // Back in the hub, the header's rewards popup (its second option) shows the level's reward; Enter after the last
+        // closes it, and the match's rewards are cleared from the save.
+        GameStart.Press("Escape", "Escape", "R", "Down", "Enter");
+        RewardUnlockedPopup popup = GameManager.Instance.UIManager.RewardUnlockedPopup;
+        Assert.Equal(new[] { "1 / 1", "New title", "A new title for your badge." }, new[] { popup.RewardCount.text, popup.RewardName.text, popup.RewardDescription.text });
+        Assert.True(GameStart.Saving(() => GameStart.Press("Enter")));
+        Assert.False(popup.Active);
+        Assert.Empty(Data.CurrentMatchRewards);
+        Assert.Equal(0, EngineHost.ExceptionCount);
     }
 
     [Fact]

@@ -3,9 +3,13 @@
 // customization segment whose options (background, icon, title, trail, catch phrase) open the customization sub
 // screen's lists. The main menu's log prints the badge's title, the level and experience, and the previewed option.
 // The GameManager prefab gets the achievements data.
+// The rewards popup prints its count, reward name and description (as "[ui] name: text").
+using System.Collections.Generic;
 using FMODUnity;
 using Player.Start;
 using UnityEngine;
+using UnityEngine.Localization;
+using UnityEngine.Localization.Settings;
 
 namespace Player.Profile
 {
@@ -16,12 +20,24 @@ namespace Player.Profile
 
         private static readonly string[] Sounds = { "Equip", "Error" };
 
+        private const string Table = "Rewards";
+
         public static void Register()
         {
             foreach (string sound in Sounds)
             {
                 RuntimeManager.RegisterEvent("Master", "event:/Sound Effects/UI/" + sound);
             }
+            // The rewards popup's kinds of reward and their descriptions (its fields KindString and KindDescription)
+            LocalizationSettings.RegisterStringTable("en", Table, new Dictionary<string, string>
+            {
+                { "Icon", "New icon" }, { "IconDescription", "A new icon for your badge." },
+                { "Title", "New title" }, { "TitleDescription", "A new title for your badge." },
+                { "CatchPhrase", "New catch phrase" }, { "CatchPhraseDescription", "A new catch phrase for your runner." },
+                { "Background", "New background" }, { "BackgroundDescription", "A new background for your badge." },
+                { "Trail", "New trail" }, { "TrailDescription", "A new trail behind your runner." },
+                { "Skin", "New costume" }, { "SkinDescription", "A new costume for your runner." }
+            });
             Scenes.Extend(Scenes.GameManagerPrefab, root =>
             {
                 root.GetComponentInChildren<AchievementsManager>(true).AchievementsData = Scenes.Data<ZenleLin.AchievementsNAS.AchievementsData>("AchievementsData");
@@ -48,10 +64,19 @@ namespace Player.Profile
             popup.RewardCount = Build.Text("RewardCount", root);
             popup.RewardName = Build.Text("RewardName", root);
             popup.RewardDescription = Build.Text("RewardDescription", root);
+            foreach (string kind in new[] { "Icon", "Title", "CatchPhrase", "Background", "Trail", "Skin" })
+            {
+                typeof(RewardUnlockedPopup).GetField(kind + "String").SetValue(popup, new LocalizedString(Table, kind));
+                typeof(RewardUnlockedPopup).GetField(kind + "Description").SetValue(popup, new LocalizedString(Table, kind + "Description"));
+            }
             popup.NextFooterButton = FooterButton("Next", root);
             popup.BackFooterButton = FooterButton("Back", root);
             popup.SkipFooterButton = FooterButton("Skip", root);
             popup.ButtonsRebuild = popup.With<RectTransformAutoRebuild>();
+            popup.With<RewardClipEvent>();
+            TextLog log = popup.With<TextLog>();
+            log.Prefix = "[ui] ";
+            log.Watched.AddRange(new[] { popup.RewardCount, popup.RewardName, popup.RewardDescription });
             return popup;
         }
 
@@ -167,6 +192,23 @@ namespace Player.Profile
                 options.Add(option);
             }
             return segment;
+        }
+
+        /// <summary>The event of the rewards popup's NextReward and PreviousReward clips, which the stand-in's Animator
+        /// does not play: the popup shows the reward that it stepped to.</summary>
+        public class RewardClipEvent : MonoBehaviour
+        {
+            private void LateUpdate()
+            {
+                RewardUnlockedPopup popup = GetComponent<RewardUnlockedPopup>();
+                Animator animator = popup.Animator.Animator;
+                if (animator.GetBool("NextReward") || animator.GetBool("PreviousReward"))
+                {
+                    animator.ResetTrigger("NextReward");
+                    animator.ResetTrigger("PreviousReward");
+                    popup.ShowReward();
+                }
+            }
         }
     }
 }
