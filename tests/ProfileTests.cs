@@ -53,7 +53,7 @@ public class ProfileTests
     }
 
     [Fact]
-    public void AMatchGivesExperienceALevelWhoseRewardTheProfileThenOffersAndTheFirstRaceAchievement()
+    public void AMatchGivesExperienceALevelWhoseRewardTheProfileThenOffersAndTheRewardsPopupStepsThroughAndTheFirstRaceAchievement()
     {
         // A laps race that the player runs alone, and wins: a round won gives 120 experience, past level 1's 100; the
         // winner screen unlocks the first race's achievement.
@@ -80,11 +80,15 @@ public class ProfileTests
         GameStart.Press("Enter");
         Assert.Equal("Speedster", Profile.OnlineBadgeElement.TitleText.text);
 
-        // Back in the hub, the header's rewards popup (its second option) shows the level's reward; Enter after the last
-        // closes it, and the match's rewards are cleared from the save.
+        // Back in the hub, the header's rewards popup (its second option) shows the level's reward, and Enter the next
+        // (the next level's icon, as a match past two levels gives); Enter after the last closes it, and the match's
+        // rewards are cleared from the save.
+        Data.CurrentMatchRewards.Add(new Unlockable { Type = UnlockableType.Icon, UnlockableID = new HashString("IconFalcon") });
         GameStart.Press("Escape", "Escape", "R", "Down", "Enter");
         RewardUnlockedPopup popup = GameManager.Instance.UIManager.RewardUnlockedPopup;
-        Assert.Equal(new[] { "1 / 1", "New title", "A new title for your badge." }, new[] { popup.RewardCount.text, popup.RewardName.text, popup.RewardDescription.text });
+        Assert.Equal(new[] { "1 / 2", "New title", "A new title for your badge." }, new[] { popup.RewardCount.text, popup.RewardName.text, popup.RewardDescription.text });
+        GameStart.Press("Enter");
+        Assert.Equal(new[] { "2 / 2", "New icon" }, new[] { popup.RewardCount.text, popup.RewardName.text });
         Assert.True(GameStart.Saving(() => GameStart.Press("Enter")));
         Assert.False(popup.Active);
         Assert.Empty(Data.CurrentMatchRewards);
