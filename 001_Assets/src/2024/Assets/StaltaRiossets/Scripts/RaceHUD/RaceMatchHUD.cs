@@ -289,7 +289,11 @@ public class RaceMatchHUD : SpeedRunnersMatchHUD
     {
         base.ShowRaceEndMessage(winnerEntity, roundsWon, totalStars);
 
-        GetCharacterHUD(winnerEntity).SetRoundsWon(roundsWon);
+        CharacterHUD winnerHUD = GetCharacterHUD(winnerEntity);
+        if (winnerHUD != null)
+        {
+            winnerHUD.SetRoundsWon(roundsWon);
+        }
         MatchCountdownHud.gameObject.SetActive(false);
         RocketCountdownHUD.gameObject.SetActive(false);
         DisableCharactersHUD();
