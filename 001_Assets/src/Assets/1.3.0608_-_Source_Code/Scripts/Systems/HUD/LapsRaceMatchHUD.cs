@@ -193,7 +193,7 @@ public class LapsRaceMatchHUD : SpeedRunnersMatchHUD
 
         base.ShowRaceEndMessage(winnerEntity, roundsWon, totalStars);
 
-        GetCharacterHUD(winnerEntity).SetRoundsWon(roundsWon);
+        GetCharacterHUD(winnerEntity)?.SetRoundsWon(roundsWon);
         DisableCharactersHUD();
     }
 
