@@ -63,6 +63,7 @@ public class BlastzoneHUD : SRMonoBehaviour
             {
                 var explosionsGO = GameObject.Instantiate(ExplosionHandlerPrefab);
                 _explosionsHandler = explosionsGO.GetComponent<BlastzoneExplosionsHandler>();
+                ExplosionCameraUpdater = explosionsGO.GetComponentInChildren<BlastzoneExplosionCameraUpdater>(true);
             }
             return _explosionsHandler;
         }
