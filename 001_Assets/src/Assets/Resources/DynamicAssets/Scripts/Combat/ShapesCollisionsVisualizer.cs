@@ -121,7 +121,7 @@ public class ShapesCollisionVisualizer : ImmediateModeShapeDrawer, IStellarColli
 
                     if (DrawIdentifiers)
                     {
-                        if (hurtBoxesTextElements.Count > 0)
+                        if (i < hurtBoxesTextElements.Count)
                         {
                             hurtBoxVisuals[i].DrawIdentifier(VisualizerData, hurtBoxesTextElements[i]);
                         }
@@ -144,7 +144,7 @@ public class ShapesCollisionVisualizer : ImmediateModeShapeDrawer, IStellarColli
 
                     if (DrawIdentifiers)
                     {
-                        if (hitBoxesTextElements.Count > 0)
+                        if (i < hitBoxesTextElements.Count)
                         {
                             hitBoxVisuals[i].DrawIdentifier(VisualizerData, hitBoxesTextElements[i]);
                         }
