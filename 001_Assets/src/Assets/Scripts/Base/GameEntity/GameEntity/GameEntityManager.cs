@@ -55,8 +55,8 @@ public class GameEntityManager : StellarMonoBehaviour
                 vfxManager.transform.localPosition = Vector3.zero;
                 vfxManager.transform.localEulerAngles = Vector3.zero;
                 vfxManager.Entity = Entity;
+                vfxManager.Initialize();
             }
-            vfxManager.Initialize();
         }
         if (Character != null)
         {
@@ -382,6 +382,7 @@ public class GameEntityManager : StellarMonoBehaviour
             {
                 lastGrabberIGrabSlot = GetEntityGrabSlot(grab->GrabberEntity);
                 lastGrabberEntityRef = grab->GrabberEntity;
+                lastGrabberItemSlot = null;
             }
 
             if (lastGrabberIGrabSlot != null)
@@ -395,6 +396,7 @@ public class GameEntityManager : StellarMonoBehaviour
             {
                 lastGrabberItemSlot = GetEntityItemSlot(grab->GrabberEntity);
                 lastGrabberEntityRef = grab->GrabberEntity;
+                lastGrabberIGrabSlot = null;
             }
 
             if (lastGrabberItemSlot != null)
