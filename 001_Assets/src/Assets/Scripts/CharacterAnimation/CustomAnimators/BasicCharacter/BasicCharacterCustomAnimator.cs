@@ -85,6 +85,7 @@ public class BasicCharacterCustomAnimator : MonoBehaviour
             if (resumeQueue && !IsPlaying && AnimationQueue.Count == 0)
             {
                 PlayAnim(clipName, loop, startTime, blendFrames);
+                return;
             }
 
             AnimationQueue.Add(new BasicCharacterAnimData.QueueAnimationElement(clipName, loop, startTime, blendFrames));
