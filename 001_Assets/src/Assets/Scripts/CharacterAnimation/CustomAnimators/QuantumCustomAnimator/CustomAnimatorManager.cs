@@ -172,7 +172,7 @@ public unsafe class CustomAnimatorManager : MonoBehaviour
             {
                 if (subAnimatorPlayableClipInfo[SubAnimatorsNoFullSync[i].SubAnimatorID.Hash].ClipInfo == CustomAnimatorPlayableClipInfo.None)
                 {
-                    if (SubAnimatorsNoFullSync[i].LastRigVisibility)
+                    if (SubAnimatorsNoFullSync[i].LastRigVisibility && gameEntityManager.ObjectsManager != null)
                     {
                         SubAnimatorsNoFullSync[i].LastRigVisibility = false;
                         gameEntityManager.ObjectsManager.SetRigVisibility(SubAnimatorsNoFullSync[i].TargetRigID.Hash, false);
@@ -290,7 +290,7 @@ public class CustomSubAnimatorManager
         }
         activeInputs.Clear();
 
-        gameEntityManager.ObjectsManager.SetRigVisibility(TargetRigID.Hash, true);
+        gameEntityManager.ObjectsManager?.SetRigVisibility(TargetRigID.Hash, true);
 
         for (int j = 0; j < customAnimator->PreviousClips.Length; j++)
         {
@@ -328,7 +328,7 @@ public class CustomSubAnimatorManager
             graphElements.Value.SetTime(clip.Time.AsFloat);
         }
 
-        if (!LastRigVisibility)
+        if (!LastRigVisibility && gameEntityManager.ObjectsManager != null)
         {
             LastRigVisibility = true;
             gameEntityManager.ObjectsManager.SetRigVisibility(TargetRigID.Hash, true);
@@ -376,7 +376,7 @@ public class CustomSubAnimatorManager
             graphElements.Value.SetTime(clip.Time.AsFloat);
         }
 
-        if (!LastRigVisibility)
+        if (!LastRigVisibility && gameEntityManager.ObjectsManager != null)
         {
             LastRigVisibility = true;
             gameEntityManager.ObjectsManager.SetRigVisibility(TargetRigID.Hash, true);
