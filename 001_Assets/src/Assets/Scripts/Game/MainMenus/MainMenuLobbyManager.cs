@@ -70,7 +70,7 @@ public class MainMenuLobbyManager : SRMonoBehaviour
         }
 
         CharacterCostume = saveManager.Data.LastUsedCostume;
-        if (CharacterCostume < 0 || characterDetails.Costumes.Count < CharacterCostume) CharacterCostume = 0;
+        if (CharacterCostume < 0 || characterDetails.Costumes.Count <= CharacterCostume) CharacterCostume = 0;
         dataSystem.LocalPlayers[0].SetNickname(dataSystem.MainUserNickname);
         dataSystem.LocalPlayers[0].Characters[0].Costume = CharacterCostume;
         dataSystem.LocalPlayers[0].Characters[0].CharacterID = newMainMenu.MainMenuLobbyManager.CharacterID;
