@@ -119,16 +119,16 @@ public class LightController : StellarMonoBehaviour
 
             NearFogRenderer.GetPropertyBlock(materialPropertyBlock);
 
-            materialPropertyBlock.SetColor(FogBaseColorParam, Color.Lerp(startNearFog.BaseColor, targetFarFog.BaseColor, curveValue));
-            materialPropertyBlock.SetColor(FogEmissionParam, Color.Lerp(startNearFog.EmissionColor, targetFarFog.EmissionColor, curveValue));
+            materialPropertyBlock.SetColor(FogBaseColorParam, Color.Lerp(startNearFog.BaseColor, targetNearFog.BaseColor, curveValue));
+            materialPropertyBlock.SetColor(FogEmissionParam, Color.Lerp(startNearFog.EmissionColor, targetNearFog.EmissionColor, curveValue));
 
             NearFogRenderer.SetPropertyBlock(materialPropertyBlock);
 
 
             FarFogRenderer.GetPropertyBlock(materialPropertyBlock);
 
-            materialPropertyBlock.SetColor(FogBaseColorParam, Color.Lerp(startNearFog.BaseColor, targetFarFog.BaseColor, curveValue));
-            materialPropertyBlock.SetColor(FogEmissionParam, Color.Lerp(startNearFog.EmissionColor, targetFarFog.EmissionColor, curveValue));
+            materialPropertyBlock.SetColor(FogBaseColorParam, Color.Lerp(startFarFog.BaseColor, targetFarFog.BaseColor, curveValue));
+            materialPropertyBlock.SetColor(FogEmissionParam, Color.Lerp(startFarFog.EmissionColor, targetFarFog.EmissionColor, curveValue));
 
             FarFogRenderer.SetPropertyBlock(materialPropertyBlock);
 
