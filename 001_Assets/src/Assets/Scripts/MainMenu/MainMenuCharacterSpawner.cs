@@ -44,6 +44,8 @@ public class MainMenuCharacterSpawner : SRMonoBehaviour
 	{
 		if (spawning)
 		{
+			currentCharacterID = characterID;
+			currentCharacterCostume = costume;
 			return;
 		}
 		readyState = false;
