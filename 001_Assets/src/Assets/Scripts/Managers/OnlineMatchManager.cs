@@ -69,7 +69,7 @@ public class OnlineMatchManager : SRMonoBehaviour
                 {
                     var player = players[i];
                     int charaID = onlineManager.Properties.GetPlayerCharacter(player);
-                    string charaName = stellarData.CharactersDetails.GetCharacterDetails(charaID).CharacterID.ToString();
+                    string charaName = stellarData.CharactersDetails.GetCharacterDetails(charaID)?.CharacterID.ToString();
                     if (!string.IsNullOrEmpty(charaName) && charaName != "null")
                         players_data.Add(charaName);
 
@@ -83,7 +83,7 @@ public class OnlineMatchManager : SRMonoBehaviour
                 {
                     var player = players[i];
                     int charaID = onlineManager.Properties.GetPlayerCharacter(player);
-                    string charaName = stellarData.CharactersDetails.GetCharacterDetails(charaID).CharacterID.ToString();
+                    string charaName = stellarData.CharactersDetails.GetCharacterDetails(charaID)?.CharacterID.ToString();
                     if (!string.IsNullOrEmpty(charaName) && charaName != "null")
                         players_data.Add(charaName);
 
@@ -98,7 +98,7 @@ public class OnlineMatchManager : SRMonoBehaviour
                 foreach (var player in players)
                 {
                     int charaID = onlineManager.Properties.GetPlayerCharacter(player);
-                    string charaName = stellarData.CharactersDetails.GetCharacterDetails(charaID).CharacterID.ToString();
+                    string charaName = stellarData.CharactersDetails.GetCharacterDetails(charaID)?.CharacterID.ToString();
                     if (!string.IsNullOrEmpty(charaName) && charaName != "null")
                         players_data.Add(charaName);
                 }
