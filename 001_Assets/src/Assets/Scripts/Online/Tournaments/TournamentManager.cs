@@ -171,6 +171,7 @@ public class TournamentManager : SRMonoBehaviour
     /// <summary>Forgets the tournament (after leaving it, being knocked out, or winning it).</summary>
     public void ClearTornamentData()
     {
+        CancelInvoke(nameof(JoinTournamentRoom));
         StellarEvents.LobbyJoinResult -= TournamentRoomJoined;
         onlineManager.Coordinator.CreatingLobbyFinish -= TournamentRoomCreated;
 
