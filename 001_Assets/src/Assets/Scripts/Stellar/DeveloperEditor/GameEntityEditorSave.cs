@@ -30,10 +30,9 @@ public class GameEntityEditorSave
 	public void LoadData () {
 		if (!File.Exists(gameEntityEditorSavePath)) {
 			Data = GameEntityEditorSaveData.Default();
-			return;
+		} else {
+			Data = DevSaveManager.Load<GameEntityEditorSaveData>(gameEntityEditorSavePath);
 		}
-
-		Data = DevSaveManager.Load<GameEntityEditorSaveData>(gameEntityEditorSavePath);
 
 		if (!File.Exists(workspacesSavePath)) {
 			WorkspacesData = GameEntityEditorWorkspaces.Default();
