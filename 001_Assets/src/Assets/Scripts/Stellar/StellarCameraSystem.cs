@@ -136,6 +136,10 @@ public class StellarCameraSystem : MonoBehaviour
 		for (int i = 0; i < customStellarCameras.Length; i++) {
 			if (customStellarCameras[i].ID == cameraID) {
 				customStellarCameras[i].gameObject.SetActive(false);
+				if (cameraID == activeCameraID) {
+					activeCamera = null;
+					activeCameraID = new Quantum.HashString();
+				}
 				break;
 			}
 		}
