@@ -33,7 +33,7 @@ using UnityEngine.ResourceManagement.AsyncOperations;
         /// </summary>
         public AsyncOperationHandle InstantiateGameObject(AssetReference asset, Transform parent, bool instantiateInWorldSpace = false, bool track = true)
         {
-            AsyncOperationHandle handle = Addressables.InstantiateAsync(asset, parent, instantiateInWorldSpace, track);
+            AsyncOperationHandle handle = Addressables.InstantiateAsync(asset, parent, instantiateInWorldSpace, true);
             if (track)
             {
                 trackedHandles.Add(handle);
