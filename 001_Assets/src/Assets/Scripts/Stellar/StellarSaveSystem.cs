@@ -15,6 +15,8 @@ using UnityEngine;
 
         private string lastLoadedData = "";
 
+        private int pendingLoads = 0;
+
         public void SaveData(object data, string fileName)
         {
             platformSystem.SaveSystem.SaveFile(fileName, JsonUtility.ToJson(data, true));
@@ -22,13 +24,15 @@ using UnityEngine;
 
         public void LoadData(string fileName)
         {
-            StellarPlatformEvents.LoadedDataResult += DataLoaded;
+            if (pendingLoads++ == 0)
+                StellarPlatformEvents.LoadedDataResult += DataLoaded;
             platformSystem.SaveSystem.LoadFile(fileName);
         }
 
         private void DataLoaded(string data)
         {
-            StellarPlatformEvents.LoadedDataResult -= DataLoaded;
+            if (--pendingLoads == 0)
+                StellarPlatformEvents.LoadedDataResult -= DataLoaded;
             lastLoadedData = data;
             LoadDataResult?.Invoke(data);
         }
