@@ -56,8 +56,8 @@ public class Letterbox : MonoBehaviour
 			switch (name)
 			{
 				case "Bottom":
-					corners[name] = screenSpaceCorners[0].y;
-					corners["Top"] = screenSpaceCorners[0].y;
+					corners[name] = screenSpaceCorners[2].y;
+					corners["Top"] = screenSpaceCorners[2].y;
 					break;
 				case "Left":
 					corners[name] = screenSpaceCorners[2].x;
