@@ -30,6 +30,7 @@ public class StellarInputField : MonoBehaviour
         switch (platformSystem.VirtualKeyboard)
         {
             case VirtualKeyboardMode.Enabled:
+                StellarPlatformEvents.VirtualKeyboardResult -= VirtualKeyboardResult;
                 StellarPlatformEvents.VirtualKeyboardResult += VirtualKeyboardResult;
                 platformSystem.OpenVirtualKeyboard(InputField.text, InputField.characterLimit);
                 break;
@@ -52,6 +53,12 @@ public class StellarInputField : MonoBehaviour
         StellarPlatformEvents.VirtualKeyboardResult -= VirtualKeyboardResult;
         InputField.text = inputString;
         InputField.DeactivateInputField();
+    }
+
+
+    void OnDestroy()
+    {
+        StellarPlatformEvents.VirtualKeyboardResult -= VirtualKeyboardResult;
     }
 
     
