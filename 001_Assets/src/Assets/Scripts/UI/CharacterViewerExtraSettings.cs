@@ -38,7 +38,8 @@ public class CharacterViewerExtraSettings : MonoBehaviour
         if(!Active)
             return;
 
-        RefreshData();
+        if(CharacterViewer != null)
+            AnimationData = CharacterViewer.CurrentAnimation;
 
         if(AnimationData.CPUExtraSettings == null)
         {
@@ -51,6 +52,8 @@ public class CharacterViewerExtraSettings : MonoBehaviour
             CharacterViewer.CurrentAnimation.GeneralExtraSettings = new List<CharacterViewerExtraSetting>();
             RefreshData();
         }
+
+        RefreshData();
     }
 
     public void RefreshCPUInputs()
