@@ -101,6 +101,10 @@ public class VFXObject : StellarMonoBehaviour
                 transform.localPosition = playAttributes.Position.ToUnityVector3();
             }
         }
+        else if (playAttributes.KeepFinalPosition && originalParent != null)
+        {
+            transform.position = originalParent.TransformPoint(initialPosition);
+        }
         else
         {
             transform.localPosition = initialPosition;
@@ -158,7 +162,7 @@ public class VFXObject : StellarMonoBehaviour
 		
         Resume();
 
-        if (stopAttributes.StopParticles)
+        if (stopAttributes.StopParticles && ParticleSystems.Length > 0)
         {
             ParticleSystems[0].Stop(true);
         }
