@@ -147,6 +147,7 @@ public class CreateLobbyMenuWorld : MainMenuWorldScreen
         playerLimit = option + 2;
         if (playerLimit == 2)
         {
+            cpuNumberSetting = LobbyCPUsNumberSetting.None;
             if (CPUsSelector.Enabled)
                 CPUsSelector.ToggleElement(false);
 
