@@ -114,7 +114,7 @@ public class JoinPrivateLobbyWorld : MainMenuWorldScreen
         }  
         else
         {
-            needToConnectInCrossplay = true;
+            needToConnectInCrossplay = crossplayEnabled;
         }
 
         if (needToConnectInCrossplay && !stellarOnlineSystem.CrossplayEnabled)
