@@ -85,7 +85,7 @@ public class LobbyListWorld : MainMenuWorldScreen
         int roomIndex = 0;
         for (int i = 0; i < roomList.Count; i++)
         {
-            if (LobbyOptions.childCount <= i)
+            if (LobbyOptions.childCount <= roomIndex)
             {
 #if UNITY_EDITOR
                 Debug.Log("<color=#FFFF00> More rooms than slots. Extra rooms will not appear </color>");
