@@ -25,6 +25,7 @@ public class CharacterDataPanel : MainMenuSubPanel
     public LocalizedString IconString;
 
     private ProgressionManager progressionManager => GameManager.Instance.DataManager.ProgressionManager;
+    private string renderOperationID;
 
     #endregion
 
@@ -53,8 +54,10 @@ public class CharacterDataPanel : MainMenuSubPanel
         ExperiencePointsText.text = xpProgress.ToString() + "/" + xpEnd.ToString();
         CurrentLevelText.text = level.ToString();
         CharacterLabel.text = details.CharacterName.GetLocalizedString();
+        FileLoadingManager.CharacterRenderLoaded -= CharacterRenderLoaded;
         FileLoadingManager.CharacterRenderLoaded += CharacterRenderLoaded;
-        fileLoadingManager.LoadCharacterRenderSprite("CharacterDataPanel", character.Hash);
+        renderOperationID = "CharacterDataPanel" + character.Hash;
+        fileLoadingManager.LoadCharacterRenderSprite(renderOperationID, character.Hash);
         if (levelData.UnlockablesData.Count > 0 && level < characterLevelData.LevelsData.Count)
         {
             RewardSegment.gameObject.SetActive(true);
@@ -105,7 +108,7 @@ public class CharacterDataPanel : MainMenuSubPanel
     }
     private void CharacterRenderLoaded(string operationID, Sprite sprite)
     {
-        if (operationID != "CharacterDataPanel")
+        if (operationID != renderOperationID)
             return;
 
         CharacterRender.sprite = sprite;
