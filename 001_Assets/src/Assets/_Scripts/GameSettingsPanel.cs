@@ -316,13 +316,16 @@ public class GameSettingsPanel : SettingsSubPanel
         stellarSettingsSystem.SetLanguage(selectedLanguage);
 
         // Force update of main menu texts, they won't change automatically
-        uiManager.MainMenu.ResetInits();
+        if (uiManager.MainMenu != null)
+        {
+            uiManager.MainMenu.ResetInits();
+        }
 
-        if (uiManager.MainMenu.Footer != null)
+        if (uiManager.MainMenu != null && uiManager.MainMenu.Footer != null)
         {
             uiManager.MainMenu.Footer.SetBackAction(true);
         }
-        if (uiManager.MainMenu.Header != null)
+        if (uiManager.MainMenu != null && uiManager.MainMenu.Header != null)
         {
             uiManager.MainMenu.Header.ApplyDefaultTabsTexts();
             uiManager.MainMenu.Header.TabsUINavigator.SetCurrentIndex(4, -1, true);
@@ -373,7 +376,7 @@ public class GameSettingsPanel : SettingsSubPanel
 
         settingsChanged = true;
 
-        if (uiManager.MainMenu.Header != null)
+        if (uiManager.MainMenu != null && uiManager.MainMenu.Header != null)
         {
             uiManager.MainMenu.Header.EnableDefaultTabOptions();
         }
