@@ -124,8 +124,11 @@ public class MultipleHandlesSlider : Slider
     public override void OnPointerUp(PointerEventData eventData)
     {
         base.OnPointerUp(eventData);
-        Handle selectedFrame = handleList[SelectedIndex];
-        SetHandleValue(selectedFrame.Value, SelectedIndex);
+        if (SelectedIndex >= 0)
+        {
+            Handle selectedFrame = handleList[SelectedIndex];
+            SetHandleValue(selectedFrame.Value, SelectedIndex);
+        }
         SelectedIndex = -1;
         LastSelectedValue = value;
         OnValueChanged.Invoke();
@@ -146,7 +149,7 @@ public class MultipleHandlesSlider : Slider
     
     private void CheckCustomMaxValue()
     {
-        if (CustomMaxValue <= 0) return;
+        if (CustomMaxValue <= 0 || SelectedIndex < 0) return;
         
         Handle selectedFrame = handleList[SelectedIndex];
         value = Mathf.Clamp(value, 0, CustomMaxValue - 1f);
