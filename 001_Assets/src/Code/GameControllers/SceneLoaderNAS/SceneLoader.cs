@@ -174,6 +174,7 @@ public class SceneLoader : SRMonoBehaviour
         LoadDebugger.RegisterBreakpoint("Preparing load");
         
         stageSceneToLoad = stageID.Value;
+        screenSceneToLoad = "Undefined";
         this.closeSimulation = closeSimulation;
 
         stellarManager.LoadingState = LoadingState.LoadingMatch;
