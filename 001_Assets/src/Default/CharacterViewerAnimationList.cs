@@ -155,7 +155,7 @@ public class CharacterViewerAnimationList : MonoBehaviour
 
             AnimationPlayBar.RunningDelay = false;
             AnimationPlayBar.StartDelayActive = false;
-            int index = animationSelection.IndexOf(animationData.AnimationValue);
+            int index = animationlist.IndexOf(animationData.AnimationValue);
 
             AnimationPlayBar.SetCurrentStateAnimation(index, animationData.AnimationValue);
             AnimationPlayBar.AnimationEditor.AnimationIDChanged();
