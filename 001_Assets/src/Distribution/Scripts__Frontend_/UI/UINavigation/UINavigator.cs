@@ -206,7 +206,7 @@ public class UINavigator : StellarMonoBehaviour
 
     public void RemoveUIPlayerNavigator(int inputDeviceIndex)
     {
-        int index = 0;
+        int index = playerNavigators.Count;
 
         for (int i = 0; i < playerNavigators.Count; i++)
         {
@@ -321,7 +321,6 @@ public class UINavigator : StellarMonoBehaviour
                 columns = 1;
             }
             int rowCount = Mathf.CeilToInt((float)activeCount / columns);
-            rowCount += 1;
             contentHeight = GridLayoutGroup.padding.top + GridLayoutGroup.padding.bottom;
             contentHeight += rowCount * GridLayoutGroup.cellSize.y;
             if (rowCount > 1)
@@ -593,7 +592,7 @@ public class UINavigator : StellarMonoBehaviour
         int rowsCount = Mathf.CeilToInt((float)childCount / GridLayoutGroup.constraintCount);
         if (rowsCount > 0)
         {
-            return Mathf.CeilToInt((float)childCount / rowsCount);
+            return Mathf.Min(childCount, GridLayoutGroup.constraintCount);
         }
         return 0;
     }
