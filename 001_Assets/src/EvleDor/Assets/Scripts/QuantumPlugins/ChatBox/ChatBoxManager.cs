@@ -225,13 +225,13 @@ public class ChatBoxManager : SRMonoBehaviour
 
         if (!ChatBox.IsEnabled && IsPlaying)
         {
-            if (PromptBackground != null)
+            if (ChatPrompt != null && PromptBackground != null)
             {
                 ChatPrompt.SetActive(true);
                 PromptBackground.enabled = isLocalPlayerKO || startingRound;
             }
 
-            if (uiManager.MatchHUD != null && uiManager.MatchHUD.BettingHUD != null)
+            if (ChatPrompt != null && uiManager.MatchHUD != null && uiManager.MatchHUD.BettingHUD != null)
             {
                 if (uiManager.MatchHUD.BettingHUD.SidePanelActive)
                 {
