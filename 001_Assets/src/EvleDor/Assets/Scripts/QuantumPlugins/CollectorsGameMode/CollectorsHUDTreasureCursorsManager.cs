@@ -102,7 +102,7 @@ public class CollectorsHUDTreasureCursorsManager : SRMonoBehaviour
                 
             }
             // Treasure needs a cursor
-            else if(unusedCursors.Count > 0)
+            else if(unusedCursors.Count > 0 && !IsTransformVisible(treasure2DTransform->Position.ToUnityVector2()))
             {
                 CollectorsHUDTreasureCursor unusedCursor = unusedCursors[0];
                 unusedCursor.Entity = treasureEntity;
