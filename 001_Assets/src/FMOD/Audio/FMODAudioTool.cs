@@ -236,6 +236,7 @@ public class FMODAudioTool : AudioTool
                 if(!allowmultipleSoundPerSource)
                 {
                     if (priority <= instance.Priority) return;
+                    instance.EventReference.EventInstance.stop(STOP_MODE.IMMEDIATE);
                 }
             }
         }
@@ -586,7 +587,7 @@ public class FMODAudioTool : AudioTool
         for (int i = audioInstances.Count - 1; i >= 0; i--)
         {
             FMODAudioInstance audioInstance = audioInstances[i];
-            if (audioInstance.EventReference.EventID == eventID  && (((frame != null && frame.Exists(audioInstance.Entity)) || entity == EntityRef.None)))
+            if (audioInstance.EventReference.EventID == eventID  && (((frame != null && frame.Exists(audioInstance.Entity) && audioInstance.Entity == entity) || entity == EntityRef.None)))
             {
                 audioInstance.EventReference.EventInstance.setParameterByName(parameterID, parameterValue);
             }
@@ -613,7 +614,7 @@ public class FMODAudioTool : AudioTool
         for (int i = audioInstances.Count - 1; i >= 0; i--)
         {
             FMODAudioInstance audioInstance = audioInstances[i];
-            if (audioInstance.EventReference.EventID == eventID && (((frame != null && frame.Exists(audioInstance.Entity)) || entity == EntityRef.None)))
+            if (audioInstance.EventReference.EventID == eventID && (((frame != null && frame.Exists(audioInstance.Entity) && audioInstance.Entity == entity) || entity == EntityRef.None)))
             {
                 audioInstance.EventReference.EventInstance.setParameterByNameWithLabel(parameterID, parameterValue);
             }
