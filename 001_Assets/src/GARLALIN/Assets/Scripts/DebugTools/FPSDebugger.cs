@@ -83,7 +83,7 @@ public class FPSDebugger : MonoBehaviour
                 recentAverage = recentFramesTotal / recentFrames.Count;
 
                 //Save Min Max Recent fps
-                if (recentAverage < minAverage)
+                if (minAverage == 0 || recentAverage < minAverage)
                 {
                     minAverage = recentAverage;
                 }
@@ -93,7 +93,7 @@ public class FPSDebugger : MonoBehaviour
                 }
 
                 //Save Min Max fps
-                if (fps < minFPS)
+                if (minFPS == 0 || fps < minFPS)
                 {
                     minFPS = fps;
                 }
