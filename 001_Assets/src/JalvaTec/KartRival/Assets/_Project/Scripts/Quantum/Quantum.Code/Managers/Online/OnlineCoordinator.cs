@@ -300,6 +300,7 @@ public class OnlineCoordinator : SRMonoBehaviour
 	public void DisconnectFromServers()
 	{
 		CustomLog.Print("Disconnecting from servers...", "");
+		showMessage = true;
 		uiManager.PopupManager.ShowLoadingMessage("Reconnecting", "");
 		StartCoroutine(DisconnectRoutine());
 	}
