@@ -299,7 +299,7 @@ public class MatchmakingManager : SRMonoBehaviour
 		}
 		else
 		{
-			CreateLobby(CreateLobbyMessage.None, default(Quantum.HashString));
+			CreateLobby(CreateLobbyMessage.None, currentLobbyType == OnlineLobbyType.Playground ? onlineManager.OnlineRatingManager.GetPlaygroundModeID() : default(Quantum.HashString));
 		}
 	}
 
