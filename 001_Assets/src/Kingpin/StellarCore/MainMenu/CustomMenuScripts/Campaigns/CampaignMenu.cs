@@ -201,7 +201,7 @@ public class CampaignMenu : MainMenuScreen
     {
         foreach (var chapterData in currentActData.Chapters)
         {
-            string guid = chapterData.SpriteReference.AssetGUID;
+            string guid = chapterData.SpriteReference?.AssetGUID;
             if (chapterData.SpriteReference != null && !spritePool.ContainsKey(chapterData.SpriteReference.AssetGUID) && !spritePool.ContainsKey(guid))
             {
                 AsyncOperationHandle<Sprite> handle = Addressables.LoadAssetAsync<Sprite>(chapterData.SpriteReference);
