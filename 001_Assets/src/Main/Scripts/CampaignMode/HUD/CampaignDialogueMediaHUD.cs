@@ -215,6 +215,7 @@ public class CampaignDialogueMediaHUD : UIScreen
 
     private void EndDialogue()
     {
+        IsDialogueActive = false;
         GameObjectUtils.Hide(DialogueBox);
         DialogueBox.gameObject.SetActive(false);
         CharacterFrame.gameObject.SetActive(false);
