@@ -243,7 +243,7 @@ public class CampaignHazardsRaceMatchHUD : SpeedRunnersMatchHUD
         
         HideCurrentHazardIndicator();
         
-        GetCharacterHUD(winnerEntity).SetRoundsWon(roundsWon);
+        GetCharacterHUD(winnerEntity)?.SetRoundsWon(roundsWon);
         MatchCountdownHud.gameObject.SetActive(false);
         
         DisableCharactersHUD();
