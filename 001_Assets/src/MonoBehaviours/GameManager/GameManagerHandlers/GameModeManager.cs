@@ -26,7 +26,7 @@ public class GameModeManager : SRMonoBehaviour
             }
         }
 
-        if (DefaultGameModePrefab != null)
+        if (DefaultGameModePrefab != null && DefaultGameModePrefab.RuntimeKeyIsValid())
         {
             LoadGameModePrefab(gameModeID, DefaultGameModePrefab);
         }
