@@ -172,7 +172,14 @@ public class OnlineRatingManager : SRMonoBehaviour
                     OnPostRatingCompleted?.Invoke();
                 }
             };
-            onlineManager.BraincloudManager.PostRankedMatchResult(lastRankedMatchResultInfo.ToJSON(), networkRequest);
+            if (lastRankedMatchResultInfo.Opponents == null)
+            {
+                networkRequest(false, RankedRating, RankedLeagueIndex, RankedRating, RankedLeagueIndex);
+            }
+            else
+            {
+                onlineManager.BraincloudManager.PostRankedMatchResult(lastRankedMatchResultInfo.ToJSON(), networkRequest);
+            }
         }
         else if(lobbyType == OnlineLobbyType.Tournament)
         {
@@ -216,6 +223,7 @@ public class OnlineRatingManager : SRMonoBehaviour
 
     private void CalculateRankingScore()
     {
+        lastRankedMatchResultInfo = new RankedMatchResultInfo();
         //The punishment/reward is valid only if the local player has a result and is ranked.
         if (onlineManager.TryGetLocalPlayerRaceResult(out var result))
         {
@@ -266,7 +274,7 @@ public struct RankedMatchResultInfo
         string opponentsString = "";
         for (int i = 0; i < Opponents.Count; i++)
         {
-            opponentsString += Opponents[i].ToJSON() + ",";
+            opponentsString += (i > 0 ? "," : "") + Opponents[i].ToJSON();
         }
 
         return "{\"player\" :" + Player.ToJSON() + ",\"opponents\" : [" + opponentsString + "]}";
