@@ -12,6 +12,7 @@ public class UIScreen : StellarMonoBehaviour
 	public string       ShowSFX;
 	public string       HideSFX;
 	public string       BackSFX = "Back";
+	private Coroutine   disableRoutine;
 
 	// PUBLIC METHODS
 
@@ -34,6 +35,11 @@ public class UIScreen : StellarMonoBehaviour
 	public virtual void Show()
 	{
 		ScreenActive = true;
+		if(disableRoutine != null)
+		{
+			StopCoroutine(disableRoutine);
+			disableRoutine = null;
+		}
 		TogglePanel(true);
 
 		if(Animator)
@@ -56,7 +62,7 @@ public class UIScreen : StellarMonoBehaviour
 		{
 			Animator.ResetTrigger("Show");
 			Animator.SetTrigger("Hide");
-			StartCoroutine(DisableScreen());
+			disableRoutine = StartCoroutine(DisableScreen());
 		}
 		else
 		{
