@@ -56,6 +56,9 @@ public partial class GameplayEmote
     {
         ToggleEmoteActive();
 
+        if (!gameObject.activeSelf)
+            gameObject.SetActive(true);
+
         EmoteGraphicsData data = EmotesGraphicData.GetEmoteGraphicData(emoteData.ID);
 
         CurrentEmoteID = emoteData.ID.Value;
