@@ -272,7 +272,10 @@ public class HazardsRaceMatchHUD : SpeedRunnersMatchHUD
         base.ShowRaceEndMessage(winnerEntity, roundsWon, totalStars);
         HideCurrentHazardIndicator();
 
-        GetCharacterHUD(winnerEntity).SetRoundsWon(roundsWon);
+        CharacterHUD winnerHUD = GetCharacterHUD(winnerEntity);
+
+        if (winnerHUD != null)
+            winnerHUD.SetRoundsWon(roundsWon);
         MatchCountdownHud.gameObject.SetActive(false);
         RocketCountdownHUD.gameObject.SetActive(false);
         DisableCharactersHUD();
