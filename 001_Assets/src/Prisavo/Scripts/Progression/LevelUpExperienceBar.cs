@@ -24,6 +24,7 @@ public class LevelUpExperienceBar : SRMonoBehaviour
     public OnLevelUpBarFinished LevelUpBarFinished;
 
     private Coroutine currentAnimation;
+    private bool holdFinished;
 
     public void Initialize(PlayerLevelData currentLevelData, PlayerLevelData? nextLevelData, int previousExperience, int experienceGained, int currentLevel)
     {
@@ -39,6 +40,7 @@ public class LevelUpExperienceBar : SRMonoBehaviour
         {
             StopCoroutine(currentAnimation);
         }
+        holdFinished = false;
         if (leveledUp)
         {
             int remainingXP = currentFinalExperience - nextLevelData.Value.ExperienceStart;
@@ -59,7 +61,9 @@ public class LevelUpExperienceBar : SRMonoBehaviour
     {
         int requiredXP = oldLevelData.ExperienceEnd - oldLevelData.ExperienceStart;
         ExperiencePoints.text = string.Format(ExperiencePointsString.GetLocalizedString(), requiredXP, requiredXP);
+        holdFinished = true;
         yield return StartCoroutine(AnimateFill(1));
+        holdFinished = false;
         Animator.SetTrigger("LevelUp");
         LevelBar.fillAmount = 0;
         int newLevelNumber = oldLevelNumber + 1;
@@ -86,6 +90,10 @@ public class LevelUpExperienceBar : SRMonoBehaviour
         if (Mathf.Abs(start - target) < 0.01f)
         {
             LevelBar.fillAmount = target;
+            if (LevelUpBarFinished != null && !holdFinished)
+            {
+                LevelUpBarFinished();
+            }
             yield break;
         }
         while (elapsed < animationDuration)
@@ -95,7 +103,7 @@ public class LevelUpExperienceBar : SRMonoBehaviour
             yield return null;
         }
         LevelBar.fillAmount = target;
-        if (LevelUpBarFinished != null && target != 1)
+        if (LevelUpBarFinished != null && !holdFinished)
         {
             LevelUpBarFinished();
         }
