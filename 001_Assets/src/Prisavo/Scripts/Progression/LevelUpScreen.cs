@@ -306,6 +306,7 @@ public class LevelUpScreen : SRMonoBehaviour
                     dataManager.TransitionContext = TransitionContext.Practice;
                 }
                 this.GoToMainMenu(true);
+                return;
             }
             if (this.stellarGameModeSystem.CurrentGameModeID == GameModeID.RaceTutorial)
             {
