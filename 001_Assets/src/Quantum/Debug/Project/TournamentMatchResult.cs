@@ -115,6 +115,7 @@ public class TournamentMatchResult : MainMenuScreen
 				isLocalPlayerEliminated = true;
 				break;
 			}
+			totalCharactersToLoad = 4;
 			for (int j = 0; j < 4; j++)
 			{
 				CharacterContainers[j].InstanceCharacter(DebugCharacter.Hash, 0, j == 0, j > 0);
@@ -131,6 +132,7 @@ public class TournamentMatchResult : MainMenuScreen
 		}
 		int winnersNeeded = GameManager.Instance.OnlineManager.TournamentManager.GetCurrentPhase().WinnersNeeded;
 		int count = gameStateManager.PlayerRaceResults.Count;
+		totalCharactersToLoad = Math.Min(count, PlayerNames.Length);
 		onlineManager.TryGetLocalPlayerRaceResult(out var playerRaceResult);
 		for (int num2 = 0; num2 < count; num2++)
 		{
