@@ -292,9 +292,12 @@ public class StellarInputSystem : StellarMonoBehaviour
             if (PlayersInputData.Count == 1)
             {
                 StellarInputDevice playerInputDevice = GetInputDevice(PlayersInputData[0].InputDeviceIndex);
-                DeactivateInputDevice(playerInputDevice);
+                if (playerInputDevice != null)
+                {
+                    DeactivateInputDevice(playerInputDevice);
+                }
 
-                int oldIndex = playerInputDevice.DeviceIndex;
+                int oldIndex = PlayersInputData[0].InputDeviceIndex;
                 PlayersInputData[0].InputDeviceIndex = inputDevice.DeviceIndex;
 
                 CustomLog.Print("Re assigned first player input device. Old Index: " + oldIndex + ", New Index: " + inputDevice.DeviceIndex, "input");
@@ -856,7 +859,8 @@ public class StellarInputSystem : StellarMonoBehaviour
     {
         Vector3 direction = Vector3.zero;
 
-        if (!GetInputDevice(deviceIndex).Active)
+        StellarInputDevice inputDevice = GetInputDevice(deviceIndex);
+        if (inputDevice == null || !inputDevice.Active)
         {
             return Vector3.zero;
         }
