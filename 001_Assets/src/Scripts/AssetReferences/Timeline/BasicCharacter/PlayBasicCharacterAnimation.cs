@@ -19,7 +19,7 @@ public class PlayBasicCharacterAnimation : PlayableAsset
     public override Playable CreatePlayable(PlayableGraph graph, GameObject owner)
     {
         var playable = ScriptPlayable<PlayBasicCharacterAnimationBehaviour>.Create(graph, this.characterAnimationBehaviour);
-        this.characterAnimationBehaviour.boundGameObject = this.boundGameObject;
+        playable.GetBehaviour().boundGameObject = this.boundGameObject;
         return playable;
     }
 }
