@@ -40,8 +40,6 @@ public class PlayBasicCharacterSubAnimationBehaviour : PlayBasicCharacterAnimati
     // Called when the state of the playable is set to Paused
     public override void OnBehaviourPause(Playable playable, FrameData info)
     {
-        base.OnBehaviourPause(playable, info);
-
         this.firstFrame = true;
         if (!this.stopAnimationOnBehaviourPause || this.customAnimator == null)
             return;
