@@ -70,7 +70,17 @@ public class BettingCharacterContainer : UINavigationElement
     {
         int currency = onlineManager.BettingManager.GetCurrencyAmount();
 
-        if(amount + bettingHUD.GetChip() < currency)
+        int otherBets = 0;
+        if (!bettingHUD.MatchBetMode)
+        {
+            foreach (var element in bettingHUD.BettingContainers)
+            {
+                if (element != this)
+                    otherBets += element.amount;
+            }
+        }
+
+        if(otherBets + amount + bettingHUD.GetChip() < currency)
         {
             amount += bettingHUD.GetChip();
             BettedAmount.text = amount.ToString();
