@@ -106,8 +106,7 @@ public class CharacterNameIndicator : SRMonoBehaviour
 
     public void Hide()
     {
-        gameObject.SetActive(true);
-        Animator.SetTrigger("Show");
+        Animator.SetTrigger("Hide");
     }
 
     public void SetPositionUp()
