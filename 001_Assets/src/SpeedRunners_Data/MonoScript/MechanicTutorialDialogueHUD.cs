@@ -128,6 +128,10 @@ public class MechanicTutorialDialogueHUD : TutorialDialogueHUD
     {
         base.OnShowDialogue(sectionDialogue);
         ClearVideos();
+        if (videoOperationHandle.IsValid())
+        {
+            videoOperationHandle.Release();
+        }
         ChangeSubScreen(SubScreen.Dialogues);
 
         if (sectionDialogue.VideoReference != null)
