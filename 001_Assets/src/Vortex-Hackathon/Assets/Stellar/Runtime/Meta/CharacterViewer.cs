@@ -331,7 +331,8 @@ public class CharacterViewer : StellarTestRunner
             int stateHash = stateMachine.InitialState.Hash;
             startHashState = stateHash;
             int index = CharacterData.OriginalSettings.FindIndex(x => x.StateHash == stateHash);
-            CurrentAnimation = CharacterData.Animations[index];
+            if (index >= 0)
+                CurrentAnimation = CharacterData.Animations[index];
         }
     }
     
@@ -936,7 +937,7 @@ public class CharacterViewer : StellarTestRunner
             }
 
             lastInputs2 = currentInputs2;
-            input2Index += 2;
+            input2Index++;
         }
     }
     
