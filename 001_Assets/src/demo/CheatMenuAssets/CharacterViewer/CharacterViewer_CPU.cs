@@ -172,7 +172,7 @@ public class CharacterViewerCPU: StellarMonoBehaviour
 
         if (lastLoopFrame + actionDuration <= frame)
         {
-            lastLoopFrame = frame + actionDuration;
+            lastLoopFrame = frame;
             PlayState(actionData);
             loop++;
         }
