@@ -235,8 +235,9 @@ public class CharacterViewerCharacterSelect : StellarMonoBehaviour
         }
         QuantumEvent.UnsubscribeListener<Quantum.EventOnCharacterLoaded>(this);
         var path = string.Format(CharacterViewer.CharacterViewerData.CharactersIconsPath, loadedCharacter.ToString());
+        StellarFileLoadingSystem.SpriteLoadedWithPath -= OnLoadSprite;
+        StellarFileLoadingSystem.SpriteLoadedWithPath += OnLoadSprite;
         fileLoadingSystem.LoadSprite(path);
-        StellarFileLoadingSystem.SpriteLoadedWithPath = OnLoadSprite;
         AnimationList.ToggleListPanel(true);
         StartCoroutine(CharacterReadySubrutine());
     }
@@ -255,6 +256,12 @@ public class CharacterViewerCharacterSelect : StellarMonoBehaviour
 
     private void OnLoadSprite(Sprite sprite, string path)
     {
+        var iconPath = string.Format(CharacterViewer.CharacterViewerData.CharactersIconsPath, loadedCharacter.ToString());
+        if (path != iconPath)
+        {
+            return;
+        }
+        StellarFileLoadingSystem.SpriteLoadedWithPath -= OnLoadSprite;
         if (sprite != null)
         {
             CharacterIcon.sprite = sprite;
