@@ -295,7 +295,6 @@ public class CharacterSelectReadyMenu : CharacterSelectSubPanel
             currentCharacterID = new HashString();
             currentCostume = -1;
             CharacterLevelIcon.SetActive(false);
-            return;
         }
         else
         {
