@@ -111,7 +111,10 @@ public class SimpleCustomAnimator
         previousPlayableInfo = null;
 
         if (clearPose)
-            UpdateClip(null, false);
+        {
+            Clear();
+            Init();
+        }
     }
 
     /// <summary>
@@ -140,7 +143,7 @@ public class SimpleCustomAnimator
         float clipLength = endTime - startTime;
         float time = 0;
 
-        if (currentTime >= endTime && playableInfo.HoldLastFramePose)
+        if (currentTime >= clipLength && playableInfo.HoldLastFramePose)
         {
             time = endTime;
         }
