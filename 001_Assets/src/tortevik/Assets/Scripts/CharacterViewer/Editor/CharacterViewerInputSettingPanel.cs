@@ -254,7 +254,12 @@ public class CharacterViewerInputSettingPanel : MonoBehaviour
 
 	public void SaveChanges()
 	{
+		int selectedHandle = selectedKeyFrame >= 0 && selectedKeyFrame < keyFrames.Count ? keyFrames[selectedKeyFrame].RectTransformIndex : -1;
 		keyFrames.Sort((a, b) => { return a.InputFrames.Frame.CompareTo(b.InputFrames.Frame); });
+		if (selectedHandle >= 0)
+		{
+			selectedKeyFrame = keyFrames.FindIndex(x => x.RectTransformIndex == selectedHandle);
+		}
 		AnimationEditor.CurrentAnimation.InputFrames.Clear();
 
 		foreach (KeyFrame keyFrame in keyFrames)
