@@ -140,7 +140,7 @@ public class CharacterViewerPlaylistEditor : MonoBehaviour
 		{
 			CharacterViewerAnimationData originalItem = AnimationList.CharacterViewer.CharacterData.OriginalSettings[i];
 			CharacterViewerAnimationData animationData = PlayList.PlaylistElements.Find(x => x.AnimationValue == originalItem.AnimationValue);
-			AnimationList.CharacterViewer.CharacterData.Animations.Add(animationData);
+			AnimationList.CharacterViewer.CharacterData.Animations.Add(animationData.AnimationValue == originalItem.AnimationValue ? animationData : originalItem);
 		}
 
 		LoadPlayAllList();
