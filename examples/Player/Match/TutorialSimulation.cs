@@ -117,6 +117,15 @@ namespace Player.Match
         private void SetupSection(Frame frame, MechanicTutorialGameMode tutorial, int sectionIndex)
         {
             MechanicTutorialSection section = tutorial.Sections[sectionIndex];
+            foreach (EntityRef old in triggers)
+            {
+                frame.Destroy(old);
+            }
+            triggers.Clear();
+            if (frame.Exists(manager))
+            {
+                frame.Destroy(manager);
+            }
             QList<RuntimeMechanicTutorialGoal> goals = frame.AllocateList<RuntimeMechanicTutorialGoal>();
             FP start = frame.Get<Transform2D>(RaceSimulation.Current.Runners[0]).Position.X;
             foreach (MechanicTutorialGoal goal in section.GoalIDs)
