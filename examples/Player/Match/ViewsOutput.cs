@@ -16,6 +16,7 @@ namespace Player.Match
     {
         private readonly Dictionary<string, string> shown = new Dictionary<string, string>();
         private int shakes;
+        private StellarCamera shakesCamera;
         private readonly MatchOutput.SceneObject<MapData> mapData = new MatchOutput.SceneObject<MapData>();
 
         private void LateUpdate()
@@ -116,6 +117,11 @@ namespace Player.Match
             }
             Show("camera", camera.GetType().Name, "field of view " + camera.VirtualCamera.m_Lens.FieldOfView);
             IReadOnlyList<GeneratedImpulse> impulses = camera.ImpulseSource.GeneratedImpulses;
+            if (camera != shakesCamera)
+            {
+                shakesCamera = camera;
+                shakes = 0;
+            }
             for (; shakes < impulses.Count; shakes++)
             {
                 Debug.Log("[camera] " + camera.GetType().Name + " shakes: impulse " + impulses[shakes].Velocity);
