@@ -44,12 +44,12 @@ namespace Player.Online
             int other = 0;
             for (int player = 0; player < frame.PlayerCount && other < others.Count; player++)
             {
-                if (callback.Game.PlayerIsLocal(player) || frame.GetPlayerData(player) == null)
+                if (callback.Game.PlayerIsLocal(player))
                 {
                     continue;
                 }
                 Photon.Realtime.Player remote = others[other++];
-                if (spawned.Add(player))
+                if (frame.GetPlayerData(player) != null && spawned.Add(player))
                 {
                     CharacterSpawnData data = new CharacterSpawnData { CharacterID = CharacterID.GetHashString(online.Properties.GetPlayerCharacter(remote)), Costume = online.Properties.GetPlayerCharacterCostume(remote) };
                     spawn.Invoke(race, new object[] { frame, data, (PlayerRef)player, "Player" + player, remote.NickName, race.Runners.Count });
