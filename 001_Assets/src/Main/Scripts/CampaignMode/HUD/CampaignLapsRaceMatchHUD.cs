@@ -152,7 +152,7 @@ public class CampaignLapsRaceMatchHUD : SpeedRunnersMatchHUD
     {
         base.ShowRaceEndMessage(winnerEntity, roundsWon, totalStars);
         
-        GetCharacterHUD(winnerEntity).SetRoundsWon(roundsWon);
+        GetCharacterHUD(winnerEntity)?.SetRoundsWon(roundsWon);
         
         DisableCharactersHUD();
     }

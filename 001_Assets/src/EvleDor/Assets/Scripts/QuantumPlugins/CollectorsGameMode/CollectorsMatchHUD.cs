@@ -199,7 +199,7 @@ public class CollectorsMatchHUD : SpeedRunnersMatchHUD
     {
         base.ShowRaceEndMessage(winnerEntity, roundsWon, totalStars);
         
-        GetCharacterHUD(winnerEntity).SetRoundsWon(roundsWon);
+        GetCharacterHUD(winnerEntity)?.SetRoundsWon(roundsWon);
         DisableCharactersHUD();
     }
 
