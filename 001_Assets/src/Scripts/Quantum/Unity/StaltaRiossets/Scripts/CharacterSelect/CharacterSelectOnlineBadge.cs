@@ -141,7 +141,7 @@ public class CharacterSelectOnlineBadge : SRMonoBehaviour
         if (stellarData.IsCharacterValid(characterID) && !randomCharacter)
         {
             CharacterDetails characterDetails = stellarData.CharactersDetails.GetCharacterDetails(characterID);
-            if (costume < 0 || characterDetails.Costumes.Count < costume)
+            if (costume < 0 || characterDetails.Costumes.Count <= costume)
             {
                 CustomLog.PrintError("Invalid character skin " + costume);
                 costume = 0;
@@ -174,7 +174,7 @@ public class CharacterSelectOnlineBadge : SRMonoBehaviour
         if (stellarData.IsCharacterValid(characterID))
         {
             CharacterDetails characterDetails = stellarData.CharactersDetails.GetCharacterDetails(characterID);
-            if (costume < 0 || characterDetails.Costumes.Count < costume)
+            if (costume < 0 || characterDetails.Costumes.Count <= costume)
             {
                 CustomLog.PrintError("Invalid character skin " + costume);
                 costume = 0;
