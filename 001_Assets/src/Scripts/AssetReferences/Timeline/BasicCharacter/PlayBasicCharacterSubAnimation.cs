@@ -16,7 +16,7 @@ public class PlayBasicCharacterSubAnimation : PlayBasicCharacterAnimation
     public override Playable CreatePlayable(PlayableGraph graph, GameObject owner)
     {
         var playable = ScriptPlayable<PlayBasicCharacterSubAnimationBehaviour>.Create(graph, this.characterSubAnimationBehaviour);
-        this.characterSubAnimationBehaviour.boundGameObject = this.boundGameObject;
+        playable.GetBehaviour().boundGameObject = this.boundGameObject;
         return playable;
     }
 }
