@@ -164,6 +164,9 @@ namespace Tests
             Assert.Equal(above.x, emote.RectTransform.position.x, 2);
             Assert.Equal(above.y, emote.RectTransform.position.y, 2);
             Assert.Equal(race.Runners[0], emote.CharacterEntity);
+
+            GameStart.Press("Wait:240", "P", "Digit2"); // once the first has faded, a second emote shows in its place
+            Assert.True(emote.gameObject.activeSelf && emote.IsActive);
         }
 
         [Fact]

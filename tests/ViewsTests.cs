@@ -182,6 +182,7 @@ namespace Tests
             void Knockout() => Verified.Events.CharacterKnockout(race.Runners[1], Verified.Get<Transform2D>(race.Runners[1]).Position, true);
 
             Assert.True(EngineHost.RunUntil(() => camera.ImpulseSource.GeneratedImpulses.Count == 1, 900), "The first round did not end");
+            Assert.True(Object.FindFirstObjectByType<BlastzoneHUD>().ExplosionCameraUpdater.gameObject.activeSelf);
             race.Scripted = false;
             List<string> first = Explosions();
             Transform knockout = explosions.KnockoutVFXList[0].transform;
