@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>brainCloud features (issue 13) from the game's start, with keys, other players' clients and the
+    /// <summary>brainCloud features from the game's start, with keys, other players' clients and the
     /// brainCloud stand-in's scripts: sign-in, rating, tournaments and betting.</summary>
     public class BrainCloudTests
     {

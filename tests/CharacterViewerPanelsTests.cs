@@ -1,4 +1,4 @@
-// Issue 25: the character viewer's editor panels (CPU, input timeline, position map) and the eight-players switch.
+// The character viewer's editor panels (CPU, input timeline, position map) and the eight-players switch.
 using System;
 using System.Linq;
 using Photon.Deterministic;

@@ -1,4 +1,4 @@
-// Issue 16: the character viewer and the debug tools.
+// The character viewer and the debug tools.
 using System;
 using System.Collections.Generic;
 using System.Linq;

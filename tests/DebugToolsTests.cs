@@ -1,4 +1,4 @@
-// Issue 16: the debug tools (hierarchy debugger, cheats menu) in a local match.
+// The debug tools (hierarchy debugger, cheats menu) in a local match.
 using System.Linq;
 using Player.CharacterViewerTool;
 using Quantum;

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The online modes (issue 22) from the game's start, with keys and other players' clients: ranked 1v1,
+    /// <summary>The online modes from the game's start, with keys and other players' clients: ranked 1v1,
     /// the 8-player quick play, the playground's hazards race and collectors, a private tournament joined by its code.</summary>
     public class OnlineModesTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Online play (issue 12): the game from its start, with keys, and other players' clients (SecondClient)
+    /// <summary>Online play: the game from its start, with keys, and other players' clients (SecondClient)
     /// of the Photon stand-in.</summary>
     public class OnlineTests
     {

@@ -1,4 +1,4 @@
-// Issue 15: the player's profile, customization, progression and achievements.
+// The player's profile, customization, progression and achievements.
 using System;
 using System.Collections.Generic;
 using System.Linq;

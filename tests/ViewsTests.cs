@@ -1,4 +1,4 @@
-// Issue 23: the logo parade, the match loading screen, the autosave icon, and the match's camera, intro banners, names
+// The logo parade, the match loading screen, the autosave icon, and the match's camera, intro banners, names
 // above the runners, blastzone explosions, stage objects and runner animations.
 using System.Collections.Generic;
 using System.Linq;
