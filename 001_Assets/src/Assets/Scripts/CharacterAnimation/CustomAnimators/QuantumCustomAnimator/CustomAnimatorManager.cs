@@ -180,7 +180,7 @@ public unsafe class CustomAnimatorManager : MonoBehaviour
                 }
                 else
                 {
-                    SubAnimatorsNoFullSync[i].Animate(frame, customAnimator, gameEntityManager, subAnimatorPlayableClipInfo[SubAnimatorsNoFullSync[i].SubAnimatorID.Hash], 1);
+                    SubAnimatorsNoFullSync[i].Animate(frame, customAnimator, gameEntityManager, subAnimatorPlayableClipInfo[SubAnimatorsNoFullSync[i].SubAnimatorID.Hash], facingDirection);
                 }
             }
         }
