@@ -75,6 +75,17 @@ public class CharacterViewerPanelsTests : IDisposable
         Assert.Equal(InputFlag.None, Verified.Get<InputBuffer>(PlayerCharacter).CurrentInput);
     }
 
+    // Two general extra settings at frame 0; the first's start frame raised to 1 sorts it after the other, and each
+    // element shows the setting now at its place (the first the other's frame 0, the second frame 1).
+    [Fact]
+    public void AnExtraSettingMovedByItsStartFrameIsShownInItsNewPlace()
+    {
+        Open("Character0");
+        Click("Slot0/Item/Button", "Edit", "GeneralExtras(Clone)/Add", "GeneralExtras(Clone)/Add", "Setting0/StartFrame/Increase");
+        string StartFrame(int element) => Pointer.Find("GeneralExtras(Clone)/Settings/Setting" + element + "/StartFrame/Value").GetComponent<TMPro.TMP_InputField>().text;
+        Assert.Equal(("0", "1"), (StartFrame(0), StartFrame(1)));
+    }
+
     // The map is 200 by 100 for a world 40 by 20; the icon (20 square) stays its half inside the view: dropped on the
     // view's top left corner (-100, 50), it stops at (-90, 40), which is (-18, 8) in the world.
     [Fact]

@@ -63,6 +63,7 @@ public class CharacterViewerExtraSettingsElement : MonoBehaviour
             ExtraSettings.AnimationData.CPUExtraSettings.Sort((a, b) => a.StartFrame.CompareTo(b.StartFrame));
             ExtraSettings.RefreshCPUInputs();
             ExtraSettings.SaveChanges();
+            ExtraSettings.RefreshData();
         }
         else
         {
@@ -72,6 +73,7 @@ public class CharacterViewerExtraSettingsElement : MonoBehaviour
             ExtraSettings.AnimationData.GeneralExtraSettings[settingIndex] = setting;
             ExtraSettings.AnimationData.GeneralExtraSettings.Sort((a, b) => a.StartFrame.CompareTo(b.StartFrame));
             ExtraSettings.SaveChanges();
+            ExtraSettings.RefreshData();
         }
     }
 
