@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BrainCloud.Server;
 using Player.Match;
 using Player.Online;
@@ -126,6 +127,12 @@ namespace Tests
             SecondClient other = SearchWithOther(OnlineLobbyType.Ranked, 1200);
             try
             {
+                // The hub's badges show each player's league: the other's 1200 is Gold, the game's 990 Bronze
+                List<RankData> ranks = Online.OnlineRatingManager.OnlineRankedData.Ranks;
+                BadgesPanel badges = GameManager.Instance.UIManager.MainMenu.GetComponentInChildren<BadgesPanel>(true);
+                Sprite RankOf(string name) => badges.Badges.GetComponentsInChildren<MainMenuPlayerBadge>().FirstOrDefault(b => b.OnlineBadgeElements.PlayerNameText.text == name)?.RankImage.sprite;
+                Assert.True(Until(() => RankOf("Other") == ranks[2].Image));
+                Assert.Same(ranks[0].Image, RankOf(StellarManager.Instance.DataSystem.MainUserNickname));
                 PlayAndWin();
                 // Beating a 1200 opponent from 990: 32 × (1 − 1/(1 + 10^(210/400))) = +25, into the second league.
                 Assert.True(Until(() => Online.OnlineRatingManager.RankedRating != 990));

@@ -32,7 +32,7 @@ public class BadgesPanel : MainMenuSubPanel
             if (matchmakingMode == MatchmakingMode.Ranked || matchmakingMode == MatchmakingMode.Ranked1v1)
             {
                 int rating = onlineManager.Properties.GetPlayerRating(player);
-                RankData rankedData = onlineManager.OnlineRatingManager.GetRankedDataFromIndex(onlineManager.OnlineRatingManager.RankedLeagueIndex);
+                RankData rankedData = onlineManager.OnlineRatingManager.GetRankedDataFromIndex(onlineManager.OnlineRatingManager.OnlineRankedData.Ranks.FindLastIndex(rank => rank.MinRating <= rating));
                 ratingImage = rankedData.Image;
             }
 
