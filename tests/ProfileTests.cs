@@ -120,6 +120,10 @@ public class ProfileTests
 
         Assert.Equal(5, Data.AccoladeTackleCounter);
         Assert.Equal(new[] { "ACHIEVEMENT_TACKLE" }, Data.AchievementsUnlocked);
+
+        // Each accolade keeps its own count
+        achievements.CheckToUnlockAccoladeAchievements("TheDistance", 1);
+        Assert.Equal((0, 1), (Data.AccoladeGotchaCounter, Data.AccoladeTheDistanceCounter));
     }
 }
 

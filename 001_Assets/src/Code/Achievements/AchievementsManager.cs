@@ -72,8 +72,8 @@ public class AchievementsManager : SRMonoBehaviour
                 counterThreshold = saveManager.Data.AccoladeGotchaCounter;
                 break;
             case "TheDistance":
-                saveManager.Data.AccoladeGotchaCounter += counter;
-                counterThreshold = saveManager.Data.AccoladeGotchaCounter;
+                saveManager.Data.AccoladeTheDistanceCounter += counter;
+                counterThreshold = saveManager.Data.AccoladeTheDistanceCounter;
                 break;
             case "Blocked":
                 saveManager.Data.AccoladeBlockedCounter += counter;

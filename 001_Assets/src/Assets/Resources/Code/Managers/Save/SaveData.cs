@@ -73,6 +73,7 @@ public class SaveData
     public int AccoladeFreezeCounter = 0;
     public int AccoladeBackfiredCounter = 0;
     public int AccoladeGotchaCounter = 0;
+    public int AccoladeTheDistanceCounter = 0;
     public int AccoladeBlockedCounter = 0;
     public int AccoladeDodgedCounter = 0;
     public int AccoladeStillAliveCounter = 0;
