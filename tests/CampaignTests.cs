@@ -146,6 +146,24 @@ namespace Tests
             Assert.Contains(BossFightChapter, Save.CampaignSaveData.LevelsCompleted);
         });
 
+        // The runner's three hearts of two half points each: all six lost, then a heal refills the last one's half
+        // point, and the next fills it.
+        [Fact]
+        public void ABossFightsHeartsRefillTheHalfPointLostLast()
+        {
+            PlayerHealthBar bar = new GameObject("PlayerHealthBar").AddComponent<PlayerHealthBar>();
+            bar.HealthPoints = Enumerable.Range(0, 3).Select(i => new GameObject("Heart" + i).AddComponent<Animator>()).ToList();
+            for (int i = 0; i < 6; i++)
+            {
+                bar.DecreaseHealth();
+            }
+            bar.IncreaseHealth();
+            Assert.True(bar.HealthPoints[2].GetBool("IncreaseHalf"));
+            bar.IncreaseHealth();
+            Assert.True(bar.HealthPoints[2].GetBool("IncreaseFull"));
+            Assert.False(bar.HealthPoints[1].GetBool("IncreaseHalf") || bar.HealthPoints[1].GetBool("IncreaseFull"));
+        }
+
         [Fact]
         public void ALostChapterRaceRestartsTheChapterUncompleted() => InGame(() =>
         {

@@ -54,17 +54,17 @@ public class PlayerHealthBar : MonoBehaviour
 
     public void IncreaseHealth()
     {
-        var currentHealthPoint = HealthPoints[currentHealthPointIndex];
+        var currentHealthPoint = HealthPoints[isHalfPoint ? currentHealthPointIndex : currentHealthPointIndex - 1];
         if (!isHalfPoint)
         {
-            currentHealthPoint.SetTrigger("IncreaseFull");
-            isHalfPoint = false;
+            currentHealthPoint.SetTrigger("IncreaseHalf");
+            isHalfPoint = true;
             currentHealthPointIndex--;
         }
         else
         {
-            currentHealthPoint.SetTrigger("IncreaseHalf");
-            isHalfPoint = true;
+            currentHealthPoint.SetTrigger("IncreaseFull");
+            isHalfPoint = false;
         }
     }
     
