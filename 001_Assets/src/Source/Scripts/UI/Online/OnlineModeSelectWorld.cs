@@ -79,6 +79,7 @@ public class OnlineModeSelectWorld : MainMenuWorldScreen
         if (!onlineManager.BraincloudManager.GetTournamentModeActive())
             return;
 
+        onlineManager.MatchmakingManager.SetMatchmakingMode(MatchmakingMode.Tournament);
         mainMenu.ChangeScreen("MainMenuHub");
     }
 
