@@ -142,8 +142,9 @@ public class SimpleCustomAnimator
 
         float clipLength = endTime - startTime;
         float time = 0;
+        currentTime *= playableInfo.Speed;
 
-        if (currentTime >= clipLength && playableInfo.HoldLastFramePose)
+        if (Mathf.Abs(currentTime) >= Mathf.Abs(clipLength) && playableInfo.HoldLastFramePose)
         {
             time = endTime;
         }
